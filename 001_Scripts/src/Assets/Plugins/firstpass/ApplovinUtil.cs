@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class ApplovinUtil {
+
+    public static void Show() {
+        AndroidUtil.ShowApplovin();
+    }
+}

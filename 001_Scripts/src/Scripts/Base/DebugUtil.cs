@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public static class DebugUtil
+{
+    public static void Log(string msg)
+    {
+        if (Debug.isDebugBuild)
+        {
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class CheckHealthRecoverBtn : MonoBehaviour
+{
+    public IPlayerState iPlayerState;
+    public bool isAniming;
+
+	// Use this for initialization
+	void Start()
+	{
+        isAniming = false;
+	}
+	
+	// Update is called once per frame
+	void Update()
+	{
+
+        if (!isAniming && iPlayerState.getHp ()<30 && GetComponent<SnipUIItemSlot>().itemEable) {
+            isAniming = true;
+            iTween.ScaleTo(gameObject, iTween.Hash("x", 1.2f, "y", 1.2f, "z", 1f, "time", 0.3f, "easetype", iTween.EaseType.easeInOutQuart, "oncomplete", "OnV1Complete", "oncompletetarget", gameObject));
+        }
+	}
+
+
+    public void OnV1Complete()
+    {
+        iTween.ScaleTo(gameObject, iTween.Hash("x", 1f, "y", 1f, "z", 1f, "time", 0.3f, "easetype", iTween.EaseType.easeInQuart, "oncomplete", "OnV2Complete", "oncompletetarget", gameObject));
+    }
+
+    public void OnV2Complete()
+    {
+        isAniming = false;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class EnableSmoothMouseMove : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		GameObject gameObject = GameObject.Find ("!!!FPS Player Main/FPS Camera");
+		SmoothMouseLook smoothMouseLook = gameObject.GetComponent<SmoothMouseLook> ();
+		smoothMouseLook.setIsTutorialsFalse ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class EnableZombieAttractHelper : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		GameObject gameObject = GameObject.Find("SnipUIManager");
+		if (gameObject != null) {
+			if (GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.zombieAttractTarget.id) <= 0) {
+				GameSetting.GetInstance().rewardItems(GameSetting.GetInstance().weaponConfiguration.zombieAttractTarget,1);
+			}
+			SnipUIManager snip = gameObject.GetComponent<SnipUIManager>();
+			if (snip != null) {
+				snip.showZombieAttractToturial = true;
+				snip.updateData();
+			}
+		} else {
+			Debug.Log("Not find SnipUIManager");
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TutorialsBase : MonoBehaviour {
+	
+	public PlayerTutorialsController playerTutorialsController;
+	public TutorialsUIController controller;
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+
+
+[ExecuteInEditMode]
+public class FixProgressBarHighlight : MonoBehaviour {
+
+    public Transform archor;
+    public float delta;
+    
+	void Start () {	
+	}
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (archor != null)
+        {
+            float x = archor.localPosition.x + archor.localScale.x;
+            Vector3 y = transform.localPosition;
+            y.x = x + delta;
+            transform.localPosition = y;
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class FixUIMatrix : MonoBehaviour {
+
+    public enum TYPE
+    {
+        PositionX,
+        Width,
+        Both
+    }
+    public TYPE type;
+    public float XWidthRate;
+    public float XAnchorWidthRate;
+    public float XAnchorPositionRate;
+    public float XDelta;
+
+    public float WWidthRate;
+    public float WAnchorWidthRate;
+    public float WAnchorPositionRate;
+    public float WPositionX;
+    public float WDelta;
+
+    public Transform anchor;
+
+    public UIRoot root;
+
+	// Use this for initialization
+	void Start () {
+        root = NGUITools.GetRoot(gameObject).GetComponent<UIRoot>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if (type == TYPE.PositionX)
+        {
+            calculatorXX();
+        }
+        if (type == TYPE.Width)
+        {
+            calculatorWW();
+        }
+        if (type == TYPE.Both)
+        {
+            calculatorWW();
+            calculatorXX();
+        }
+	}
+
+    private void calculatorXX() {
+        float fixedWidth = 0;
+        float anchorWidth = 0;
+        float anchorPositionX = 0;
+
+        if (root != null)
+        {
+            fixedWidth = root.GetFixedWidth();
+        }
+        if (anchor != null && root != null)
+        {
+            anchorWidth = anchor.localScale.x;
+            anchorPositionX = root.GetFixedPosition(anchor.position).x;
+        }
+
+        float offset = XWidthRate * fixedWidth + XAnchorWidthRate * anchorWidth + XAnchorPositionRate * anchorPositionX + XDelta;
+
+        Vector3 srcPosition = root.GetFixedPosition(transform.position);
+        srcPosition.x = offset;
+
+        transform.position = root.GetOriginalPosition(srcPosition);
+    }
+
+    private void calculatorWW()
+    {
+        float fixedWidth = 0;
+        float anchorWidth = 0;
+        float anchorPositionX = 0;
+        float localPositionX = 0;
+
+        if (root != null)
+        {
+            fixedWidth = root.GetFixedWidth();
+            localPositionX = root.GetFixedPosition(transform.position).x;
+        }
+        if (anchor != null && root != null)
+        {
+            anchorWidth = anchor.localScale.x;
+            anchorPositionX = root.GetFixedPosition(anchor.position).x;
+        }
+
+        float newWidth = WWidthRate * fixedWidth + WAnchorWidthRate * anchorWidth + WAnchorPositionRate * anchorPositionX + WPositionX * localPositionX + WDelta;
+
+        Vector3 srcPosition = transform.localScale;
+        srcPosition.x = newWidth;
+
+        transform.localScale = srcPosition;
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class FSMBaseState {
+	
+	public FSMStateMachine stateMachine;
+	
+	public FSMBaseState( FSMStateMachine stateMachine ) {
+		this.stateMachine = stateMachine;
+		
+	}
+	
+	public virtual void DoEnter() {
+		
+	}
+	
+	public virtual void DoExecute() {
+		
+	}
+	
+	public virtual void DoExit() {
+		
+	}
+}
