@@ -1,0 +1,197 @@
+// NGUI 2.x stand-in: UIRoot (with the game's GetFixedWidth/GetFixedPosition/GetOriginalPosition), UIPanel, UIGrid,
+// UIDraggablePanel (with the game's dragListener), SpringPanel and UIScrollBar; layout only, no rendering or clipping.
+using UnityEngine;
+using System.Collections.Generic;
+
+public class UIRoot : MonoBehaviour
+{
+	public int manualHeight = 720;
+
+	// The UI's height in its own units (the game's roots are of fixed size).
+	public int activeHeight { get { return Mathf.Max(2, manualHeight); } }
+
+	void Start () { Update(); }
+
+	// Scales the root so that activeHeight units span the screen's height.
+	void Update ()
+	{
+		float s = 2f / activeHeight;
+		transform.localScale = new Vector3(s, s, s);
+	}
+
+	// The UI's width in its units.
+	public float GetFixedWidth () { return activeHeight * (float)Screen.width / Screen.height; }
+
+	// A world position in the root's units (its local space); GetOriginalPosition is the inverse.
+	public Vector3 GetFixedPosition (Vector3 world) { return transform.InverseTransformPoint(world); }
+
+	public Vector3 GetOriginalPosition (Vector3 fixedPosition) { return transform.TransformPoint(fixedPosition); }
+}
+
+public class UIPanel : MonoBehaviour
+{
+	public float alpha = 1f;
+	// Centre x, y and size z, w of the clipped area, in the panel's space.
+	public Vector4 clipRange;
+	public Vector2 clipSoftness = new Vector2(40f, 40f);
+	public List<UIWidget> widgets = new List<UIWidget>();
+
+	public Transform cachedTransform { get { return transform; } }
+
+	public void AddWidget (UIWidget w) { if (w != null && !widgets.Contains(w)) widgets.Add(w); }
+
+	public void RemoveWidget (UIWidget w) { widgets.Remove(w); }
+
+	// Drops destroyed widgets and takes in the children whose nearest panel is this one.
+	public void Refresh ()
+	{
+		widgets.RemoveAll(w => w == null);
+		foreach (UIWidget w in GetComponentsInChildren<UIWidget>()) if (w.panel == this) AddWidget(w);
+	}
+}
+
+public class UIGrid : MonoBehaviour
+{
+	public enum Arrangement { Horizontal, Vertical }
+
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public int maxPerLine = 0;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	public bool repositionNow = false;
+	bool mStarted = false;
+
+	void Start () { mStarted = true; Reposition(); }
+
+	void Update () { if (repositionNow) { repositionNow = false; Reposition(); } }
+
+	// Puts the active children in cells from the grid's origin, rightwards then downwards (before Start: on Start).
+	public void Reposition ()
+	{
+		if (!mStarted) { repositionNow = true; return; }
+		Transform myTrans = transform;
+		int x = 0, y = 0;
+		for (int i = 0; i < myTrans.childCount; ++i)
+		{
+			Transform t = myTrans.GetChild(i);
+			if (!NGUITools.GetActive(t.gameObject)) continue;
+			float depth = t.localPosition.z;
+			t.localPosition = (arrangement == Arrangement.Horizontal) ?
+				new Vector3(cellWidth * x, -cellHeight * y, depth) : new Vector3(cellWidth * y, -cellHeight * x, depth);
+			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
+		}
+	}
+}
+
+public class UIDraggablePanel : MonoBehaviour
+{
+	public delegate void DragListener (float rate);
+
+	// The game's addition: told the scroll position (0: content start at the view's edge, 1: content end) when the panel moves.
+	public DragListener dragListener;
+
+	// Moves the content by relative (panel units); the clipped view keeps its place on screen.
+	public void MoveRelative (Vector3 relative)
+	{
+		transform.localPosition += relative;
+		UIPanel p = GetComponent<UIPanel>();
+		Vector4 cr = p.clipRange;
+		cr.x -= relative.x;
+		cr.y -= relative.y;
+		p.clipRange = cr;
+		UpdateScrollbars();
+	}
+
+	// Measures the children's widgets against the clip along the axis where the content overflows more.
+	public void UpdateScrollbars ()
+	{
+		if (dragListener == null) return;
+		Vector4 cr = GetComponent<UIPanel>().clipRange;
+		Vector2 lo = new Vector2(float.MaxValue, float.MaxValue), hi = -lo;
+		foreach (UIWidget w in GetComponentsInChildren<UIWidget>())
+		{
+			Vector2 po = w.pivotOffset, rs = w.relativeSize;
+			for (int c = 0; c < 4; ++c)
+			{
+				Vector3 p = transform.InverseTransformPoint(w.cachedTransform.TransformPoint(
+					new Vector3((po.x + (c & 1)) * rs.x, (po.y - (c >> 1)) * rs.y, 0f)));
+				lo = new Vector2(Mathf.Min(lo.x, p.x), Mathf.Min(lo.y, p.y));
+				hi = new Vector2(Mathf.Max(hi.x, p.x), Mathf.Max(hi.y, p.y));
+			}
+		}
+		float overX = (hi.x - lo.x) - cr.z, overY = (hi.y - lo.y) - cr.w;
+		float rate = 0f;
+		if (overY >= overX && overY > 0f) rate = (hi.y - (cr.y + cr.w * 0.5f)) / overY;
+		else if (overX > 0f) rate = ((cr.x - cr.z * 0.5f) - lo.x) / overX;
+		dragListener(rate);
+	}
+}
+
+public class SpringPanel : IgnoreTimeScale
+{
+	public Vector3 target = Vector3.zero;
+	public float strength = 10f;
+	float mThreshold = 0f;
+
+	// Springs the panel's local position toward target, shifting its clip so the view stays put; stops on arrival.
+	void Update ()
+	{
+		float delta = UpdateRealTimeDelta();
+		Transform t = transform;
+		if (mThreshold == 0f) mThreshold = (target - t.localPosition).magnitude * 0.005f;
+		Vector3 before = t.localPosition;
+		int ms = Mathf.RoundToInt(Mathf.Min(delta, 1f) * 1000f);
+		Vector3 after = Vector3.Lerp(before, target, 1f - Mathf.Pow(1f - 0.001f * strength, ms));
+		if (mThreshold >= (after - target).magnitude) { after = target; enabled = false; }
+		t.localPosition = after;
+		UIPanel p = GetComponent<UIPanel>();
+		Vector4 cr = p.clipRange;
+		cr.x -= after.x - before.x;
+		cr.y -= after.y - before.y;
+		p.clipRange = cr;
+		UIDraggablePanel drag = GetComponent<UIDraggablePanel>();
+		if (drag != null) drag.UpdateScrollbars();
+	}
+
+	static public SpringPanel Begin (GameObject go, Vector3 pos, float strength)
+	{
+		SpringPanel sp = go.GetComponent<SpringPanel>();
+		if (sp == null) sp = go.AddComponent<SpringPanel>();
+		sp.target = pos;
+		sp.strength = strength;
+		if (!sp.enabled) { sp.mThreshold = 0f; sp.enabled = true; }
+		return sp;
+	}
+}
+
+public class UIScrollBar : MonoBehaviour
+{
+	public enum Direction { Horizontal, Vertical }
+
+	public UIWidget background;
+	public UIWidget foreground;
+	public Direction direction = Direction.Horizontal;
+	public float scrollValue = 0f;
+	public float barSize = 1f;
+
+	// Sizes the foreground to barSize of the background and slides it along by scrollValue.
+	public void ForceUpdate ()
+	{
+		if (background == null || foreground == null) return;
+		float size = Mathf.Clamp01(barSize), val = Mathf.Clamp01(scrollValue);
+		Vector3 bg = background.cachedTransform.localScale;
+		background.cachedTransform.localPosition = Vector3.zero;
+		if (direction == Direction.Horizontal)
+		{
+			foreground.pivot = background.pivot = UIWidget.Pivot.Left;
+			foreground.cachedTransform.localPosition = new Vector3(bg.x * (1f - size) * val, 0f, 0f);
+			foreground.cachedTransform.localScale = new Vector3(bg.x * size, bg.y, 1f);
+		}
+		else
+		{
+			foreground.pivot = background.pivot = UIWidget.Pivot.Top;
+			foreground.cachedTransform.localPosition = new Vector3(0f, -bg.y * (1f - size) * val, 0f);
+			foreground.cachedTransform.localScale = new Vector3(bg.x, bg.y * size, 1f);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// Engine stand-in: Unity's script attributes the code uses.
+using System;
+
+namespace UnityEngine
+{
+	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+	public sealed class ExecuteInEditMode : Attribute { }
+	public sealed class HideInInspector : Attribute { }
+	public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1, m_Type2;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+	}
+}
