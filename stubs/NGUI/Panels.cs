@@ -22,10 +22,11 @@ public class UIRoot : MonoBehaviour
 	// The UI's width in its units.
 	public float GetFixedWidth () { return activeHeight * (float)Screen.width / Screen.height; }
 
-	// A world position in the root's units (its local space); GetOriginalPosition is the inverse.
-	public Vector3 GetFixedPosition (Vector3 world) { return transform.InverseTransformPoint(world); }
+	// A world position in the root's units with x from the screen's left edge (the layout expressions' "w-197" mirrors
+	// "197"); GetOriginalPosition is the inverse.
+	public Vector3 GetFixedPosition (Vector3 world) { return transform.InverseTransformPoint(world) + new Vector3(GetFixedWidth() / 2f, 0f, 0f); }
 
-	public Vector3 GetOriginalPosition (Vector3 fixedPosition) { return transform.TransformPoint(fixedPosition); }
+	public Vector3 GetOriginalPosition (Vector3 fixedPosition) { return transform.TransformPoint(fixedPosition - new Vector3(GetFixedWidth() / 2f, 0f, 0f)); }
 }
 
 public class UIPanel : MonoBehaviour

@@ -62,6 +62,9 @@ namespace UnityHost
 
 		public static List<string> labels { get { if (frame != Time.frameCount) drawn.Clear(); return drawn; } }
 
+		// Called by Host.Reset.
+		internal static void Reset() { click = null; frame = -1; drawn.Clear(); GUI.Restart(); GUI.depth = 0; }
+
 		internal static void Begin()
 		{
 			if (frame == Time.frameCount) return;

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 namespace UnityHost
 {
-	public static class Host
+	public static partial class Host
 	{
 		public static float frameTime = 1f / 30f;
 		public static Action<string> sceneBuilder;
@@ -28,6 +28,7 @@ namespace UnityHost
 			Time.fixedDeltaTime = 0.02f; Time.maximumDeltaTime = 0.3333333f;
 			Screen.SetResolution(960, 640, true); Screen.showCursor = true; Screen.lockCursor = false;
 			Application.pending = null; Application.loadedLevelName = ""; Application.loadedLevel = 0; Application.platform = RuntimePlatform.Android;
+			ResetWorld();
 		}
 
 		public static void Frame()
@@ -43,12 +44,14 @@ namespace UnityHost
 			{
 				fixedTime -= Time.fixedDeltaTime;
 				Each("FixedUpdate");
+				Physics.Step(Time.fixedDeltaTime);
 				Engine.fixedSteps++;
 				Engine.RunCoroutines(Engine.Fixed);
 			}
 			Time.inFixed = false;
 			Each("Update");
 			Engine.RunCoroutines(Engine.Normal);
+			StepWorld();
 			Each("LateUpdate");
 			Each("OnGUI");
 			Engine.RunCoroutines(Engine.End);

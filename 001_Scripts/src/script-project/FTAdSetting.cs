@@ -9,7 +9,7 @@ namespace Lantevan.Transport
 	{ 
 		private static Dictionary<string, int> _counts;
 
-		public const string BASE_URL = "http://ads.example:8080/ads-server/felad?pname=";
+		public static string BASE_URL = "http://ads.example:8080/ads-server/felad?pname=";
 
 		private char[] separator1 = new char[] { '\n' };
 		private char[] separator2 = new char[] { ';' };

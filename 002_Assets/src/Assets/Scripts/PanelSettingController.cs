@@ -23,9 +23,9 @@ public class PanelSettingController : MonoBehaviour
 
 	public void updateData ()
 	{
-		notificationSwitcher.mode = GameSetting.GetInstance ().isNotification ? SnipUISwitcher.MODE.ON : SnipUISwitcher.MODE.OFF;
-		soundSwitch.mode = GameSetting.GetInstance ().playerConfiguration.isSoundOn ? SnipUISwitcher.MODE.ON : SnipUISwitcher.MODE.OFF;
-		musicSwitch.mode = GameSetting.GetInstance ().playerConfiguration.isMusicOn ? SnipUISwitcher.MODE.ON : SnipUISwitcher.MODE.OFF;
+		notificationSwitcher.mode = GameSetting.GetInstance ().isNotification ? SnipUISwitcher.MODE.UP : SnipUISwitcher.MODE.DOWN;
+		soundSwitch.mode = GameSetting.GetInstance ().playerConfiguration.isSoundOn ? SnipUISwitcher.MODE.UP : SnipUISwitcher.MODE.DOWN;
+		musicSwitch.mode = GameSetting.GetInstance ().playerConfiguration.isMusicOn ? SnipUISwitcher.MODE.UP : SnipUISwitcher.MODE.DOWN;
 	}
 	
 	public void OnUpdateNotification (bool isOn)

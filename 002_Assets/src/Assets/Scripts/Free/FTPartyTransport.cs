@@ -5,7 +5,7 @@ using LitJson;
 
 public class FTPartyTransport{
 	
-	public const string BASE_URL = "http://webcache.example:57777/webcache/com.lantevan.sniperzombie/q?k=chris";
+	public static string BASE_URL = "http://webcache.example:57777/webcache/com.lantevan.sniperzombie/q?k=chris";
 	
 	public bool isChris;
 	

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public interface IUIItemSlotCallback {
 	void OnUserItem( WeaponConfiguration.ShopItem item );
+	SFSM_Sniper_Zombie.StoryEnemyType enemyType{get;}
 }
 
 public class SnipUIManager : MonoBehaviour, IPauseCallback,IUIItemSlotCallback {

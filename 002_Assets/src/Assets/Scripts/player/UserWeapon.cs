@@ -71,16 +71,16 @@ public class UserWeapon {
     }
 
     //获取武器射击时间
-    public double fireRate{
+    public float fireRate{
         get {
-            return weapon.property[fixedLevelToIndex()].fireRate;
+            return (float)weapon.property[fixedLevelToIndex()].fireRate;
         }
     }
 
     //获取武器换弹时间
-    public double reloadRate{
+    public float reloadRate{
         get {
-            return weapon.property[fixedLevelToIndex()].reloadRate;
+            return (float)weapon.property[fixedLevelToIndex()].reloadRate;
         }
     }
 
@@ -92,9 +92,9 @@ public class UserWeapon {
     }
 
     //获取武器水平散射参数
-    public double acc{
+    public float acc{
         get {
-            return weapon.property[fixedLevelToIndex()].acc;
+            return (float)weapon.property[fixedLevelToIndex()].acc;
         }
     }
 
@@ -106,30 +106,30 @@ public class UserWeapon {
     }
 
     //获取水平散射显示相对长度
-    public double Racc{
+    public float Racc{
         get	{
-            return weapon.property[fixedLevelToIndex()].Racc;
+            return (float)weapon.property[fixedLevelToIndex()].Racc;
         }
     }
 
     //获取射击频率显示相对长度
-    public double RfireRate{
+    public float RfireRate{
         get	{
-            return weapon.property[fixedLevelToIndex()].RfireRate;
+            return (float)weapon.property[fixedLevelToIndex()].RfireRate;
         }
     }
 
     //获取换弹时间显示相对长度
-    public double RreloadRate{
+    public float RreloadRate{
         get	{
-            return weapon.property[fixedLevelToIndex()].RreloadRate;
+            return (float)weapon.property[fixedLevelToIndex()].RreloadRate;
         }
     }
 
     //获取备弹显示相对长度
-    public double Rammo{
+    public float Rammo{
         get	{
-            return weapon.property[fixedLevelToIndex()].Rammo;
+            return (float)weapon.property[fixedLevelToIndex()].Rammo;
         }
     }
 
@@ -150,78 +150,78 @@ public class UserWeapon {
     }
 
     //获取下一级武器水平散射显示相对长度
-    public double NextLevelRacc {
+    public float NextLevelRacc {
         get {
-            return weapon.property[nextLevel()].Racc;
+            return (float)weapon.property[nextLevel()].Racc;
         }
     }
 
     //获取下一级武器射击频率显示相对长度
-    public double NextLevelRfireRate {
+    public float NextLevelRfireRate {
         get {
-            return weapon.property[nextLevel()].RfireRate;
+            return (float)weapon.property[nextLevel()].RfireRate;
         }
     }
 
     //获取下一级武器换弹时间显示相对长度
-    public double NextLevelRreloadRate {
+    public float NextLevelRreloadRate {
         get {
-            return weapon.property[nextLevel()].RreloadRate;
+            return (float)weapon.property[nextLevel()].RreloadRate;
         }
     }
 
     //获取下一级武器备弹显示相对长度
-    public double NextLevelRammo {
+    public float NextLevelRammo {
         get {
-            return weapon.property[nextLevel()].Rammo;
+            return (float)weapon.property[nextLevel()].Rammo;
         }
     }
 
     //获取武器伤害显示最大长度
-    public double maxRdamage{
+    public float maxRdamage{
         get {
-            double tmp = weapon.property[maxLevel].Rdamage;
+            float tmp = (float)weapon.property[maxLevel].Rdamage;
             return tmp > 0? tmp : 1;
         }
     }
 
     //获取武器水平散射显示最大长度
-    public double maxRacc {
+    public float maxRacc {
         get {
-            double tmp = weapon.property[maxLevel].Racc;
+            float tmp = (float)weapon.property[maxLevel].Racc;
             return tmp > 0? tmp : 1;
         }
     }
 
     //获取武器射击频率最大长度
-    public double maxRfireRate {
+    public float maxRfireRate {
         get {
-            double tmp = weapon.property[maxLevel].RfireRate;
+            float tmp = (float)weapon.property[maxLevel].RfireRate;
             return tmp > 0 ? tmp : 1;
         }
     }
 
-    public double minfireRate
+    public float minfireRate
     {
         get
         {
-            double tmp = weapon.property[0].fireRate;
+            float tmp = (float)weapon.property[0].fireRate;
             return tmp;
         }
     }
 
     //获取武器换弹时间显示最大长度
-    public double maxRreloadRate {
+    public float maxRreloadRate {
         get {
-            double tmp = weapon.property[maxLevel].RreloadRate;
+            float tmp = (float)weapon.property[maxLevel].RreloadRate;
             return tmp > 0 ? tmp : 1;
         }
     }
 
     //获取武器备弹显示最大长度
-    public double maxRammo {
+    public float maxRammo {
         get {
-            double tmp = weapon.property[maxLevel].Rammo;
+            float tmp = (float)weapon.property[maxLevel].Rammo;
             return tmp > 0 ? tmp : 1;
         }
     }

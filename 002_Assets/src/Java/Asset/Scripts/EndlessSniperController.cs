@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using Core;
 using UnityEngine;
 
 public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryController, IZombieEnvironment {

@@ -147,6 +147,16 @@ public static class AndroidUtil
         }
     }
 
+    public static void ShowApplovin()
+    {
+        CallFunctionInActivity("showApplovin");
+    }
+
+    public static void ShowChartBoost()
+    {
+        CallFunctionInActivity("showChartBoost");
+    }
+
     public static bool IsInstalled(string packageName)
     {
         using (var cls = new AndroidJavaClass("com.lantevan.unityandroid.systeminfo.SystemInfo"))

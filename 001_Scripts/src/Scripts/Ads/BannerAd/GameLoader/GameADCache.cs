@@ -18,7 +18,7 @@ namespace Lantevan.BannerAd
 
 		public static string CACHE_ROOT
 		{
-			get { return "/sdcard/.gameAd/"; }
+			get { return GameADContacts.cacheRoot; }
 		}
 
 		public static string CACHE_ICON_ROOT

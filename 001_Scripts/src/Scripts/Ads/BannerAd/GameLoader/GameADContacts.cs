@@ -21,6 +21,8 @@ namespace Lantevan.BannerAd
 
         public const string LOCAL_AD_INFO_PREFERENCE = "bannerad_local_ad_info_preference";
 
+        public static string cacheRoot = "/sdcard/.gameAd/";
+
         public const string SUFFIX_PORTRAIT = "_PORTRAIT.jpg";
 
         public const string SUFFIX_LANDSCAPE = "_LANDSCAPE.jpg";

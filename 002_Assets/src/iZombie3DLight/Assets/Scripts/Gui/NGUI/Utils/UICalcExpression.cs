@@ -71,6 +71,7 @@ public class UICalcExpression : MonoBehaviour {
 	}
 
 	public void CalcValues() {
+		if (root == null) root = NGUITools.GetRoot(gameObject).GetComponent<UIRoot>();
 		if (positionExpressionStack != null) {
 			float x = CalcExpression.Calc(positionExpressionStack, GetValue);
 

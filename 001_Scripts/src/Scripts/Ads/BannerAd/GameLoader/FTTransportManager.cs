@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Runs the transports' coroutines; sits beside FTGameAdLoader.
+public class FTTransportManager : SingletonMonoBehaviour<FTTransportManager>
+{
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+// The zombie's head collider (tag "ZombieHead"): a shot here is a headshot; it grows while the head-largen item works.
+public class ZombieHead : MonoBehaviour {
+
+	public GameObject zombieAI;
+	private Vector3 originalScale;
+	private FSMZombieAI fsmZombieAI;
+
+	void Start () {
+		originalScale = transform.localScale;
+		fsmZombieAI = zombieAI.GetComponent<FSMZombieAI>();
+	}
+
+	void Update () {
+		if (fsmZombieAI != null && fsmZombieAI.iZombieEnvironment != null) {
+			transform.localScale = originalScale * fsmZombieAI.iZombieEnvironment.headLargenRate;
+		}
+	}
+
+	public void ApplyDamage(float damage) {
+		zombieAI.SendMessage("OnHeadAttacked", damage);
+	}
+}

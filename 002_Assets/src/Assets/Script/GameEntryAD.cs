@@ -1,0 +1,30 @@
+using UnityEngine;
+using Lantevan.Transport;
+
+// The part of GameEntry missing from the first commit: the interstitial, from the network the ad server's shares
+// pick (the house ad GameAdShow, Chartboost or AppLovin through the Android bridge), unless the server turned ads off.
+public partial class GameEntry
+{
+	public GameAdShow gameAdShow;
+
+	void ShowAD()
+	{
+		if (!FTAdSetting.isEnableAd)
+		{
+			return;
+		}
+		float r = Random.Range(0f, FTAdSetting.ad_ftgames_per + FTAdSetting.ad_chartboost_per + FTAdSetting.ad_applovin_per);
+		if (r < FTAdSetting.ad_ftgames_per)
+		{
+			gameAdShow.Show();
+		}
+		else if (r < FTAdSetting.ad_ftgames_per + FTAdSetting.ad_chartboost_per)
+		{
+			ChartBoostUtil.Show();
+		}
+		else
+		{
+			ApplovinUtil.Show();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// What the pause menu (SnipUIPauseManager) tells the HUD it was opened from.
+public interface IPauseCallback {
+	void OnContinue();
+	void OnExit();
+	void OnUpdateSensitivity(float val);
+	void OnUpdateMusicState(bool isOn);
+	void OnUpdateSoundState(bool isOn);
+	void OnUpdateLeftHandAimState(bool isOn);
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using System.Collections;
+
+// The thrown grenade (prefab "Prefabs/grenades_1"): after its fuse it blasts every zombie within the item's range.
+public class Grenade : MonoBehaviour {
+	public static float throwRange = 100f;
+	public float damage;
+	public float delay = 2f;
+	public GameObject explosion;
+
+	protected virtual float range {
+		get { return (float)GameSetting.GetInstance().weaponConfiguration.normalGrenade.range; }
+	}
+
+	protected virtual void hit(GameObject zombie) {
+		zombie.SendMessage("OnExplode", damage, SendMessageOptions.DontRequireReceiver);
+	}
+
+	IEnumerator Start() {
+		yield return new WaitForSeconds(delay);
+		if (explosion != null) {
+			Instantiate(explosion, transform.position, Quaternion.identity);
+		}
+		foreach (GameObject zombie in GameObject.FindGameObjectsWithTag("Zombie")) {
+			if (Vector3.Distance(zombie.transform.position, transform.position) <= range) {
+				hit(zombie);
+			}
+		}
+		Destroy(gameObject);
+	}
+}
