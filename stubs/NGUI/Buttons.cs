@@ -125,10 +125,19 @@ public class UISlider : MonoBehaviour
 		if (mSize == Vector3.zero) mSize = foreground.localScale;
 		float px = root.activeHeight / (float)Screen.height;
 		Vector3 m = Input.mousePosition;
-		Vector3 cursor = new Vector3((m.x - Screen.width * 0.5f) * px, (m.y - Screen.height * 0.5f) * px, 0f);
+		Vector3 cursor = new Vector3(m.x * px, (m.y - Screen.height * 0.5f) * px, 0f);
 		Transform p = foreground.parent;
 		Vector3 a = root.GetFixedPosition(foreground.position);
 		Vector3 b = root.GetFixedPosition((p != null) ? p.TransformPoint(foreground.localPosition + mSize) : mSize);
 		Set((direction == Direction.Horizontal) ? (cursor.x - a.x) / (b.x - a.x) : (cursor.y - a.y) / (b.y - a.y), false);
 	}
+}
+
+// NGUI's UIButtonActivate: a scene's button that shows its target (the map's settings popup).
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick () { if (target != null) target.SetActive(state); }
 }

@@ -213,9 +213,8 @@ namespace UnityEngine
 			Application.loadedLevel = index;
 			Time.levelStart = Time.m_Time;
 			Host.loadedLevels.Add(name);
-			MonoBehaviour[] survivors = behaviours.ToArray();
 			if (Host.sceneBuilder != null) Host.sceneBuilder(name);
-			foreach (MonoBehaviour b in survivors)
+			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (!b.destroyed && b.m_GameObject.activeInHierarchy) Call(b, "OnLevelWasLoaded", index, true);
 		}
 	}

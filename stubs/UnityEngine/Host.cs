@@ -21,7 +21,7 @@ namespace UnityHost
 		{
 			foreach (GameObject go in Engine.objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			Engine.objects.Clear(); Engine.behaviours.Clear(); Engine.coroutines.Clear(); Engine.destroys.Clear();
-			PlayerPrefs.DeleteAll(); Input.Reset(); AndroidJavaObject.Reset();
+			PlayerPrefs.DeleteAll(); Input.Reset(); AndroidJavaObject.Reset(); GUIHost.Reset();
 			assets.Clear(); levelNames.Clear(); loadedLevels.Clear(); openedUrls.Clear(); androidCalls.Clear(); errors.Clear();
 			quit = false; sceneBuilder = null; frameTime = 1f / 30f; fixedTime = 0;
 			Time.m_Time = Time.m_Real = Time.levelStart = 0; Time.m_DeltaTime = 0f; Time.timeScale = 1f; Time.frameCount = 0;

@@ -28,7 +28,7 @@ namespace UnityEngine
 		internal void Move(float dt)
 		{
 			if (!enabled) { hasPath = false; return; }
-			if (!hasPath) return;
+			if (!hasPath || speed <= 0f) return;
 			Vector3 p = transform.position, to = new Vector3(m_Destination.x, p.y, m_Destination.z) - p;
 			float left = to.magnitude;
 			if (left <= 0.0001f) { hasPath = false; return; }

@@ -106,6 +106,7 @@ public partial class GameEntry : MonoBehaviour
         {
             needShowAd = true;
             fromFirstLoadObject.SetActive(true);
+            StartCoroutine(loadServerSettings());
         }
         else
         {
@@ -810,7 +811,7 @@ public partial class GameEntry : MonoBehaviour
             return;
         }
 
-        Application.OpenURL("market://details?id=com.example.zombiegame");
+        Application.OpenURL("market://details?id=com.lantevan.sniperzombie");
 
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using Lantevan.Transport;
 
 // The part of GameEntry missing from the first commit: the interstitial, from the network the ad server's shares
@@ -25,6 +26,19 @@ public partial class GameEntry
 		else
 		{
 			ApplovinUtil.Show();
+		}
+	}
+
+	// The ad settings and the Christmas flag from their servers, once a session; the flag shows the Christmas objects.
+	IEnumerator loadServerSettings()
+	{
+		StartCoroutine(new FTAdSettingTransport().LoadCoroutine());
+		FTPartyTransport party = new FTPartyTransport();
+		yield return StartCoroutine(party.LoadCoroutine());
+		if (party.hasReadData)
+		{
+			GameSetting.GetInstance().isChris = party.isChris;
+			updateData();
 		}
 	}
 }

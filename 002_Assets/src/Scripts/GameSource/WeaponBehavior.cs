@@ -134,6 +134,7 @@ public class WeaponBehavior : MonoBehaviour
 			playerPropsManager.audioSource.PlayOneShot(fireSnd, 0.9f);
 		playerPropsManager.snipUIManager.crossHairManager.StartFire(semiAuto);
 		StartCoroutine(startTryingFire());
+		StartCoroutine(fireCadence());
 		iTween.RotateTo(Camera.main.gameObject, iTween.Hash("rotation", new Vector3(-3f, Random.Range(-1f, 1f), 0f), "islocal", true, "time", 0.1f, "easetype", iTween.EaseType.easeOutQuint));
 	}
 
@@ -141,20 +142,21 @@ public class WeaponBehavior : MonoBehaviour
 	IEnumerator startTryingFire()
 	{
 		Vector3 direction = Camera.main.transform.forward;
-		float timeAlreadyPass = 0f;
 		for (float time = 0.1f; time < 1f; time += 0.2f) {
 			Vector3 v = direction * bulletSpeed;
 			float range = new Vector3(v.x * time, v.y * time + 5f * time * time, v.z * time).magnitude;
 			RaycastHit hit;
 			if (Physics.Raycast(Camera.main.transform.position, direction, out hit, range, bulletMask)) {
 				HitObject(hit);
-				break;
+				yield break;
 			}
-			timeAlreadyPass += 0.2f;
 			yield return new WaitForSeconds(0.2f);
 		}
-		if (timeAlreadyPass < fireRate)
-			yield return new WaitForSeconds(fireRate - timeAlreadyPass);
+	}
+
+	IEnumerator fireCadence()
+	{
+		yield return new WaitForSeconds(fireRate);
 		shooting = false;
 		if (bulletsLeft <= 0) reload();
 	}

@@ -215,7 +215,7 @@ public class EndlessSniperWeaponBehavior : MonoBehaviour
 	
 	public void saveWeaponAmmo(){
 		UserWeapon userWeapon = GameSetting.GetInstance ().weaponWithName (gameObject.name);
-		if (userWeapon != null) {
+		if (userWeapon != null && !hasGoldenClip) {
 			userWeapon.restAmmo = this.bulletsLeft + this.ammo;
 		}
 		
@@ -270,7 +270,7 @@ public class EndlessSniperWeaponBehavior : MonoBehaviour
 		shooting = true;
 		bulletsLeft--;	
 		
-		userWeapon.restAmmo--;
+		if (!hasGoldenClip) userWeapon.restAmmo--;
 		endlessSniperController.OnUpdateAmmo (this.bulletsLeft, this.ammo, false, hasGoldenClip);
 		
 		AudioSource weaponFxNew = endlessSniperController.audioSource;

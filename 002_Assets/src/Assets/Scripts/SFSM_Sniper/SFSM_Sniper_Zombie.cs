@@ -47,6 +47,7 @@ public class SFSM_Sniper_Zombie : MonoBehaviour
 		mission = LevelController.nextMission;
 		playerPropsManager = GameObject.Find("!!!FPS Player Main").GetComponent<PlayerPropsManager>();
 		ui.setStoryType(storyType, storyEnemyType);
+		ui.updateData();
 		if (newZombieTypes != null && newZombieTypes.Length > 0)
 			ui.ShowNewZombieTypeController(newZombieTypes);
 		else

@@ -1,12 +1,12 @@
 using UnityEngine;
 using System.Collections;
 
-// The thrown grenade (prefab "Prefabs/grenades_1"): after its fuse it blasts every zombie within the item's range.
+// The thrown grenade (prefab "Prefabs/grenades_1"): after its fuse it shakes the camera and blasts every zombie
+// within the item's range.
 public class Grenade : MonoBehaviour {
 	public static float throwRange = 100f;
 	public float damage;
 	public float delay = 2f;
-	public GameObject explosion;
 
 	protected virtual float range {
 		get { return (float)GameSetting.GetInstance().weaponConfiguration.normalGrenade.range; }
@@ -18,9 +18,7 @@ public class Grenade : MonoBehaviour {
 
 	IEnumerator Start() {
 		yield return new WaitForSeconds(delay);
-		if (explosion != null) {
-			Instantiate(explosion, transform.position, Quaternion.identity);
-		}
+		Camera.main.SendMessage("grenadeBoom", SendMessageOptions.DontRequireReceiver);
 		foreach (GameObject zombie in GameObject.FindGameObjectsWithTag("Zombie")) {
 			if (Vector3.Distance(zombie.transform.position, transform.position) <= range) {
 				hit(zombie);

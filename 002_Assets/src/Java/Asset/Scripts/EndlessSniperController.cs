@@ -171,6 +171,7 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
     }
 
 	void Update(){
+		headLargenRate = Mathf.MoveTowards(headLargenRate, isHeadLarge ? 1.7f : 1f, Time.deltaTime);
 	}
 	
 	
@@ -436,6 +437,9 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
         }
     }
     public void throwSelfDestructTarget()
+    {
+    }
+    public void throwZombieAttracTarget()
     {
     }
     IEnumerator recoverZombieMotionSpeed()

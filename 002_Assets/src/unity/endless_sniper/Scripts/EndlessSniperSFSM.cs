@@ -371,10 +371,10 @@ public class EndlessSniperSFSM : MonoBehaviour
         totalShotsNum++;
     }
     
-    public void addCash(int cash)
+    public void addCash(float cash)
     {
-        cashRewards += cash;
-        GameSetting.GetInstance().addCash(cash);
+        cashRewards += (int)cash;
+        GameSetting.GetInstance().addCash((int)cash);
     }
 
     public void OnMissionFailed()

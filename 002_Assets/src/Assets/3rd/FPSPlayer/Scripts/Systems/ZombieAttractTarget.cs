@@ -8,7 +8,7 @@ public class ZombieAttractTarget : MonoBehaviour {
 	public float hp;
 	private bool dead;
 
-	void Start () {
+	void Awake () {
 		if (hp <= 0) {
 			hp = GameSetting.GetInstance().weaponConfiguration.zombieAttractTarget.hp;
 		}

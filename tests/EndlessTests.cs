@@ -1,0 +1,865 @@
+// Issue 8, the endless sniper mode: the map's panel, the "endless_sniper" scene (the player "EndlessSniperController"
+// with its camera and rifles, "Story" with its zombie generators, the HUD "EndlessSniperUIManager" with the scope,
+// reload and out-of-view helpers, the zombie prefabs under Resources/Zombies) and the "endlessSniperScore" scene, built
+// as the scenes and prefabs hold them and driven by frames, NGUI messages, touches and keys.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityHost;
+using Xunit;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+public class EndlessTests
+{
+	static GameSetting gs { get { return GameSetting.GetInstance(); } }
+	static PlayerConfiguration pc { get { return gs.playerConfiguration; } }
+	static WeaponConfiguration cfg { get { return gs.weaponConfiguration; } }
+
+	EndlessSniperController player;
+	EndlessSniperUIManager ui;
+	EndlessSniperSFSM story;
+	EndlessScoreViewController score;
+	Camera cam, uiCam;
+	GameObject fireBtn, zoom;
+	Vector3[] spots = { new Vector3(0, 0, 25) };
+
+	static void Reload() { typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
+
+	// A saved player past both tutorials with exp experience and cash, normal grenades equipped and the rifles owned (ammo
+	// rounds each, the Sniper chosen); zombies of the given hp and attack under every name the waves draw.
+	void Player(int exp = 600, int cash = 1000, int ammo = 20, float hp = 100, float attack = 10, params string[] owned)
+	{
+		Host.Reset();
+		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
+		LevelController.nextMission = null;
+		Reload();
+		pc.tutorialsState = 49;
+		pc.isNotNewToScopeMode = true;
+		pc.experience = exp;
+		pc.resource = new Resource(0, cash);
+		pc.grenade.itemId = cfg.normalGrenade.id;
+		foreach (string w in owned) gs.addPackItem(new UserPack.PackItem(gs.weaponWithName(w).id, ammo, 0));
+		pc.endlessSniperWeaponIndex = 1;
+		gs.save();
+		Reload();
+		Host.errors.Clear(); // a first start logs "RESET" as an error
+		Random.seed = 7;
+		Host.sceneBuilder = level => { if (level == "endless_sniper") Endless(); if (level == "endlessSniperScore") Score(); };
+		foreach (string loop in new[] { "idle", "walk" }) Host.RegisterClip(loop, 1f).wrapMode = WrapMode.Loop;
+		Host.RegisterClip("die", 0.5f);
+		Host.RegisterClip("hit", 0.3f);
+		Host.RegisterClip("attack", 1f, (0.5f, "attackTarget"));
+		foreach (string[] kind in new[] { Const.t1, Const.t2, Const.t3, Const.t4 })
+			foreach (string name in kind) Host.RegisterAsset("Zombies/" + name, Zombie(name, hp, attack));
+	}
+
+	static GameObject Go(string name, Transform parent = null, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent;
+		if (tag != null) go.tag = tag;
+		return go;
+	}
+	static T Add<T>(string name, Transform parent) where T : Component { return Go(name, parent).AddComponent<T>(); }
+	static GameObject Button(string name, Transform parent, GameObject target, string function)
+	{
+		UIButtonMessage b = Add<UIButtonMessage>(name, parent);
+		b.target = target;
+		b.functionName = function;
+		return b.gameObject;
+	}
+	// The widgets, objects and holders an inspector gives c, each a child of the same name.
+	static void Fill(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields())
+		{
+			if (f.GetValue(c) != null) continue;
+			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
+			else if (f.FieldType == typeof(Transform)) f.SetValue(c, Go(f.Name, c.transform).transform);
+			else if (f.FieldType == typeof(UILabel) || f.FieldType == typeof(UISprite) || f.FieldType == typeof(UISlider)) f.SetValue(c, Go(f.Name, c.transform).AddComponent(f.FieldType));
+		}
+	}
+	static void Click(GameObject button) { button.SendMessage("OnClick"); }
+	static void RunUntil(Func<bool> done, float most = 60f)
+	{
+		for (float end = Time.time + most; !done(); Host.Frame()) Assert.True(Time.time < end, "timed out");
+	}
+	// The zombies of a wave once all n are out and awake.
+	static FSMZombieAI[] Wave(int n)
+	{
+		RunUntil(() => Live().Length == n);
+		Host.Frame();
+		return Live();
+	}
+	static FSMZombieAI[] Live() { return Array.FindAll(Array.ConvertAll(GameObject.FindGameObjectsWithTag("Zombie"), z => z.GetComponent<FSMZombieAI>()), z => z.isLive); }
+	static void Hit(FSMZombieAI z, string part, float damage) { z.transform.Find(part).gameObject.SendMessage("ApplyDamage", damage); }
+	static string[] Words() { return Array.ConvertAll(Object.FindObjectsOfType(typeof(MissionWarningWord)), w => ((MissionWarningWord)w).label.text); }
+	static void Key(KeyCode key) { Host.SetKey(key, true); Host.Frame(); Host.SetKey(key, false); Host.Frame(); }
+	// A finger put down at from, moved to to and held there for frames frames, then lifted.
+	static void Drag(int finger, Vector2 from, Vector2 to, int frames)
+	{
+		Host.SetTouches(new Touch { fingerId = finger, position = from });
+		Host.Frame();
+		Host.SetTouches(new Touch { fingerId = finger, position = to });
+		Host.RunFrames(frames);
+		Host.SetTouches();
+		Host.Frame();
+	}
+	// The HUD's button of that name; a shot and the rifle's time to the next; the ammo as shown.
+	static GameObject Btn(string name) { return GameObject.Find(name); }
+	void Fire() { Click(fireBtn); Host.RunSeconds(1.25f); }
+	string Ammo() { return ui.ammoLabel.text + ui.ammo2Label.text; }
+
+	// A zombie prefab as Resources/Zombies/<name> holds it: the AI and its animation on the root (tag "Zombie"), a head
+	// and a body collider on the zombie layer; a shambler (speed 0: it walks at 0.1 to 0.5 m/s).
+	static GameObject Zombie(string name, float hp, float attack)
+	{
+		GameObject z = Host.Prefab(name);
+		z.tag = "Zombie";
+		FSMZombieAI ai = z.AddComponent<FSMZombieAI>();
+		ai.hp = hp;
+		ai.attackPoint = attack;
+		ai.speed = 0;
+		ai.exp = 5;
+		ai.gold = 10;
+		ai.attackPrepareTime = ai.attackReloadTime = 0.2f;
+		ai.mRenderers = new Renderer[0];
+		z.AddComponent<Animation>();
+		GameObject head = Go("head", z.transform, "ZombieHead"), body = Go("body", z.transform, "ZombieBody");
+		head.layer = body.layer = 21;
+		head.transform.localPosition = new Vector3(0, 1.7f, 0);
+		head.AddComponent<SphereCollider>().radius = 0.2f;
+		head.AddComponent<ZombieHead>().zombieAI = z;
+		body.transform.localPosition = new Vector3(0, 1f, 0);
+		body.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.4f);
+		body.AddComponent<ZombieBody>().zombieAI = z;
+		return z;
+	}
+
+	// The map: GameEntry with the panel's prefab and where it opens (its Start, which lays out the whole map, is not run
+	// here); returns the map's endless button.
+	static GameObject Map()
+	{
+		GameObject map = Go("GameEntry");
+		GameEntry entry = map.AddComponent<GameEntry>();
+		entry.enabled = false;
+		entry.missionInfoParent = Go("missionInfoParent").transform;
+		entry.topBarLogic = Add<TopBarLogic>("TopBar", null);
+		Fill(entry.topBarLogic);
+		GameObject p = entry.endlessSniperMissionGameObject = Host.Prefab("EndlessSniperMission");
+		EndlessSniperMissionViewController v = p.AddComponent<EndlessSniperMissionViewController>();
+		v.rewards = new EndlessSniperMissionWaveRewardViewController[3];
+		for (int i = 0; i < 3; i++) Fill(v.rewards[i] = Add<EndlessSniperMissionWaveRewardViewController>("reward" + i, p.transform));
+		v.ws1 = Add<UIWeaponStarController>("ws1", p.transform);
+		v.ws2 = Add<UIWeaponStarController>("ws2", p.transform);
+		foreach (UIWeaponStarController ws in new[] { v.ws1, v.ws2 })
+		{
+			ws.stars = new UISprite[5];
+			for (int i = 0; i < 5; i++) ws.stars[i] = Add<UISprite>("star" + i, ws.transform);
+		}
+		Fill(v);
+		v.helper.SetActive(false);
+		Button("sniper", p.transform, p, "OnSelectSniper");
+		Button("svd", p.transform, p, "OnSelectSVD");
+		Button("close", p.transform, p, "OnClose");
+		Button("leftInfo", v.leftWeaponInfoSprite.transform, p, "OnLeftWeaponInfo");
+		v.startBtn.AddComponent<UIButtonMessage>().functionName = "OnStart";
+		v.startBtn.GetComponent<UIButtonMessage>().target = p;
+		return Button("endless", null, map, "OnEndlessSniper");
+	}
+	static EndlessSniperMissionViewController Panel() { return (EndlessSniperMissionViewController)Object.FindObjectOfType(typeof(EndlessSniperMissionViewController)); }
+
+	// The "endless_sniper" scene; a generator stands at each of spots, facing the player.
+	void Endless()
+	{
+		GameObject me = Go("EndlessSniperController", null, "Player"), hud = Go("EndlessSniperUIManager"), storyGo = Go("Story");
+		me.SetActive(false);
+		hud.SetActive(false);
+		storyGo.SetActive(false);
+		me.transform.position = new Vector3(0, 1.7f, 0);
+		me.AddComponent<AudioSource>();
+		player = me.AddComponent<EndlessSniperController>();
+		EndlessSniperCameraController look = me.AddComponent<EndlessSniperCameraController>();
+		cam = Add<Camera>("Main Camera", me.transform);
+		cam.tag = "MainCamera";
+		cam.transform.localPosition = Vector3.zero;
+		player.endlessSniperCameraKickBack = cam.gameObject.AddComponent<EndlessSniperCameraKickBack>();
+		player.nonScopeFV = 60;
+		player.fadeTime = 0.5f;
+		player.musicSource = player.missionEffectSource = Add<AudioSource>("music", me.transform);
+		player.headShootSource = Add<AudioSource>("headshot", me.transform);
+		player.heartSource = Add<AudioSource>("heart", me.transform);
+		player.heartSource.clip = Host.Sound("heartbeat", 1f);
+		player.heartSource.playOnAwake = false;
+		player.scenMusic = new[] { Host.Sound("battle", 60f) };
+		player.painLittle = Host.Sound("painLittle", 0.5f);
+		player.painBig = Host.Sound("painBig", 0.5f);
+		player.die = Host.Sound("die", 1f);
+		player.levelLoadFadeObj = Host.Prefab("LevelLoadFade");
+		player.levelLoadFadeObj.AddComponent<LevelLoadFade>();
+		Transform rifles = Go("FPS Weapons", cam.transform).transform;
+		player.endlessSniperWeaponBehaviors = new[] { Rifle("Sniper", rifles), Rifle("SVD", rifles) };
+
+		ui = player.endlessSniperUIManager = hud.AddComponent<EndlessSniperUIManager>();
+		ui.endlessSniperController = player;
+		ui.itemMessageReciever = me;
+		uiCam = Add<Camera>("UI Camera", hud.transform);
+		uiCam.gameObject.AddComponent<UICamera>();
+		uiCam.gameObject.layer = 8;
+		uiCam.orthographic = true;
+		uiCam.orthographicSize = 1;
+		uiCam.transform.position = new Vector3(0, 100, 0);
+		look.ignoreCamera = uiCam;
+		// the scope: its reticle, the fire button (lower right) and the zoom slider
+		ui.endlessSniper = Go("endlessSniper", uiCam.transform);
+		Add<UISprite>("reticle", ui.endlessSniper.transform);
+		fireBtn = Button("fire", ui.endlessSniper.transform, hud, "OnStartFire");
+		fireBtn.layer = 8;
+		fireBtn.transform.localPosition = new Vector3(1f, -0.5f, 1f);
+		fireBtn.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.1f);
+		UISlider slider = Add<UISlider>("zoom", ui.endlessSniper.transform);
+		slider.sliderValue = 0;
+		slider.eventReceiver = hud;
+		slider.functionName = "OnUpdateFV";
+		zoom = slider.gameObject;
+		zoom.AddComponent<BoxCollider>();
+		ui.muzzleFlashSniper = Add<MeshRenderer>("flashSniper", hud.transform);
+		ui.muzzleFlashSVD = Add<MeshRenderer>("flashSVD", hud.transform);
+		ui.warningObject = Host.Prefab("warning");
+		Fill(ui.warningObject.AddComponent<MissionWarningWord>());
+		ui.flyingDamage = Host.Prefab("damage");
+		Fill(ui.flyingDamage.AddComponent<FlyingDamageViewController>());
+		ui.flyGoldOriginal = Host.Prefab("flyGold");
+		Fill(ui.flyGoldOriginal.AddComponent<FlyingGoldController>());
+		ui.bestWave = Host.Prefab("bestWave");
+		EndlessSniperBestWaveViewController best = ui.bestWave.AddComponent<EndlessSniperBestWaveViewController>();
+		best.originalItem = Item();
+		Fill(best);
+		best.itemParent.gameObject.AddComponent<UIGridMid>();
+		Button("close", ui.bestWave.transform, ui.bestWave, "OnClose");
+		GameObject pause = Host.Prefab("PauseUI");
+		SnipUIPauseManager pm = pause.AddComponent<SnipUIPauseManager>();
+		pm.sensitivitySlider = Add<UISlider>("sensitivity", pause.transform);
+		foreach (string sw in new[] { "musicSwitcher", "soundSwitcher", "leftAimSwitcher" })
+		{
+			SnipUISwitcher switcher = Add<SnipUISwitcher>(sw, pause.transform);
+			switcher.block = Go("block", switcher.transform).transform;
+			switcher.switcherBg = switcher.gameObject.AddComponent<UISwitcherBg>();
+			typeof(SnipUIPauseManager).GetField(sw).SetValue(pm, switcher);
+		}
+		Button("exit", pause.transform, pause, "OnExit");
+		Button("close", pause.transform, pause, "OnClose");
+		ui.pauseUI = pause.transform;
+		ui.hurtFadeController = hud.AddComponent<HurtFadeController>();
+		ui.hurtFadeController.hurtFadeSprites = new[] { Add<UISprite>("hurtFade", hud.transform) };
+		hud.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
+		Fill(hud.AddComponent<OutFovViewController>());
+		ui.hurtDirectorController = Add<HurtDirectorController>("hurtDirector", hud.transform);
+		ui.hurtDirectorController.sprite = ui.hurtDirectorController.gameObject.AddComponent<UISprite>();
+		ui.hurtDirectorController.upAlphaSpeed = 4;
+		ui.hurtDirectorController.downAlphaSpeed = -1;
+		ui.hurtDirectorController.maxAlpha = 1;
+		ui.headShotUIController = Add<HeadShotUIController>("headShot", hud.transform);
+		ui.headShotUIController.gold = ui.flyGoldOriginal;
+		Fill(ui.headShotUIController);
+		ui.endlessSniperReloadViewController = Add<EndlessSniperReloadViewController>("reload", hud.transform);
+		Fill(ui.endlessSniperReloadViewController);
+		ui.endlessSniperReloadViewController.g.AddComponent<UISprite>();
+		ui.endlessSniperReloadViewController.g.SetActive(false);
+		ui.endlessSniperReloadViewController.bg.SetActive(false);
+		ui.endlessSniperScopeViewController = Add<EndlessSniperScopeViewController>("scope", ui.endlessSniper.transform);
+		ui.endlessSniperScopeViewController.guns = new[] { Go("Sniper", ui.endlessSniperScopeViewController.transform), Go("SVD", ui.endlessSniperScopeViewController.transform) };
+		foreach (string b in new[] { "OnAim", "OnReload", "OnBuyAmmo", "OnPause" }) Button(b, uiCam.transform, hud, b);
+		ui.itemSlots = new SnipUIItemSlot[0];
+		ui.hideUIs = new GameObject[0];
+		Fill(ui);
+		ui.grenadeBtnObject.AddComponent<UIButtonMessage>();
+		ui.luckOfAmmoNotify.SetActive(false);
+		EndlessSnipUIAmmoShake shake = ui.ammoBg.gameObject.AddComponent<EndlessSnipUIAmmoShake>();
+		shake.widget = ui.ammoBg;
+		shake.endlessSniperUIManager = ui;
+
+		story = player.endlessSniperSFSM = storyGo.AddComponent<EndlessSniperSFSM>();
+		story.state = new EndlessSniperSFSM.State { deltaTime = 0.5, warningFrontWord = true };
+		foreach (Vector3 at in spots)
+		{
+			GameObject g = Go("Generator", storyGo.transform);
+			g.SetActive(false);
+			g.transform.position = at;
+			g.transform.rotation = Quaternion.LookRotation(-at);
+			g.AddComponent<EndlessSniperZombieGenerator>();
+			story.state.eventList.Add(g);
+		}
+		Add<EndlessSniperStoryController>("EndlessSniperStoryController", null).storyObject = storyGo;
+		me.SetActive(true);
+		hud.SetActive(true);
+	}
+
+	// A reward line of the best-wave and level-up popups.
+	static GameObject Item()
+	{
+		LevelupItemController item = Host.Prefab("item").AddComponent<LevelupItemController>();
+		Fill(item);
+		item.itemSprite.gameObject.AddComponent<ScaleToFitBound>();
+		return item.gameObject;
+	}
+
+	EndlessSniperWeaponBehavior Rifle(string name, Transform parent)
+	{
+		GameObject g = Go(name, parent);
+		g.SetActive(false);
+		EndlessSniperWeaponBehavior w = g.AddComponent<EndlessSniperWeaponBehavior>();
+		w.endlessSniperController = player;
+		w.bulletSpeed = 100;
+		w.bulletMask = 1 << 21;
+		w.minFV = 40;
+		w.maxFV = 10;
+		w.fireSnd = Host.Sound(name + "Fire", 0.5f);
+		w.noammoSnd = Host.Sound("noammo", 0.2f);
+		w.reloadSnd = Host.Sound("reload", 1f);
+		w.bigBloodObject = Host.Prefab("blood");
+		return w;
+	}
+
+	// The "endlessSniperScore" scene under its UIRoot: the counters first (the screen writes through them), the rank, the
+	// xp bar, the resource slots, the level-up popup and a full-screen tap that closes.
+	void Score()
+	{
+		UIRoot root = Go("UI Root").AddComponent<UIRoot>();
+		GameObject s = Go("Score", root.transform);
+		s.SetActive(false);
+		Func<string, UILabel> counter = name =>
+		{
+			UILabel l = Add<UILabel>(name, s.transform);
+			l.gameObject.AddComponent<WordCountAnimation>().duration = 0.5f;
+			l.GetComponent<WordCountAnimation>().audioSource = l.gameObject.AddComponent<AudioSource>();
+			l.gameObject.AddComponent<TweenAlpha>().enabled = false;
+			return l;
+		};
+		UILabel time = counter("time"), kills = counter("kills"), headshots = counter("headshots"), gold = counter("gold"), cash = counter("cash");
+		score = s.AddComponent<EndlessScoreViewController>();
+		score.root = root;
+		score.missionTime = time;
+		score.kills = kills;
+		score.headshots = headshots;
+		(score.goldSlot = Add<ScoreSlotItem>("goldSlot", s.transform)).label = gold;
+		(score.cashSlot = Add<ScoreSlotItem>("cashSlot", s.transform)).label = cash;
+		score.itemSlot = Add<ScoreSlotItem>("itemSlot", s.transform);
+		score.xpBar = Add<UISlider>("xp", s.transform);
+		score.xpBar.gameObject.AddComponent<SlideBarValueAnimation>();
+		score.slotGrid = Add<UIGrid>("slots", s.transform);
+		score.levelUpNotificationObject = Go("levelUp", s.transform);
+		score.levelUpNotificationObject.SetActive(false);
+		LevelupController up = score.levelUpNotificationObject.AddComponent<LevelupController>();
+		up.itemParent = Go("items", up.transform).transform;
+		up.originalItem = Item();
+		Button("ok", up.transform, up.gameObject, "OnClose");
+		score.gloveSignObject = Add<UISprite>("glove", s.transform).gameObject;
+		Fill(score);
+		score.rankGameObject.SetActive(false);
+		score.dividerObject.SetActive(false);
+		score.touchToContinueSprite.SetActive(false);
+		Button("tap", s.transform, s, "OnClose");
+		s.SetActive(true);
+	}
+	GameObject Tap() { return score.transform.Find("tap").gameObject; }
+
+	// Job 1
+	[Fact]
+	public void ThePanelTakesAnOwnedRifleAtLevelFourShowsTheRecordAndTheNextRewardsAndStartsTheMode()
+	{
+		Player(owned: "Sniper");
+		pc.endlessSniperWeaponIndex = 0;
+		pc.maxEndlessSniperWave = 7;
+		Click(Map());
+		EndlessSniperMissionViewController panel = Panel();
+		Assert.Equal("missionInfoParent", panel.transform.parent.name);
+		Assert.True(panel.startBtn.activeSelf);
+		Assert.False(panel.unlockLabel.gameObject.activeSelf);
+		Assert.Equal("7", panel.maxEndlessSniperWaveLabel.text);
+		string[] shown = Array.ConvertAll(panel.rewards, r => r.waveLabel.text + ":" + r.cashLabel.text + "/" + r.goldLabel.text + "/" + r.expLabel.text);
+		Assert.Equal(new[] { "10:1000/2/10", "15:2500/3/15", "20:4000/4/20" }, shown);
+		Assert.Equal(Color.white, panel.sniperSprite.color);
+		Assert.Equal(4, Array.FindAll(panel.ws1.stars, st => st.gameObject.activeSelf).Length);
+		Assert.Equal("endlessUpgrade", panel.leftWeaponInfoSprite.spriteName);
+		Assert.False(panel.ws2.gameObject.activeSelf);
+		Assert.Equal("endlessLock", panel.rightWeaponInfoSprite.spriteName);
+
+		Click(panel.startBtn);
+		Assert.True(panel.helper.activeSelf);
+		Host.RunSeconds(3.1f);
+		Assert.False(panel.helper.activeSelf);
+		Click(panel.transform.Find("svd").gameObject);
+		Assert.Equal(0, pc.endlessSniperWeaponIndex);
+		Assert.False(panel.svdBg.gameObject.activeSelf);
+		Click(panel.transform.Find("sniper").gameObject);
+		Assert.Equal(1, pc.endlessSniperWeaponIndex);
+		Assert.True(panel.sniperBg.gameObject.activeSelf);
+		Assert.Empty(Host.loadedLevels);
+
+		Click(panel.startBtn);
+		Host.RunFrames(3);
+		Assert.Equal(new[] { "Loading", "endless_sniper" }, Host.loadedLevels);
+		Assert.Equal("Sniper", player.currentEndlessSniperWeaponBehavior.name);
+		Assert.False(player.endlessSniperWeaponBehaviors[1].gameObject.activeSelf);
+		Assert.Empty(Host.errors);
+	}
+
+	// Job 2
+	[Fact]
+	public void EachWaveSendsMoreZombiesScaledByTheWaveAndEachFifthAboveTheRecordPausesForItsReward()
+	{
+		Player(owned: "Sniper");
+		spots = new[] { new Vector3(-10, 0, 25), new Vector3(0, 0, 25), new Vector3(10, 0, 25) };
+		Endless();
+		int[] sent = { 1, 2, 2, 3 };
+		for (int wave = 1; wave <= 4; wave++)
+		{
+			int n = sent[wave - 1];
+			FSMZombieAI[] zombies = Wave(n);
+			Assert.Equal(wave.ToString(), ui.missionTimeLabel.text);
+			Assert.Contains("wave " + wave, Words());
+			Assert.Equal(n + "/" + n, ui.killNumLabel.text);
+			foreach (FSMZombieAI z in zombies)
+			{
+				Assert.Contains(z.name, Const.t1);
+				Assert.Equal(100 * (Mathf.Pow(wave, 1.9f) / 30f + 3), z.hp, 2);
+				Assert.Equal(10 * (wave / 50f + 0.5f), z.attackPoint, 3);
+				Hit(z, "head", 1000);
+			}
+			Assert.Equal("0/" + n, ui.killNumLabel.text);
+		}
+		// each kill pays its 10 cash and each headshot kill 5 more
+		Assert.Equal(1000 + 8 * 15, pc.resource.cash);
+		Assert.Equal(8, story.killZombieNum);
+
+		// wave 5 beats the record of 0: a second later the record is raised and its reward shown, the game paused
+		RunUntil(() => GameObject.Find("bestWave_C") != null);
+		EndlessSniperBestWaveViewController best = GameObject.Find("bestWave_C").GetComponent<EndlessSniperBestWaveViewController>();
+		Assert.Equal(5, pc.maxEndlessSniperWave);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("5 wave reward", best.titleLabel.text);
+		Assert.Equal(new[] { "x500", "x1", "x5" }, Array.ConvertAll(best.itemParent.GetComponentsInChildren<LevelupItemController>(), i => i.numLabel.text));
+		Host.RunSeconds(2);
+		Key(KeyCode.P);
+		Assert.Empty(Live());
+		Assert.False(GameObject.Find("PauseUI_C"));
+		Click(best.transform.Find("close").gameObject);
+		Assert.Equal(1f, Time.timeScale);
+		RunUntil(() => Live().Length == 3);
+		Assert.Equal("5", ui.missionTimeLabel.text);
+		Assert.False(GameObject.Find("bestWave_C"));
+		// the record's reward is paid with the run's at the score screen
+		Click(Btn("OnPause"));
+		Click(GameObject.Find("PauseUI_C/exit"));
+		Host.RunFrames(3);
+		Assert.Equal(new Resource(1, 1000 + 120 + 500 + 55), pc.resource);
+		Assert.Equal(600 + 5 * 3 + 5, pc.experience);
+		Assert.Empty(Host.errors);
+	}
+
+	// Job 3
+	[Fact]
+	public void TheScopeZoomsFiresAtWhatIsInItsCrossReloadsAndBuysAmmoWithCash()
+	{
+		Player(ammo: 7, owned: "Sniper");
+		Endless();
+		FSMZombieAI z = Wave(1)[0];
+		Assert.True(ui.isShowingSniper);
+		Click(fireBtn);
+		Click(fireBtn);
+		Assert.Equal("4/2", Ammo());
+		Assert.Equal(6, gs.weaponWithName("Sniper").restAmmo);
+		Host.RunSeconds(0.3f);
+		Assert.Equal(303.33f - 240, z.hp, 1);
+		Assert.InRange(int.Parse(((FlyingDamageViewController)Object.FindObjectOfType(typeof(FlyingDamageViewController))).label.text), 240, 249);
+		Host.RunSeconds(1f);
+		Fire();
+		Assert.False(z.isLive);
+		Assert.Equal("0/1", ui.killNumLabel.text);
+		Assert.Equal(1000 + 15, pc.resource.cash);
+
+		zoom.GetComponent<UISlider>().sliderValue = 0.5f;
+		Host.RunFrames(2);
+		Assert.Equal(25f, cam.fieldOfView, 1);
+		Click(Btn("OnAim"));
+		Host.RunSeconds(1f);
+		Assert.False(ui.isShowingSniper);
+		Assert.False(fireBtn.GetComponent<Collider>().enabled);
+		Assert.Equal(60f, cam.fieldOfView, 1);
+		Click(fireBtn);
+		Assert.Equal("3/2", Ammo());
+		Click(Btn("OnAim"));
+		Host.RunSeconds(1f);
+		Assert.Equal(25f, cam.fieldOfView, 1);
+
+		// the last round of the clip reloads on its own, out of the scope
+		for (int i = 0; i < 3; i++) Fire();
+		Assert.False(ui.isShowingSniper);
+		Assert.True(ui.endlessSniperReloadViewController.bg.activeSelf);
+		Host.RunSeconds(2f);
+		Assert.Equal("2/0", Ammo());
+		Assert.True(ui.isShowingSniper);
+		Fire();
+		Fire();
+		Assert.Equal("0/0", Ammo());
+		Assert.True(ui.luckOfAmmoNotify.activeSelf);
+
+		int cash = pc.resource.cash;
+		Click(Btn("OnBuyAmmo"));
+		Assert.Equal(cash - 240, pc.resource.cash);
+		Assert.Equal(20, gs.weaponWithName("Sniper").restAmmo);
+		Assert.Equal("-240", ((FlyingGoldController)Object.FindObjectOfType(typeof(FlyingGoldController))).label.text);
+		Host.RunSeconds(2f);
+		Assert.Equal("5/15", Ammo());
+		Assert.False(ui.luckOfAmmoNotify.activeSelf);
+		Assert.Empty(Host.errors);
+	}
+
+	// Job 4
+	[Fact]
+	public void DraggingTurnsTheViewWithinItsLimitsSlowerWhenZoomedAndAShotKicksTheCameraBack()
+	{
+		Player(owned: "Sniper");
+		spots = new Vector3[0];
+		Endless();
+		Host.RunSeconds(1f);
+		Transform view = player.transform;
+		Vector2 onFire = uiCam.WorldToScreenPoint(fireBtn.transform.position);
+		Drag(0, onFire, onFire + new Vector2(0, 100), 10);
+		Assert.Equal(Quaternion.identity, view.rotation);
+		Drag(1, new Vector2(300, 320), new Vector2(400, 320), 10);
+		Assert.Equal(16f, view.eulerAngles.y, 1);
+		Drag(2, new Vector2(300, 320), new Vector2(400, 320), 60);
+		Assert.Equal(60f, view.eulerAngles.y, 1);
+		Drag(3, new Vector2(300, 320), new Vector2(300, 420), 60);
+		Assert.Equal(285f, view.eulerAngles.x, 1);
+		zoom.GetComponent<UISlider>().sliderValue = 1f;
+		Drag(4, new Vector2(400, 320), new Vector2(300, 320), 10);
+		Assert.Equal(57f, view.eulerAngles.y, 1);
+
+		Host.RunSeconds(1f);
+		Assert.Equal(10f, cam.fieldOfView, 1);
+		Click(fireBtn);
+		Host.RunFrames(3);
+		Assert.InRange(cam.transform.localEulerAngles.x, 355f, 359f);
+		Assert.InRange(cam.fieldOfView, 11f, 15f);
+		Host.RunSeconds(3f);
+		Assert.Equal(0f, Quaternion.Angle(cam.transform.localRotation, Quaternion.identity), 1);
+		Assert.Equal(10f, cam.fieldOfView, 1);
+		Assert.Empty(Host.errors);
+	}
+
+	// Job 5
+	[Fact]
+	public void TheVestTakesTheFirstBlowThenHealthAndDeathEndsTheRunWithItsRewardForTheScoreScreen()
+	{
+		Player(hp: 10000, attack: 100, owned: "Sniper");
+		pc.bulletProof.itemId = cfg.bulletProofs[0].id;
+		spots = new[] { new Vector3(4, 0, 0) };
+		Endless();
+		Host.RunSeconds(0.6f);
+		Assert.Equal(1f, ui.healthSlider.sliderValue);
+		Assert.Equal(50f / 200f, ui.proofSlider.sliderValue);
+		RunUntil(() => player.damageHasReceived > 0);
+		Assert.Equal(100f, player.hitPoints);
+		Assert.Equal(0f, ui.proofSlider.sliderValue);
+		Assert.True(ui.hurtFadeController.isIncreasing);
+		Assert.Contains("painBig", Host.sounds);
+		Assert.InRange(ui.hurtDirectorController.targetAngel.eulerAngles.z, 260f, 270f);
+		RunUntil(() => player.hitPoints < 100);
+		Assert.Equal(0.48f, ui.healthSlider.sliderValue, 3);
+
+		RunUntil(() => player.isOver);
+		Assert.Contains("die", Host.sounds);
+		Assert.False(ui.isShowingSniper);
+		Assert.False(player.enabled || player.GetComponent<EndlessSniperCameraController>().enabled || player.currentEndlessSniperWeaponBehavior.enabled);
+		Assert.Equal(1, pc.deaths);
+		MissionReward r = (MissionReward)LevelController.GetInstance().transmitObject;
+		Assert.False(r.isSuccess);
+		Assert.Equal(1, r.wave);
+		Assert.Equal(3, r.exp);
+		Assert.Equal(156 * 100 / 150, r.lostHP);
+		Assert.Equal(new Resource(0, 5), r.endlessResource);
+		Host.RunSeconds(3f);
+		Assert.Equal(156f, player.damageHasReceived);
+		Assert.Empty(Host.loadedLevels);
+		Host.RunSeconds(0.6f);
+		Assert.Equal(new[] { "endlessSniperScore" }, Host.loadedLevels);
+		Reload();
+		Assert.Equal(1, pc.deaths);
+		Assert.Empty(Host.errors);
+	}
+
+	// Job 6
+	[Fact]
+	public void TheScoreScreenRanksTheWavePaysTheRunAndTheLevelUpAwardOnceAndClosesToTheMap()
+	{
+		Player(exp: 598, owned: "Sniper");
+		Endless();
+		Host.RunSeconds(0.7f);
+		Hit(Live()[0], "head", 1000);
+		Click(Btn("OnPause"));
+		Assert.Equal(0f, Time.timeScale);
+		Click(GameObject.Find("PauseUI_C/exit"));
+		Host.RunFrames(3);
+		Assert.Equal(new[] { "endlessSniperScore" }, Host.loadedLevels);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal("score_C", score.rankSprite.spriteName);
+		Assert.Equal("wave 1", score.waveLabel.text);
+		Assert.Equal(1, pc.maxEndlessSniperWave);
+		Assert.Contains(Host.androidCalls, c => c.Contains("ENDLESSSNIPER") && c.Contains("WAVE"));
+		Reload();
+		Assert.Equal(601, pc.experience);
+		Assert.Equal(1, pc.deaths);
+		Assert.Equal(new Resource(0, 1000 + 15 + 5), pc.resource);
+
+		Host.RunSeconds(3f);
+		Assert.Equal("1", score.kills.text);
+		Assert.True(score.rankGameObject.activeSelf);
+		Click(Tap());
+		Assert.Empty(Host.loadedLevels.FindAll(l => l != "endlessSniperScore"));
+		Host.RunSeconds(1f);
+		LevelupController up = score.levelUpNotificationObject.GetComponent<LevelupController>();
+		Assert.True(up.gameObject.activeSelf);
+		Assert.Equal(new[] { "x1", "x1500", "x2" }, Array.ConvertAll(up.itemParent.GetComponentsInChildren<LevelupItemController>(), i => i.numLabel.text));
+		Assert.Equal(1, gs.getPackItemNum(cfg.highGrenade.id));
+		Assert.Equal(new Resource(2, 1020 + 1500), pc.resource);
+		Click(Tap());
+		Host.RunFrames(3);
+		Assert.Single(Host.loadedLevels);
+		Click(up.transform.Find("ok").gameObject);
+		Host.RunSeconds(1f);
+		Assert.Equal(1, gs.getPackItemNum(cfg.highGrenade.id));
+		Click(Tap());
+		Host.RunFrames(3);
+		Assert.Equal(new[] { "endlessSniperScore", "Loading", "GamePanel" }, Host.loadedLevels);
+		Assert.Empty(Host.errors);
+	}
+
+	// The panel's checks
+	[Fact]
+	public void BelowLevelFourOrWithoutARifleThePanelCannotStartAndItsInfoButtonOpensTheWeaponScreen()
+	{
+		Player(exp: 599, owned: "Sniper");
+		GameObject endless = Map();
+		Click(endless);
+		EndlessSniperMissionViewController panel = Panel();
+		Assert.False(panel.startBtn.activeSelf);
+		Assert.True(panel.unlockLabel.gameObject.activeSelf);
+		Assert.False(panel.maxEndlessSniperWaveLabel.gameObject.activeSelf);
+		Assert.False(panel.leftWeaponInfoSprite.gameObject.activeSelf);
+		pc.endlessSniperWeaponIndex = 0;
+		Click(panel.transform.Find("sniper").gameObject);
+		Assert.Equal(0, pc.endlessSniperWeaponIndex);
+		pc.endlessSniperWeaponIndex = 1;
+		Click(panel.startBtn);
+		Host.RunFrames(3);
+		Assert.False(panel.helper.activeSelf);
+		Assert.Empty(Host.loadedLevels);
+
+		Click(panel.transform.Find("close").gameObject);
+		Host.Frame();
+		Assert.False(Panel());
+
+		Player(exp: 600);
+		Click(Map());
+		panel = Panel();
+		Assert.False(panel.startBtn.activeSelf);
+		Assert.Equal(new[] { "endlessLock", "endlessLock" }, new[] { panel.leftWeaponInfoSprite.spriteName, panel.rightWeaponInfoSprite.spriteName });
+		Click(panel.leftWeaponInfoSprite.transform.Find("leftInfo").gameObject);
+		Assert.Equal("Sniper", ((UserWeapon)LevelController.GetInstance().transmitObject).name);
+		Assert.True(GameObject.Find("TopBar/loadingObject").activeSelf);
+		Host.RunFrames(2);
+		Assert.Equal(new[] { "weapon" }, Host.loadedLevels);
+		Assert.Empty(Host.errors);
+	}
+
+	// The ammo's checks
+	[Fact]
+	public void TheOutOfAmmoNoticeShowsAtMostTwiceAmmoCostsItsCashAndRReloadsAPartClip()
+	{
+		Player(cash: 239, ammo: 1, owned: "Sniper");
+		pc.luckOfAmmoNotifyShowedTimes = 1;
+		spots = new Vector3[0];
+		Endless();
+		Host.RunSeconds(0.7f);
+		Assert.Equal("1/0", Ammo());
+		Fire();
+		Assert.Equal("0/0", Ammo());
+		Assert.True(ui.luckOfAmmoNotify.activeSelf);
+		Assert.Equal(2, pc.luckOfAmmoNotifyShowedTimes);
+		Host.sounds.Clear();
+		Click(fireBtn);
+		Assert.Equal(new[] { "noammo" }, Host.sounds);
+		Click(Btn("OnBuyAmmo"));
+		Assert.Equal(239, pc.resource.cash);
+		Assert.Equal(0, gs.weaponWithName("Sniper").restAmmo);
+		pc.resource = new Resource(0, 240);
+		Key(KeyCode.A);
+		Host.RunSeconds(2f);
+		Assert.Equal(0, pc.resource.cash);
+		Assert.Equal("5/15", Ammo());
+		Assert.False(ui.luckOfAmmoNotify.activeSelf);
+		Key(KeyCode.R);
+		Assert.False(ui.endlessSniperReloadViewController.bg.activeSelf);
+		Fire();
+		Key(KeyCode.R);
+		Assert.True(ui.endlessSniperReloadViewController.bg.activeSelf);
+		Host.RunSeconds(2f);
+		Assert.Equal("5/14", Ammo());
+
+		// a third time out of ammo shows no notice
+		Player(ammo: 1, owned: "Sniper");
+		pc.luckOfAmmoNotifyShowedTimes = 2;
+		spots = new Vector3[0];
+		Endless();
+		Host.RunSeconds(0.7f);
+		Fire();
+		Assert.Equal("0/0", Ammo());
+		Assert.False(ui.luckOfAmmoNotify.activeSelf);
+		Assert.Empty(Host.errors);
+	}
+
+	// A golden clip never runs dry and leaves the rifle's own rounds alone; a golden bullet hits 1.3 times as hard.
+	[Fact]
+	public void AGoldenClipNeverRunsDryNorBuysAmmoAndAGoldenBulletHitsHarder()
+	{
+		Player(ammo: 7, owned: "Sniper");
+		pc.goldenClip.itemId = cfg.goldenClip.id;
+		pc.goldenBullet.itemId = cfg.goldenBullet.id;
+		Endless();
+		Host.RunSeconds(0.7f);
+		Assert.Equal("5/", Ammo());
+		Assert.True(ui.hasGoldenClipSign.gameObject.activeSelf);
+		FSMZombieAI z = Live()[0];
+		Fire();
+		Assert.Equal(303.33f - 2 * 120 * 1.3f, z.hp, 1);
+		int cash = pc.resource.cash;
+		Click(Btn("OnBuyAmmo"));
+		Assert.Equal(cash, pc.resource.cash);
+		for (int i = 0; i < 5; i++) Fire();
+		Host.RunSeconds(2f);
+		Assert.Equal("5/", Ammo());
+		Click(Btn("OnPause"));
+		Click(GameObject.Find("PauseUI_C/exit"));
+		Host.RunFrames(3);
+		Reload();
+		Assert.Equal(7, gs.weaponWithName("Sniper").restAmmo);
+		Assert.Empty(Host.errors);
+	}
+
+	// The out-of-view arrows and the pause
+	[Fact]
+	public void AnArrowPointsAtAZombieOnlyWhileNoneIsInViewAndThePauseStopsTheGameUntilClosed()
+	{
+		Player(owned: "Sniper");
+		spots = new[] { new Vector3(25, 0, 0) };
+		Endless();
+		Host.RunSeconds(1f);
+		OutFovViewController arrows = ui.GetComponent<OutFovViewController>();
+		Assert.True(arrows.outFovRight.activeSelf);
+		Assert.False(arrows.outFovLeft.activeSelf);
+		Drag(0, new Vector2(300, 320), new Vector2(400, 320), 60);
+		Assert.False(arrows.outFovRight.activeSelf || arrows.outFovLeft.activeSelf);
+
+		Key(KeyCode.P);
+		Key(KeyCode.Escape);
+		Assert.Single(Array.FindAll(Object.FindObjectsOfType(typeof(SnipUIPauseManager)), m => m.name == "PauseUI_C"));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0f, player.musicSource.volume);
+		Quaternion view = player.transform.rotation;
+		Drag(1, new Vector2(400, 320), new Vector2(300, 320), 30);
+		Assert.Equal(view, player.transform.rotation);
+		Click(GameObject.Find("PauseUI_C/close"));
+		Host.Frame();
+		Assert.False(GameObject.Find("PauseUI_C"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0.8f, player.musicSource.volume);
+		Key(KeyCode.Escape);
+		Assert.True(GameObject.Find("PauseUI_C"));
+		Assert.Empty(Host.errors);
+	}
+
+	// The item keys
+	[Fact]
+	public void TheItemKeysHealSlowTheZombiesAndGrowTheirHeadsForAnItemEachAndThrowNoDecoyHere()
+	{
+		Player(hp: 10000, attack: 20, owned: "Sniper");
+		WeaponConfiguration.ShopItem[] items = { cfg.healthRecover, cfg.timeFreeze, cfg.headLargen, cfg.zombieAttractTarget };
+		foreach (WeaponConfiguration.ShopItem item in items) gs.rewardItems(item, 1);
+		spots = new[] { new Vector3(0, 0, 4) };
+		Endless();
+		RunUntil(() => player.hitPoints < 100);
+		FSMZombieAI z = Live()[0];
+		Transform head = z.transform.Find("head");
+		Key(KeyCode.N);
+		Assert.Equal(100f, player.hitPoints);
+		Host.RunSeconds(0.6f);
+		Key(KeyCode.L);
+		Assert.Equal(0.4f, z.animation["attack"].speed, 3);
+		Host.RunSeconds(0.6f);
+		Key(KeyCode.B);
+		Host.RunSeconds(1f);
+		Assert.Equal(1.7f, head.localScale.x, 2);
+		Key(KeyCode.K);
+		Host.RunSeconds(10f);
+		Assert.Equal(1f, z.animation["attack"].speed, 3);
+		Assert.Equal(1f, head.localScale.x, 2);
+		Reload();
+		Assert.Equal(new[] { 0, 0, 0, 1 }, Array.ConvertAll(items, i => gs.getPackItemNum(i.id)));
+		float hp = player.hitPoints;
+		Key(KeyCode.N);
+		Assert.Equal(hp, player.hitPoints);
+		Assert.Empty(Host.errors);
+	}
+
+	// The score screen's rank by wave; a higher record stays; with no level reached it closes once the tally is done.
+	[Theory]
+	[InlineData(5, "score_C")]
+	[InlineData(6, "score_B")]
+	[InlineData(20, "score_B")]
+	[InlineData(21, "score_A")]
+	[InlineData(40, "score_A")]
+	[InlineData(41, "score_S")]
+	public void TheScoreScreenRanksByWaveKeepsAHigherRecordAndClosesOnceItsTallyIsDone(int wave, string rank)
+	{
+		Player(exp: 0);
+		pc.maxEndlessSniperWave = 30;
+		LevelController.GetInstance().transmitObject = new MissionReward { wave = wave, exp = 10, kills = 3, endlessResource = new Resource(1, 100) };
+		LevelController.GetInstance().loadLevelWithClearStack("endlessSniperScore");
+		Host.RunFrames(2);
+		Assert.Equal(rank, score.rankSprite.spriteName);
+		Assert.Equal(Math.Max(30, wave), pc.maxEndlessSniperWave);
+		Assert.Equal(new Resource(1, 1100), pc.resource);
+		Assert.Equal(10, pc.experience);
+		Key(KeyCode.Escape);
+		Host.RunSeconds(4f);
+		Assert.Single(Host.loadedLevels);
+		Assert.True(score.touchToContinueSprite.activeSelf);
+		Assert.False(score.levelUpNotificationObject.activeSelf);
+		Key(KeyCode.Escape);
+		Host.RunFrames(2);
+		Assert.Equal(new[] { "endlessSniperScore", "Loading", "GamePanel" }, Host.loadedLevels);
+		Assert.Empty(Host.errors);
+	}
+
+	// A fifth wave not above the record brings no reward.
+	[Fact]
+	public void AFifthWaveNotAboveTheRecordBringsNoReward()
+	{
+		Player(owned: "Sniper");
+		pc.maxEndlessSniperWave = 5;
+		spots = new[] { new Vector3(-10, 0, 25), new Vector3(0, 0, 25), new Vector3(10, 0, 25) };
+		Endless();
+		foreach (int n in new[] { 1, 2, 2, 3 })
+			foreach (FSMZombieAI z in Wave(n)) Hit(z, "body", 1000);
+		Wave(3);
+		Assert.Equal("5", ui.missionTimeLabel.text);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(GameObject.Find("bestWave_C"));
+		Assert.Equal(new Resource(0, 1000 + 8 * 10), pc.resource);
+		Assert.Empty(Host.errors);
+	}
+}

@@ -1,0 +1,973 @@
+// Issue 7, the player's side of a story battle: the scene built as the battle scene holds it ("!!!FPS Player Main"
+// with the player, camera and weapons, "StoryController" with its story, "SnipUIManager" under the UI root, zombies
+// as their prefab is made) and driven by frames, touches, keys and the messages the HUD's buttons send.
+using System.Reflection;
+using UnityEngine;
+using UnityHost;
+using Xunit;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+public class PlayerBattleTests
+{
+	static GameSetting gs { get { return GameSetting.GetInstance(); } }
+	static PlayerConfiguration pc { get { return gs.playerConfiguration; } }
+	static WeaponConfiguration cfg { get { return gs.weaponConfiguration; } }
+	static UserWeapon M4 { get { return gs.weaponWithName("M4"); } }
+
+	PlayerPropsManager props;
+	FPSPlayer player;
+	PlayerWeapons weapons;
+	SnipUIManager ui;
+	SFSM_Sniper_Zombie story;
+	SmoothMouseLook look;
+	Camera cam;
+
+	static void Reload() { typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
+
+	// A saved player past the tutorial with the M4 (150 rounds) and normal grenades equipped; items as given.
+	static void Player(int cash = 1000, params (WeaponConfiguration.ShopItem item, int num)[] items)
+	{
+		Host.Reset();
+		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
+		LevelController.nextMission = null;
+		Reload();
+		pc.tutorialsState = 49;
+		pc.resource = new Resource(0, cash);
+		pc.grenade.itemId = cfg.normalGrenade.id;
+		int slot = 0;
+		foreach ((WeaponConfiguration.ShopItem item, int num) i in items)
+		{
+			gs.rewardItems(i.item, i.num);
+			if (!(i.item is WeaponConfiguration.NormalGrenade || i.item is WeaponConfiguration.HighGrenade || i.item is WeaponConfiguration.BurnGrenade))
+				pc.itemSlots[slot++].itemId = i.item.id;
+		}
+		gs.save();
+		Reload();
+		Random.seed = 7;
+	}
+
+	static void Own(string weapon, int ammo)
+	{
+		UserWeapon w = gs.weaponWithName(weapon);
+		gs.addPackItem(new UserPack.PackItem(w.id, ammo, 0));
+		pc.rightWeapon.itemId = w.id;
+		gs.save();
+		Reload();
+	}
+
+	static GameObject Go(string name, Transform parent)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent;
+		return g;
+	}
+	static T Add<T>(Transform parent, string name) where T : Component { return Go(name, parent).AddComponent<T>(); }
+	static GameObject Root(string name)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		return g;
+	}
+
+	// Inspector fields left empty get what the scene puts there: a child named as the field holding the widget or
+	// the HUD's own part (wired the same way).
+	static T Wire<T>(T c, int depth = 2) where T : Component
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			System.Type t = f.FieldType;
+			if ((f.GetValue(c) as Object) != null || f.IsDefined(typeof(HideInInspector), false)) continue;
+			if (t == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
+			else if (t == typeof(Transform)) f.SetValue(c, Go(f.Name, c.transform).transform);
+			else if (typeof(UIWidget).IsAssignableFrom(t) || t == typeof(UISlider) || t == typeof(UICalcExpression)) f.SetValue(c, Go(f.Name, c.transform).AddComponent(t));
+			else if (depth > 0 && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(SnipUIManager).Assembly && !t.IsAbstract)
+				f.SetValue(c, Wire(Go(f.Name, c.transform).AddComponent(t), depth - 1));
+		}
+		return c;
+	}
+	static GameObject FlyingGold(string name)
+	{
+		GameObject g = Host.Prefab(name);
+		Wire(g.AddComponent<FlyingGoldController>());
+		return g;
+	}
+
+	// The battle scene with the given weapons under "FPS Weapons" and a story that keeps going.
+	void Scene(bool protect = false)
+	{
+		Host.RegisterAsset("audio/buy_bullet", Host.Sound("buy_bullet", 0.5f));
+		Host.RegisterAsset("audio/head_shot", Host.Sound("head_shot", 0.5f));
+		Host.RegisterAsset("audio/hit_body", Host.Sound("hit_body", 0.5f));
+		Host.RegisterAsset("audio/fail", Host.Sound("fail", 2f));
+
+		GameObject uiCam = Root("UI Camera");
+		uiCam.AddComponent<Camera>();
+		uiCam.AddComponent<UICamera>();
+
+		GameObject main = Root("!!!FPS Player Main");
+		props = main.AddComponent<PlayerPropsManager>();
+		props.audioSource = main.AddComponent<AudioSource>();
+		props.musicSource = Add<AudioSource>(main.transform, "music");
+		props.missionEffectSource = Add<AudioSource>(main.transform, "missionEffect");
+		props.headShootSource = Add<AudioSource>(main.transform, "headShoot");
+		props.headShootSource.clip = Host.Sound("headshot_voice", 1f);
+		props.scenMusic = new[] { Host.Sound("battle_music", 60f) };
+		props.addHpAudio = Host.Sound("add_hp", 1f);
+		props.timeFreezeAudio = Host.Sound("time_freeze", 1f);
+		props.headLargenAudio = Host.Sound("head_largen", 1f);
+		props.zombieAttractTargetAudio = Host.Sound("attract", 1f);
+
+		GameObject fpsPlayer = Go("FPS Player", main.transform);
+		fpsPlayer.tag = "Player";
+		player = props.fPSPlayer = fpsPlayer.AddComponent<FPSPlayer>();
+		player.levelLoadFadeObj = Host.Prefab("LevelLoadFade");
+		player.levelLoadFadeObj.AddComponent<LevelLoadFade>();
+		player.heartSource = Add<AudioSource>(fpsPlayer.transform, "heart");
+		player.heartSource.clip = Host.Sound("heart", 1f);
+		player.heartSource.loop = true;
+		player.shadow = Add<Projector>(fpsPlayer.transform, "shadow");
+		player.painLittle = Host.Sound("pain_little", 0.5f);
+		player.painBig = Host.Sound("pain_big", 0.5f);
+		player.die = Host.Sound("die", 1f);
+		Ironsights sights = fpsPlayer.AddComponent<Ironsights>();
+		FPSRigidBodyWalker walker = fpsPlayer.AddComponent<FPSRigidBodyWalker>();
+
+		GameObject fpsCamera = Go("FPS Camera", main.transform);
+		fpsCamera.transform.localPosition = new Vector3(0f, 1.9f, 0f);
+		look = props.smoothMouseLook = fpsCamera.AddComponent<SmoothMouseLook>();
+		look.playerPropsManager = props;
+		cam = Add<Camera>(fpsCamera.transform, "Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.localPosition = Vector3.zero;
+		cam.gameObject.AddComponent<CameraKick>();
+		cam.gameObject.AddComponent<CameraBoom>().weaponCamera = cam.gameObject;
+
+		GameObject fpsWeapons = Go("FPS Weapons", fpsCamera.transform);
+		fpsWeapons.transform.localPosition = Vector3.zero;
+		weapons = props.playerWeapons = sights.playerWeapons = fpsWeapons.AddComponent<PlayerWeapons>();
+		player.weaponObj = fpsWeapons;
+		string[] names = { "M4", "Sniper" };
+		weapons.weaponOrder = new GameObject[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			GameObject w = weapons.weaponOrder[i] = Go(names[i], fpsWeapons.transform);
+			w.SetActive(false);
+			WeaponBehavior b = w.AddComponent<WeaponBehavior>();
+			b.playerPropsManager = props;
+			b.bulletSpeed = 300f;
+			b.bulletMask = 1 << 21 | 1 << 10;
+			b.semiAuto = names[i] == "Sniper";
+			b.zoomFOV = names[i] == "Sniper" ? 15f : 35f;
+			b.fireSnd = Host.Sound("fire_" + names[i], 0.2f);
+			b.reloadSnd = Host.Sound("reload_" + names[i], 1f);
+			b.noammoSnd = Host.Sound("no_ammo", 0.2f);
+		}
+
+		GameObject storyRoot = Root("StoryController");
+		StoryController storyController = storyRoot.AddComponent<StoryController>();
+		GameObject uiRoot = Root("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		ui = props.snipUIManager = Add<SnipUIManager>(uiRoot.transform, "SnipUIManager");
+		ui.playerPropsManager = props;
+		ui.storyController = storyController;
+		ui.itemMessageReciever = main;
+		ui.hurtFadeController = ui.gameObject.AddComponent<HurtFadeController>();
+		ui.hurtFadeController.hurtFadeSprites = new[] { Add<UISprite>(ui.transform, "hurtFade") };
+		Wire(ui.gameObject.AddComponent<LeftRightUIController>());
+		ui.gameObject.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
+		ui.gameObject.AddComponent<TimeFreezeFXController>().sprites = new[] { Add<UISprite>(ui.transform, "freezeFX") };
+		ui.crossHairManager = Add<CrossHairManager>(ui.transform, "crossHair");
+		ui.crossHairManager.bars = new CrossHairBar[0];
+		walker.crossHairManager = ui.crossHairManager;
+		ui.grenadeBtnObject = Add<UIButtonMessage>(ui.transform, "grenadeBtn").gameObject;
+		ui.itemSlots = new SnipUIItemSlot[pc.itemSlots.Length];
+		for (int i = 0; i < ui.itemSlots.Length; i++) ui.itemSlots[i] = Wire(Add<SnipUIItemSlot>(ui.transform, "slot" + i));
+		ui.flyGoldOriginal = FlyingGold("FlyGold");
+		ui.pauseUI = PauseUI().transform;
+		ui.headShotUIController = Wire(Add<HeadShotUIController>(ui.transform, "headShot"));
+		ui.headShotUIController.gold = FlyingGold("HeadShotGold");
+		ui.killStreakUIController = Wire(Add<KillStreakUIController>(ui.transform, "killStreak"));
+		Add<UILabel>(ui.killStreakUIController.num.transform, "label");
+		ui.killStreakUIController.gold = FlyingGold("StreakGold");
+		ui.warningObject = Host.Prefab("warning");
+		Wire(ui);
+		ui.hurtDirectorController.upAlphaSpeed = 5f;
+		ui.hurtDirectorController.downAlphaSpeed = -2f;
+		ui.hurtDirectorController.maxAlpha = 1f;
+		ui.hideUIs = new[] { ui.ammoObject, ui.killNumObject };
+		foreach (GameObject g in new[] { ui.successSignObject, ui.failedSignObject, ui.luckOfAmmoNotify, ui.newZombieTypeController.gameObject })
+			g.SetActive(false);
+
+		// the story after the HUD: it sets the HUD up once the HUD has started
+		story = Add<SFSM_Sniper_Zombie>(storyRoot.transform, "Story");
+		story.storyType = SFSM_Sniper_Zombie.StoryType.Normal;
+		story.storyEnemyType = protect ? SFSM_Sniper_Zombie.StoryEnemyType.Protect : SFSM_Sniper_Zombie.StoryEnemyType.Player;
+		story.stateList.Add(new SFSM_Sniper_Zombie.State { deltaTime = 9999 });
+		storyController.stories = new[] { story };
+
+		foreach (GameObject r in new[] { uiCam, main, uiRoot, storyRoot }) r.SetActive(true);
+	}
+
+	// The pause menu prefab (instantiated by SnipUIManager.OnPause as "PauseUI_C").
+	static GameObject PauseUI()
+	{
+		GameObject p = Host.Prefab("PauseUI");
+		SnipUIPauseManager m = p.AddComponent<SnipUIPauseManager>();
+		m.sensitivitySlider = Add<UISlider>(p.transform, "sensitivity");
+		m.sensitivitySlider.eventReceiver = p;
+		m.sensitivitySlider.functionName = "OnUpdateSensitivity";
+		m.musicSwitcher = Switcher(p, "music", "OnUpdateMusicState");
+		m.soundSwitcher = Switcher(p, "sound", "OnUpdateSoundState");
+		m.leftAimSwitcher = Switcher(p, "leftAim", "OnUpdateLeftHandAimState");
+		return p;
+	}
+	static SnipUISwitcher Switcher(GameObject pause, string name, string message)
+	{
+		SnipUISwitcher s = Add<SnipUISwitcher>(pause.transform, name);
+		s.block = Go("block", s.transform).transform;
+		s.switcherBg = s.block.gameObject.AddComponent<UISwitcherBg>();
+		s.eventListener = pause;
+		s.eventFuncName = message;
+		return s;
+	}
+
+	// A zombie as its prefab holds it: the AI with its clips, a body and a head collider on the "Zombie" layer.
+	static FSMZombieAI Zombie(Vector3 position, float hp = 100f, int gold = 10)
+	{
+		foreach (string clip in new[] { "idle", "walk", "attack", "attack1", "attack2", "hit", "roar" }) Host.RegisterClip(clip, 1f);
+		Host.RegisterClip("die", 1.5f);
+		GameObject z = new GameObject("Zombie");
+		z.SetActive(false);
+		z.tag = "Zombie";
+		z.transform.position = position;
+		z.AddComponent<Animation>();
+		FSMZombieAI ai = z.AddComponent<FSMZombieAI>();
+		ai.hp = hp;
+		ai.gold = gold;
+		ai.exp = 5;
+		ai.mRenderers = new Renderer[0];
+		GameObject body = Go("body", z.transform);
+		body.transform.localPosition = new Vector3(0f, 1f, 0f);
+		body.tag = "ZombieBody";
+		body.layer = 21;
+		body.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.4f, 0.4f);
+		body.AddComponent<ZombieBody>().zombieAI = z;
+		GameObject head = Go("head", z.transform);
+		head.transform.localPosition = new Vector3(0f, 1.9f, 0f);
+		head.tag = "ZombieHead";
+		head.layer = 21;
+		head.AddComponent<SphereCollider>().radius = 0.2f;
+		head.AddComponent<ZombieHead>().zombieAI = z;
+		z.SetActive(true);
+		return ai;
+	}
+
+	WeaponBehavior Gun { get { return weapons.weaponOrder[weapons.childNum].GetComponent<WeaponBehavior>(); } }
+	string AmmoText { get { return ui.ammoLabel.text + ui.ammo2Label.text; } }
+	void Press(string message) { ui.gameObject.SendMessage(message); }
+	void Shoot()
+	{
+		Press("OnStartFire");
+		Host.Frame();
+		Press("OnStopFire");
+		Host.RunSeconds(0.5f);
+	}
+	// A finger dragged by delta pixels outside the HUD.
+	void Drag(Vector2 delta)
+	{
+		Host.SetTouches(new Touch { fingerId = 1, position = new Vector2(400f, 300f), deltaPosition = delta, phase = TouchPhase.Moved });
+		Host.Frame();
+		Host.SetTouches(new Touch { fingerId = 1, position = new Vector2(400f, 300f), phase = TouchPhase.Ended });
+		Host.Frame();
+	}
+	void Key(KeyCode key)
+	{
+		Host.SetKey(key, true);
+		Host.Frame();
+		Host.SetKey(key, false);
+		Host.Frame();
+	}
+	static void NoExceptions() { Assert.DoesNotContain(Host.errors, e => e.Contains("Exception")); }
+	static void Prefab<T>(string path) where T : Component
+	{
+		GameObject g = Host.Prefab(path);
+		g.AddComponent<T>();
+		g.AddComponent<Rigidbody>();
+		g.AddComponent<SphereCollider>().radius = 0.05f;
+		Host.RegisterAsset(path, g);
+	}
+	void Hit(string message, float damage, Vector3 from)
+	{
+		GameObject source = new GameObject("attacker");
+		source.transform.position = from;
+		player.gameObject.SendMessage(message, new Damage(damage, source.transform));
+	}
+
+	// Job 1: aim, zoom and fire; body and head hits hurt the zombie, a headshot kill pays and shows.
+	[Fact]
+	public void AimZoomAndFireHurtTheZombieAndAHeadshotKillPays()
+	{
+		Player();
+		Scene();
+		FSMZombieAI zombie = Zombie(new Vector3(0f, 0f, 10f), 100f, 20);
+		Host.RunSeconds(0.2f);
+		Assert.Equal("30/120", AmmoText);
+		Assert.Equal("M4", ui.weapinSprite.spriteName);
+
+		Press("OnAim");
+		Host.RunSeconds(1f);
+		Assert.True(player.zoomed);
+		Assert.InRange(cam.fieldOfView, 35f, 36f);
+		Assert.False(ui.crossHairManager.gameObject.activeSelf);
+
+		Shoot();
+		Assert.Equal(40f, zombie.hp);
+		Assert.Equal(1, story.headShotsNum);
+		Assert.True(ui.headShotUIController.headshot.activeSelf);
+		Assert.Equal("29/120", AmmoText);
+		Assert.Equal(149, M4.restAmmo);
+
+		Drag(new Vector2(0f, -30f));
+		Shoot();
+		Assert.Equal(10f, zombie.hp);
+		Assert.Equal(1, story.headShotsNum);
+
+		Drag(new Vector2(0f, 30f));
+		Shoot();
+		Assert.False(zombie.isLive);
+		Assert.Equal(2, story.headShotsNum);
+		Assert.Equal(1, story.killZombieNum);
+		Assert.Equal(3, story.totalShotsNum);
+		Assert.Equal(1000 + 10 + 20, pc.resource.cash);
+		Assert.Contains("head_shot", Host.sounds);
+		Host.RunSeconds(4f);
+		Assert.False(zombie);
+		NoExceptions();
+	}
+
+	// Firing and hits
+	[Fact]
+	public void GoldenBulletsHitHarder()
+	{
+		Player();
+		pc.goldenBullet.itemId = cfg.goldenBullet.id;
+		Scene();
+		FSMZombieAI zombie = Zombie(new Vector3(0f, 0f, 10f), 200f);
+		Host.RunSeconds(0.2f);
+		Drag(new Vector2(0f, -30f));
+		Shoot();
+		Assert.Equal(200f - 39f, zombie.hp, 3);
+		Assert.Equal(0, story.headShotsNum);
+		Assert.Contains("hit_body", Host.sounds);
+	}
+
+	[Fact]
+	public void HoldingFireEmptiesTheClipThenItReloadsFromTheRest()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		Press("OnStartFire");
+		Host.RunSeconds(3f);
+		Assert.InRange(Gun.bulletsLeft, 5, 20);
+		Host.RunSeconds(2.5f);
+		Assert.Equal(0, Gun.bulletsLeft);
+		Assert.True(Gun.reloading);
+		Assert.True(player.GetComponent<Ironsights>().reloading);
+		Assert.False(ui.crossHairManager.gameObject.activeSelf);
+		Assert.Contains("reload_M4", Host.sounds);
+		Host.RunSeconds(2f);
+		Press("OnStopFire");
+		Assert.False(Gun.reloading);
+		Assert.Equal("30/90", AmmoText);
+		Assert.Equal(120, M4.restAmmo);
+		Host.RunSeconds(0.5f);
+		Assert.True(ui.crossHairManager.gameObject.activeSelf);
+		Assert.Equal(30, story.totalShotsNum);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ReloadTopsUpTheClipAndAFullClipNeedsNone()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		Press("OnReload");
+		Host.Frame();
+		Assert.False(Gun.reloading);
+		for (int i = 0; i < 4; i++) Shoot();
+		Assert.Equal("26/120", AmmoText);
+		Press("OnReload");
+		Host.Frame();
+		Press("OnStartFire");
+		Host.RunSeconds(1f);
+		Assert.Equal(26, Gun.bulletsLeft);
+		Press("OnStopFire");
+		Host.RunSeconds(1.2f);
+		Assert.Equal("30/116", AmmoText);
+		Assert.Equal(146, M4.restAmmo);
+	}
+
+	[Fact]
+	public void OutOfAmmoOffersToBuyAmmoAndBuyingRefillsTheGun()
+	{
+		Player();
+		gs.GetPackItem(M4.id).num = 2;
+		Scene();
+		Host.RunSeconds(0.2f);
+		Assert.Equal("2/0", AmmoText);
+		Shoot();
+		Shoot();
+		Assert.True(weapons.showLuckAmmo);
+		Assert.True(ui.luckOfAmmoNotify.activeSelf);
+		Assert.Equal(1, pc.luckOfAmmoNotifyShowedTimes);
+		Press("OnStartFire");
+		Host.Frame();
+		Press("OnStopFire");
+		Assert.Contains("no_ammo", Host.sounds);
+		Assert.NotNull(ui.ammoObject.GetComponent<TweenAlphaGroup>());
+		Assert.Equal(2, story.totalShotsNum);
+
+		Press("OnBuyAmmo");
+		Assert.Equal(1000 - 60, pc.resource.cash);
+		Assert.Equal(90, M4.restAmmo);
+		Assert.Contains("buy_bullet", Host.sounds);
+		Host.RunSeconds(2.5f);
+		Assert.Equal("30/60", AmmoText);
+		Assert.False(ui.luckOfAmmoNotify.activeSelf);
+		Reload();
+		Assert.Equal(90, M4.restAmmo);
+		Assert.Equal(940, pc.resource.cash);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AmmoCostsCashAndTheNoticeShowsTwiceAtMost()
+	{
+		Player(50);
+		gs.GetPackItem(M4.id).num = 0;
+		pc.luckOfAmmoNotifyShowedTimes = 2;
+		Scene();
+		Host.RunSeconds(0.2f);
+		Assert.True(weapons.showLuckAmmo);
+		Assert.False(ui.luckOfAmmoNotify.activeSelf);
+		Key(KeyCode.A);
+		Assert.Equal(50, pc.resource.cash);
+		Assert.Equal(0, M4.restAmmo);
+		Assert.DoesNotContain("buy_bullet", Host.sounds);
+	}
+
+	[Fact]
+	public void AGoldenClipNeverRunsDryAndBuysNoAmmo()
+	{
+		Player();
+		pc.goldenClip.itemId = cfg.goldenClip.id;
+		Scene();
+		Host.RunSeconds(0.2f);
+		Assert.Equal("30/", AmmoText);
+		Assert.True(ui.hasGoldenClipSign.gameObject.activeSelf);
+		Press("OnStartFire");
+		Host.RunSeconds(7f);
+		Press("OnStopFire");
+		Host.RunSeconds(2.5f);
+		Assert.Equal(30, Gun.bulletsLeft);
+		Assert.Equal(999, Gun.ammo);
+		Press("OnBuyAmmo");
+		Assert.Equal(1000, pc.resource.cash);
+		props.OnGameExit();
+		Reload();
+		Assert.Equal(150, M4.restAmmo);
+	}
+
+	[Fact]
+	public void SwappingPutsTheSecondWeaponInHandAndEachKeepsItsClip()
+	{
+		Player();
+		Own("Sniper", 20);
+		pc.shouldShowSwitchBtnHelper = true;
+		Scene();
+		Host.RunSeconds(0.2f);
+		Assert.True(ui.switchBtn.activeSelf);
+		Assert.True(ui.switchWeaponHelperLeft.activeSelf);
+		Shoot();
+		Press("OnSwipWeapon");
+		Host.Frame();
+		Assert.True(weapons.switching);
+		Press("OnStartFire");
+		Host.RunSeconds(0.6f);
+		Assert.False(weapons.switching);
+		Assert.Equal("Sniper", weapons.weaponOrder[weapons.childNum].name);
+		Assert.False(weapons.weaponOrder[0].activeSelf);
+		Assert.Equal("Sniper", ui.weapinSprite.spriteName);
+		Assert.Equal("5/15", AmmoText);
+		Assert.False(pc.shouldShowSwitchBtnHelper);
+		Assert.False(ui.switchWeaponHelperLeft.activeSelf);
+
+		Press("OnStartFire");
+		Host.RunSeconds(3f);
+		Assert.Equal("4/15", AmmoText);
+		Press("OnSwipWeapon");
+		Host.RunSeconds(0.6f);
+		Assert.Equal("29/120", AmmoText);
+		props.OnGameExit();
+		Reload();
+		Assert.Equal(149, M4.restAmmo);
+		Assert.Equal(19, gs.weaponWithName("Sniper").restAmmo);
+	}
+
+	[Fact]
+	public void WithOneWeaponThereIsNothingToSwap()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		Assert.False(ui.switchBtn.activeSelf);
+		Press("OnSwipWeapon");
+		Host.RunSeconds(1f);
+		Assert.False(weapons.switching);
+		Assert.Equal("M4", weapons.weaponOrder[weapons.childNum].name);
+	}
+
+	// Aim
+	[Fact]
+	public void DraggingTurnsTheViewBySensitivitySlowerWhenZoomed()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		Drag(new Vector2(100f, 0f));
+		Assert.Equal(15f, look.transform.localEulerAngles.y, 2);
+		pc.sensitivity = 1;
+		props.OnUpdateSensitivity();
+		Drag(new Vector2(-100f, 0f));
+		Assert.Equal(345f, look.transform.localEulerAngles.y, 2);
+		Press("OnAim");
+		Host.RunSeconds(1f);
+		Drag(new Vector2(60f, 0f));
+		Assert.Equal(345f + 60f * 0.3f * 35f / 60f, look.transform.localEulerAngles.y, 0);
+	}
+
+	[Fact]
+	public void TouchesOnTheHudTurnNothingNorDoTutorialsOrStoryMoves()
+	{
+		Player();
+		Scene();
+		Camera hud = ((UICamera)Object.FindObjectOfType(typeof(UICamera))).GetComponent<Camera>();
+		hud.gameObject.layer = 8;
+		GameObject button = new GameObject("fireBtn");
+		button.layer = 8;
+		button.transform.position = hud.ScreenToWorldPoint(new Vector3(400f, 300f, 5f));
+		button.AddComponent<BoxCollider>();
+		look.ignoreCamera = hud;
+		Host.RunSeconds(0.2f);
+		Drag(new Vector2(100f, 0f));
+		Assert.Equal(Quaternion.identity, look.transform.localRotation);
+		look.ignoreCamera = null;
+
+		GameObject.Find("!!!FPS Player Main/FPS Camera").AddComponent<DisableSmoothMouseMove>();
+		Host.Frame();
+		Drag(new Vector2(100f, 0f));
+		Assert.Equal(Quaternion.identity, look.transform.localRotation);
+		GameObject.Find("!!!FPS Player Main/FPS Camera").AddComponent<EnableSmoothMouseMove>();
+		Host.Frame();
+
+		GameObject target = new GameObject("LookAtTarget");
+		target.transform.position = new Vector3(10f, 1.9f, 0f);
+		props.lockUserBehaviour = true;
+		props.continueLerpView = true;
+		Host.RunSeconds(2f);
+		Assert.Equal(90f, look.transform.localEulerAngles.y, 0);
+		props.lockUserBehaviour = false;
+		Drag(new Vector2(20f, 0f));
+		Assert.Equal(93f, look.transform.localEulerAngles.y, 0);
+	}
+
+	[Fact]
+	public void WalkingTheStoryPathSpreadsTheCrosshair()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		GameObject.Find("FPS Player").SendMessage("OnMoveStart");
+		Host.RunSeconds(0.5f);
+		Assert.True(player.GetComponent<FPSRigidBodyWalker>().canRun);
+		Assert.True(ui.crossHairManager.rate > 1.4f);
+		GameObject.Find("FPS Player").SendMessage("OnMoveEnd");
+		Host.RunSeconds(0.5f);
+		Assert.False(player.GetComponent<FPSRigidBodyWalker>().canRun);
+		Assert.Equal(1f, ui.crossHairManager.rate);
+	}
+
+	// Job 3: a hit takes the vest first, then health; the HUD shows it; death fails the mission.
+	[Fact]
+	public void HitsTakeTheVestThenHealthAndDeathFailsTheMission()
+	{
+		Player();
+		pc.bulletProof.itemId = cfg.bulletProofs[0].id;
+		Scene();
+		Host.RunSeconds(0.2f);
+		Assert.Equal(0.25f, ui.proofSlider.sliderValue, 3);
+		Hit("ApplyDamage", 30f, new Vector3(0f, 0f, 3f));
+		Assert.Equal(100f, player.hitPoints);
+		Assert.Equal(20f, player.proofPoints);
+		Assert.Equal(0.1f, ui.proofSlider.sliderValue, 3);
+		Assert.True(ui.hurtFadeController.isIncreasing);
+		Assert.Contains("pain_little", Host.sounds);
+		Hit("ApplyDamage", 30f, new Vector3(0f, 0f, 3f));
+		Assert.Equal(0f, player.proofPoints);
+		Assert.Equal(100f, player.hitPoints);
+		Hit("ApplyDamage", 45f, new Vector3(0f, 0f, 3f));
+		Assert.Equal(55f, player.hitPoints);
+		Assert.Equal(0.55f, ui.healthSlider.sliderValue, 3);
+		Host.RunSeconds(1f);
+		Hit("ApplyDamage", 35f, new Vector3(0f, 0f, 3f));
+		Assert.True(player.heartSource.isPlaying);
+		Host.RunSeconds(1f);
+		Assert.True(ui.hurtFadeController.hurtFadeSprites[0].alpha > 0f);
+
+		Hit("ApplyDamage", 30f, new Vector3(0f, 0f, 3f));
+		Assert.True(story.isOver);
+		Assert.False(story.isSuccess);
+		Assert.Equal(1, pc.deaths);
+		Assert.True(ui.failedSignObject.activeSelf);
+		Assert.False(ui.crossHairManager.gameObject.activeSelf);
+		Assert.Contains("die", Host.sounds);
+		Assert.Contains("fail", Host.sounds);
+		Assert.False(look.enabled);
+		Assert.False(props.enabled);
+		Hit("ApplyDamage", 30f, new Vector3(0f, 0f, 3f));
+		Assert.Equal(-10f, player.hitPoints);
+		Host.RunSeconds(4f);
+		Assert.Equal(new[] { "Loading", "GamePanel" }, Host.loadedLevels.ToArray());
+		Reload();
+		Assert.Equal(1, pc.deaths);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void WithoutAVestHitsGoStraightToHealth()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		Assert.False(ui.proofGameObject.activeSelf);
+		Hit("ApplyDamageFromRight", 25f, new Vector3(0f, 0f, 3f));
+		Assert.Equal(75f, player.hitPoints);
+		Assert.Equal(25f, player.damageHasReceived);
+		Assert.Equal(25, props.getDamageReceiveRate());
+		Assert.NotEqual(Quaternion.identity, cam.transform.localRotation);
+		Host.RunSeconds(3f);
+		Assert.True(Quaternion.Angle(Quaternion.identity, cam.transform.localRotation) < 1f);
+	}
+
+	[Fact]
+	public void HitsFromTheSideShowWhereTheyCameFrom()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		Hit("ApplyDamage", 10f, new Vector3(0f, 1.9f, 5f));
+		Host.Frame();
+		Assert.Equal(0f, ui.hurtDirectorController.alphaSpeed);
+		Host.RunSeconds(3f);
+		Hit("ApplyDamageFromLeft", 10f, new Vector3(-5f, 1.9f, 0f));
+		Assert.Equal(5f, ui.hurtDirectorController.alphaSpeed);
+		Assert.Equal(90f, ui.hurtDirectorController.targetAngel.eulerAngles.z, 1);
+	}
+
+	[Fact]
+	public void HitsOnceTheMissionIsOverDoNothing()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		story.OnMissionSuccess();
+		Hit("ApplyDamage", 50f, new Vector3(0f, 0f, 3f));
+		Assert.Equal(100f, player.hitPoints);
+		Assert.True(ui.successSignObject.activeSelf);
+	}
+
+	// Job 5: each item needs a count in the pack, spends one and saves.
+	[Fact]
+	public void AHealthKitHealsOnceAndIsUsedUp()
+	{
+		Player(1000, (cfg.healthRecover, 1));
+		Scene();
+		Host.RunSeconds(0.6f);
+		SnipUIItemSlot slot = ui.itemSlots[0];
+		Assert.True(slot.gameObject.activeSelf);
+		Assert.Equal("1", slot.label.text);
+		Hit("ApplyDamage", 75f, new Vector3(0f, 0f, 3f));
+		slot.gameObject.SendMessage("OnItemClick");
+		Assert.Equal(100f, player.hitPoints);
+		Assert.Equal(1f, ui.healthSlider.sliderValue);
+		Assert.Contains("add_hp", Host.sounds);
+		Assert.False(slot.itemEable);
+		Assert.Equal("0", slot.label.text);
+		Reload();
+		Assert.Equal(0, gs.getPackItemNum(cfg.healthRecover.id));
+
+		Hit("ApplyDamage", 50f, new Vector3(0f, 0f, 3f));
+		Host.RunSeconds(1f);
+		Key(KeyCode.N);
+		Assert.Equal(50f, player.hitPoints);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ProtectingSomeoneTheHealthKitIsGreyedAndCannotHeal()
+	{
+		Player(1000, (cfg.healthRecover, 1));
+		Scene(true);
+		Host.RunSeconds(0.6f);
+		Assert.False(ui.itemSlots[0].itemEable);
+		Hit("ApplyDamage", 50f, new Vector3(0f, 0f, 3f));
+		ui.itemSlots[0].gameObject.SendMessage("OnItemClick");
+		Assert.Equal(50f, player.hitPoints);
+		Assert.Equal(1, gs.getPackItemNum(cfg.healthRecover.id));
+	}
+
+	[Fact]
+	public void AGrenadeFliesAndBlastsTheZombiesAroundWhereItLands()
+	{
+		Player(1000, (cfg.normalGrenade, 2));
+		Prefab<Grenade>("Prefabs/grenades_1");
+		Scene();
+		GameObject wall = new GameObject("wall");
+		wall.layer = 10;
+		wall.transform.position = new Vector3(0f, 2f, 9f);
+		wall.AddComponent<BoxCollider>().size = new Vector3(20f, 10f, 0.5f);
+		GameObject ground = new GameObject("ground");
+		ground.layer = 10;
+		ground.transform.position = new Vector3(0f, -0.5f, 0f);
+		ground.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
+		FSMZombieAI near = Zombie(new Vector3(0f, 0f, 8f), 100f);
+		FSMZombieAI far = Zombie(new Vector3(12f, 0f, 8f), 100f);
+		Host.RunSeconds(0.6f);
+		Assert.Equal("2", ui.grenadeNumLabel.text);
+		Assert.Equal("throwNormalGrenade", ui.grenadeBtnObject.GetComponent<UIButtonMessage>().functionName);
+		Press("throwNormalGrenade");
+		Press("throwNormalGrenade");
+		Assert.Equal("1", ui.grenadeNumLabel.text);
+		Grenade grenade = (Grenade)Object.FindObjectOfType(typeof(Grenade));
+		Assert.Equal(100f, grenade.damage);
+		Host.RunSeconds(0.5f);
+		Assert.True(grenade.transform.position.z > 5f);
+		Host.RunSeconds(2f);
+		Assert.False(grenade);
+		Assert.False(near.isLive);
+		Assert.True(far.isLive);
+		Assert.Equal(1, story.killZombieNum);
+		Reload();
+		Assert.Equal(1, gs.getPackItemNum(cfg.normalGrenade.id));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void EachGrenadeCarriesItsOwnDamageAndNoneIsThrownWithoutStock()
+	{
+		Player(1000, (cfg.highGrenade, 1), (cfg.burnGrenade, 1));
+		pc.grenade.itemId = cfg.highGrenade.id;
+		Prefab<HighGrenade>("Prefabs/grenades_2");
+		Prefab<BurnGrenade>("Prefabs/grenades_3");
+		Scene();
+		Host.RunSeconds(0.6f);
+		Assert.Equal("throwHighGrenade", ui.grenadeBtnObject.GetComponent<UIButtonMessage>().functionName);
+		Key(KeyCode.M);
+		Assert.Equal(250f, ((HighGrenade)Object.FindObjectOfType(typeof(HighGrenade))).damage);
+		Host.RunSeconds(1f);
+		ui.OnUserItem(cfg.burnGrenade);
+		Assert.Equal(60f, ((BurnGrenade)Object.FindObjectOfType(typeof(BurnGrenade))).damage);
+		Assert.Equal(0, gs.getPackItemNum(cfg.highGrenade.id));
+		Assert.Equal(0, gs.getPackItemNum(cfg.burnGrenade.id));
+		Host.RunSeconds(3f);
+		Key(KeyCode.M);
+		ui.OnUserItem(cfg.normalGrenade);
+		Assert.Null(Object.FindObjectOfType(typeof(Grenade)));
+	}
+
+	[Fact]
+	public void TimeFreezeSlowsTheZombiesForAWhile()
+	{
+		Player(1000, (cfg.timeFreeze, 2));
+		Scene();
+		FSMZombieAI zombie = Zombie(new Vector3(0f, 0f, 20f));
+		Host.RunSeconds(1.5f);
+		Key(KeyCode.L);
+		Assert.Equal(0.4f, props.zombieMotionSpeed);
+		Assert.Equal(0.4f, zombie.animation["walk"].speed, 3);
+		Assert.Contains("time_freeze", Host.sounds);
+		Host.RunSeconds(1f);
+		UISprite fx = ui.GetComponent<TimeFreezeFXController>().sprites[0];
+		Assert.True(fx.alpha >= 0.5f);
+		Key(KeyCode.L);
+		Assert.Equal(1, gs.getPackItemNum(cfg.timeFreeze.id));
+		Host.RunSeconds(9.5f);
+		Assert.Equal(1f, props.zombieMotionSpeed);
+		Assert.Equal(1f, zombie.animation["walk"].speed, 3);
+		Host.RunSeconds(1f);
+		Assert.Equal(0f, fx.alpha);
+	}
+
+	[Fact]
+	public void HeadLargenGrowsTheHeadsForAWhile()
+	{
+		Player(1000, (cfg.headLargen, 1));
+		Scene();
+		FSMZombieAI zombie = Zombie(new Vector3(0f, 0f, 20f));
+		Transform head = zombie.transform.Find("head");
+		Host.RunSeconds(0.6f);
+		ui.itemSlots[0].gameObject.SendMessage("OnItemClick");
+		Host.RunSeconds(2f);
+		Assert.Equal(1.7f, props.headLargenRate, 3);
+		Assert.Equal(1.7f, head.localScale.x, 3);
+		Host.RunSeconds(9f);
+		Assert.Equal(1f, props.headLargenRate, 3);
+		Assert.Equal(1f, head.localScale.x, 3);
+		Assert.Equal(0, gs.getPackItemNum(cfg.headLargen.id));
+	}
+
+	[Fact]
+	public void TheDecoyDrawsTheZombiesUntilItBreaks()
+	{
+		Player(1000, (cfg.zombieAttractTarget, 1));
+		GameObject decoy = Host.Prefab("ZombieAttractTarget");
+		decoy.tag = "npc_follow_target";
+		decoy.AddComponent<ZombieAttractTarget>();
+		Host.RegisterAsset("Prefabs/ZombieAttractTarget", decoy);
+		Scene();
+		FSMZombieAI zombie = Zombie(new Vector3(5f, 0f, 20f));
+		Host.RunSeconds(0.5f);
+		Key(KeyCode.K);
+		Assert.Null(props.zombieAttractTarget);
+		Host.RunSeconds(0.6f);
+		Key(KeyCode.K);
+		ZombieAttractTarget thrown = props.zombieAttractTarget;
+		Assert.Equal(new Vector3(0f, 0f, 8f), thrown.transform.position);
+		Assert.Equal(thrown.gameObject, zombie.GetTargetObject());
+		Assert.Equal(0, gs.getPackItemNum(cfg.zombieAttractTarget.id));
+		thrown.gameObject.SendMessage("ApplyDamage", new Damage(400f, zombie));
+		Host.RunSeconds(0.2f);
+		Assert.Null(props.zombieAttractTarget);
+		Assert.Equal(player.gameObject, zombie.GetTargetObject());
+		Host.RunSeconds(1f);
+		Key(KeyCode.K);
+		Assert.Null(props.zombieAttractTarget);
+	}
+
+	[Fact]
+	public void ItemsWaitForTheStoryToFreeThePlayer()
+	{
+		Player(1000, (cfg.timeFreeze, 1), (cfg.headLargen, 1));
+		Scene();
+		Host.RunSeconds(0.6f);
+		props.lockUserBehaviour = true;
+		Key(KeyCode.L);
+		Key(KeyCode.B);
+		Assert.Equal(1f, props.zombieMotionSpeed);
+		Assert.False(props.isHeadLarge);
+		props.lockUserBehaviour = false;
+		Key(KeyCode.L);
+		Key(KeyCode.B);
+		Assert.False(props.isHeadLarge);
+		Host.RunSeconds(0.5f);
+		Key(KeyCode.B);
+		Assert.True(props.isHeadLarge);
+		Assert.Equal(0, gs.getPackItemNum(cfg.timeFreeze.id));
+		Assert.Equal(0, gs.getPackItemNum(cfg.headLargen.id));
+	}
+
+	// Job 6: the pause menu pauses, edits the settings, continues or goes back to the map.
+	[Fact]
+	public void ThePauseMenuPausesEditsTheSettingsAndContinues()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		Key(KeyCode.P);
+		Host.Frame();
+		SnipUIPauseManager pause = GameObject.Find("PauseUI_C").GetComponent<SnipUIPauseManager>();
+		Assert.Equal(ui.pauseUIParent, pause.transform.parent);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0f, props.musicSource.volume);
+		Assert.Equal(0.5f, pause.sensitivitySlider.sliderValue);
+		Assert.Equal(SnipUISwitcher.MODE.UP, pause.musicSwitcher.mode);
+		Key(KeyCode.P);
+		Assert.Single(Object.FindObjectsOfType(typeof(SnipUIPauseManager)));
+
+		pause.sensitivitySlider.sliderValue = 0.9f;
+		Assert.Equal(0.9f, (float)pc.sensitivity, 3);
+		pause.musicSwitcher.SendMessage("OnPress", false);
+		Assert.False(pc.isMusicOn);
+		Assert.False(props.musicSource.isPlaying);
+		pause.soundSwitcher.SendMessage("OnPress", false);
+		Assert.False(pc.isSoundOn);
+		Assert.Equal(0f, NGUITools.soundVolume);
+		pause.leftAimSwitcher.SendMessage("OnPress", false);
+		Assert.True(pc.isLeftHandAim);
+		Assert.Equal("197", ui.GetComponent<LeftRightUIController>().aimBtn.positionXExpression);
+
+		pause.SendMessage("OnClose");
+		Host.Frame();
+		Assert.False(GameObject.Find("PauseUI_C"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0.8f, props.musicSource.volume);
+		Assert.True(Screen.lockCursor);
+		Drag(new Vector2(100f, 0f));
+		Assert.Equal(27f, look.transform.localEulerAngles.y, 2);
+		Shoot();
+		Assert.DoesNotContain("fire_M4", Host.sounds);
+		Reload();
+		Assert.Equal(0.9f, (float)pc.sensitivity, 3);
+		Assert.False(pc.isMusicOn);
+		Assert.True(pc.isLeftHandAim);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ExitGoesBackToTheMapWithTheAmmoSaved()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		Shoot();
+		Shoot();
+		Key(KeyCode.Escape);
+		GameObject.Find("PauseUI_C").SendMessage("OnExit");
+		Assert.Equal(1f, Time.timeScale);
+		Host.RunSeconds(0.2f);
+		Assert.Equal(new[] { "Loading", "GamePanel" }, Host.loadedLevels.ToArray());
+		Reload();
+		Assert.Equal(148, M4.restAmmo);
+	}
+
+	[Fact]
+	public void DuringTheTutorialEscapeDoesNotPauseAndExitIsRefused()
+	{
+		Player();
+		pc.tutorialsState = 20;
+		Scene();
+		Host.RunSeconds(0.2f);
+		Key(KeyCode.Escape);
+		Assert.False(GameObject.Find("PauseUI_C"));
+		Key(KeyCode.P);
+		GameObject.Find("PauseUI_C").SendMessage("OnExit");
+		Host.RunSeconds(0.2f);
+		Assert.Empty(Host.loadedLevels);
+		Assert.Equal(0f, Time.timeScale);
+	}
+
+	[Fact]
+	public void NoPauseOnceTheMissionIsOver()
+	{
+		Player();
+		Scene();
+		Host.RunSeconds(0.2f);
+		story.OnMissionFailed();
+		Key(KeyCode.P);
+		Assert.False(GameObject.Find("PauseUI_C"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+}

@@ -1,0 +1,425 @@
+// Issue 9, the tutorials: "PlayerTutorials" (PlayerTutorialsController) loads each step prefab from Resources, built here as
+// the prefab holds it (the step's TutorialsBase on its root, a panel as child 0 with the TutorialsUIController, its typing
+// words and the mask button), masks the rest of the UI and moves on as each step ends; the steps' helpers act on the battle.
+using System.Reflection;
+using UnityEngine;
+using UnityHost;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class TutorialTests
+{
+	static GameSetting gs { get { return GameSetting.GetInstance(); } }
+	static PlayerConfiguration pc { get { return gs.playerConfiguration; } }
+	static WeaponConfiguration.ShopItem decoy { get { return gs.weaponConfiguration.zombieAttractTarget; } }
+
+	static void Reload() { typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
+	static void Fresh(int state)
+	{
+		Host.Reset();
+		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
+		LevelController.nextMission = null;
+		Reload();
+		pc.tutorialsState = state;
+		Host.errors.Clear(); // a new player's data logs "RESET" as it loads
+	}
+	static PlayerConfiguration Saved() { return LitJson.JsonMapper.ToObject<PlayerConfiguration>(PlayerPrefs.GetString("PlayerConfigurationKey")); }
+
+	static GameObject Go(string name, Transform parent)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent;
+		return g;
+	}
+	static T Add<T>(Transform parent, string name) where T : Component { return Go(name, parent).AddComponent<T>(); }
+	static GameObject Root(string name)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		return g;
+	}
+
+	// A step prefab under "Tutorials/<name>": its words typed on the panel, a mask button that sends OnMaskRelease, the
+	// HUD objects it lifts above the mask and the one whose click ends it.
+	static T Step<T>(string name, string words = "", string trigger = "", params string[] uiPaths) where T : TutorialsBase
+	{
+		GameObject root = Host.Prefab(name);
+		T step = root.AddComponent<T>();
+		GameObject panel = Go("Panel", root.transform);
+		panel.AddComponent<UIPanel>();
+		TutorialsUIController ui = step.controller = panel.AddComponent<TutorialsUIController>();
+		ui.description = Add<TypewriterEffect>(panel.transform, "Words");
+		ui.description.GetComponent<UILabel>().text = words;
+		ui.mask = Add<UIPanel>(panel.transform, "Mask");
+		ui.mask.gameObject.AddComponent<MeshRenderer>();
+		ui.mask.gameObject.AddComponent<TutorialsMaskController>();
+		UIButtonMessage release = ui.mask.gameObject.AddComponent<UIButtonMessage>();
+		release.target = panel;
+		release.functionName = "OnMaskRelease";
+		release.trigger = UIButtonMessage.Trigger.OnRelease;
+		ui.triggerPath = trigger;
+		ui.disableOriginalMessage = trigger.Length > 0;
+		ui.uiPaths = uiPaths;
+		Host.RegisterAsset("Tutorials/" + name, root);
+		return step;
+	}
+	static TutorialsStateUniversallyController Universal(string name, int state, bool mask, string trigger = "", bool next = true)
+	{
+		TutorialsStateUniversallyController s = Step<TutorialsStateUniversallyController>(name, "", trigger, trigger);
+		s.state = state;
+		s.isMaskEvent = mask;
+		s.shouldLoadNextState = next;
+		return s;
+	}
+
+	// The HUD beside the tutorials: its UI camera and panel and a "fire" button on the NGUI layer.
+	static UIButtonMessage Hud()
+	{
+		GameObject hud = Root("HUD");
+		hud.AddComponent<UIPanel>();
+		Add<UICamera>(hud.transform, "Camera").gameObject.AddComponent<Camera>();
+		GameObject fire = Add<UISprite>(hud.transform, "fire").gameObject;
+		fire.layer = 8;
+		UIButtonMessage m = fire.AddComponent<UIButtonMessage>();
+		m.functionName = "OnFire";
+		hud.SetActive(true);
+		return m;
+	}
+
+	// Inspector fields left empty get a child named as the field holding the widget or the HUD's part (wired alike).
+	static T Wire<T>(T c, int depth = 2) where T : Component
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			System.Type t = f.FieldType;
+			if ((f.GetValue(c) as Object) != null || f.IsDefined(typeof(HideInInspector), false)) continue;
+			if (t == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
+			else if (t == typeof(Transform)) f.SetValue(c, Go(f.Name, c.transform).transform);
+			else if ((typeof(UIWidget).IsAssignableFrom(t) && !t.IsAbstract) || t == typeof(UISlider)) f.SetValue(c, Go(f.Name, c.transform).AddComponent(t));
+			else if (depth > 0 && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(SnipUIManager).Assembly && !t.IsAbstract)
+				f.SetValue(c, Wire(Go(f.Name, c.transform).AddComponent(t), depth - 1));
+		}
+		return c;
+	}
+
+	// The story battle as its scene holds it: "!!!FPS Player Main" (the player, "FPS Camera" with the look and the main
+	// camera, a gun), "StoryController" with a story that waits, and "SnipUIManager" with the pause menu prefab.
+	static SnipUIManager Battle()
+	{
+		GameObject main = Root("!!!FPS Player Main");
+		PlayerPropsManager props = main.AddComponent<PlayerPropsManager>();
+		props.audioSource = props.musicSource = props.missionEffectSource = props.headShootSource = main.AddComponent<AudioSource>();
+		props.scenMusic = new[] { Host.Sound("music", 60f) };
+		GameObject fps = Go("FPS Player", main.transform);
+		FPSPlayer player = props.fPSPlayer = fps.AddComponent<FPSPlayer>();
+		player.levelLoadFadeObj = Host.Prefab("LevelLoadFade");
+		player.levelLoadFadeObj.AddComponent<LevelLoadFade>();
+		player.heartSource = fps.AddComponent<AudioSource>();
+		player.shadow = Add<Projector>(fps.transform, "shadow");
+		SmoothMouseLook look = props.smoothMouseLook = Add<SmoothMouseLook>(main.transform, "FPS Camera");
+		look.playerPropsManager = props;
+		Camera cam = Add<Camera>(look.transform, "Main Camera");
+		cam.tag = "MainCamera";
+		cam.gameObject.AddComponent<CameraKick>();
+		PlayerWeapons weapons = props.playerWeapons = fps.AddComponent<Ironsights>().playerWeapons = Add<PlayerWeapons>(cam.transform, "FPS Weapons");
+		player.weaponObj = weapons.gameObject;
+		weapons.weaponOrder = new[] { Go("M4", weapons.transform) };
+		weapons.weaponOrder[0].SetActive(false);
+		weapons.weaponOrder[0].AddComponent<WeaponBehavior>().playerPropsManager = props;
+
+		GameObject storyRoot = Root("StoryController");
+		StoryController stories = storyRoot.AddComponent<StoryController>();
+		stories.stories = new[] { Add<SFSM_Sniper_Zombie>(storyRoot.transform, "Story") };
+		stories.stories[0].stateList.Add(new SFSM_Sniper_Zombie.State { deltaTime = 9999 });
+
+		GameObject uiRoot = Root("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		Add<UICamera>(uiRoot.transform, "Camera").gameObject.AddComponent<Camera>();
+		SnipUIManager ui = props.snipUIManager = Add<SnipUIManager>(uiRoot.transform, "SnipUIManager");
+		ui.playerPropsManager = props;
+		ui.storyController = stories;
+		ui.hurtFadeController = ui.gameObject.AddComponent<HurtFadeController>();
+		ui.hurtFadeController.hurtFadeSprites = new UISprite[0];
+		ui.gameObject.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
+		fps.AddComponent<FPSRigidBodyWalker>().crossHairManager = ui.crossHairManager = Add<CrossHairManager>(ui.transform, "crossHair");
+		ui.crossHairManager.bars = new CrossHairBar[0];
+		ui.grenadeBtnObject = Add<UIButtonMessage>(ui.transform, "grenadeBtn").gameObject;
+		ui.itemSlots = new SnipUIItemSlot[pc.itemSlots.Length];
+		for (int i = 0; i < ui.itemSlots.Length; i++) ui.itemSlots[i] = Wire(Add<SnipUIItemSlot>(ui.transform, "slot" + i));
+		ui.pauseUI = Host.Prefab("PauseUI").transform;
+		UISlider slider = ui.pauseUI.gameObject.AddComponent<SnipUIPauseManager>().sensitivitySlider = Add<UISlider>(ui.pauseUI, "sensitivity");
+		slider.eventReceiver = ui.pauseUI.gameObject;
+		slider.functionName = "OnUpdateSensitivity";
+		slider.thumb = Go("thumb", slider.transform).transform;
+		Wire(ui.pauseUI.GetComponent<SnipUIPauseManager>());
+		Wire(ui);
+		foreach (GameObject g in new[] { ui.successSignObject, ui.failedSignObject, ui.luckOfAmmoNotify, ui.newZombieTypeController.gameObject })
+			g.SetActive(false);
+		foreach (GameObject r in new[] { main, storyRoot, uiRoot }) r.SetActive(true);
+		return ui;
+	}
+
+	// "PlayerTutorials": the controller, its own UI camera as child 0 and the anchor the steps go under.
+	static PlayerTutorialsController Tutorials(bool endless = false, bool chris = false, int debugIndex = 0)
+	{
+		GameObject root = Root("PlayerTutorials");
+		root.AddComponent<UIRoot>();
+		Add<UICamera>(root.transform, "Camera").gameObject.AddComponent<Camera>();
+		PlayerTutorialsController t = root.AddComponent<PlayerTutorialsController>();
+		t.parent = Go("Anchor", root.transform).transform;
+		t.isEndlessSniper = endless;
+		t.isChrisMode = chris;
+		t.debugIndex = debugIndex;
+		root.SetActive(true);
+		return t;
+	}
+	static GameObject Shown(string step) { return GameObject.Find("PlayerTutorials/Anchor/" + step + "(Clone)"); }
+	static string Words(string step) { return Shown(step).GetComponentInChildren<UILabel>().text; }
+	// A tap as NGUI sends it: press, release, click.
+	static void Tap(GameObject g)
+	{
+		foreach (object press in new object[] { true, false }) g.SendMessage("OnPress", press, SendMessageOptions.DontRequireReceiver);
+		g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Host.Frame();
+	}
+	static void TapMask(string step) { Tap(Shown(step).transform.Find("Panel/Mask").gameObject); }
+	// A finger dragged across the view outside the HUD.
+	static void Drag()
+	{
+		Host.SetTouches(new Touch { fingerId = 1, position = new Vector2(400f, 300f), deltaPosition = new Vector2(30f, 0f), phase = TouchPhase.Moved });
+		Host.Frame();
+		Host.SetTouches();
+		Host.Frame();
+	}
+	static int Mask(string camera) { return GameObject.Find(camera).GetComponent<UICamera>().eventReceiverMask; }
+	static void NoErrors() { Assert.True(Host.errors.Count == 0, string.Join("\n", Host.errors)); }
+
+	// Job 1
+	[Fact]
+	public void AStoryTutorialShowsItsWordsTakesOnlyItsTriggerAndSavesEachStepItPasses()
+	{
+		Fresh(1);
+		Step<Tutorials_1_Controller>("Tutorials_1");
+		Universal("Tutorials_2", 2, false, "HUD/fire").loadNextStateDelay = 0.3f;
+		Universal("Tutorials_3", 3, true);
+		UIButtonMessage fire = Hud();
+		Tutorials();
+		Host.RunFrames(4);
+		string m1 = gs.wordManager.GetWord("m1"), m2 = gs.wordManager.GetWord("m2");
+		Assert.StartsWith(Words("Tutorials_1"), m1);
+		Assert.NotEqual(m1, Words("Tutorials_1"));
+		Assert.Equal(0, Mask("HUD/Camera"));
+		Assert.Equal(-1, Mask("PlayerTutorials/Camera"));
+
+		TapMask("Tutorials_1");
+		Assert.Equal(m1, Words("Tutorials_1"));
+		TapMask("Tutorials_1");
+		Host.RunSeconds(3f);
+		Assert.Equal(m2, Words("Tutorials_1"));
+		Assert.Equal(1, pc.tutorialsState);
+		TapMask("Tutorials_1");
+		Assert.Equal(2, pc.tutorialsState);
+		Assert.Equal(2, Saved().tutorialsState);
+		Host.RunFrames(3);
+		Assert.Null(Shown("Tutorials_1"));
+
+		GameObject step = Shown("Tutorials_2");
+		Assert.Equal(LayerMask.NameToLayer("Tutorials"), fire.gameObject.layer);
+		Assert.Same(step.GetComponentInChildren<UIPanel>(), fire.GetComponent<UISprite>().panel);
+		Assert.False(fire.enabled);
+		TapMask("Tutorials_2");
+		Assert.Equal(2, pc.tutorialsState);
+		Tap(fire.gameObject);
+		Assert.Equal(3, Saved().tutorialsState);
+		Assert.Equal(8, fire.gameObject.layer);
+		Assert.Same(GameObject.Find("HUD").GetComponent<UIPanel>(), fire.GetComponent<UISprite>().panel);
+		Assert.Equal(new[] { fire }, fire.GetComponents<UIButtonMessage>());
+		Assert.True(fire.enabled);
+		Host.RunSeconds(0.4f);
+		Assert.Null(Shown("Tutorials_2"));
+		Assert.Null(Shown("Tutorials_3"));
+		Host.RunSeconds(0.2f);
+		Assert.NotNull(Shown("Tutorials_3"));
+		NoErrors();
+	}
+
+	// Job 2
+	[Fact]
+	public void TheStepHelpersLockTheLookShowTheAimHelperGiveADecoySetTheHpAndPassTheSensitivityAbove04()
+	{
+		Fresh(24);
+		pc.grenade.itemId = gs.weaponConfiguration.normalGrenade.id;
+		GameObject step = Universal("Tutorials_24", 24, true).gameObject;
+		step.GetComponent<TutorialsStateUniversallyController>().eventObjectName = "SnipUIManager";
+		step.GetComponent<TutorialsStateUniversallyController>().eventFuncName = "OnTutorialsPause";
+		foreach (System.Type helper in new[] { typeof(DisableSmoothMouseMove), typeof(EnableAimHelper), typeof(EnableZombieAttractHelper), typeof(TutorialsStory1Helper) })
+			step.AddComponent(helper);
+		Step<Tutorials_25_Controller>("Tutorials_25");
+		Universal("Tutorials_26", 26, true).gameObject.AddComponent<EnableSmoothMouseMove>();
+		SnipUIManager ui = Battle();
+		Tutorials();
+		Host.RunSeconds(0.3f);
+		Transform look = GameObject.Find("FPS Camera").transform;
+		Quaternion before = look.rotation;
+		Drag();
+		Assert.Equal(before, look.rotation);
+		Assert.True(ui.aimWeaponHelperRight.activeSelf);
+		Assert.Equal(1, System.Array.Find(LitJson.JsonMapper.ToObject<UserPack>(PlayerPrefs.GetString("UserPackKey")).pack, i => i.id == decoy.id).num);
+		Assert.True(ui.zombieAttractHelper.activeSelf);
+		Assert.Same(decoy, ui.itemSlots[0].item);
+		Assert.Equal(20f, GameObject.Find("FPS Player").GetComponent<FPSPlayer>().hitPoints);
+		Assert.Equal(0.2f, ui.healthSlider.sliderValue);
+
+		TapMask("Tutorials_24");
+		Assert.Equal(25, Saved().tutorialsState);
+		UISlider slider = GameObject.Find("PauseUI_C").GetComponent<SnipUIPauseManager>().sensitivitySlider;
+		Host.RunSeconds(0.5f);
+		slider.sliderValue = 0.3f;
+		Tap(slider.gameObject);
+		Assert.Equal(0.3, pc.sensitivity, 3);
+		Assert.Equal(25, pc.tutorialsState);
+		slider.sliderValue = 0.8f;
+		Tap(slider.thumb.gameObject);
+		Assert.Equal(26, Saved().tutorialsState);
+		Assert.Equal(0.5, pc.sensitivity);
+		Host.RunSeconds(0.5f);
+		Assert.NotNull(Shown("Tutorials_26"));
+		Drag();
+		Assert.NotEqual(before, look.rotation);
+		NoErrors();
+	}
+
+	// Job 3
+	[Fact]
+	public void TheScopeTutorialRunsInEndlessAndTheChristmasOneInItsEventEachEndingWithItsFlagSaved()
+	{
+		Fresh(49);
+		Universal("Tutorials_Endless_1", 1, true).gameObject.AddComponent<DisableEndlessSniperMove>();
+		TutorialsStateUniversallyController last = Universal("Tutorials_Endless_2", 2, false, "HUD/fire", false);
+		last.eventObjectName = "StartEndlessSniperSFSM";
+		last.eventFuncName = "endEndlessSniperTutorials";
+		last.gameObject.AddComponent<EnableEndlessSniperMove>();
+		UIButtonMessage fire = Hud();
+		EndlessSniperCameraController look = new GameObject("EndlessSniperController").AddComponent<EndlessSniperCameraController>();
+		GameObject sfsm = Root("EndlessSniperSFSM");
+		new GameObject("StartEndlessSniperSFSM").AddComponent<StartEndlessSniperSFSM>().storyObject = sfsm;
+		Tutorials(true);
+		Host.RunFrames(3);
+		Assert.False(look.enabled);
+		TapMask("Tutorials_Endless_1");
+		Host.RunSeconds(0.5f);
+		Assert.True(look.enabled);
+		Tap(fire.gameObject);
+		Assert.True(Saved().isNotNewToScopeMode);
+		Assert.Equal(49, Saved().tutorialsState);
+		Assert.True(sfsm.activeSelf);
+		Assert.Equal(1 << LayerMask.NameToLayer("NGUI"), Mask("HUD/Camera"));
+		Assert.Equal(0, Mask("PlayerTutorials/Camera"));
+		NoErrors();
+
+		Fresh(49);
+		gs.isChris = true;
+		pc.chrisTutorialsState = 2;
+		Universal("Chris_Tutorials_2", 2, true);
+		Universal("Chris_Tutorials_3", 3, true, "", false);
+		Tutorials(false, true);
+		Host.RunFrames(3);
+		TapMask("Chris_Tutorials_2");
+		Assert.Equal(3, Saved().chrisTutorialsState);
+		Host.RunSeconds(0.5f);
+		TapMask("Chris_Tutorials_3");
+		Assert.Equal(4, Saved().chrisTutorialsState);
+		Assert.Equal(49, Saved().tutorialsState);
+		NoErrors();
+	}
+
+	// Job 4, and the conditions each tutorial starts in
+	[Theory]
+	[InlineData(49, "story", 0, 0, null)]
+	[InlineData(0, "story", 0, 0, null)]
+	[InlineData(48, "story", 0, 0, "Tutorials_48")]
+	[InlineData(49, "story", 0, 7, "Tutorials_7")]
+	[InlineData(49, "endless", 0, 0, "Tutorials_Endless_1")]
+	[InlineData(49, "endless scoped", 0, 0, null)]
+	[InlineData(49, "christmas", 1, 0, "Chris_Tutorials_1")]
+	[InlineData(49, "christmas", 4, 0, null)]
+	[InlineData(49, "christmas over", 2, 0, null)]
+	[InlineData(49, "christmas forced", 0, 0, "Chris_Tutorials_2")]
+	public void OutsideItsStatesTheControllerSwitchesItselfOffAndLeavesTheUiInput(int state, string scene, int chrisState, int debugIndex, string shown)
+	{
+		Fresh(state);
+		pc.isNotNewToScopeMode = scene == "endless scoped";
+		gs.isChris = scene != "christmas over";
+		pc.chrisTutorialsState = chrisState;
+		foreach (string step in new[] { "Tutorials_48", "Tutorials_7", "Tutorials_Endless_1", "Chris_Tutorials_1", "Chris_Tutorials_2" })
+			Universal(step, 0, true);
+		Hud();
+		PlayerTutorialsController tutorials = Tutorials(scene.StartsWith("endless"), scene.StartsWith("christmas"), debugIndex);
+		tutorials.shouldLordChrisForce = scene == "christmas forced";
+		Host.RunFrames(3);
+		Assert.Equal(shown != null, tutorials.gameObject.activeSelf);
+		Assert.Equal(shown != null ? 0 : -1, Mask("HUD/Camera"));
+		Assert.Equal(shown != null ? 1 : 0, tutorials.parent.childCount);
+		if (shown != null) Assert.NotNull(Shown(shown));
+		NoErrors();
+	}
+
+	// A step's words finish before a release counts, it ends once, fades its mask and goes; step 18 waits 2 s; a HUD
+	// path that isn't there is logged and the step still runs.
+	[Fact]
+	public void AStepFinishesItsWordsFirstEndsOnceAndFadesWhileStep18WaitsTwoSeconds()
+	{
+		Fresh(17);
+		TutorialsStateUniversallyController first = Step<TutorialsStateUniversallyController>("Tutorials_17", "Hold on!", "", "HUD/none");
+		first.state = 17;
+		first.isMaskEvent = first.shouldLoadNextState = true;
+		Step<Tutorials_18_Controller>("Tutorials_18");
+		Universal("Tutorials_19", 19, true);
+		Hud();
+		Transform steps = Tutorials().parent;
+		Host.RunFrames(4);
+		Assert.Equal(new[] { "Cannot find gameobject:HUD/none" }, Host.errors);
+		Host.errors.Clear();
+		GameObject step = Shown("Tutorials_17");
+		UIPanel mask = step.GetComponent<TutorialsBase>().controller.mask;
+		Assert.Equal(0.5f, mask.renderer.material.GetFloat("_Alpha"));
+		TapMask("Tutorials_17");
+		Assert.Equal("Hold on!", Words("Tutorials_17"));
+		Assert.Equal(17, pc.tutorialsState);
+		TapMask("Tutorials_17");
+		TapMask("Tutorials_17");
+		Assert.Equal(18, Saved().tutorialsState);
+		Host.RunSeconds(0.35f);
+		Assert.Equal(0f, mask.alpha);
+		Assert.Equal(0f, step.GetComponentInChildren<UIPanel>().alpha);
+		Host.RunSeconds(0.1f);
+		Assert.False(step);
+		Assert.Equal(1, steps.childCount);
+
+		TapMask("Tutorials_18");
+		TapMask("Tutorials_18");
+		Host.RunSeconds(1.8f);
+		Assert.Equal(18, pc.tutorialsState);
+		Host.RunSeconds(0.2f);
+		Assert.Equal(19, Saved().tutorialsState);
+		Host.RunSeconds(0.5f);
+		Assert.NotNull(Shown("Tutorials_19"));
+		Assert.Equal(1, steps.childCount);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheDecoyStepGivesNoDecoyWhenThePackHasSome()
+	{
+		Fresh(24);
+		pc.grenade.itemId = gs.weaponConfiguration.normalGrenade.id;
+		gs.rewardItems(decoy, 3);
+		Universal("Tutorials_24", 24, true).gameObject.AddComponent<EnableZombieAttractHelper>();
+		SnipUIManager ui = Battle();
+		Tutorials();
+		Host.RunSeconds(0.3f);
+		Assert.Equal(3, gs.getPackItemNum(decoy.id));
+		Assert.True(ui.zombieAttractHelper.activeSelf);
+		NoErrors();
+	}
+}
