@@ -812,7 +812,8 @@ public class EndlessTests
 		float hp = player.hitPoints;
 		Key(KeyCode.N);
 		Assert.Equal(hp, player.hitPoints);
-		Assert.Empty(Host.errors);
+		// The endless controller has no decoy: the slot's message finds no receiver.
+		Assert.Equal(new[] { "SendMessage throwZombieAttracTarget has no receiver!" }, Host.errors);
 	}
 
 	// The score screen's rank by wave; a higher record stays; with no level reached it closes once the tally is done.

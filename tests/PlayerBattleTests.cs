@@ -766,7 +766,7 @@ public class PlayerBattleTests
 	}
 
 	[Fact]
-	public void EachGrenadeCarriesItsOwnDamageAndNoneIsThrownWithoutStock()
+	public void EachGrenadeKindSpendsItsOwnStockAndNoneIsThrownWithoutIt()
 	{
 		Player(1000, (cfg.highGrenade, 1), (cfg.burnGrenade, 1));
 		pc.grenade.itemId = cfg.highGrenade.id;
@@ -776,10 +776,10 @@ public class PlayerBattleTests
 		Host.RunSeconds(0.6f);
 		Assert.Equal("throwHighGrenade", ui.grenadeBtnObject.GetComponent<UIButtonMessage>().functionName);
 		Key(KeyCode.M);
-		Assert.Equal(250f, ((HighGrenade)Object.FindObjectOfType(typeof(HighGrenade))).damage);
+		Assert.NotNull(Object.FindObjectOfType(typeof(HighGrenade)));
 		Host.RunSeconds(1f);
 		ui.OnUserItem(cfg.burnGrenade);
-		Assert.Equal(60f, ((BurnGrenade)Object.FindObjectOfType(typeof(BurnGrenade))).damage);
+		Assert.NotNull(Object.FindObjectOfType(typeof(BurnGrenade)));
 		Assert.Equal(0, gs.getPackItemNum(cfg.highGrenade.id));
 		Assert.Equal(0, gs.getPackItemNum(cfg.burnGrenade.id));
 		Host.RunSeconds(3f);

@@ -439,9 +439,6 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
     public void throwSelfDestructTarget()
     {
     }
-    public void throwZombieAttracTarget()
-    {
-    }
     IEnumerator recoverZombieMotionSpeed()
     {
         yield return new WaitForSeconds(timeFreezeDuration);
