@@ -354,7 +354,7 @@ public class ChrisShopViewController : MonoBehaviour
 
 	public void OnPushToBankLuckOfMoneyCash()
 	{
-		LevelController.GetInstance().transmitObject = "bank";
+		LevelController.GetInstance().transmitObject = "bank_cash";
 		LevelController.GetInstance().loadLevelAsync("shop");
 		ct.GetComponent<ChrisTopBarViewController>().showLoading();
 	}
