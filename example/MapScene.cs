@@ -27,7 +27,7 @@ public static class MapScene
 		Host.RunFrames(3);
 	}
 
-	public static void Build(string scene)
+	static void Build(string scene)
 	{
 		if (scene == Name) Map();
 		else if (scene == "profile") Profile();

@@ -9,6 +9,7 @@ using Lantevan.Transport;
 using UnityEngine;
 using UnityHost;
 using Xunit;
+using static TestScene;
 
 public class AdLibraryTests
 {
@@ -249,10 +250,7 @@ public class AdLibraryTests
 		Assert.False(show.gameObject.activeSelf);
 		Assert.Empty(Host.openedUrls);
 		show.Show();
-		Host.SetKey(KeyCode.Escape, true);
-		Host.Frame();
-		Host.SetKey(KeyCode.Escape, false);
-		Host.Frame();
+		Key(KeyCode.Escape);
 		Assert.False(show.gameObject.activeSelf);
 		UnityEngine.Object.Destroy(show.gameObject);
 		Host.Frame();
@@ -381,12 +379,6 @@ public class AdLibraryTests
 		Assert.Contains("com.lantevan.bannerad.pushAd.PushAdUtil.setUserEnableResult(False)", Host.androidCalls);
 	}
 
-	static GameSetting NewGameSetting()
-	{
-		typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		return GameSetting.GetInstance();
-	}
-
 	// Job 5
 	[Fact]
 	public void TheAdSettingsGiveTheBankBonusAndTheFlagIsRead()
@@ -408,7 +400,7 @@ public class AdLibraryTests
 			FTAdSetting.admobID, FTAdSetting.offerwall_tapjoy_per, FTAdSetting.offerwall_sponsorpay_per, FTAdSetting.cutoff, FTAdSetting.ad_ftgames_per,
 			FTAdSetting.ad_chartboost_per, FTAdSetting.ad_applovin_per, FTAdSetting.v_chartboost, FTAdSetting.v_prior_name, FTAdSetting.v_prior_times });
 		Assert.Equal("applovin", FTAdSettingTransport.vName(2));
-		GameSetting gs = NewGameSetting();
+		GameSetting gs = Reload();
 		gs.playerConfiguration.isRMBPlayer = true;
 		int gold = gs.playerConfiguration.resource.gold;
 		gs.OnPaySuccess("gold_20");

@@ -7,15 +7,12 @@ using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
+using static TestScene;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 public class EndlessTests
 {
-	static GameSetting gs { get { return GameSetting.GetInstance(); } }
-	static PlayerConfiguration pc { get { return gs.playerConfiguration; } }
-	static WeaponConfiguration cfg { get { return gs.weaponConfiguration; } }
-
 	EndlessSniperController player;
 	EndlessSniperUIManager ui;
 	EndlessSniperSFSM story;
@@ -24,16 +21,11 @@ public class EndlessTests
 	GameObject fireBtn, zoom;
 	Vector3[] spots = { new Vector3(0, 0, 25) };
 
-	static void Reload() { typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
-
 	// A saved player past both tutorials with exp experience and cash, normal grenades equipped and the rifles owned (ammo
 	// rounds each, the Sniper chosen); zombies of the given hp and attack under every name the waves draw.
 	void Player(int exp = 600, int cash = 1000, int ammo = 20, float hp = 100, float attack = 10, params string[] owned)
 	{
-		Host.Reset();
-		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
-		LevelController.nextMission = null;
-		Reload();
+		NewGame();
 		pc.tutorialsState = 49;
 		pc.isNotNewToScopeMode = true;
 		pc.experience = exp;
@@ -42,9 +34,9 @@ public class EndlessTests
 		foreach (string w in owned) gs.addPackItem(new UserPack.PackItem(gs.weaponWithName(w).id, ammo, 0));
 		pc.endlessSniperWeaponIndex = 1;
 		gs.save();
+		Random.seed = 7;
 		Reload();
 		Host.errors.Clear(); // a first start logs "RESET" as an error
-		Random.seed = 7;
 		Host.sceneBuilder = level => { if (level == "endless_sniper") Endless(); if (level == "endlessSniperScore") Score(); };
 		foreach (string loop in new[] { "idle", "walk" }) Host.RegisterClip(loop, 1f).wrapMode = WrapMode.Loop;
 		Host.RegisterClip("die", 0.5f);
@@ -54,17 +46,9 @@ public class EndlessTests
 			foreach (string name in kind) Host.RegisterAsset("Zombies/" + name, Zombie(name, hp, attack));
 	}
 
-	static GameObject Go(string name, Transform parent = null, string tag = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
-		if (tag != null) go.tag = tag;
-		return go;
-	}
-	static T Add<T>(string name, Transform parent) where T : Component { return Go(name, parent).AddComponent<T>(); }
 	static GameObject Button(string name, Transform parent, GameObject target, string function)
 	{
-		UIButtonMessage b = Add<UIButtonMessage>(name, parent);
+		UIButtonMessage b = Add<UIButtonMessage>(parent, name);
 		b.target = target;
 		b.functionName = function;
 		return b.gameObject;
@@ -93,9 +77,7 @@ public class EndlessTests
 		return Live();
 	}
 	static FSMZombieAI[] Live() { return Array.FindAll(Array.ConvertAll(GameObject.FindGameObjectsWithTag("Zombie"), z => z.GetComponent<FSMZombieAI>()), z => z.isLive); }
-	static void Hit(FSMZombieAI z, string part, float damage) { z.transform.Find(part).gameObject.SendMessage("ApplyDamage", damage); }
 	static string[] Words() { return Array.ConvertAll(Object.FindObjectsOfType(typeof(MissionWarningWord)), w => ((MissionWarningWord)w).label.text); }
-	static void Key(KeyCode key) { Host.SetKey(key, true); Host.Frame(); Host.SetKey(key, false); Host.Frame(); }
 	// A finger put down at from, moved to to and held there for frames frames, then lifted.
 	static void Drag(int finger, Vector2 from, Vector2 to, int frames)
 	{
@@ -145,18 +127,18 @@ public class EndlessTests
 		GameEntry entry = map.AddComponent<GameEntry>();
 		entry.enabled = false;
 		entry.missionInfoParent = Go("missionInfoParent").transform;
-		entry.topBarLogic = Add<TopBarLogic>("TopBar", null);
+		entry.topBarLogic = Add<TopBarLogic>(null, "TopBar");
 		Fill(entry.topBarLogic);
 		GameObject p = entry.endlessSniperMissionGameObject = Host.Prefab("EndlessSniperMission");
 		EndlessSniperMissionViewController v = p.AddComponent<EndlessSniperMissionViewController>();
 		v.rewards = new EndlessSniperMissionWaveRewardViewController[3];
-		for (int i = 0; i < 3; i++) Fill(v.rewards[i] = Add<EndlessSniperMissionWaveRewardViewController>("reward" + i, p.transform));
-		v.ws1 = Add<UIWeaponStarController>("ws1", p.transform);
-		v.ws2 = Add<UIWeaponStarController>("ws2", p.transform);
+		for (int i = 0; i < 3; i++) Fill(v.rewards[i] = Add<EndlessSniperMissionWaveRewardViewController>(p.transform, "reward" + i));
+		v.ws1 = Add<UIWeaponStarController>(p.transform, "ws1");
+		v.ws2 = Add<UIWeaponStarController>(p.transform, "ws2");
 		foreach (UIWeaponStarController ws in new[] { v.ws1, v.ws2 })
 		{
 			ws.stars = new UISprite[5];
-			for (int i = 0; i < 5; i++) ws.stars[i] = Add<UISprite>("star" + i, ws.transform);
+			for (int i = 0; i < 5; i++) ws.stars[i] = Add<UISprite>(ws.transform, "star" + i);
 		}
 		Fill(v);
 		v.helper.SetActive(false);
@@ -181,15 +163,15 @@ public class EndlessTests
 		me.AddComponent<AudioSource>();
 		player = me.AddComponent<EndlessSniperController>();
 		EndlessSniperCameraController look = me.AddComponent<EndlessSniperCameraController>();
-		cam = Add<Camera>("Main Camera", me.transform);
+		cam = Add<Camera>(me.transform, "Main Camera");
 		cam.tag = "MainCamera";
 		cam.transform.localPosition = Vector3.zero;
 		player.endlessSniperCameraKickBack = cam.gameObject.AddComponent<EndlessSniperCameraKickBack>();
 		player.nonScopeFV = 60;
 		player.fadeTime = 0.5f;
-		player.musicSource = player.missionEffectSource = Add<AudioSource>("music", me.transform);
-		player.headShootSource = Add<AudioSource>("headshot", me.transform);
-		player.heartSource = Add<AudioSource>("heart", me.transform);
+		player.musicSource = player.missionEffectSource = Add<AudioSource>(me.transform, "music");
+		player.headShootSource = Add<AudioSource>(me.transform, "headshot");
+		player.heartSource = Add<AudioSource>(me.transform, "heart");
 		player.heartSource.clip = Host.Sound("heartbeat", 1f);
 		player.heartSource.playOnAwake = false;
 		player.scenMusic = new[] { Host.Sound("battle", 60f) };
@@ -204,7 +186,7 @@ public class EndlessTests
 		ui = player.endlessSniperUIManager = hud.AddComponent<EndlessSniperUIManager>();
 		ui.endlessSniperController = player;
 		ui.itemMessageReciever = me;
-		uiCam = Add<Camera>("UI Camera", hud.transform);
+		uiCam = Add<Camera>(hud.transform, "UI Camera");
 		uiCam.gameObject.AddComponent<UICamera>();
 		uiCam.gameObject.layer = 8;
 		uiCam.orthographic = true;
@@ -213,19 +195,19 @@ public class EndlessTests
 		look.ignoreCamera = uiCam;
 		// the scope: its reticle, the fire button (lower right) and the zoom slider
 		ui.endlessSniper = Go("endlessSniper", uiCam.transform);
-		Add<UISprite>("reticle", ui.endlessSniper.transform);
+		Add<UISprite>(ui.endlessSniper.transform, "reticle");
 		fireBtn = Button("fire", ui.endlessSniper.transform, hud, "OnStartFire");
 		fireBtn.layer = 8;
 		fireBtn.transform.localPosition = new Vector3(1f, -0.5f, 1f);
 		fireBtn.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.1f);
-		UISlider slider = Add<UISlider>("zoom", ui.endlessSniper.transform);
+		UISlider slider = Add<UISlider>(ui.endlessSniper.transform, "zoom");
 		slider.sliderValue = 0;
 		slider.eventReceiver = hud;
 		slider.functionName = "OnUpdateFV";
 		zoom = slider.gameObject;
 		zoom.AddComponent<BoxCollider>();
-		ui.muzzleFlashSniper = Add<MeshRenderer>("flashSniper", hud.transform);
-		ui.muzzleFlashSVD = Add<MeshRenderer>("flashSVD", hud.transform);
+		ui.muzzleFlashSniper = Add<MeshRenderer>(hud.transform, "flashSniper");
+		ui.muzzleFlashSVD = Add<MeshRenderer>(hud.transform, "flashSVD");
 		ui.warningObject = Host.Prefab("warning");
 		Fill(ui.warningObject.AddComponent<MissionWarningWord>());
 		ui.flyingDamage = Host.Prefab("damage");
@@ -240,10 +222,10 @@ public class EndlessTests
 		Button("close", ui.bestWave.transform, ui.bestWave, "OnClose");
 		GameObject pause = Host.Prefab("PauseUI");
 		SnipUIPauseManager pm = pause.AddComponent<SnipUIPauseManager>();
-		pm.sensitivitySlider = Add<UISlider>("sensitivity", pause.transform);
+		pm.sensitivitySlider = Add<UISlider>(pause.transform, "sensitivity");
 		foreach (string sw in new[] { "musicSwitcher", "soundSwitcher", "leftAimSwitcher" })
 		{
-			SnipUISwitcher switcher = Add<SnipUISwitcher>(sw, pause.transform);
+			SnipUISwitcher switcher = Add<SnipUISwitcher>(pause.transform, sw);
 			switcher.block = Go("block", switcher.transform).transform;
 			switcher.switcherBg = switcher.gameObject.AddComponent<UISwitcherBg>();
 			typeof(SnipUIPauseManager).GetField(sw).SetValue(pm, switcher);
@@ -252,23 +234,23 @@ public class EndlessTests
 		Button("close", pause.transform, pause, "OnClose");
 		ui.pauseUI = pause.transform;
 		ui.hurtFadeController = hud.AddComponent<HurtFadeController>();
-		ui.hurtFadeController.hurtFadeSprites = new[] { Add<UISprite>("hurtFade", hud.transform) };
+		ui.hurtFadeController.hurtFadeSprites = new[] { Add<UISprite>(hud.transform, "hurtFade") };
 		hud.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
 		Fill(hud.AddComponent<OutFovViewController>());
-		ui.hurtDirectorController = Add<HurtDirectorController>("hurtDirector", hud.transform);
+		ui.hurtDirectorController = Add<HurtDirectorController>(hud.transform, "hurtDirector");
 		ui.hurtDirectorController.sprite = ui.hurtDirectorController.gameObject.AddComponent<UISprite>();
 		ui.hurtDirectorController.upAlphaSpeed = 4;
 		ui.hurtDirectorController.downAlphaSpeed = -1;
 		ui.hurtDirectorController.maxAlpha = 1;
-		ui.headShotUIController = Add<HeadShotUIController>("headShot", hud.transform);
+		ui.headShotUIController = Add<HeadShotUIController>(hud.transform, "headShot");
 		ui.headShotUIController.gold = ui.flyGoldOriginal;
 		Fill(ui.headShotUIController);
-		ui.endlessSniperReloadViewController = Add<EndlessSniperReloadViewController>("reload", hud.transform);
+		ui.endlessSniperReloadViewController = Add<EndlessSniperReloadViewController>(hud.transform, "reload");
 		Fill(ui.endlessSniperReloadViewController);
 		ui.endlessSniperReloadViewController.g.AddComponent<UISprite>();
 		ui.endlessSniperReloadViewController.g.SetActive(false);
 		ui.endlessSniperReloadViewController.bg.SetActive(false);
-		ui.endlessSniperScopeViewController = Add<EndlessSniperScopeViewController>("scope", ui.endlessSniper.transform);
+		ui.endlessSniperScopeViewController = Add<EndlessSniperScopeViewController>(ui.endlessSniper.transform, "scope");
 		ui.endlessSniperScopeViewController.guns = new[] { Go("Sniper", ui.endlessSniperScopeViewController.transform), Go("SVD", ui.endlessSniperScopeViewController.transform) };
 		foreach (string b in new[] { "OnAim", "OnReload", "OnBuyAmmo", "OnPause" }) Button(b, uiCam.transform, hud, b);
 		ui.itemSlots = new SnipUIItemSlot[0];
@@ -291,7 +273,7 @@ public class EndlessTests
 			g.AddComponent<EndlessSniperZombieGenerator>();
 			story.state.eventList.Add(g);
 		}
-		Add<EndlessSniperStoryController>("EndlessSniperStoryController", null).storyObject = storyGo;
+		Add<EndlessSniperStoryController>(null, "EndlessSniperStoryController").storyObject = storyGo;
 		me.SetActive(true);
 		hud.SetActive(true);
 	}
@@ -331,7 +313,7 @@ public class EndlessTests
 		s.SetActive(false);
 		Func<string, UILabel> counter = name =>
 		{
-			UILabel l = Add<UILabel>(name, s.transform);
+			UILabel l = Add<UILabel>(s.transform, name);
 			l.gameObject.AddComponent<WordCountAnimation>().duration = 0.5f;
 			l.GetComponent<WordCountAnimation>().audioSource = l.gameObject.AddComponent<AudioSource>();
 			l.gameObject.AddComponent<TweenAlpha>().enabled = false;
@@ -343,19 +325,19 @@ public class EndlessTests
 		score.missionTime = time;
 		score.kills = kills;
 		score.headshots = headshots;
-		(score.goldSlot = Add<ScoreSlotItem>("goldSlot", s.transform)).label = gold;
-		(score.cashSlot = Add<ScoreSlotItem>("cashSlot", s.transform)).label = cash;
-		score.itemSlot = Add<ScoreSlotItem>("itemSlot", s.transform);
-		score.xpBar = Add<UISlider>("xp", s.transform);
+		(score.goldSlot = Add<ScoreSlotItem>(s.transform, "goldSlot")).label = gold;
+		(score.cashSlot = Add<ScoreSlotItem>(s.transform, "cashSlot")).label = cash;
+		score.itemSlot = Add<ScoreSlotItem>(s.transform, "itemSlot");
+		score.xpBar = Add<UISlider>(s.transform, "xp");
 		score.xpBar.gameObject.AddComponent<SlideBarValueAnimation>();
-		score.slotGrid = Add<UIGrid>("slots", s.transform);
+		score.slotGrid = Add<UIGrid>(s.transform, "slots");
 		score.levelUpNotificationObject = Go("levelUp", s.transform);
 		score.levelUpNotificationObject.SetActive(false);
 		LevelupController up = score.levelUpNotificationObject.AddComponent<LevelupController>();
 		up.itemParent = Go("items", up.transform).transform;
 		up.originalItem = Item();
 		Button("ok", up.transform, up.gameObject, "OnClose");
-		score.gloveSignObject = Add<UISprite>("glove", s.transform).gameObject;
+		score.gloveSignObject = Add<UISprite>(s.transform, "glove").gameObject;
 		Fill(score);
 		score.rankGameObject.SetActive(false);
 		score.dividerObject.SetActive(false);

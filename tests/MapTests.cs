@@ -2,40 +2,26 @@
 // driven by frames, the messages NGUI's buttons send and keys.
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Lantevan.Transport;
 using UnityEngine;
 using UnityHost;
 using Xunit;
+using static TestScene;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 public class MapTests : System.IDisposable
 {
-	static GameSetting gs { get { return GameSetting.GetInstance(); } }
-	static PlayerConfiguration pc { get { return gs.playerConfiguration; } }
 	static GameEntry entry { get { return GameObject.Find("PanelLogic").GetComponent<GameEntry>(); } }
 	static LevelController levels { get { return LevelController.GetInstance(); } }
 	static string scene { get { return Host.loadedLevels.Last(); } }
 	static StaticMissionContent.Mission[] missions { get { return gs.staticMissionContent.missions; } }
 
-	// A new session over the saved game.
-	static GameSetting Reload()
-	{
-		typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		return GameSetting.GetInstance();
-	}
-
 	// No save, no scene, a new session; the online timer, the ad SDK and the ad server's values at rest.
 	static void Fresh()
 	{
-		Host.Reset();
-		Reload();
-		foreach (string f in new[] { "timer", "frame", "step", "isStart", "isCompleted" })
-		{
-			FieldInfo fi = typeof(CountdownTimer).GetField(f, BindingFlags.NonPublic | BindingFlags.Static);
-			fi.SetValue(null, System.Activator.CreateInstance(fi.FieldType));
-		}
+		NewGame();
+		ResetCountdownTimer();
 		AdsAtRest();
 		Random.seed = 7;
 	}

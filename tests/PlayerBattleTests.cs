@@ -1,18 +1,15 @@
 // Issue 7, the player's side of a story battle: the scene built as the battle scene holds it ("!!!FPS Player Main"
 // with the player, camera and weapons, "StoryController" with its story, "SnipUIManager" under the UI root, zombies
 // as their prefab is made) and driven by frames, touches, keys and the messages the HUD's buttons send.
-using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
+using static TestScene;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 public class PlayerBattleTests
 {
-	static GameSetting gs { get { return GameSetting.GetInstance(); } }
-	static PlayerConfiguration pc { get { return gs.playerConfiguration; } }
-	static WeaponConfiguration cfg { get { return gs.weaponConfiguration; } }
 	static UserWeapon M4 { get { return gs.weaponWithName("M4"); } }
 
 	PlayerPropsManager props;
@@ -23,15 +20,10 @@ public class PlayerBattleTests
 	SmoothMouseLook look;
 	Camera cam;
 
-	static void Reload() { typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
-
 	// A saved player past the tutorial with the M4 (150 rounds) and normal grenades equipped; items as given.
 	static void Player(int cash = 1000, params (WeaponConfiguration.ShopItem item, int num)[] items)
 	{
-		Host.Reset();
-		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
-		LevelController.nextMission = null;
-		Reload();
+		NewGame();
 		pc.tutorialsState = 49;
 		pc.resource = new Resource(0, cash);
 		pc.grenade.itemId = cfg.normalGrenade.id;
@@ -43,8 +35,8 @@ public class PlayerBattleTests
 				pc.itemSlots[slot++].itemId = i.item.id;
 		}
 		gs.save();
-		Reload();
 		Random.seed = 7;
+		Reload();
 	}
 
 	static void Own(string weapon, int ammo)
@@ -56,36 +48,6 @@ public class PlayerBattleTests
 		Reload();
 	}
 
-	static GameObject Go(string name, Transform parent)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.parent = parent;
-		return g;
-	}
-	static T Add<T>(Transform parent, string name) where T : Component { return Go(name, parent).AddComponent<T>(); }
-	static GameObject Root(string name)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		return g;
-	}
-
-	// Inspector fields left empty get what the scene puts there: a child named as the field holding the widget or
-	// the HUD's own part (wired the same way).
-	static T Wire<T>(T c, int depth = 2) where T : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			System.Type t = f.FieldType;
-			if ((f.GetValue(c) as Object) != null || f.IsDefined(typeof(HideInInspector), false)) continue;
-			if (t == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
-			else if (t == typeof(Transform)) f.SetValue(c, Go(f.Name, c.transform).transform);
-			else if (typeof(UIWidget).IsAssignableFrom(t) || t == typeof(UISlider) || t == typeof(UICalcExpression)) f.SetValue(c, Go(f.Name, c.transform).AddComponent(t));
-			else if (depth > 0 && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(SnipUIManager).Assembly && !t.IsAbstract)
-				f.SetValue(c, Wire(Go(f.Name, c.transform).AddComponent(t), depth - 1));
-		}
-		return c;
-	}
 	static GameObject FlyingGold(string name)
 	{
 		GameObject g = Host.Prefab(name);
@@ -279,13 +241,6 @@ public class PlayerBattleTests
 		Host.SetTouches(new Touch { fingerId = 1, position = new Vector2(400f, 300f), deltaPosition = delta, phase = TouchPhase.Moved });
 		Host.Frame();
 		Host.SetTouches(new Touch { fingerId = 1, position = new Vector2(400f, 300f), phase = TouchPhase.Ended });
-		Host.Frame();
-	}
-	void Key(KeyCode key)
-	{
-		Host.SetKey(key, true);
-		Host.Frame();
-		Host.SetKey(key, false);
 		Host.Frame();
 	}
 	static void NoExceptions() { Assert.DoesNotContain(Host.errors, e => e.Contains("Exception")); }

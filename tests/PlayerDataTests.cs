@@ -1,25 +1,15 @@
 // Issue 3: the player data. GameSetting loads, saves and spends, the way the screens call it.
-using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
+using static TestScene;
 
 public class PlayerDataTests
 {
-	// A new GameSetting over the current PlayerPrefs, as when the game starts again.
-	static GameSetting Reload()
-	{
-		typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		return GameSetting.GetInstance();
-	}
-
 	static GameSetting Fresh()
 	{
-		Host.Reset();
-		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
-		foreach (string f in new[] { "timer", "frame", "step" })
-			typeof(CountdownTimer).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, f == "step" ? (object)0 : 0f);
-		return Reload();
+		ResetCountdownTimer();
+		return NewGame();
 	}
 
 	// A saved player past the tutorial, with both tutorial missions done.

@@ -4,30 +4,23 @@ using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
+using static TestScene;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 public class ShopTests
 {
-	static GameSetting gs { get { return GameSetting.GetInstance(); } }
-	static PlayerConfiguration pc { get { return gs.playerConfiguration; } }
-	static WeaponConfiguration cfg { get { return gs.weaponConfiguration; } }
-
-	static void Reload() { typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
-
 	// A saved player past the tutorial (level 4 at 600 experience), loaded as the game starts.
 	static void Player(int gold, int cash, int experience = 600)
 	{
-		Host.Reset();
-		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
-		Reload();
+		NewGame();
 		pc.tutorialsState = 49;
 		pc.resource = new Resource(gold, cash);
 		pc.experience = experience;
 		pc.missionPrecess[0] = pc.missionPrecess[1] = true;
 		gs.save();
-		Reload();
 		Random.seed = 6;
+		Reload();
 		Host.sceneBuilder = Build;
 		Host.errors.Clear();
 	}
@@ -49,13 +42,6 @@ public class ShopTests
 		return Find<T>();
 	}
 
-	static GameObject Go(string name, Transform parent)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.parent = parent;
-		return g;
-	}
-	static T Add<T>(Transform parent, string name) where T : Component { return Go(name, parent).AddComponent<T>(); }
 	static T Prefab<T>(string name) where T : Component { return Wire(Host.Prefab(name).AddComponent<T>()); }
 	static T Find<T>() where T : Component { return (T)Object.FindObjectOfType(typeof(T)); }
 	static void Click(Component c, string message) { c.gameObject.SendMessage(message); }

@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
+using static TestScene;
 
 public class StoryBattleTests
 {
@@ -13,21 +14,9 @@ public class StoryBattleTests
 	static ScoreViewController score;
 	static StoryController storyController;
 
-	static GameObject Obj(string name, Transform parent = null, string tag = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
-		if (tag != null) go.tag = tag;
-		return go;
-	}
-	static T Add<T>(string name, Transform parent) where T : Component { return Obj(name, parent).AddComponent<T>(); }
-
 	static GameSetting Fresh()
 	{
-		Host.Reset();
-		typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		LevelController.nextMission = null;
-		GameSetting gs = GameSetting.GetInstance();
+		GameSetting gs = NewGame();
 		gs.playerConfiguration.tutorialsState = 49;
 		gs.playerConfiguration.grenade.itemId = gs.weaponConfiguration.normalGrenade.id;
 		foreach (string loop in new[] { "idle", "walk", "shamble", "zombieRun" }) Host.RegisterClip(loop, 1f).wrapMode = WrapMode.Loop;
@@ -44,48 +33,48 @@ public class StoryBattleTests
 	// "StoryController" with its stories (each story's events given as built).
 	static void Scene(params SFSM_Sniper_Zombie[] stories)
 	{
-		GameObject main = Obj("!!!FPS Player Main");
+		GameObject main = Go("!!!FPS Player Main");
 		props = main.AddComponent<PlayerPropsManager>();
 		props.audioSource = props.musicSource = props.missionEffectSource = props.headShootSource = main.AddComponent<AudioSource>();
 		props.scenMusic = new[] { Host.Sound("street", 60f) };
-		GameObject fps = Obj("FPS Player", main.transform, "Player");
+		GameObject fps = Go("FPS Player", main.transform, "Player");
 		fps.SetActive(false);
 		player = props.fPSPlayer = fps.AddComponent<FPSPlayer>();
 		player.heartSource = fps.AddComponent<AudioSource>();
 		player.levelLoadFadeObj = Host.Prefab("LevelLoadFade");
 		player.levelLoadFadeObj.AddComponent<LevelLoadFade>();
-		player.shadow = Add<Projector>("shadow", fps.transform);
-		props.smoothMouseLook = Add<SmoothMouseLook>("FPS Camera", main.transform);
+		player.shadow = Add<Projector>(fps.transform, "shadow");
+		props.smoothMouseLook = Add<SmoothMouseLook>(main.transform, "FPS Camera");
 		props.smoothMouseLook.playerPropsManager = props;
-		Camera camera = Add<Camera>("Main Camera", props.smoothMouseLook.transform);
+		Camera camera = Add<Camera>(props.smoothMouseLook.transform, "Main Camera");
 		camera.tag = "MainCamera";
 		camera.gameObject.AddComponent<CameraKick>();
 		camera.gameObject.AddComponent<CameraBoom>().weaponCamera = camera.gameObject;
 		camera.transform.position = new Vector3(0, 1.7f, 0);
-		GameObject weapons = Obj("FPS Weapons", camera.transform);
+		GameObject weapons = Go("FPS Weapons", camera.transform);
 		player.weaponObj = weapons;
 		PlayerWeapons pw = props.playerWeapons = weapons.AddComponent<PlayerWeapons>();
-		GameObject gun = Obj(GameSetting.GetInstance().mainWeapon.name, weapons.transform);
+		GameObject gun = Go(GameSetting.GetInstance().mainWeapon.name, weapons.transform);
 		gun.SetActive(false);
 		gun.AddComponent<WeaponBehavior>().playerPropsManager = props;
 		pw.weaponOrder = new[] { gun };
 		fps.AddComponent<Ironsights>().playerWeapons = pw;
 
-		GameObject hud = Obj("SnipUIManager");
+		GameObject hud = Go("SnipUIManager");
 		hud.SetActive(false);
 		ui = props.snipUIManager = hud.AddComponent<SnipUIManager>();
 		hud.AddComponent<HurtFadeController>().hurtFadeSprites = new UISprite[0];
 		ui.hurtFadeController = hud.GetComponent<HurtFadeController>();
 		hud.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
-		Add<UICamera>("UI Camera", hud.transform).gameObject.AddComponent<Camera>();
+		Add<UICamera>(hud.transform, "UI Camera").gameObject.AddComponent<Camera>();
 		ui.playerPropsManager = props;
 		ui.itemMessageReciever = main;
 		foreach (FieldInfo f in typeof(SnipUIManager).GetFields())
 		{
 			if (f.GetValue(ui) != null) continue;
-			if (f.FieldType == typeof(GameObject)) f.SetValue(ui, Obj(f.Name, hud.transform));
-			else if (f.FieldType == typeof(Transform)) f.SetValue(ui, Obj(f.Name, hud.transform).transform);
-			else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(StoryController)) f.SetValue(ui, Obj(f.Name, hud.transform).AddComponent(f.FieldType));
+			if (f.FieldType == typeof(GameObject)) f.SetValue(ui, Go(f.Name, hud.transform));
+			else if (f.FieldType == typeof(Transform)) f.SetValue(ui, Go(f.Name, hud.transform).transform);
+			else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(StoryController)) f.SetValue(ui, Go(f.Name, hud.transform).AddComponent(f.FieldType));
 		}
 		ui.grenadeBtnObject.AddComponent<UIButtonMessage>();
 		ui.hideUIs = new GameObject[0];
@@ -94,8 +83,8 @@ public class StoryBattleTests
 		ui.itemSlots = new SnipUIItemSlot[4];
 		for (int i = 0; i < 4; i++)
 		{
-			ui.itemSlots[i] = Add<SnipUIItemSlot>("slot" + i, hud.transform);
-			ui.itemSlots[i].label = Add<UILabel>("num", ui.itemSlots[i].transform);
+			ui.itemSlots[i] = Add<SnipUIItemSlot>(hud.transform, "slot" + i);
+			ui.itemSlots[i].label = Add<UILabel>(ui.itemSlots[i].transform, "num");
 			ui.itemSlots[i].sprite = ui.itemSlots[i].gameObject.AddComponent<UISprite>();
 		}
 		ui.hurtDirectorController.sprite = ui.hurtDirectorController.gameObject.AddComponent<UISprite>();
@@ -105,23 +94,23 @@ public class StoryBattleTests
 		fps.AddComponent<FPSRigidBodyWalker>().crossHairManager = ui.crossHairManager;
 		HeadShotUIController headshot = ui.headShotUIController;
 		KillStreakUIController streak = ui.killStreakUIController;
-		headshot.headshot = streak.num = Obj("num", headshot.transform);
-		Add<UILabel>("label", streak.num.transform);
-		headshot.word = streak.word = Obj("word", headshot.transform);
+		headshot.headshot = streak.num = Go("num", headshot.transform);
+		Add<UILabel>(streak.num.transform, "label");
+		headshot.word = streak.word = Go("word", headshot.transform);
 		headshot.gold = streak.gold = Host.Prefab("gold");
 		FlyingGoldController flyingGold = headshot.gold.AddComponent<FlyingGoldController>();
-		flyingGold.label = Add<UILabel>("label", headshot.gold.transform);
+		flyingGold.label = Add<UILabel>(headshot.gold.transform, "label");
 		flyingGold.sprite = headshot.gold.AddComponent<UISprite>();
 
-		GameObject scoreScreen = Obj("Score");
+		GameObject scoreScreen = Go("Score");
 		scoreScreen.SetActive(false);
 		score = props.scoreViewController = scoreScreen.AddComponent<ScoreViewController>();
-		score.killLabel = Add<UILabel>("kills", scoreScreen.transform);
-		score.headShotsLabel = Add<UILabel>("headshots", scoreScreen.transform);
-		score.cashRewardsLabel = Add<UILabel>("cash", scoreScreen.transform);
-		score.levelLabel = Add<UILabel>("level", scoreScreen.transform);
+		score.killLabel = Add<UILabel>(scoreScreen.transform, "kills");
+		score.headShotsLabel = Add<UILabel>(scoreScreen.transform, "headshots");
+		score.cashRewardsLabel = Add<UILabel>(scoreScreen.transform, "cash");
+		score.levelLabel = Add<UILabel>(scoreScreen.transform, "level");
 
-		storyController = Obj("StoryController").AddComponent<StoryController>();
+		storyController = Go("StoryController").AddComponent<StoryController>();
 		storyController.stories = stories;
 		ui.storyController = storyController;
 		fps.SetActive(true);
@@ -131,7 +120,7 @@ public class StoryBattleTests
 	// A story: its type, target, and one state per array of events.
 	static SFSM_Sniper_Zombie Story(string missionType, SFSM_Sniper_Zombie.StoryType type, SFSM_Sniper_Zombie.StoryEnemyType enemy, params GameObject[][] states)
 	{
-		GameObject go = Obj("Story_" + missionType);
+		GameObject go = Go("Story_" + missionType);
 		go.SetActive(false);
 		SFSM_Sniper_Zombie story = go.AddComponent<SFSM_Sniper_Zombie>();
 		story.missionType = missionType;
@@ -150,7 +139,7 @@ public class StoryBattleTests
 	// A generator that sends one zombie from where it stands once its event starts.
 	static GameObject Spawn(GameObject zombie, Vector3 at)
 	{
-		GameObject go = Obj("Generator");
+		GameObject go = Go("Generator");
 		go.SetActive(false);
 		go.transform.position = at;
 		go.transform.rotation = Quaternion.LookRotation(-at);
@@ -170,7 +159,7 @@ public class StoryBattleTests
 		ai.exp = 5;
 		ai.gold = 10;
 		ai.attackPrepareTime = ai.attackReloadTime = 0.2f;
-		ai.mRenderers = new Renderer[] { Add<MeshRenderer>("mesh", z.transform) };
+		ai.mRenderers = new Renderer[] { Add<MeshRenderer>(z.transform, "mesh") };
 		z.AddComponent<Animation>();
 		Part<ZombieHead>(z, "Head", new Vector3(0, 1.7f, 0)).AddComponent<SphereCollider>().radius = 0.15f;
 		Part<ZombieBody>(z, "Body", new Vector3(0, 1f, 0)).AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.4f);
@@ -179,7 +168,7 @@ public class StoryBattleTests
 	// A part a shot can hit (tag "ZombieHead" or "ZombieBody", layer "Zombie"), passing hits on to the zombie's AI.
 	static GameObject Part<T>(GameObject z, string name, Vector3 at) where T : MonoBehaviour
 	{
-		GameObject part = Obj(name.ToLower(), z.transform, "Zombie" + name);
+		GameObject part = Go(name.ToLower(), z.transform, "Zombie" + name);
 		part.layer = 21;
 		part.transform.localPosition = at;
 		typeof(T).GetField("zombieAI").SetValue(part.AddComponent<T>(), z);
@@ -188,13 +177,11 @@ public class StoryBattleTests
 
 	static FSMZombieAI[] Zombies() { return System.Array.ConvertAll(GameObject.FindGameObjectsWithTag("Zombie"), z => z.GetComponent<FSMZombieAI>()); }
 	static SFSM_Sniper_Zombie Current() { return storyController.currentStoryGameObject.GetComponent<SFSM_Sniper_Zombie>(); }
-	static void Hit(FSMZombieAI z, string part, float damage) { z.transform.Find(part).gameObject.SendMessage("ApplyDamage", damage); }
 	static bool Until(System.Func<bool> done, float seconds)
 	{
 		for (float t = 0; t < seconds && !done(); t += 0.1f) Host.RunSeconds(0.1f);
 		return done();
 	}
-	static void NoErrors() { Assert.True(Host.errors.Count == 0, string.Join("\n", Host.errors)); }
 
 	// Job 2
 	[Fact]
@@ -375,11 +362,6 @@ public class StoryBattleTests
 		Assert.Equal(new[] { "Loading", "GamePanel" }, Host.loadedLevels.ToArray());
 		NoErrors();
 	}
-	static GameSetting Reload()
-	{
-		typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		return GameSetting.GetInstance();
-	}
 
 	[Fact]
 	public void InAProtectMissionZombiesGoForTheNpcAndItsDeathFailsTheMission()
@@ -410,15 +392,15 @@ public class StoryBattleTests
 	}
 	static ProtectTarget Npc(float hp, Vector3 at)
 	{
-		GameObject go = Obj("NPC", null, "NPC");
+		GameObject go = Go("NPC", null, "NPC");
 		go.transform.position = at;
 		ProtectTarget npc = go.AddComponent<ProtectTarget>();
 		npc.hp = hp;
-		npc.numGroupSign = Add<NumGroupSign>("hp", go.transform);
+		npc.numGroupSign = Add<NumGroupSign>(go.transform, "hp");
 		foreach (FieldInfo f in typeof(NumGroupSign).GetFields())
 			if (f.FieldType == typeof(NumSign))
 			{
-				NumSign n = Add<NumSign>(f.Name, npc.numGroupSign.transform);
+				NumSign n = Add<NumSign>(npc.numGroupSign.transform, f.Name);
 				n.material = n.gameObject.AddComponent<MeshRenderer>().material;
 				f.SetValue(npc.numGroupSign, n);
 			}
@@ -481,7 +463,7 @@ public class StoryBattleTests
 		boss.newZombieTypes = new[] { "boss" };
 		Scene(killAll, boss);
 		ui.newZombieTypeController.gameObject.SetActive(false);
-		ui.newZombieTypeController.grid = Add<UIGridMid>("grid", ui.newZombieTypeController.transform);
+		ui.newZombieTypeController.grid = Add<UIGridMid>(ui.newZombieTypeController.transform, "grid");
 		ui.newZombieTypeController.originalItem = Host.Prefab("zombie");
 		ui.newZombieTypeController.originalItem.AddComponent<UISprite>();
 		Host.RunSeconds(3f);

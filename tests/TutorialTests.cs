@@ -1,43 +1,22 @@
 // Issue 9, the tutorials: "PlayerTutorials" (PlayerTutorialsController) loads each step prefab from Resources, built here as
 // the prefab holds it (the step's TutorialsBase on its root, a panel as child 0 with the TutorialsUIController, its typing
 // words and the mask button), masks the rest of the UI and moves on as each step ends; the steps' helpers act on the battle.
-using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
-using Object = UnityEngine.Object;
+using static TestScene;
 
 public class TutorialTests
 {
-	static GameSetting gs { get { return GameSetting.GetInstance(); } }
-	static PlayerConfiguration pc { get { return gs.playerConfiguration; } }
-	static WeaponConfiguration.ShopItem decoy { get { return gs.weaponConfiguration.zombieAttractTarget; } }
+	static WeaponConfiguration.ShopItem decoy { get { return cfg.zombieAttractTarget; } }
 
-	static void Reload() { typeof(GameSetting).GetField("mGameSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); }
 	static void Fresh(int state)
 	{
-		Host.Reset();
-		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
-		LevelController.nextMission = null;
-		Reload();
+		NewGame();
 		pc.tutorialsState = state;
 		Host.errors.Clear(); // a new player's data logs "RESET" as it loads
 	}
 	static PlayerConfiguration Saved() { return LitJson.JsonMapper.ToObject<PlayerConfiguration>(PlayerPrefs.GetString("PlayerConfigurationKey")); }
-
-	static GameObject Go(string name, Transform parent)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.parent = parent;
-		return g;
-	}
-	static T Add<T>(Transform parent, string name) where T : Component { return Go(name, parent).AddComponent<T>(); }
-	static GameObject Root(string name)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		return g;
-	}
 
 	// A step prefab under "Tutorials/<name>": its words typed on the panel, a mask button that sends OnMaskRelease, the
 	// HUD objects it lifts above the mask and the one whose click ends it.
@@ -84,22 +63,6 @@ public class TutorialTests
 		m.functionName = "OnFire";
 		hud.SetActive(true);
 		return m;
-	}
-
-	// Inspector fields left empty get a child named as the field holding the widget or the HUD's part (wired alike).
-	static T Wire<T>(T c, int depth = 2) where T : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			System.Type t = f.FieldType;
-			if ((f.GetValue(c) as Object) != null || f.IsDefined(typeof(HideInInspector), false)) continue;
-			if (t == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
-			else if (t == typeof(Transform)) f.SetValue(c, Go(f.Name, c.transform).transform);
-			else if ((typeof(UIWidget).IsAssignableFrom(t) && !t.IsAbstract) || t == typeof(UISlider)) f.SetValue(c, Go(f.Name, c.transform).AddComponent(t));
-			else if (depth > 0 && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(SnipUIManager).Assembly && !t.IsAbstract)
-				f.SetValue(c, Wire(Go(f.Name, c.transform).AddComponent(t), depth - 1));
-		}
-		return c;
 	}
 
 	// The story battle as its scene holds it: "!!!FPS Player Main" (the player, "FPS Camera" with the look and the main
@@ -178,8 +141,7 @@ public class TutorialTests
 	// A tap as NGUI sends it: press, release, click.
 	static void Tap(GameObject g)
 	{
-		foreach (object press in new object[] { true, false }) g.SendMessage("OnPress", press, SendMessageOptions.DontRequireReceiver);
-		g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		MapScene.Click(g);
 		Host.Frame();
 	}
 	static void TapMask(string step) { Tap(Shown(step).transform.Find("Panel/Mask").gameObject); }
@@ -192,7 +154,6 @@ public class TutorialTests
 		Host.Frame();
 	}
 	static int Mask(string camera) { return GameObject.Find(camera).GetComponent<UICamera>().eventReceiverMask; }
-	static void NoErrors() { Assert.True(Host.errors.Count == 0, string.Join("\n", Host.errors)); }
 
 	// Job 1
 	[Fact]

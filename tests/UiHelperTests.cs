@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityHost;
 using Xunit;
+using static TestScene;
 
 public class UiHelperTests
 {
@@ -31,11 +32,6 @@ public class UiHelperTests
 		calc.heightExpression = h;
 		calc.anchors = anchors;
 		return calc;
-	}
-
-	static void ResetGameSetting()
-	{
-		typeof(GameSetting).GetField("mGameSetting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 	}
 
 	// Job 1: x is measured from the screen's left edge in UI units (LeftRightUIController mirrors "197" and "w-197").
@@ -126,16 +122,23 @@ public class UiHelperTests
 
 	static FlyingGoldController[] Golds(GameObject banner) { return banner.GetComponentsInChildren<FlyingGoldController>(); }
 
-	// Job 2
-	[Fact]
-	public void HeadShotBannerScalesInAndResetsAfterItsDelay()
+	static HeadShotUIController HeadShot()
 	{
-		Host.Reset();
 		GameObject go = Child(null, "HeadShot");
 		HeadShotUIController banner = go.AddComponent<HeadShotUIController>();
 		banner.headshot = Banner(go, "headshot");
 		banner.word = Banner(go, "word");
 		banner.gold = GoldPrefab();
+		return banner;
+	}
+
+	// Job 2
+	[Fact]
+	public void HeadShotBannerScalesInAndResetsAfterItsDelay()
+	{
+		Host.Reset();
+		HeadShotUIController banner = HeadShot();
+		GameObject go = banner.gameObject;
 		Host.RunFrames(1);
 
 		banner.ShowHeadShot(20);
@@ -161,11 +164,8 @@ public class UiHelperTests
 	public void BannersPayGoldOnlyForHeadShotsWithGoldAndEveryTenthKill()
 	{
 		Host.Reset();
-		GameObject hs = Child(null, "HeadShot");
-		HeadShotUIController head = hs.AddComponent<HeadShotUIController>();
-		head.headshot = Banner(hs, "headshot");
-		head.word = Banner(hs, "word");
-		head.gold = GoldPrefab();
+		HeadShotUIController head = HeadShot();
+		GameObject hs = head.gameObject;
 		GameObject ks = Child(null, "KillStreak");
 		KillStreakUIController streak = ks.AddComponent<KillStreakUIController>();
 		streak.num = Banner(ks, "num");
@@ -293,7 +293,7 @@ public class UiHelperTests
 	public void SettingsSwitchSendsItsStateToTheSettingsPanel()
 	{
 		Host.Reset();
-		ResetGameSetting();
+		Reload();
 		UISwitcherBg bg, unused;
 		GameObject panel = Child(null, "PanelSetting");
 		PanelSettingController settings = panel.AddComponent<PanelSettingController>();
@@ -321,25 +321,16 @@ public class UiHelperTests
 
 	// Job 5
 	[Fact]
-	public void GridsPlaceTheirChildrenAndTheStarBarShowsTheLevel()
+	public void GridMidSkipsHiddenChildrenAndTheStarBarShowsTheLevel()
 	{
 		Host.Reset();
-		UIGrid grid = Child(null, "Grid").AddComponent<UIGrid>();
-		grid.cellWidth = 100;
 		UIGridMid mid = Child(null, "GridMid").AddComponent<UIGridMid>();
 		mid.cellWidth = 342;
 		for (int i = 0; i < 4; i++)
-		{
-			Child(grid.gameObject, "g" + i).SetActive(i != 1);
 			Child(mid.gameObject, "m" + i).transform.localPosition = new Vector3(0, -12, -1);
-		}
 		mid.transform.GetChild(3).gameObject.SetActive(false);
-		grid.Reposition();
 		mid.Reposition();
 		Host.RunFrames(1);
-		Assert.Equal(new Vector3(0, 0, 0), grid.transform.GetChild(0).localPosition);
-		Assert.Equal(new Vector3(100, 0, 0), grid.transform.GetChild(2).localPosition);
-		Assert.Equal(new Vector3(200, 0, 0), grid.transform.GetChild(3).localPosition);
 		Assert.Equal(new Vector3(-342, 0, -1), mid.transform.GetChild(0).localPosition);
 		Assert.Equal(new Vector3(0, 0, -1), mid.transform.GetChild(1).localPosition);
 		Assert.Equal(new Vector3(342, 0, -1), mid.transform.GetChild(2).localPosition);

@@ -3,16 +3,10 @@
 using UnityEngine;
 
 [RequireComponent(typeof(Camera))]
-[AddComponentMenu("")]
 public class ImageEffectBase : MonoBehaviour
 {
 	public Shader shader;
 	private Material m_Material;
-
-	protected virtual void Start()
-	{
-		if (!shader) enabled = false;
-	}
 
 	protected Material material
 	{

@@ -37,18 +37,13 @@ public class UICamera : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+	public enum Trigger { OnClick, OnPress, OnRelease }
 
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
 	// The game's addition: the next click is swallowed (set after a long press).
 	public bool ignoreNextClick = false;
-
-	void OnHover (bool isOver)
-	{
-		if (enabled && ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut))) Send();
-	}
 
 	void OnPress (bool isPressed)
 	{
@@ -60,8 +55,6 @@ public class UIButtonMessage : MonoBehaviour
 		if (ignoreNextClick) { ignoreNextClick = false; return; }
 		if (enabled && trigger == Trigger.OnClick) Send();
 	}
-
-	void OnDoubleClick () { if (enabled && trigger == Trigger.OnDoubleClick) Send(); }
 
 	// Sends functionName(this button's GameObject) to target, or to itself with no target.
 	void Send ()

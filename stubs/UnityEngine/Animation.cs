@@ -9,10 +9,9 @@ namespace UnityEngine
 {
 	public sealed class AnimationEvent
 	{
-		public float time, floatParameter;
+		public float time;
 		public int intParameter;
-		public string functionName, stringParameter;
-		public Object objectReferenceParameter;
+		public string functionName;
 	}
 
 	public sealed class AnimationClip : Object
@@ -33,7 +32,6 @@ namespace UnityEngine
 		public float speed = 1f, time, weight;
 		public WrapMode wrapMode;
 		public float length { get { return m_Clip.length; } }
-		public AnimationClip clip { get { return m_Clip; } }
 		public float normalizedTime { get { return length == 0f ? 0f : time / length; } set { time = value * length; } }
 	}
 
@@ -43,7 +41,6 @@ namespace UnityEngine
 		internal static Dictionary<string, AnimationClip> shared = new Dictionary<string, AnimationClip>();
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 		List<AnimationClip> clips = new List<AnimationClip>();
 		[NonSerialized] List<AnimationState> states = new List<AnimationState>();
 		[NonSerialized] bool started;
@@ -90,13 +87,12 @@ namespace UnityEngine
 			p.enabled = true; p.weight = 1f; p.fade = 0f; p.waiting = false;
 			return true;
 		}
-		// Fades the state in and the others out over fadeLength seconds.
-		public void CrossFade(string animation) { CrossFade(animation, 0.3f); }
-		public void CrossFade(string animation, float fadeLength)
+		// Fades the state in and the others out over Unity's default 0.3 seconds.
+		public void CrossFade(string animation)
 		{
+			const float fadeLength = 0.3f;
 			AnimationState p = Find(animation);
 			if (p == null) return;
-			if (fadeLength <= 0f) { Play(animation); return; }
 			foreach (AnimationState s in states.ToArray()) if (s != p && s.enabled) s.fade = -1f / fadeLength;
 			if (!p.enabled) { p.enabled = true; p.weight = 0f; }
 			p.fade = 1f / fadeLength;
@@ -134,7 +130,7 @@ namespace UnityEngine
 		}
 
 		// One frame (run by the host after Update): weights fade, times advance, events between the old and the new
-		// time fire; a Once clip stops and rewinds at its end, Loop and PingPong go round, ClampForever holds.
+		// time fire; a Default clip plays once, stopping and rewinding at its end, Loop and PingPong go round, ClampForever holds.
 		internal void Step(float dt)
 		{
 			if (!started) { started = true; if (playAutomatically && clip != null && !isPlaying) Play(); }
@@ -147,7 +143,7 @@ namespace UnityEngine
 					if (s.weight >= 1f) { s.weight = 1f; s.fade = 0f; }
 					else if (s.weight <= 0f) { Halt(s); continue; }
 				}
-				WrapMode w = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
+				WrapMode w = s.wrapMode;
 				bool cycle = w == WrapMode.Loop || w == WrapMode.PingPong, once = !cycle && w != WrapMode.ClampForever;
 				float L = s.length, t0 = s.time, t1 = t0 + dt * s.speed;
 				bool end = once && t1 >= L;
@@ -180,8 +176,7 @@ namespace UnityEngine
 				if (m == null) continue;
 				ParameterInfo[] ps = m.GetParameters();
 				Type t = ps.Length == 1 ? ps[0].ParameterType : null;
-				object arg = t == null ? null : t == typeof(float) ? e.floatParameter : t == typeof(int) ? e.intParameter : t.IsEnum ? Enum.ToObject(t, e.intParameter)
-					: t == typeof(string) ? e.stringParameter : t == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+				object arg = t == typeof(int) ? e.intParameter : t != null && t.IsEnum ? Enum.ToObject(t, e.intParameter) : t == typeof(AnimationEvent) ? e : null;
 				Engine.Call(b, e.functionName, arg, t != null);
 				received = true;
 			}

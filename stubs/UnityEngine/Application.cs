@@ -8,11 +8,8 @@ namespace UnityEngine
 	{
 		internal static AsyncOperation pending;
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; }
 		public static bool isLoadingLevel { get { return pending != null; } }
 		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 
 		public static void LoadLevel(string name) { LoadLevelAsync(name); }
 		public static void LoadLevel(int index) { LoadLevelAsync(index); }
@@ -34,6 +31,5 @@ namespace UnityEngine
 	{
 		internal string level;
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 }

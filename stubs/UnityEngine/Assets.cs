@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		static Dictionary<string, string> files;
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Object asset;
@@ -47,7 +46,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public TextAsset() { bytes = new byte[0]; }
-		public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
 		public byte[] bytes { get; internal set; }
 		public string text { get { return new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF'); } }
 		public override string ToString() { return text; }

@@ -1,4 +1,4 @@
-// Engine stand-in: Unity's Component, Behaviour and MonoBehaviour (life cycle messages, coroutines, Invoke).
+// Engine stand-in: Unity's Component, Behaviour and MonoBehaviour (life cycle messages, coroutines).
 using System;
 using System.Collections;
 using System.Reflection;
@@ -14,36 +14,22 @@ namespace UnityEngine
 		public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
 
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName) { m_GameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value); }
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { m_GameObject.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, value, options); }
 
 		public Renderer renderer { get { return m_GameObject.renderer; } }
-		public Collider collider { get { return m_GameObject.collider; } }
 		public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
 		public Animation animation { get { return m_GameObject.animation; } }
 		public AudioSource audio { get { return m_GameObject.audio; } }
-		public Camera camera { get { return m_GameObject.camera; } }
 	}
 
 	public class Behaviour : Component
@@ -68,44 +54,28 @@ namespace UnityEngine
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			MethodInfo m = Engine.Find(GetType(), methodName, value != null);
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null), methodName, null);
+			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null), methodName);
 		}
-		internal Coroutine StartCoroutine(IEnumerator routine, string method, string invoke)
+		internal Coroutine StartCoroutine(IEnumerator routine, string method)
 		{
-			if (invoke == null && !m_GameObject.activeInHierarchy)
+			if (!m_GameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = this, routine = routine, method = method, invoke = invoke };
+			Coroutine c = new Coroutine { owner = this, routine = routine, method = method };
 			Engine.coroutines.Add(c);
 			Engine.Step(c);
 			return c;
 		}
 		public void StopCoroutine(string methodName) { Engine.Stop(this, c => c.method == methodName); }
-		public void StopAllCoroutines() { Engine.Stop(this, c => c.invoke == null); }
-
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { StartCoroutine(Invoker(methodName, time, repeatRate), null, methodName); }
-		IEnumerator Invoker(string methodName, float time, float repeatRate)
-		{
-			yield return new WaitForSeconds(time);
-			while (true)
-			{
-				Engine.Call(this, methodName);
-				if (repeatRate < 0f) yield break;
-				yield return new WaitForSeconds(repeatRate);
-			}
-		}
-		public void CancelInvoke() { Engine.Stop(this, c => c.invoke != null); }
-		public void CancelInvoke(string methodName) { Engine.Stop(this, c => c.invoke == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.coroutines.Exists(c => c.owner == this && !c.done && c.invoke == methodName); }
+		public void StopAllCoroutines() { Engine.Stop(this, c => true); }
 	}
 
 	public class YieldInstruction { }
@@ -113,7 +83,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method, invoke;
+		internal string method;
 		internal object wait;
 		internal int frame, fixedStep;
 		internal float until;

@@ -17,23 +17,6 @@ namespace UnityEngine
 		internal static int fixedSteps;
 		internal const int Normal = 0, Fixed = 1, End = 2;
 		static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
-		static Dictionary<string, Type> types = new Dictionary<string, Type>();
-
-		internal static Type FindType(string name)
-		{
-			Type t;
-			if (!types.TryGetValue(name, out t))
-			{
-				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				{
-					Type[] all;
-					try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = Array.FindAll(e.Types, x => x != null); }
-					foreach (Type x in all) if (x.Name == name && typeof(Component).IsAssignableFrom(x)) t = x;
-				}
-				types[name] = t;
-			}
-			return t;
-		}
 
 		// The method Unity would call for a message: any access level, 0 or 1 parameter, most derived first.
 		internal static MethodInfo Find(Type type, string name, bool withArg)
@@ -63,19 +46,18 @@ namespace UnityEngine
 			try
 			{
 				IEnumerator e = m.Invoke(b, args) as IEnumerator;
-				if (e != null) b.StartCoroutine(e, null, null);
+				if (e != null) b.StartCoroutine(e, null);
 			}
 			catch (TargetInvocationException x) { Debug.LogException(x.InnerException); }
 			catch (ArgumentException x) { Debug.LogError("Failed to call function " + name + " of class " + b.GetType().Name + ": " + x.Message); }
 			return true;
 		}
 
-		// dir: 0 the object, -1 it and its parents, 1 it and its children (active objects only, like Unity).
+		// dir: 0 the object, -1 it and its parents (active objects only, like Unity).
 		internal static void Message(GameObject go, string name, object value, bool hasValue, SendMessageOptions options, int dir)
 		{
 			List<GameObject> targets = new List<GameObject>();
 			if (dir < 0) for (Transform t = go.transform; (object)t != null; t = t.m_Parent) targets.Add(t.gameObject);
-			else if (dir > 0) foreach (Component t in go.GetComponentsInChildren(typeof(Transform))) targets.Add(t.gameObject);
 			else targets.Add(go);
 			bool received = false;
 			foreach (GameObject g in targets)
@@ -118,7 +100,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					Stop(b, k => k.invoke == null);
+					Stop(b, k => true);
 					Live(b, false);
 				}
 			}
@@ -180,7 +162,7 @@ namespace UnityEngine
 				return;
 			}
 			object y = c.routine.Current;
-			if (y is IEnumerator) y = c.owner.StartCoroutine((IEnumerator)y, null, null);
+			if (y is IEnumerator) y = c.owner.StartCoroutine((IEnumerator)y, null);
 			c.wait = y;
 			c.frame = Time.frameCount;
 			c.fixedStep = fixedSteps;
@@ -210,7 +192,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if ((object)go.transform.m_Parent == null && !go.keep && !go.isAsset) DestroyNow(go);
 			Application.loadedLevelName = name;
-			Application.loadedLevel = index;
 			Time.levelStart = Time.m_Time;
 			Host.loadedLevels.Add(name);
 			if (Host.sceneBuilder != null) Host.sceneBuilder(name);

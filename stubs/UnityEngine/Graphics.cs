@@ -24,7 +24,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f;
 		public bool orthographic;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
@@ -78,7 +78,6 @@ namespace UnityEngine
 	// Image effects: nothing is rendered, so OnRenderImage never runs and Blit draws nothing.
 	public class Graphics
 	{
-		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
 	}
 	public class Gizmos

@@ -27,7 +27,7 @@ namespace UnityHost
 			Time.m_Time = Time.m_Real = Time.levelStart = 0; Time.m_DeltaTime = 0f; Time.timeScale = 1f; Time.frameCount = 0;
 			Time.fixedDeltaTime = 0.02f; Time.maximumDeltaTime = 0.3333333f;
 			Screen.SetResolution(960, 640, true); Screen.showCursor = true; Screen.lockCursor = false;
-			Application.pending = null; Application.loadedLevelName = ""; Application.loadedLevel = 0; Application.platform = RuntimePlatform.Android;
+			Application.pending = null; Application.loadedLevelName = ""; Application.platform = RuntimePlatform.Android;
 			ResetWorld();
 		}
 
@@ -93,7 +93,6 @@ namespace UnityHost
 		public static void SetKey(KeyCode key, bool down) { Input.pending.Add(new KeyValuePair<KeyCode, bool>(key, down)); }
 		public static void SetMouse(Vector3 pos, int button, bool down) { Input.mousePosition = pos; SetKey(KeyCode.Mouse0 + button, down); }
 		public static void SetTouches(params Touch[] touches) { Input.newTouches = touches; }
-		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 		public static GameObject[] Roots() { return Engine.objects.FindAll(go => (object)go.transform.parent == null && !go.isAsset).ToArray(); }
 	}
 }

@@ -1,4 +1,4 @@
-// Engine stand-in: Unity's Input (keys, mouse, touches and axes as the host sets them; Down/Up only in the frame of the change).
+// Engine stand-in: Unity's Input (keys, mouse and touches as the host sets them; Down/Up only in the frame of the change).
 using System;
 using System.Collections.Generic;
 
@@ -10,8 +10,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -19,7 +17,6 @@ namespace UnityEngine
 	{
 		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		internal static List<KeyValuePair<KeyCode, bool>> pending = new List<KeyValuePair<KeyCode, bool>>();
-		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static Touch[] m_Touches = new Touch[0];
 		internal static Touch[] newTouches;
 
@@ -43,7 +40,7 @@ namespace UnityEngine
 			}
 			m_Touches = left.ToArray();
 		}
-		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); pending.Clear(); axes.Clear(); m_Touches = new Touch[0]; newTouches = null; mousePosition = Vector3.zero; }
+		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); pending.Clear(); m_Touches = new Touch[0]; newTouches = null; mousePosition = Vector3.zero; }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
@@ -53,8 +50,5 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static Vector3 mousePosition { get; internal set; }
 		public static Touch[] touches { get { return (Touch[])m_Touches.Clone(); } }
-		public static int touchCount { get { return m_Touches.Length; } }
-		public static Touch GetTouch(int index) { return m_Touches[index]; }
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 	}
 }

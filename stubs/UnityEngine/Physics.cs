@@ -6,28 +6,19 @@ namespace UnityEngine
 {
 	public class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		public static float minPenetrationForPenalty = 0.01f;
 		internal static bool[,] ignored = new bool[32, 32];
 
-		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { ignored[layer1, layer2] = ignored[layer2, layer1] = ignore; }
+		public static void IgnoreLayerCollision(int layer1, int layer2) { ignored[layer1, layer2] = ignored[layer2, layer1] = true; }
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			return Cast(origin, direction, distance, c => (layerMask & 1 << c.gameObject.layer) != 0, out hitInfo);
 		}
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray.origin, ray.direction, distance, layerMask); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
 
-		// The nearest collider that takes the ray within distance: triggers too, as Unity 4 does by default; colliders
-		// holding the origin don't count.
+		// The nearest collider that takes the ray within distance; colliders holding the origin don't count.
 		internal static bool Cast(Vector3 origin, Vector3 direction, float distance, Predicate<Collider> which, out RaycastHit hitInfo)
 		{
 			hitInfo = default(RaycastHit);
@@ -56,7 +47,7 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.objects.ToArray())
 			{
 				Rigidbody body = go.activeInHierarchy ? go.GetComponent<Rigidbody>() : null;
-				if ((object)body != null && !body.isKinematic) body.Move(dt);
+				if ((object)body != null) body.Move(dt);
 			}
 		}
 		internal static void Reset() { ignored = new bool[32, 32]; gravity = new Vector3(0f, -9.81f, 0f); }
@@ -65,7 +56,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		// Ray (unit direction d) against this collider: distance and world normal of the entry point.
 		internal virtual bool Hit(Vector3 o, Vector3 d, out float t, out Vector3 n) { t = 0f; n = Vector3.zero; return false; }
 	}
@@ -99,11 +89,10 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		internal override bool Hit(Vector3 o, Vector3 d, out float t, out Vector3 n)
 		{
-			Vector3 s = transform.lossyScale, c = transform.TransformPoint(center), m = o - c;
+			Vector3 s = transform.lossyScale, c = transform.position, m = o - c;
 			float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
 			float b = Vector3.Dot(m, d), q = m.sqrMagnitude - r * r, disc = b * b - q;
 			t = -b - (float)Math.Sqrt(Math.Max(disc, 0f));
@@ -115,28 +104,23 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1f;
-		public bool useGravity = true, isKinematic, freezeRotation;
+		public bool freezeRotation;
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (isKinematic) return;
-			velocity += mode == ForceMode.Impulse ? force / mass : mode == ForceMode.VelocityChange ? force
-				: mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : force * Time.fixedDeltaTime / mass;
-		}
+		// A body of mass 1: an impulse is a change of velocity, a force acts over one physics step.
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime; }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
 
-		// Falls and flies on its velocity; at the first solid collider of another object on its path it stops there,
+		// Falls and flies on its velocity; at the first collider of another object on its path it stops there,
 		// and both objects get OnCollisionEnter (layers set apart by IgnoreLayerCollision pass through each other).
 		internal void Move(float dt)
 		{
-			if (useGravity) velocity += Physics.gravity * dt;
+			velocity += Physics.gravity * dt;
 			Vector3 step = velocity * dt, from = transform.position;
 			if (step == Vector3.zero) return;
 			Transform root = transform;
 			int layer = gameObject.layer;
 			RaycastHit hit;
-			if (Physics.Cast(from, step, step.magnitude, c => !c.isTrigger && !Physics.ignored[layer, c.gameObject.layer] && !Within(c.transform, root), out hit))
+			if (Physics.Cast(from, step, step.magnitude, c => !Physics.ignored[layer, c.gameObject.layer] && !Within(c.transform, root), out hit))
 			{
 				transform.position = hit.point;
 				velocity = Vector3.zero;
@@ -152,7 +136,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 	}
 
 	// No CharacterController here, so nothing sends OnControllerColliderHit; the type is for the handlers' signatures.

@@ -23,14 +23,11 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { string s = message == null ? "Null" : message.ToString(); Host.errors.Add(s); Console.Error.WriteLine("Error: " + s); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { LogError(exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 
 	public sealed class PlayerPrefs
@@ -44,7 +41,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { prefs[key] = value; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { prefs.Remove(key); }
 		public static void DeleteAll() { prefs.Clear(); }
 		public static void Save() { }
 	}

@@ -8,13 +8,12 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> task;
 		string m_Error;
-		public string url { get; private set; }
-		public WWW(string url) { this.url = url; task = Task.Run(() => Fetch(url)); }
+		public WWW(string url) { task = Task.Run(() => Fetch(url)); }
 		async Task<byte[]> Fetch(string u)
 		{
 			try
@@ -33,6 +32,5 @@ namespace UnityEngine
 		public byte[] bytes { get { return isDone ? task.Result : new byte[0]; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(task.Result) : ""; } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(8, 8); t.LoadImage(bytes); return t; } }
-		public void Dispose() { }
 	}
 }

@@ -55,8 +55,8 @@ public class WeaponBehavior : MonoBehaviour
 			return;
 		}
 		damage = userWeapon.damage;
-		fireRate = (float)userWeapon.fireRate;
-		reloadTime = (float)userWeapon.reloadRate;
+		fireRate = userWeapon.fireRate;
+		reloadTime = userWeapon.reloadRate;
 		bulletsPerClip = userWeapon.ammo;
 		ammo = hasGoldenClip ? 999 : userWeapon.restAmmo;
 		bulletsLeft = Mathf.Min(ammo, bulletsPerClip);

@@ -10,12 +10,9 @@ public class SFSM_Sniper_Zombie : MonoBehaviour
 	public enum StoryEnemyType { Player, ZomibeAndHumen, Protect }
 
 	[System.Serializable]
-	public class State
+	public class State : SFSMState
 	{
 		public List<GameObject> eventList = new List<GameObject>();
-		public double deltaTime;
-		public string[] missionFrontWords;
-		public string[] missionAfterWords;
 	}
 
 	public string missionType = "killAll";
@@ -85,10 +82,10 @@ public class SFSM_Sniper_Zombie : MonoBehaviour
 			yield break;
 		}
 		State state = stateList[stateIndex];
-		if (state.missionFrontWords != null && state.missionFrontWords.Length > 0) ui.showMissionWords(state.missionFrontWords);
+		if (state.missionFrontWords != null && state.missionFrontWords.Count > 0) ui.showMissionWords(state.missionFrontWords.ToArray());
 		yield return new WaitForSeconds((float)state.deltaTime);
 		if (isOver) yield break;
-		if (state.missionAfterWords != null && state.missionAfterWords.Length > 0) ui.showMissionWords(state.missionAfterWords);
+		if (state.missionAfterWords != null && state.missionAfterWords.Count > 0) ui.showMissionWords(state.missionAfterWords.ToArray());
 		changing = false;
 		foreach (GameObject go in state.eventList)
 		{
