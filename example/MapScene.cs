@@ -31,7 +31,8 @@ public static class MapScene
 	{
 		if (scene == Name) Map();
 		else if (scene == "profile") Profile();
-		else if (scene != "Loading" && scene != "street") TopBar(Go("UI Root", null).transform);
+		else if (ShopScenes.Build(scene) || BattleScene.Build(scene) || EndlessScene.Build(scene)) { }
+		else if (scene != "Loading") TopBar(Go("UI Root", null).transform);
 	}
 
 	// A tap as NGUI sends it to the widget under the finger.
@@ -67,8 +68,7 @@ public static class MapScene
 		e.tvBtn = Button(map, "tvBtn", logic, "OnShowVungle", -420, -200);
 		e.goldenBarBtn = Button(map, "goldenBarBtn", logic, "OnFreeGold", 420, -200);
 		e.chrisObject = Button(map, "chrisObject", logic, "OnPushToChris", 0, 230);
-		e.endlessSniperMissionGameObject = Host.Prefab("EndlessSniperMission");
-		e.endlessSniperMissionGameObject.transform.localPosition = new Vector3(0, -230, 0);
+		EndlessScene.MapPanel(e, map);
 		e.specialOffBtn = Button(map, "specialOffBtn", logic, "OnSpecialOff", -300, 0);
 		SpecialOffController countdown = e.specialOffBtn.AddComponent<SpecialOffController>();
 		countdown.gameEntry = e;
@@ -108,6 +108,7 @@ public static class MapScene
 		debugButton.AddComponent<DebugMapButton>().functionName = "OnStartStory";
 		Add<UILabel>(debugButton.transform, "Label");
 		e.mapButton = debugButton;
+		BattleScene.MapTutorials(e, ui);
 		e.fromFirstLoadObject = Hidden("FromFirstLoad", ui);
 		e.clickMask2 = Hidden("clickMask2", ui);
 		e.gameAdShow = Hidden("GameAdShow", ui).AddComponent<GameAdShow>();
@@ -148,7 +149,7 @@ public static class MapScene
 		Wire(Add<ProfileManager>(ui, "Profile"), "OnRateUs", "OnMail");
 	}
 
-	static TopBarLogic TopBar(Transform ui)
+	public static TopBarLogic TopBar(Transform ui)
 	{
 		TopBarLogic bar = Wire(Add<TopBarLogic>(ui, "TopBar"), "OnBack", "OnFreeGold");
 		bar.loadingObject.SetActive(false);
@@ -173,24 +174,24 @@ public static class MapScene
 		return s;
 	}
 
-	static GameObject Go(string name, Transform parent)
+	public static GameObject Go(string name, Transform parent)
 	{
 		GameObject g = new GameObject(name);
 		g.transform.parent = parent;
 		return g;
 	}
-	static GameObject Hidden(string name, Transform parent) { GameObject g = Go(name, parent); g.SetActive(false); return g; }
-	static T Add<T>(Transform parent, string name) where T : Component { return Go(name, parent).AddComponent<T>(); }
-	static T Prefab<T>(string name) where T : Component { return Host.Prefab(name).AddComponent<T>(); }
+	public static GameObject Hidden(string name, Transform parent) { GameObject g = Go(name, parent); g.SetActive(false); return g; }
+	public static T Add<T>(Transform parent, string name) where T : Component { return Go(name, parent).AddComponent<T>(); }
+	public static T Prefab<T>(string name) where T : Component { return Host.Prefab(name).AddComponent<T>(); }
 
-	static UIButtonMessage Message(GameObject button, GameObject target, string function)
+	public static UIButtonMessage Message(GameObject button, GameObject target, string function)
 	{
 		UIButtonMessage m = button.AddComponent<UIButtonMessage>();
 		m.target = target;
 		m.functionName = function;
 		return m;
 	}
-	static GameObject Button(Transform parent, string name, GameObject target, string function, float x = 0, float y = 0)
+	public static GameObject Button(Transform parent, string name, GameObject target, string function, float x = 0, float y = 0)
 	{
 		GameObject b = Go(name, parent);
 		b.transform.localPosition = new Vector3(x, y, 0);
@@ -200,7 +201,7 @@ public static class MapScene
 
 	// The fields the scene fills with its own widgets get a child named as the field; each function gets a button
 	// on the object (named without its "On") that calls it there.
-	static T Wire<T>(T c, params string[] buttons) where T : Component
+	public static T Wire<T>(T c, params string[] buttons) where T : Component
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{

@@ -77,7 +77,7 @@ static class Program
 		{
 			string s = Host.loadedLevels[levels];
 			o.WriteLine("scene: " + s + (s == MapScene.Name ? " (the map)" : s == "profile" ? "" : s == "Loading" ? " (on to the next)"
-				: s == "street" ? " (a battle: not built here)" : " (not built here but for its top bar: click Back)"));
+				: ""));
 		}
 		for (; urls < Host.openedUrls.Count; urls++) o.WriteLine("url: " + Host.openedUrls[urls]);
 		for (; calls < Host.androidCalls.Count; calls++)
