@@ -1,5 +1,5 @@
 // The start: the game's map screen ("GamePanel") on the engine stand-in, driven by typed commands:
-//   click <object name or path> | press <key> | wait <seconds> | show | quit
+//   click <object name or path> | press <key> | drag <dx> <dy> | wait <seconds> | show | android <message> | quit
 // It prints what the game asks of the outside: scenes, URLs, Android calls, errors. The game's own log is muted.
 // "veteran" as argument starts from a saved player past the tutorial (12 missions, one won and two lost this session).
 using System;
@@ -64,7 +64,23 @@ static class Program
 				MapScene.Click(go);
 				Host.RunFrames(3);
 			}
-			else if (w[0] != "") o.WriteLine("commands: click <object name or path> | press <key> | wait <seconds> | show | quit");
+			else if (w[0] == "drag")
+			{
+				string[] d = arg.Split(' ');
+				float dx, dy;
+				if (d.Length != 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+					|| !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy)) { o.WriteLine("drag <dx> <dy>"); continue; }
+				Drag(new Vector2(dx, dy));
+			}
+			else if (w[0] == "android")
+			{
+				// What the Android side's UnitySendMessage("AndroidMessageReceiver", "AndroidMsgReceiver", message) does.
+				GameObject receiver = GameObject.Find("AndroidMessageReceiver");
+				if (receiver == null) { o.WriteLine("no AndroidMessageReceiver in this scene"); continue; }
+				receiver.SendMessage("AndroidMsgReceiver", arg);
+				Host.RunFrames(3);
+			}
+			else if (w[0] != "") o.WriteLine("commands: click <object name or path> | press <key> | drag <dx> <dy> | wait <seconds> | show | android <message> | quit");
 			Report();
 			if (Host.quit) { o.WriteLine("the game quit"); break; }
 		}
@@ -89,10 +105,36 @@ static class Program
 		for (; errors < Host.errors.Count; errors++) o.WriteLine("error: " + Host.errors[errors].Split('\n')[0]);
 	}
 
-	// The active objects, indented by depth, with the texts of their labels; * marks what takes clicks.
+	// One finger dragged across the screen from its middle over ten frames, then lifted.
+	static void Drag(Vector2 by)
+	{
+		Vector2 at = new Vector2(Screen.width / 2f, Screen.height / 2f), step = by * 0.1f;
+		Host.SetTouches(new Touch { fingerId = 1, position = at, phase = TouchPhase.Began });
+		Host.Frame();
+		for (int i = 0; i < 10; i++)
+		{
+			at += step;
+			Host.SetTouches(new Touch { fingerId = 1, position = at, deltaPosition = step, phase = TouchPhase.Moved });
+			Host.Frame();
+		}
+		Host.SetTouches(new Touch { fingerId = 1, position = at, phase = TouchPhase.Ended });
+		Host.RunFrames(3);
+	}
+
+	// The active objects, indented by depth, with the texts of their labels; * marks what takes clicks. In battle, each
+	// live zombie with its hp and where it stands on the screen (from its middle; behind the camera: not in view).
 	static void Show()
 	{
 		foreach (GameObject root in Host.Roots()) Show(root.transform, "");
+		Camera cam = Camera.main;
+		foreach (GameObject z in GameObject.FindGameObjectsWithTag("Zombie"))
+		{
+			FSMZombieAI ai = z.GetComponent<FSMZombieAI>();
+			if (ai == null || !ai.isLive || cam == null) continue;
+			Vector3 p = cam.WorldToScreenPoint(z.transform.position);
+			o.WriteLine("zombie " + z.name + " hp " + ai.hp + (p.z <= 0 ? " not in view" : string.Format(CultureInfo.InvariantCulture,
+				" at screen {0:0} {1:0} (from the middle)", p.x - Screen.width / 2f, p.y - Screen.height / 2f)));
+		}
 	}
 	static void Show(Transform t, string indent)
 	{
