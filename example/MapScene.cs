@@ -3,6 +3,8 @@
 // Also the profile scene, and for the other screens their top bar only. Shared by the example and the tests.
 using System.IO;
 using System.Reflection;
+using Lantevan.BannerAd;
+using Lantevan.Base;
 using Lantevan.Transport;
 using UnityEngine;
 using UnityHost;
@@ -14,17 +16,37 @@ public static class MapScene
 
 	static AdServer server;
 
-	// The game starts on the map: the scene loads, then its scripts start. The ad-setting and Christmas-flag servers
-	// are the loopback stand-in serving the files of site (by default the program's "site" folder; missing: 404).
+	// The game starts on the map: the scene loads, then its scripts start. The ad-setting, Christmas-flag and house-ad
+	// servers are the loopback stand-in serving the files of site (by default the program's "site" folder; missing:
+	// 404) from a copy in which "{server}" names the server; the house ads' images are cached beside it.
 	public static void Open(string site = null)
 	{
 		if (server != null) server.Stop();
-		server = new AdServer(site ?? Path.Combine(System.AppContext.BaseDirectory, "site"));
+		string folder = Path.Combine(Path.GetTempPath(), "sniperzombie-" + System.Environment.ProcessId) + "/";
+		if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		else System.AppDomain.CurrentDomain.ProcessExit += (o, a) => Directory.Delete(folder, true);
+		Directory.CreateDirectory(folder + "site");
+		server = new AdServer(folder + "site");
+		site = site ?? Path.Combine(System.AppContext.BaseDirectory, "site");
+		if (Directory.Exists(site))
+			foreach (string f in Directory.GetFiles(site))
+				if (f.EndsWith(".png")) File.Copy(f, folder + "site/" + Path.GetFileName(f));
+				else File.WriteAllText(folder + "site/" + Path.GetFileName(f), File.ReadAllText(f).Replace("{server}", server.url));
 		FTAdSettingTransport.BASE_URL = server.url + "felad?pname=";
 		FTPartyTransport.BASE_URL = server.url + "chris?k=chris";
+		AdsTransport.BASE_URL = server.url + "gamead?pname=";
+		GameADContacts.cacheRoot = folder + "cache/";
+		GameAdCache.EnsureFolder();
 		Host.sceneBuilder = Build;
 		Application.LoadLevel(Name);
 		Host.RunFrames(3);
+		// The house ads' answers come in within the map's first second, before it picks its interstitial.
+		FTGameAdLoader loader = FTGameAdLoader.instance;
+		for (int i = 0; i < 25 && loader != null && !loader.isDone; i++)
+		{
+			System.Threading.Thread.Sleep(20);
+			Host.Frame();
+		}
 	}
 
 	static void Build(string scene)
@@ -41,6 +63,18 @@ public static class MapScene
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	// A tap on the ad library's OnGUI dialogs at a point of their 800x480 layout (from the top-left), scaled to the
+	// screen as they are: a GUI.Button click and a mouse press and release.
+	public static void Tap(float x, float y)
+	{
+		Vector2 p = new Vector2(x * ScreenUtil.rateX, y * ScreenUtil.rateY);
+		GUIHost.Click(p);
+		Host.SetMouse(new Vector3(p.x, Screen.height - p.y, 0f), 0, true);
+		Host.Frame();
+		Host.SetMouse(new Vector3(p.x, Screen.height - p.y, 0f), 0, false);
+		Host.Frame();
 	}
 
 	static void Map()
@@ -112,6 +146,22 @@ public static class MapScene
 		e.fromFirstLoadObject = Hidden("FromFirstLoad", ui);
 		e.clickMask2 = Hidden("clickMask2", ui);
 		e.gameAdShow = Hidden("GameAdShow", ui).AddComponent<GameAdShow>();
+		e.gameAdShow.closeNormal = new Texture2D(60, 60);
+		e.gameAdShow.closePress = new Texture2D(60, 60);
+		e.gameAdShow.downLoadNormal = new Texture2D(200, 80);
+		e.gameAdShow.downLoadPress = new Texture2D(200, 80);
+		e.exitDialog = Go("ExitDialog", ui).AddComponent<FTExitDialogAdLandscape>();
+		e.exitDialog.background = e.exitDialog.itemBackground = new Texture2D(700, 450);
+		e.exitDialog.button = new Texture2D(100, 40);
+		e.exitDialog.okButton = new Texture2D(120, 50);
+		// The Android side's messages go to this object: Show, Hide and Refresh of the slide ad.
+		GameObject receiver = Go("AndroidMessageReceiver", ui);
+		receiver.AddComponent<AndroidMessageReceiver>();
+		FTSlideAd slide = receiver.AddComponent<FTSlideAd>();
+		slide.background = new Texture2D(480, 120);
+		slide.downloadNormal = new Texture2D(100, 40);
+		slide.downloadPress = new Texture2D(100, 40);
+		slide.enabled = false;
 
 		e.missionInfoParent = e.specialOffParent = Go("Popups", ui).transform;
 		MissionInfoController info = Prefab<MissionInfoController>("MissionInfo");

@@ -1,5 +1,5 @@
 // The start: the game's map screen ("GamePanel") on the engine stand-in, driven by typed commands:
-//   click <object name or path> | press <key> | drag <dx> <dy> | wait <seconds> | show | android <message> | quit
+//   click <object name or path> | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit
 // It prints what the game asks of the outside: scenes, URLs, Android calls, errors. The game's own log is muted.
 // "veteran" as argument starts from a saved player past the tutorial (12 missions, one won and two lost this session).
 using System;
@@ -72,6 +72,15 @@ static class Program
 					|| !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy)) { o.WriteLine("drag <dx> <dy>"); continue; }
 				Drag(new Vector2(dx, dy));
 			}
+			else if (w[0] == "tap")
+			{
+				string[] d = arg.Split(' ');
+				float x, y;
+				if (d.Length != 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+					|| !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) { o.WriteLine("tap <x> <y>"); continue; }
+				MapScene.Tap(x, y);
+				Host.RunFrames(3);
+			}
 			else if (w[0] == "android")
 			{
 				// What the Android side's UnitySendMessage("AndroidMessageReceiver", "AndroidMsgReceiver", message) does.
@@ -80,7 +89,7 @@ static class Program
 				receiver.SendMessage("AndroidMsgReceiver", arg);
 				Host.RunFrames(3);
 			}
-			else if (w[0] != "") o.WriteLine("commands: click <object name or path> | press <key> | drag <dx> <dy> | wait <seconds> | show | android <message> | quit");
+			else if (w[0] != "") o.WriteLine("commands: click <object name or path> | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit");
 			Report();
 			if (Host.quit) { o.WriteLine("the game quit"); break; }
 		}
@@ -126,6 +135,7 @@ static class Program
 	static void Show()
 	{
 		foreach (GameObject root in Host.Roots()) Show(root.transform, "");
+		if (GUIHost.labels.Count > 0) o.WriteLine("on screen (OnGUI): " + string.Join(" | ", GUIHost.labels));
 		Camera cam = Camera.main;
 		foreach (GameObject z in GameObject.FindGameObjectsWithTag("Zombie"))
 		{

@@ -40,12 +40,6 @@ public class AdLibraryTests
 		NewSource();
 	}
 
-	// The ad source as at a new start of the program.
-	static void NewSource()
-	{
-		typeof(FTBannerAdSource).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new FTBannerAdSource());
-	}
-
 	// One ad of the server's list, with its own icon or banner image on the server.
 	static string Ad(string pkg, bool feature = true, bool banner = false)
 	{

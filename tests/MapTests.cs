@@ -84,6 +84,27 @@ public class MapTests : System.IDisposable
 		Directory.Delete(site, true);
 	}
 
+	// Issue 13: the first map of a session loads the house ads (the example's site): its interstitial is the featured
+	// ad, whose Download opens the market, and Escape asks through the exit dialog before quitting.
+	[Fact]
+	public void TheHouseAdsComeWithTheMapItsFeaturedAdOpensTheMarketAndEscapeAsksBeforeQuitting()
+	{
+		Player(12, 1000);
+		MapScene.Open(Path.GetDirectoryName(Here()) + "/../example/site");
+		Host.RunSeconds(1f);
+		Assert.True(entry.gameAdShow.gameObject.activeSelf);
+		MapScene.Tap(400, 400);
+		Assert.Equal(new[] { "market://details?id=com.example.zombietower" }, Host.openedUrls.ToArray());
+		Press(KeyCode.Escape);
+		Assert.True(entry.exitDialog.gameObject.activeSelf);
+		MapScene.Tap(550, 430);
+		Assert.False(entry.exitDialog.gameObject.activeSelf);
+		Press(KeyCode.Escape);
+		MapScene.Tap(250, 430);
+		Assert.True(Host.quit);
+	}
+	static string Here([System.Runtime.CompilerServices.CallerFilePath] string path = "") { return path; }
+
 	[Fact]
 	public void Job1_TheMapShowsTheTutorialMissionOrFreeMissionsAtSavedSpotsAndTheButtonsThePlayerHasEarned()
 	{

@@ -25,7 +25,14 @@ public static class TestScene
 		Host.Reset();
 		Lantevan.Transport.FTAdSetting.cutoff = "ERROR";
 		LevelController.nextMission = null;
+		NewSource();
 		return Reload();
+	}
+
+	// The house ads' source as at a new start of the program.
+	public static void NewSource()
+	{
+		typeof(FTBannerAdSource).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new FTBannerAdSource());
 	}
 
 	// The online-reward timer's statics as at a new start of the program.

@@ -1,5 +1,5 @@
-// Stand-in for Unity 4's Standard Assets image effects (ImageEffectBase, ImageEffects): a plain stand-in, the effect's
-// material gets its values and the frame goes through Graphics.Blit (no rendering here).
+// Stand-in for Unity 4's Standard Assets image effects (ImageEffectBase, ImageEffects): a plain stand-in, the frame
+// goes through Graphics.Blit with the effect's material (no rendering here, so the distortion's values are not used).
 using UnityEngine;
 
 [RequireComponent(typeof(Camera))]
@@ -27,8 +27,6 @@ public class ImageEffects
 {
 	public static void RenderDistortion(Material material, RenderTexture source, RenderTexture destination, float angle, Vector2 center, Vector2 radius)
 	{
-		material.SetVector("_CenterRadius", new Vector4(center.x, center.y, radius.x, radius.y));
-		material.SetFloat("_Angle", angle * Mathf.Deg2Rad);
 		Graphics.Blit(source, destination, material);
 	}
 }

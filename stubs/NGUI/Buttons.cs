@@ -10,9 +10,6 @@ public class UICamera : MonoBehaviour
 	public bool useKeyboard = true;
 	public bool allowMultiTouch = true;
 
-	// The object under the mouse, or else the selected one.
-	static public GameObject hoveredObject;
-
 	// The camera of the first enabled UICamera.
 	static public Camera mainCamera
 	{
@@ -27,7 +24,8 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	static public bool IsHighlighted (GameObject go) { return go != null && hoveredObject == go; }
+	// No pointer hovers over anything here.
+	static public bool IsHighlighted (GameObject go) { return false; }
 
 	// The game's addition: stop and resume mouse and touch input (during the spinner's spin).
 	public void disableMouseOrTouch () { useMouse = false; useTouch = false; }

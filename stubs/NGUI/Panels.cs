@@ -132,18 +132,16 @@ public class SpringPanel : IgnoreTimeScale
 {
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
-	float mThreshold = 0f;
 
-	// Springs the panel's local position toward target, shifting its clip so the view stays put; stops on arrival.
+	// Moves the panel's local position a share of the way to target each frame (a larger share with more strength
+	// and more time), shifting its clip so the view stays put; stops once within a hundredth of a unit.
 	void Update ()
 	{
 		float delta = UpdateRealTimeDelta();
 		Transform t = transform;
-		if (mThreshold == 0f) mThreshold = (target - t.localPosition).magnitude * 0.005f;
 		Vector3 before = t.localPosition;
-		int ms = Mathf.RoundToInt(Mathf.Min(delta, 1f) * 1000f);
-		Vector3 after = Vector3.Lerp(before, target, 1f - Mathf.Pow(1f - 0.001f * strength, ms));
-		if (mThreshold >= (after - target).magnitude) { after = target; enabled = false; }
+		Vector3 after = Vector3.Lerp(before, target, Mathf.Clamp01(strength * delta));
+		if ((after - target).magnitude < 0.01f) { after = target; enabled = false; }
 		t.localPosition = after;
 		UIPanel p = GetComponent<UIPanel>();
 		Vector4 cr = p.clipRange;
@@ -160,39 +158,15 @@ public class SpringPanel : IgnoreTimeScale
 		if (sp == null) sp = go.AddComponent<SpringPanel>();
 		sp.target = pos;
 		sp.strength = strength;
-		if (!sp.enabled) { sp.mThreshold = 0f; sp.enabled = true; }
+		sp.enabled = true;
 		return sp;
 	}
 }
 
 public class UIScrollBar : MonoBehaviour
 {
-	public enum Direction { Horizontal, Vertical }
-
-	public UIWidget background;
-	public UIWidget foreground;
-	public Direction direction = Direction.Horizontal;
-	public float scrollValue = 0f;
-	public float barSize = 1f;
-
-	// Sizes the foreground to barSize of the background and slides it along by scrollValue.
+	// The bar is drawn by NGUI from its panel's scroll; nothing is drawn here.
 	public void ForceUpdate ()
 	{
-		if (background == null || foreground == null) return;
-		float size = Mathf.Clamp01(barSize), val = Mathf.Clamp01(scrollValue);
-		Vector3 bg = background.cachedTransform.localScale;
-		background.cachedTransform.localPosition = Vector3.zero;
-		if (direction == Direction.Horizontal)
-		{
-			foreground.pivot = background.pivot = UIWidget.Pivot.Left;
-			foreground.cachedTransform.localPosition = new Vector3(bg.x * (1f - size) * val, 0f, 0f);
-			foreground.cachedTransform.localScale = new Vector3(bg.x * size, bg.y, 1f);
-		}
-		else
-		{
-			foreground.pivot = background.pivot = UIWidget.Pivot.Top;
-			foreground.cachedTransform.localPosition = new Vector3(0f, -bg.y * (1f - size) * val, 0f);
-			foreground.cachedTransform.localScale = new Vector3(bg.x, bg.y * size, 1f);
-		}
 	}
 }

@@ -173,11 +173,7 @@ public class TypewriterEffect : MonoBehaviour
 	void Update ()
 	{
 		if (mText == null || mOffset >= mText.Length || mNextChar > Time.time) return;
-		charsPerSecond = Mathf.Max(1, charsPerSecond);
-		float delay = 1f / charsPerSecond;
-		char c = mText[mOffset];
-		if (c == '.' || c == '\n' || c == '!' || c == '?') delay *= 4f;
-		mNextChar = Time.time + delay;
+		mNextChar = Time.time + 1f / Mathf.Max(1, charsPerSecond);
 		mLabel.text = mText.Substring(0, ++mOffset);
 	}
 

@@ -1,30 +1,29 @@
-// Plug-in stand-in: iTween's iTweenPath, a named path of nodes set in the inspector, registered by name while enabled.
+// Plug-in stand-in: iTween's iTweenPath, a named path of nodes set in the inspector, found by its name while enabled.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class iTweenPath : MonoBehaviour
 {
 	public string pathName = "";
-	public List<Vector3> nodes = new List<Vector3> () { Vector3.zero, Vector3.zero };
-	public static Dictionary<string, iTweenPath> paths = new Dictionary<string, iTweenPath> ();
+	public List<Vector3> nodes = new List<Vector3>();
+	static Dictionary<string, iTweenPath> paths = new Dictionary<string, iTweenPath>();
 
-	void OnEnable ()
+	void OnEnable()
 	{
-		if (!paths.ContainsKey (pathName.ToLower ()))
-			paths.Add (pathName.ToLower (), this);
+		paths[pathName] = this;
 	}
 
-	void OnDisable ()
+	void OnDisable()
 	{
-		paths.Remove (pathName.ToLower ());
+		if (paths.ContainsKey(pathName) && paths[pathName] == this) paths.Remove(pathName);
 	}
 
-	public static Vector3[] GetPath (string requestedName)
+	// The nodes of the enabled path of that name; null if there is none.
+	public static Vector3[] GetPath(string name)
 	{
-		requestedName = requestedName.ToLower ();
-		if (paths.ContainsKey (requestedName))
-			return paths [requestedName].nodes.ToArray ();
-		Debug.Log ("No path with that name (" + requestedName + ") exists! Are you sure you wrote it correctly?");
+		iTweenPath path;
+		if (paths.TryGetValue(name, out path)) return path.nodes.ToArray();
+		Debug.Log("iTweenPath: no enabled path named " + name);
 		return null;
 	}
 }

@@ -335,6 +335,10 @@ public partial class GameEntry : MonoBehaviour
             {
                 return;
             }
+            if (exitDialog.Show())
+            {
+                return;
+            }
 
             Application.Quit();
         }

@@ -29,10 +29,14 @@ public partial class GameEntry
 		}
 	}
 
-	// The ad settings and the Christmas flag from their servers, once a session; the flag shows the Christmas objects.
+	// The ad settings, the house ads and the Christmas flag from their servers, once a session; the flag shows the
+	// Christmas objects.
 	IEnumerator loadServerSettings()
 	{
 		StartCoroutine(new FTAdSettingTransport().LoadCoroutine());
+		GameObject adLoader = new GameObject("GameAdLoader");
+		DontDestroyOnLoad(adLoader);
+		adLoader.AddComponent<FTGameAdLoader>().StartExcuteLoadDefault();
 		FTPartyTransport party = new FTPartyTransport();
 		yield return StartCoroutine(party.LoadCoroutine());
 		if (party.hasReadData)
