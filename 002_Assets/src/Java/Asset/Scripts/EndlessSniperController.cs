@@ -439,6 +439,36 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
     public void throwSelfDestructTarget()
     {
     }
+    public void throwZombieAttracTarget()
+    {
+        if (Time.time - lastUseItemTime < 0.5f || Time.timeSinceLevelLoad < 1f)
+        {
+            return;
+        }
+        if (zombieAttractTarget == null && setting.getPackItemNum(setting.weaponConfiguration.zombieAttractTarget.id) > 0)
+        {
+            if (GameSetting.GetInstance().playerConfiguration.isSoundOn)
+            {
+                audioSource.PlayOneShot(zombieAttractTargetAudio);
+            }
+            lastUseItemTime = Time.time;
+            Vector3 startPosition = findEmptyPosition();
+            RaycastHit hit;
+            if (Physics.Raycast(new Ray(startPosition, new Vector3(0, -1, 0)), out hit, Grenade.throwRange, 1 << LayerMask.NameToLayer("World Collision")))
+            {
+                startPosition = hit.point + new Vector3(0, 0.1f, 0);
+            }
+            GameObject throwObject = (GameObject)Instantiate(Resources.Load("Prefabs/ZombieAttractTarget"), startPosition, Quaternion.LookRotation(new Vector3(transform.position.x - startPosition.x, 0, transform.position.z - startPosition.z)));
+            throwObject.SetActive(true);
+            zombieAttractTarget = throwObject.GetComponent<ZombieAttractTarget>();
+            if (updateZombieTargetHandle != null)
+            {
+                updateZombieTargetHandle();
+            }
+            setting.GetPackItem(setting.weaponConfiguration.zombieAttractTarget.id).num--;
+            setting.save();
+        }
+    }
     IEnumerator recoverZombieMotionSpeed()
     {
         yield return new WaitForSeconds(timeFreezeDuration);
@@ -458,7 +488,7 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
 
     Vector3 findEmptyPosition() {
         float maxGrenadeRadius = 8f;
-        FPSPlayer fpsPlayer = transform.GetComponentInChildren<FPSPlayer>();
+        Transform fpsPlayer = transform;
         Vector3 fpsLookingDirector = fpsPlayer.transform.rotation * new Vector3(0, 0, 1);
         fpsLookingDirector.y = 0f;
         Debug.Log("director:" + fpsLookingDirector);
