@@ -1,9 +1,6 @@
-// Issue 8, the endless sniper mode: the map's panel, the "endless_sniper" scene (the player "EndlessSniperController"
-// with its camera and rifles, "Story" with its zombie generators, the HUD "EndlessSniperUIManager" with the scope,
-// reload and out-of-view helpers, the zombie prefabs under Resources/Zombies) and the "endlessSniperScore" scene, built
-// as the scenes and prefabs hold them and driven by frames, NGUI messages, touches and keys.
+// Issue 8, the endless sniper mode: the map's panel, the "endless_sniper" scene and the "endlessSniperScore" scene, built
+// as example/EndlessScene.cs builds them and driven by frames, NGUI messages, touches and keys.
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
@@ -14,15 +11,18 @@ using Random = UnityEngine.Random;
 public class EndlessTests
 {
 	EndlessSniperController player;
-	EndlessSniperUIManager ui;
-	EndlessSniperSFSM story;
-	EndlessScoreViewController score;
-	Camera cam, uiCam;
-	GameObject fireBtn, zoom;
+	EndlessSniperUIManager ui { get { return player.endlessSniperUIManager; } }
+	EndlessSniperSFSM story { get { return player.endlessSniperSFSM; } }
+	EndlessScoreViewController score { get { return (EndlessScoreViewController)Object.FindObjectOfType(typeof(EndlessScoreViewController)); } }
+	Camera cam { get { return Camera.main; } }
+	Camera uiCam { get { return ui.transform.Find("UI Camera").GetComponent<Camera>(); } }
+	GameObject fireBtn { get { return ui.endlessSniper.transform.Find("FireBtn").gameObject; } }
+	GameObject zoom { get { return ui.endlessSniper.transform.Find("zoom").gameObject; } }
 	Vector3[] spots = { new Vector3(0, 0, 25) };
+	float hp, attack;
 
 	// A saved player past both tutorials with exp experience and cash, normal grenades equipped and the rifles owned (ammo
-	// rounds each, the Sniper chosen); zombies of the given hp and attack under every name the waves draw.
+	// rounds each, the Sniper chosen); zombies of the given hp and attack.
 	void Player(int exp = 600, int cash = 1000, int ammo = 20, float hp = 100, float attack = 10, params string[] owned)
 	{
 		NewGame();
@@ -37,33 +37,21 @@ public class EndlessTests
 		Random.seed = 7;
 		Reload();
 		Host.errors.Clear(); // a first start logs "RESET" as an error
-		Host.sceneBuilder = level => { if (level == "endless_sniper") Endless(); if (level == "endlessSniperScore") Score(); };
-		foreach (string loop in new[] { "idle", "walk" }) Host.RegisterClip(loop, 1f).wrapMode = WrapMode.Loop;
-		Host.RegisterClip("die", 0.5f);
-		Host.RegisterClip("hit", 0.3f);
-		Host.RegisterClip("attack", 1f, (0.5f, "attackTarget"));
-		foreach (string[] kind in new[] { Const.t1, Const.t2, Const.t3, Const.t4 })
-			foreach (string name in kind) Host.RegisterAsset("Zombies/" + name, Zombie(name, hp, attack));
+		Host.sceneBuilder = level => EndlessScene.Build(level);
+		this.hp = hp;
+		this.attack = attack;
 	}
+	void Endless() { player = EndlessScene.Endless(spots, hp, attack); }
 
-	static GameObject Button(string name, Transform parent, GameObject target, string function)
+	// The map scene; returns the map's endless button.
+	static GameObject Map()
 	{
-		UIButtonMessage b = Add<UIButtonMessage>(parent, name);
-		b.target = target;
-		b.functionName = function;
-		return b.gameObject;
+		MapScene.Open();
+		Host.errors.Clear();
+		return GameObject.Find("endlessBtn");
 	}
-	// The widgets, objects and holders an inspector gives c, each a child of the same name.
-	static void Fill(Component c)
-	{
-		foreach (FieldInfo f in c.GetType().GetFields())
-		{
-			if (f.GetValue(c) != null) continue;
-			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
-			else if (f.FieldType == typeof(Transform)) f.SetValue(c, Go(f.Name, c.transform).transform);
-			else if (f.FieldType == typeof(UILabel) || f.FieldType == typeof(UISprite) || f.FieldType == typeof(UISlider)) f.SetValue(c, Go(f.Name, c.transform).AddComponent(f.FieldType));
-		}
-	}
+	static EndlessSniperMissionViewController Panel() { return (EndlessSniperMissionViewController)Object.FindObjectOfType(typeof(EndlessSniperMissionViewController)); }
+
 	static void Click(GameObject button) { button.SendMessage("OnClick"); }
 	static void RunUntil(Func<bool> done, float most = 60f)
 	{
@@ -92,260 +80,7 @@ public class EndlessTests
 	static GameObject Btn(string name) { return GameObject.Find(name); }
 	void Fire() { Click(fireBtn); Host.RunSeconds(1.25f); }
 	string Ammo() { return ui.ammoLabel.text + ui.ammo2Label.text; }
-
-	// A zombie prefab as Resources/Zombies/<name> holds it: the AI and its animation on the root (tag "Zombie"), a head
-	// and a body collider on the zombie layer; a shambler (speed 0: it walks at 0.1 to 0.5 m/s).
-	static GameObject Zombie(string name, float hp, float attack)
-	{
-		GameObject z = Host.Prefab(name);
-		z.tag = "Zombie";
-		FSMZombieAI ai = z.AddComponent<FSMZombieAI>();
-		ai.hp = hp;
-		ai.attackPoint = attack;
-		ai.speed = 0;
-		ai.exp = 5;
-		ai.gold = 10;
-		ai.attackPrepareTime = ai.attackReloadTime = 0.2f;
-		ai.mRenderers = new Renderer[0];
-		z.AddComponent<Animation>();
-		GameObject head = Go("head", z.transform, "ZombieHead"), body = Go("body", z.transform, "ZombieBody");
-		head.layer = body.layer = 21;
-		head.transform.localPosition = new Vector3(0, 1.7f, 0);
-		head.AddComponent<SphereCollider>().radius = 0.2f;
-		head.AddComponent<ZombieHead>().zombieAI = z;
-		body.transform.localPosition = new Vector3(0, 1f, 0);
-		body.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.4f);
-		body.AddComponent<ZombieBody>().zombieAI = z;
-		return z;
-	}
-
-	// The map: GameEntry with the panel's prefab and where it opens (its Start, which lays out the whole map, is not run
-	// here); returns the map's endless button.
-	static GameObject Map()
-	{
-		GameObject map = Go("GameEntry");
-		GameEntry entry = map.AddComponent<GameEntry>();
-		entry.enabled = false;
-		entry.missionInfoParent = Go("missionInfoParent").transform;
-		entry.topBarLogic = Add<TopBarLogic>(null, "TopBar");
-		Fill(entry.topBarLogic);
-		GameObject p = entry.endlessSniperMissionGameObject = Host.Prefab("EndlessSniperMission");
-		EndlessSniperMissionViewController v = p.AddComponent<EndlessSniperMissionViewController>();
-		v.rewards = new EndlessSniperMissionWaveRewardViewController[3];
-		for (int i = 0; i < 3; i++) Fill(v.rewards[i] = Add<EndlessSniperMissionWaveRewardViewController>(p.transform, "reward" + i));
-		v.ws1 = Add<UIWeaponStarController>(p.transform, "ws1");
-		v.ws2 = Add<UIWeaponStarController>(p.transform, "ws2");
-		foreach (UIWeaponStarController ws in new[] { v.ws1, v.ws2 })
-		{
-			ws.stars = new UISprite[5];
-			for (int i = 0; i < 5; i++) ws.stars[i] = Add<UISprite>(ws.transform, "star" + i);
-		}
-		Fill(v);
-		v.helper.SetActive(false);
-		Button("sniper", p.transform, p, "OnSelectSniper");
-		Button("svd", p.transform, p, "OnSelectSVD");
-		Button("close", p.transform, p, "OnClose");
-		Button("leftInfo", v.leftWeaponInfoSprite.transform, p, "OnLeftWeaponInfo");
-		v.startBtn.AddComponent<UIButtonMessage>().functionName = "OnStart";
-		v.startBtn.GetComponent<UIButtonMessage>().target = p;
-		return Button("endless", null, map, "OnEndlessSniper");
-	}
-	static EndlessSniperMissionViewController Panel() { return (EndlessSniperMissionViewController)Object.FindObjectOfType(typeof(EndlessSniperMissionViewController)); }
-
-	// The "endless_sniper" scene; a generator stands at each of spots, facing the player.
-	void Endless()
-	{
-		GameObject me = Go("EndlessSniperController", null, "Player"), hud = Go("EndlessSniperUIManager"), storyGo = Go("Story");
-		me.SetActive(false);
-		hud.SetActive(false);
-		storyGo.SetActive(false);
-		me.transform.position = new Vector3(0, 1.7f, 0);
-		me.AddComponent<AudioSource>();
-		player = me.AddComponent<EndlessSniperController>();
-		EndlessSniperCameraController look = me.AddComponent<EndlessSniperCameraController>();
-		cam = Add<Camera>(me.transform, "Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.localPosition = Vector3.zero;
-		player.endlessSniperCameraKickBack = cam.gameObject.AddComponent<EndlessSniperCameraKickBack>();
-		player.nonScopeFV = 60;
-		player.fadeTime = 0.5f;
-		player.musicSource = player.missionEffectSource = Add<AudioSource>(me.transform, "music");
-		player.headShootSource = Add<AudioSource>(me.transform, "headshot");
-		player.heartSource = Add<AudioSource>(me.transform, "heart");
-		player.heartSource.clip = Host.Sound("heartbeat", 1f);
-		player.heartSource.playOnAwake = false;
-		player.scenMusic = new[] { Host.Sound("battle", 60f) };
-		player.painLittle = Host.Sound("painLittle", 0.5f);
-		player.painBig = Host.Sound("painBig", 0.5f);
-		player.die = Host.Sound("die", 1f);
-		player.levelLoadFadeObj = Host.Prefab("LevelLoadFade");
-		player.levelLoadFadeObj.AddComponent<LevelLoadFade>();
-		Transform rifles = Go("FPS Weapons", cam.transform).transform;
-		player.endlessSniperWeaponBehaviors = new[] { Rifle("Sniper", rifles), Rifle("SVD", rifles) };
-
-		ui = player.endlessSniperUIManager = hud.AddComponent<EndlessSniperUIManager>();
-		ui.endlessSniperController = player;
-		ui.itemMessageReciever = me;
-		uiCam = Add<Camera>(hud.transform, "UI Camera");
-		uiCam.gameObject.AddComponent<UICamera>();
-		uiCam.gameObject.layer = 8;
-		uiCam.orthographic = true;
-		uiCam.orthographicSize = 1;
-		uiCam.transform.position = new Vector3(0, 100, 0);
-		look.ignoreCamera = uiCam;
-		// the scope: its reticle, the fire button (lower right) and the zoom slider
-		ui.endlessSniper = Go("endlessSniper", uiCam.transform);
-		Add<UISprite>(ui.endlessSniper.transform, "reticle");
-		fireBtn = Button("fire", ui.endlessSniper.transform, hud, "OnStartFire");
-		fireBtn.layer = 8;
-		fireBtn.transform.localPosition = new Vector3(1f, -0.5f, 1f);
-		fireBtn.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.1f);
-		UISlider slider = Add<UISlider>(ui.endlessSniper.transform, "zoom");
-		slider.sliderValue = 0;
-		slider.eventReceiver = hud;
-		slider.functionName = "OnUpdateFV";
-		zoom = slider.gameObject;
-		zoom.AddComponent<BoxCollider>();
-		ui.muzzleFlashSniper = Add<MeshRenderer>(hud.transform, "flashSniper");
-		ui.muzzleFlashSVD = Add<MeshRenderer>(hud.transform, "flashSVD");
-		ui.warningObject = Host.Prefab("warning");
-		Fill(ui.warningObject.AddComponent<MissionWarningWord>());
-		ui.flyingDamage = Host.Prefab("damage");
-		Fill(ui.flyingDamage.AddComponent<FlyingDamageViewController>());
-		ui.flyGoldOriginal = Host.Prefab("flyGold");
-		Fill(ui.flyGoldOriginal.AddComponent<FlyingGoldController>());
-		ui.bestWave = Host.Prefab("bestWave");
-		EndlessSniperBestWaveViewController best = ui.bestWave.AddComponent<EndlessSniperBestWaveViewController>();
-		best.originalItem = Item();
-		Fill(best);
-		best.itemParent.gameObject.AddComponent<UIGridMid>();
-		Button("close", ui.bestWave.transform, ui.bestWave, "OnClose");
-		GameObject pause = Host.Prefab("PauseUI");
-		SnipUIPauseManager pm = pause.AddComponent<SnipUIPauseManager>();
-		pm.sensitivitySlider = Add<UISlider>(pause.transform, "sensitivity");
-		foreach (string sw in new[] { "musicSwitcher", "soundSwitcher", "leftAimSwitcher" })
-		{
-			SnipUISwitcher switcher = Add<SnipUISwitcher>(pause.transform, sw);
-			switcher.block = Go("block", switcher.transform).transform;
-			switcher.switcherBg = switcher.gameObject.AddComponent<UISwitcherBg>();
-			typeof(SnipUIPauseManager).GetField(sw).SetValue(pm, switcher);
-		}
-		Button("exit", pause.transform, pause, "OnExit");
-		Button("close", pause.transform, pause, "OnClose");
-		ui.pauseUI = pause.transform;
-		ui.hurtFadeController = hud.AddComponent<HurtFadeController>();
-		ui.hurtFadeController.hurtFadeSprites = new[] { Add<UISprite>(hud.transform, "hurtFade") };
-		hud.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
-		Fill(hud.AddComponent<OutFovViewController>());
-		ui.hurtDirectorController = Add<HurtDirectorController>(hud.transform, "hurtDirector");
-		ui.hurtDirectorController.sprite = ui.hurtDirectorController.gameObject.AddComponent<UISprite>();
-		ui.hurtDirectorController.upAlphaSpeed = 4;
-		ui.hurtDirectorController.downAlphaSpeed = -1;
-		ui.hurtDirectorController.maxAlpha = 1;
-		ui.headShotUIController = Add<HeadShotUIController>(hud.transform, "headShot");
-		ui.headShotUIController.gold = ui.flyGoldOriginal;
-		Fill(ui.headShotUIController);
-		ui.endlessSniperReloadViewController = Add<EndlessSniperReloadViewController>(hud.transform, "reload");
-		Fill(ui.endlessSniperReloadViewController);
-		ui.endlessSniperReloadViewController.g.AddComponent<UISprite>();
-		ui.endlessSniperReloadViewController.g.SetActive(false);
-		ui.endlessSniperReloadViewController.bg.SetActive(false);
-		ui.endlessSniperScopeViewController = Add<EndlessSniperScopeViewController>(ui.endlessSniper.transform, "scope");
-		ui.endlessSniperScopeViewController.guns = new[] { Go("Sniper", ui.endlessSniperScopeViewController.transform), Go("SVD", ui.endlessSniperScopeViewController.transform) };
-		foreach (string b in new[] { "OnAim", "OnReload", "OnBuyAmmo", "OnPause" }) Button(b, uiCam.transform, hud, b);
-		ui.itemSlots = new SnipUIItemSlot[0];
-		ui.hideUIs = new GameObject[0];
-		Fill(ui);
-		ui.grenadeBtnObject.AddComponent<UIButtonMessage>();
-		ui.luckOfAmmoNotify.SetActive(false);
-		EndlessSnipUIAmmoShake shake = ui.ammoBg.gameObject.AddComponent<EndlessSnipUIAmmoShake>();
-		shake.widget = ui.ammoBg;
-		shake.endlessSniperUIManager = ui;
-
-		story = player.endlessSniperSFSM = storyGo.AddComponent<EndlessSniperSFSM>();
-		story.state = new EndlessSniperSFSM.State { deltaTime = 0.5, warningFrontWord = true };
-		foreach (Vector3 at in spots)
-		{
-			GameObject g = Go("Generator", storyGo.transform);
-			g.SetActive(false);
-			g.transform.position = at;
-			g.transform.rotation = Quaternion.LookRotation(-at);
-			g.AddComponent<EndlessSniperZombieGenerator>();
-			story.state.eventList.Add(g);
-		}
-		Add<EndlessSniperStoryController>(null, "EndlessSniperStoryController").storyObject = storyGo;
-		me.SetActive(true);
-		hud.SetActive(true);
-	}
-
-	// A reward line of the best-wave and level-up popups.
-	static GameObject Item()
-	{
-		LevelupItemController item = Host.Prefab("item").AddComponent<LevelupItemController>();
-		Fill(item);
-		item.itemSprite.gameObject.AddComponent<ScaleToFitBound>();
-		return item.gameObject;
-	}
-
-	EndlessSniperWeaponBehavior Rifle(string name, Transform parent)
-	{
-		GameObject g = Go(name, parent);
-		g.SetActive(false);
-		EndlessSniperWeaponBehavior w = g.AddComponent<EndlessSniperWeaponBehavior>();
-		w.endlessSniperController = player;
-		w.bulletSpeed = 100;
-		w.bulletMask = 1 << 21;
-		w.minFV = 40;
-		w.maxFV = 10;
-		w.fireSnd = Host.Sound(name + "Fire", 0.5f);
-		w.noammoSnd = Host.Sound("noammo", 0.2f);
-		w.reloadSnd = Host.Sound("reload", 1f);
-		w.bigBloodObject = Host.Prefab("blood");
-		return w;
-	}
-
-	// The "endlessSniperScore" scene under its UIRoot: the counters first (the screen writes through them), the rank, the
-	// xp bar, the resource slots, the level-up popup and a full-screen tap that closes.
-	void Score()
-	{
-		UIRoot root = Go("UI Root").AddComponent<UIRoot>();
-		GameObject s = Go("Score", root.transform);
-		s.SetActive(false);
-		Func<string, UILabel> counter = name =>
-		{
-			UILabel l = Add<UILabel>(s.transform, name);
-			l.gameObject.AddComponent<WordCountAnimation>().duration = 0.5f;
-			l.GetComponent<WordCountAnimation>().audioSource = l.gameObject.AddComponent<AudioSource>();
-			l.gameObject.AddComponent<TweenAlpha>().enabled = false;
-			return l;
-		};
-		UILabel time = counter("time"), kills = counter("kills"), headshots = counter("headshots"), gold = counter("gold"), cash = counter("cash");
-		score = s.AddComponent<EndlessScoreViewController>();
-		score.root = root;
-		score.missionTime = time;
-		score.kills = kills;
-		score.headshots = headshots;
-		(score.goldSlot = Add<ScoreSlotItem>(s.transform, "goldSlot")).label = gold;
-		(score.cashSlot = Add<ScoreSlotItem>(s.transform, "cashSlot")).label = cash;
-		score.itemSlot = Add<ScoreSlotItem>(s.transform, "itemSlot");
-		score.xpBar = Add<UISlider>(s.transform, "xp");
-		score.xpBar.gameObject.AddComponent<SlideBarValueAnimation>();
-		score.slotGrid = Add<UIGrid>(s.transform, "slots");
-		score.levelUpNotificationObject = Go("levelUp", s.transform);
-		score.levelUpNotificationObject.SetActive(false);
-		LevelupController up = score.levelUpNotificationObject.AddComponent<LevelupController>();
-		up.itemParent = Go("items", up.transform).transform;
-		up.originalItem = Item();
-		Button("ok", up.transform, up.gameObject, "OnClose");
-		score.gloveSignObject = Add<UISprite>(s.transform, "glove").gameObject;
-		Fill(score);
-		score.rankGameObject.SetActive(false);
-		score.dividerObject.SetActive(false);
-		score.touchToContinueSprite.SetActive(false);
-		Button("tap", s.transform, s, "OnClose");
-		s.SetActive(true);
-	}
-	GameObject Tap() { return score.transform.Find("tap").gameObject; }
+	GameObject Tap() { return score.transform.Find("Close").gameObject; }
 
 	// Job 1
 	[Fact]
@@ -356,7 +91,7 @@ public class EndlessTests
 		pc.maxEndlessSniperWave = 7;
 		Click(Map());
 		EndlessSniperMissionViewController panel = Panel();
-		Assert.Equal("missionInfoParent", panel.transform.parent.name);
+		Assert.Equal("Popups", panel.transform.parent.name);
 		Assert.True(panel.startBtn.activeSelf);
 		Assert.False(panel.unlockLabel.gameObject.activeSelf);
 		Assert.Equal("7", panel.maxEndlessSniperWaveLabel.text);
@@ -372,17 +107,18 @@ public class EndlessTests
 		Assert.True(panel.helper.activeSelf);
 		Host.RunSeconds(3.1f);
 		Assert.False(panel.helper.activeSelf);
-		Click(panel.transform.Find("svd").gameObject);
+		Click(panel.transform.Find("SelectSVD").gameObject);
 		Assert.Equal(0, pc.endlessSniperWeaponIndex);
 		Assert.False(panel.svdBg.gameObject.activeSelf);
-		Click(panel.transform.Find("sniper").gameObject);
+		Click(panel.transform.Find("SelectSniper").gameObject);
 		Assert.Equal(1, pc.endlessSniperWeaponIndex);
 		Assert.True(panel.sniperBg.gameObject.activeSelf);
-		Assert.Empty(Host.loadedLevels);
+		Assert.Single(Host.loadedLevels);
 
 		Click(panel.startBtn);
 		Host.RunFrames(3);
-		Assert.Equal(new[] { "Loading", "endless_sniper" }, Host.loadedLevels);
+		Assert.Equal(new[] { MapScene.Name, "Loading", "endless_sniper" }, Host.loadedLevels);
+		player = (EndlessSniperController)Object.FindObjectOfType(typeof(EndlessSniperController));
 		Assert.Equal("Sniper", player.currentEndlessSniperWeaponBehavior.name);
 		Assert.False(player.endlessSniperWeaponBehaviors[1].gameObject.activeSelf);
 		Assert.Empty(Host.errors);
@@ -427,14 +163,14 @@ public class EndlessTests
 		Key(KeyCode.P);
 		Assert.Empty(Live());
 		Assert.False(GameObject.Find("PauseUI_C"));
-		Click(best.transform.Find("close").gameObject);
+		Click(best.transform.Find("Close").gameObject);
 		Assert.Equal(1f, Time.timeScale);
 		RunUntil(() => Live().Length == 3);
 		Assert.Equal("5", ui.missionTimeLabel.text);
 		Assert.False(GameObject.Find("bestWave_C"));
 		// the record's reward is paid with the run's at the score screen
-		Click(Btn("OnPause"));
-		Click(GameObject.Find("PauseUI_C/exit"));
+		Click(Btn("PauseBtn"));
+		Click(GameObject.Find("PauseUI_C/Exit"));
 		Host.RunFrames(3);
 		Assert.Equal(new Resource(1, 1000 + 120 + 500 + 55), pc.resource);
 		Assert.Equal(600 + 5 * 3 + 5, pc.experience);
@@ -465,14 +201,14 @@ public class EndlessTests
 		zoom.GetComponent<UISlider>().sliderValue = 0.5f;
 		Host.RunFrames(2);
 		Assert.Equal(25f, cam.fieldOfView, 1);
-		Click(Btn("OnAim"));
+		Click(Btn("AimBtn"));
 		Host.RunSeconds(1f);
 		Assert.False(ui.isShowingSniper);
 		Assert.False(fireBtn.GetComponent<Collider>().enabled);
 		Assert.Equal(60f, cam.fieldOfView, 1);
 		Click(fireBtn);
 		Assert.Equal("3/2", Ammo());
-		Click(Btn("OnAim"));
+		Click(Btn("AimBtn"));
 		Host.RunSeconds(1f);
 		Assert.Equal(25f, cam.fieldOfView, 1);
 
@@ -489,7 +225,7 @@ public class EndlessTests
 		Assert.True(ui.luckOfAmmoNotify.activeSelf);
 
 		int cash = pc.resource.cash;
-		Click(Btn("OnBuyAmmo"));
+		Click(Btn("BuyAmmoBtn"));
 		Assert.Equal(cash - 240, pc.resource.cash);
 		Assert.Equal(20, gs.weaponWithName("Sniper").restAmmo);
 		Assert.Equal("-240", ((FlyingGoldController)Object.FindObjectOfType(typeof(FlyingGoldController))).label.text);
@@ -582,9 +318,9 @@ public class EndlessTests
 		Endless();
 		Host.RunSeconds(0.7f);
 		Hit(Live()[0], "head", 1000);
-		Click(Btn("OnPause"));
+		Click(Btn("PauseBtn"));
 		Assert.Equal(0f, Time.timeScale);
-		Click(GameObject.Find("PauseUI_C/exit"));
+		Click(GameObject.Find("PauseUI_C/Exit"));
 		Host.RunFrames(3);
 		Assert.Equal(new[] { "endlessSniperScore" }, Host.loadedLevels);
 		Assert.Equal(1f, Time.timeScale);
@@ -633,15 +369,15 @@ public class EndlessTests
 		Assert.False(panel.maxEndlessSniperWaveLabel.gameObject.activeSelf);
 		Assert.False(panel.leftWeaponInfoSprite.gameObject.activeSelf);
 		pc.endlessSniperWeaponIndex = 0;
-		Click(panel.transform.Find("sniper").gameObject);
+		Click(panel.transform.Find("SelectSniper").gameObject);
 		Assert.Equal(0, pc.endlessSniperWeaponIndex);
 		pc.endlessSniperWeaponIndex = 1;
 		Click(panel.startBtn);
 		Host.RunFrames(3);
 		Assert.False(panel.helper.activeSelf);
-		Assert.Empty(Host.loadedLevels);
+		Assert.Single(Host.loadedLevels);
 
-		Click(panel.transform.Find("close").gameObject);
+		Click(panel.transform.Find("Close").gameObject);
 		Host.Frame();
 		Assert.False(Panel());
 
@@ -650,11 +386,11 @@ public class EndlessTests
 		panel = Panel();
 		Assert.False(panel.startBtn.activeSelf);
 		Assert.Equal(new[] { "endlessLock", "endlessLock" }, new[] { panel.leftWeaponInfoSprite.spriteName, panel.rightWeaponInfoSprite.spriteName });
-		Click(panel.leftWeaponInfoSprite.transform.Find("leftInfo").gameObject);
+		Click(panel.leftWeaponInfoSprite.gameObject);
 		Assert.Equal("Sniper", ((UserWeapon)LevelController.GetInstance().transmitObject).name);
 		Assert.True(GameObject.Find("TopBar/loadingObject").activeSelf);
 		Host.RunFrames(2);
-		Assert.Equal(new[] { "weapon" }, Host.loadedLevels);
+		Assert.Equal(new[] { MapScene.Name, "weapon" }, Host.loadedLevels);
 		Assert.Empty(Host.errors);
 	}
 
@@ -675,7 +411,7 @@ public class EndlessTests
 		Host.sounds.Clear();
 		Click(fireBtn);
 		Assert.Equal(new[] { "noammo" }, Host.sounds);
-		Click(Btn("OnBuyAmmo"));
+		Click(Btn("BuyAmmoBtn"));
 		Assert.Equal(239, pc.resource.cash);
 		Assert.Equal(0, gs.weaponWithName("Sniper").restAmmo);
 		pc.resource = new Resource(0, 240);
@@ -719,13 +455,13 @@ public class EndlessTests
 		Fire();
 		Assert.Equal(303.33f - 2 * 120 * 1.3f, z.hp, 1);
 		int cash = pc.resource.cash;
-		Click(Btn("OnBuyAmmo"));
+		Click(Btn("BuyAmmoBtn"));
 		Assert.Equal(cash, pc.resource.cash);
 		for (int i = 0; i < 5; i++) Fire();
 		Host.RunSeconds(2f);
 		Assert.Equal("5/", Ammo());
-		Click(Btn("OnPause"));
-		Click(GameObject.Find("PauseUI_C/exit"));
+		Click(Btn("PauseBtn"));
+		Click(GameObject.Find("PauseUI_C/Exit"));
 		Host.RunFrames(3);
 		Reload();
 		Assert.Equal(7, gs.weaponWithName("Sniper").restAmmo);
@@ -754,7 +490,7 @@ public class EndlessTests
 		Quaternion view = player.transform.rotation;
 		Drag(1, new Vector2(400, 320), new Vector2(300, 320), 30);
 		Assert.Equal(view, player.transform.rotation);
-		Click(GameObject.Find("PauseUI_C/close"));
+		Click(GameObject.Find("PauseUI_C/Close"));
 		Host.Frame();
 		Assert.False(GameObject.Find("PauseUI_C"));
 		Assert.Equal(1f, Time.timeScale);
@@ -766,7 +502,7 @@ public class EndlessTests
 
 	// The item keys
 	[Fact]
-	public void TheItemKeysHealSlowTheZombiesAndGrowTheirHeadsForAnItemEachAndThrowNoDecoyHere()
+	public void TheItemKeysHealSlowTheZombiesAndGrowTheirHeadsForAnItemEachAndThrowTheDecoy()
 	{
 		Player(hp: 10000, attack: 20, owned: "Sniper");
 		WeaponConfiguration.ShopItem[] items = { cfg.healthRecover, cfg.timeFreeze, cfg.headLargen, cfg.zombieAttractTarget };
@@ -786,16 +522,16 @@ public class EndlessTests
 		Host.RunSeconds(1f);
 		Assert.Equal(1.7f, head.localScale.x, 2);
 		Key(KeyCode.K);
+		Assert.Equal(player.zombieAttractTarget.gameObject, z.GetTargetObject());
 		Host.RunSeconds(10f);
 		Assert.Equal(1f, z.animation["attack"].speed, 3);
 		Assert.Equal(1f, head.localScale.x, 2);
 		Reload();
-		Assert.Equal(new[] { 0, 0, 0, 1 }, Array.ConvertAll(items, i => gs.getPackItemNum(i.id)));
+		Assert.Equal(new[] { 0, 0, 0, 0 }, Array.ConvertAll(items, i => gs.getPackItemNum(i.id)));
 		float hp = player.hitPoints;
 		Key(KeyCode.N);
 		Assert.Equal(hp, player.hitPoints);
-		// The endless controller has no decoy: the slot's message finds no receiver.
-		Assert.Equal(new[] { "SendMessage throwZombieAttracTarget has no receiver!" }, Host.errors);
+		Assert.Empty(Host.errors);
 	}
 
 	// The score screen's rank by wave; a higher record stays; with no level reached it closes once the tally is done.
