@@ -1,7 +1,8 @@
 // The start: the game's map screen ("GamePanel") on the engine stand-in, driven by typed commands:
 //   click <object name or path> | press <key> | drag <dx> <dy> | wait <seconds> | show | android <message> | quit
 // It prints what the game asks of the outside: scenes, URLs, Android calls, errors. The game's own log is muted.
-// "veteran" as argument starts from a saved player past the tutorial (12 missions, one won and two lost this session).
+// "veteran" as argument starts from a saved player past the tutorials (12 missions, one won and two lost this session,
+// a Sniper with 20 rounds).
 using System;
 using System.Globalization;
 using System.IO;
@@ -21,6 +22,7 @@ static class Program
 		Console.SetOut(TextWriter.Null);
 		Console.SetError(TextWriter.Null);
 		Host.Reset();
+		UnityEngine.Random.seed = 1; // the same run for the same commands
 		if (args.Contains("veteran"))
 		{
 			GameSetting gs = GameSetting.GetInstance();
@@ -31,6 +33,10 @@ static class Program
 			for (int i = 0; i < 11; i++) p.missionPrecess[i] = true;
 			gs.completeMission(gs.staticMissionContent.missions[11]);
 			gs.failTimes = 2;
+			p.isNotNewToScopeMode = true;
+			UserWeapon sniper = gs.weaponWithName("Sniper");
+			gs.addPackItem(new UserPack.PackItem(sniper.id, 20, 0));
+			sniper.level = 0;
 		}
 		Heyzap.HZIncentivizedAd.available = true;
 		o.WriteLine("Heyzap has a rewarded video ready; billing answers unpaid.");
