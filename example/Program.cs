@@ -61,7 +61,10 @@ static class Program
 			{
 				GameObject go = GameObject.Find(arg);
 				if (go == null) { o.WriteLine("no active object " + arg); continue; }
-				MapScene.Click(go);
+				// the finger rests a frame on the widget (a held button such as FIRE acts then), then lifts
+				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				Host.Frame();
+				if (go) { go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
 				Host.RunFrames(3);
 			}
 			else if (w[0] == "drag")

@@ -34,7 +34,7 @@ public class PlayerTutorialsController : MonoBehaviour {
 			else if (!GameSetting.GetInstance().isTutorialsOver) {	
 				loadTutorialsState(GameSetting.GetInstance().playerConfiguration.tutorialsState, 0);
 			}
-			else if (isChrisMode) {
+			else if (isChrisMode && parent.childCount == 0) {
 				ShowChris();
 			}
 			
