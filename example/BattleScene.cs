@@ -191,6 +191,8 @@ public static class BattleScene
 		newZombies.grid = Add<UIGridMid>(newZombies.transform, "grid");
 		newZombies.originalItem = Host.Prefab("zombie");
 		newZombies.originalItem.AddComponent<UISprite>();
+		newZombies.snipUIManager = ui;
+		ui.redNumFont = Add<UIFont>(ui.transform, "redNumFont");
 		Parts(newZombies, "OnContinue");
 		Parts(ui);
 		ui.hurtDirectorController.upAlphaSpeed = 5f;

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 using static TestScene;
+using static BattleScene;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
@@ -48,180 +49,25 @@ public class PlayerBattleTests
 		Reload();
 	}
 
-	static GameObject FlyingGold(string name)
-	{
-		GameObject g = Host.Prefab(name);
-		Wire(g.AddComponent<FlyingGoldController>());
-		return g;
-	}
-
-	// The battle scene with the given weapons under "FPS Weapons" and a story that keeps going.
+	// The battle scene with the player's weapons and a story that keeps going.
 	void Scene(bool protect = false)
 	{
-		Host.RegisterAsset("audio/buy_bullet", Host.Sound("buy_bullet", 0.5f));
-		Host.RegisterAsset("audio/head_shot", Host.Sound("head_shot", 0.5f));
-		Host.RegisterAsset("audio/hit_body", Host.Sound("hit_body", 0.5f));
-		Host.RegisterAsset("audio/fail", Host.Sound("fail", 2f));
-
-		GameObject uiCam = Root("UI Camera");
-		uiCam.AddComponent<Camera>();
-		uiCam.AddComponent<UICamera>();
-
-		GameObject main = Root("!!!FPS Player Main");
-		props = main.AddComponent<PlayerPropsManager>();
-		props.audioSource = main.AddComponent<AudioSource>();
-		props.musicSource = Add<AudioSource>(main.transform, "music");
-		props.missionEffectSource = Add<AudioSource>(main.transform, "missionEffect");
-		props.headShootSource = Add<AudioSource>(main.transform, "headShoot");
-		props.headShootSource.clip = Host.Sound("headshot_voice", 1f);
-		props.scenMusic = new[] { Host.Sound("battle_music", 60f) };
-		props.addHpAudio = Host.Sound("add_hp", 1f);
-		props.timeFreezeAudio = Host.Sound("time_freeze", 1f);
-		props.headLargenAudio = Host.Sound("head_largen", 1f);
-		props.zombieAttractTargetAudio = Host.Sound("attract", 1f);
-
-		GameObject fpsPlayer = Go("FPS Player", main.transform);
-		fpsPlayer.tag = "Player";
-		player = props.fPSPlayer = fpsPlayer.AddComponent<FPSPlayer>();
-		player.levelLoadFadeObj = Host.Prefab("LevelLoadFade");
-		player.levelLoadFadeObj.AddComponent<LevelLoadFade>();
-		player.heartSource = Add<AudioSource>(fpsPlayer.transform, "heart");
-		player.heartSource.clip = Host.Sound("heart", 1f);
-		player.heartSource.loop = true;
-		player.shadow = Add<Projector>(fpsPlayer.transform, "shadow");
-		player.painLittle = Host.Sound("pain_little", 0.5f);
-		player.painBig = Host.Sound("pain_big", 0.5f);
-		player.die = Host.Sound("die", 1f);
-		Ironsights sights = fpsPlayer.AddComponent<Ironsights>();
-		FPSRigidBodyWalker walker = fpsPlayer.AddComponent<FPSRigidBodyWalker>();
-
-		GameObject fpsCamera = Go("FPS Camera", main.transform);
-		fpsCamera.transform.localPosition = new Vector3(0f, 1.9f, 0f);
-		look = props.smoothMouseLook = fpsCamera.AddComponent<SmoothMouseLook>();
-		look.playerPropsManager = props;
-		cam = Add<Camera>(fpsCamera.transform, "Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.localPosition = Vector3.zero;
-		cam.gameObject.AddComponent<CameraKick>();
-		cam.gameObject.AddComponent<CameraBoom>().weaponCamera = cam.gameObject;
-
-		GameObject fpsWeapons = Go("FPS Weapons", fpsCamera.transform);
-		fpsWeapons.transform.localPosition = Vector3.zero;
-		weapons = props.playerWeapons = sights.playerWeapons = fpsWeapons.AddComponent<PlayerWeapons>();
-		player.weaponObj = fpsWeapons;
-		string[] names = { "M4", "Sniper" };
-		weapons.weaponOrder = new GameObject[names.Length];
-		for (int i = 0; i < names.Length; i++)
-		{
-			GameObject w = weapons.weaponOrder[i] = Go(names[i], fpsWeapons.transform);
-			w.SetActive(false);
-			WeaponBehavior b = w.AddComponent<WeaponBehavior>();
-			b.playerPropsManager = props;
-			b.bulletSpeed = 300f;
-			b.bulletMask = 1 << 21 | 1 << 10;
-			b.semiAuto = names[i] == "Sniper";
-			b.zoomFOV = names[i] == "Sniper" ? 15f : 35f;
-			b.fireSnd = Host.Sound("fire_" + names[i], 0.2f);
-			b.reloadSnd = Host.Sound("reload_" + names[i], 1f);
-			b.noammoSnd = Host.Sound("no_ammo", 0.2f);
-		}
-
-		GameObject storyRoot = Root("StoryController");
-		StoryController storyController = storyRoot.AddComponent<StoryController>();
-		GameObject uiRoot = Root("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		ui = props.snipUIManager = Add<SnipUIManager>(uiRoot.transform, "SnipUIManager");
-		ui.playerPropsManager = props;
-		ui.storyController = storyController;
-		ui.itemMessageReciever = main;
-		ui.hurtFadeController = ui.gameObject.AddComponent<HurtFadeController>();
-		ui.hurtFadeController.hurtFadeSprites = new[] { Add<UISprite>(ui.transform, "hurtFade") };
-		Wire(ui.gameObject.AddComponent<LeftRightUIController>());
-		ui.gameObject.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
-		ui.gameObject.AddComponent<TimeFreezeFXController>().sprites = new[] { Add<UISprite>(ui.transform, "freezeFX") };
-		ui.crossHairManager = Add<CrossHairManager>(ui.transform, "crossHair");
-		ui.crossHairManager.bars = new CrossHairBar[0];
-		walker.crossHairManager = ui.crossHairManager;
-		ui.grenadeBtnObject = Add<UIButtonMessage>(ui.transform, "grenadeBtn").gameObject;
-		ui.itemSlots = new SnipUIItemSlot[pc.itemSlots.Length];
-		for (int i = 0; i < ui.itemSlots.Length; i++) ui.itemSlots[i] = Wire(Add<SnipUIItemSlot>(ui.transform, "slot" + i));
-		ui.flyGoldOriginal = FlyingGold("FlyGold");
-		ui.pauseUI = PauseUI().transform;
-		ui.headShotUIController = Wire(Add<HeadShotUIController>(ui.transform, "headShot"));
-		ui.headShotUIController.gold = FlyingGold("HeadShotGold");
-		ui.killStreakUIController = Wire(Add<KillStreakUIController>(ui.transform, "killStreak"));
-		Add<UILabel>(ui.killStreakUIController.num.transform, "label");
-		ui.killStreakUIController.gold = FlyingGold("StreakGold");
-		ui.warningObject = Host.Prefab("warning");
-		Wire(ui);
-		ui.hurtDirectorController.upAlphaSpeed = 5f;
-		ui.hurtDirectorController.downAlphaSpeed = -2f;
-		ui.hurtDirectorController.maxAlpha = 1f;
-		ui.hideUIs = new[] { ui.ammoObject, ui.killNumObject };
-		foreach (GameObject g in new[] { ui.successSignObject, ui.failedSignObject, ui.luckOfAmmoNotify, ui.newZombieTypeController.gameObject })
-			g.SetActive(false);
-
-		// the story after the HUD: it sets the HUD up once the HUD has started
-		story = Add<SFSM_Sniper_Zombie>(storyRoot.transform, "Story");
-		story.storyType = SFSM_Sniper_Zombie.StoryType.Normal;
-		story.storyEnemyType = protect ? SFSM_Sniper_Zombie.StoryEnemyType.Protect : SFSM_Sniper_Zombie.StoryEnemyType.Player;
-		story.stateList.Add(new SFSM_Sniper_Zombie.State { deltaTime = 9999 });
-		storyController.stories = new[] { story };
-
-		foreach (GameObject r in new[] { uiCam, main, uiRoot, storyRoot }) r.SetActive(true);
+		story = Story("killAll", SFSM_Sniper_Zombie.StoryType.Normal, protect ? SFSM_Sniper_Zombie.StoryEnemyType.Protect : SFSM_Sniper_Zombie.StoryEnemyType.Player, new GameObject[0]);
+		story.stateList[0].deltaTime = 9999;
+		props = Street(story);
+		player = props.fPSPlayer;
+		weapons = props.playerWeapons;
+		ui = props.snipUIManager;
+		look = props.smoothMouseLook;
+		cam = Camera.main;
 	}
 
-	// The pause menu prefab (instantiated by SnipUIManager.OnPause as "PauseUI_C").
-	static GameObject PauseUI()
-	{
-		GameObject p = Host.Prefab("PauseUI");
-		SnipUIPauseManager m = p.AddComponent<SnipUIPauseManager>();
-		m.sensitivitySlider = Add<UISlider>(p.transform, "sensitivity");
-		m.sensitivitySlider.eventReceiver = p;
-		m.sensitivitySlider.functionName = "OnUpdateSensitivity";
-		m.musicSwitcher = Switcher(p, "music", "OnUpdateMusicState");
-		m.soundSwitcher = Switcher(p, "sound", "OnUpdateSoundState");
-		m.leftAimSwitcher = Switcher(p, "leftAim", "OnUpdateLeftHandAimState");
-		return p;
-	}
-	static SnipUISwitcher Switcher(GameObject pause, string name, string message)
-	{
-		SnipUISwitcher s = Add<SnipUISwitcher>(pause.transform, name);
-		s.block = Go("block", s.transform).transform;
-		s.switcherBg = s.block.gameObject.AddComponent<UISwitcherBg>();
-		s.eventListener = pause;
-		s.eventFuncName = message;
-		return s;
-	}
-
-	// A zombie as its prefab holds it: the AI with its clips, a body and a head collider on the "Zombie" layer.
+	// A zombie of the scene's prefab walking as the plain kind does.
 	static FSMZombieAI Zombie(Vector3 position, float hp = 100f, int gold = 10)
 	{
-		foreach (string clip in new[] { "idle", "walk", "attack", "attack1", "attack2", "hit", "roar" }) Host.RegisterClip(clip, 1f);
-		Host.RegisterClip("die", 1.5f);
-		GameObject z = new GameObject("Zombie");
-		z.SetActive(false);
-		z.tag = "Zombie";
-		z.transform.position = position;
-		z.AddComponent<Animation>();
-		FSMZombieAI ai = z.AddComponent<FSMZombieAI>();
-		ai.hp = hp;
+		FSMZombieAI ai = ((GameObject)Object.Instantiate(BattleScene.Zombie(typeof(FSMZombieAI), hp, 1, 1.5f), position, Quaternion.identity)).GetComponent<FSMZombieAI>();
 		ai.gold = gold;
-		ai.exp = 5;
-		ai.mRenderers = new Renderer[0];
-		GameObject body = Go("body", z.transform);
-		body.transform.localPosition = new Vector3(0f, 1f, 0f);
-		body.tag = "ZombieBody";
-		body.layer = 21;
-		body.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.4f, 0.4f);
-		body.AddComponent<ZombieBody>().zombieAI = z;
-		GameObject head = Go("head", z.transform);
-		head.transform.localPosition = new Vector3(0f, 1.9f, 0f);
-		head.tag = "ZombieHead";
-		head.layer = 21;
-		head.AddComponent<SphereCollider>().radius = 0.2f;
-		head.AddComponent<ZombieHead>().zombieAI = z;
-		z.SetActive(true);
+		ai.attackPrepareTime = ai.attackReloadTime = 0.5f;
 		return ai;
 	}
 
@@ -244,14 +90,6 @@ public class PlayerBattleTests
 		Host.Frame();
 	}
 	static void NoExceptions() { Assert.DoesNotContain(Host.errors, e => e.Contains("Exception")); }
-	static void Prefab<T>(string path) where T : Component
-	{
-		GameObject g = Host.Prefab(path);
-		g.AddComponent<T>();
-		g.AddComponent<Rigidbody>();
-		g.AddComponent<SphereCollider>().radius = 0.05f;
-		Host.RegisterAsset(path, g);
-	}
 	void Hit(string message, float damage, Vector3 from)
 	{
 		GameObject source = new GameObject("attacker");
@@ -529,7 +367,7 @@ public class PlayerBattleTests
 		Host.Frame();
 
 		GameObject target = new GameObject("LookAtTarget");
-		target.transform.position = new Vector3(10f, 1.9f, 0f);
+		target.transform.position = new Vector3(10f, 1.7f, 0f);
 		props.lockUserBehaviour = true;
 		props.continueLerpView = true;
 		Host.RunSeconds(2f);
@@ -623,11 +461,11 @@ public class PlayerBattleTests
 		Player();
 		Scene();
 		Host.RunSeconds(0.2f);
-		Hit("ApplyDamage", 10f, new Vector3(0f, 1.9f, 5f));
+		Hit("ApplyDamage", 10f, new Vector3(0f, 1.7f, 5f));
 		Host.Frame();
 		Assert.Equal(0f, ui.hurtDirectorController.alphaSpeed);
 		Host.RunSeconds(3f);
-		Hit("ApplyDamageFromLeft", 10f, new Vector3(-5f, 1.9f, 0f));
+		Hit("ApplyDamageFromLeft", 10f, new Vector3(-5f, 1.7f, 0f));
 		Assert.Equal(5f, ui.hurtDirectorController.alphaSpeed);
 		Assert.Equal(90f, ui.hurtDirectorController.targetAngel.eulerAngles.z, 1);
 	}
@@ -688,7 +526,6 @@ public class PlayerBattleTests
 	public void AGrenadeFliesAndBlastsTheZombiesAroundWhereItLands()
 	{
 		Player(1000, (cfg.normalGrenade, 2));
-		Prefab<Grenade>("Prefabs/grenades_1");
 		Scene();
 		GameObject wall = new GameObject("wall");
 		wall.layer = 10;
@@ -725,8 +562,6 @@ public class PlayerBattleTests
 	{
 		Player(1000, (cfg.highGrenade, 1), (cfg.burnGrenade, 1));
 		pc.grenade.itemId = cfg.highGrenade.id;
-		Prefab<HighGrenade>("Prefabs/grenades_2");
-		Prefab<BurnGrenade>("Prefabs/grenades_3");
 		Scene();
 		Host.RunSeconds(0.6f);
 		Assert.Equal("throwHighGrenade", ui.grenadeBtnObject.GetComponent<UIButtonMessage>().functionName);
@@ -788,10 +623,6 @@ public class PlayerBattleTests
 	public void TheDecoyDrawsTheZombiesUntilItBreaks()
 	{
 		Player(1000, (cfg.zombieAttractTarget, 1));
-		GameObject decoy = Host.Prefab("ZombieAttractTarget");
-		decoy.tag = "npc_follow_target";
-		decoy.AddComponent<ZombieAttractTarget>();
-		Host.RegisterAsset("Prefabs/ZombieAttractTarget", decoy);
 		Scene();
 		FSMZombieAI zombie = Zombie(new Vector3(5f, 0f, 20f));
 		Host.RunSeconds(0.5f);
@@ -800,7 +631,7 @@ public class PlayerBattleTests
 		Host.RunSeconds(0.6f);
 		Key(KeyCode.K);
 		ZombieAttractTarget thrown = props.zombieAttractTarget;
-		Assert.Equal(new Vector3(0f, 0f, 8f), thrown.transform.position);
+		Assert.Equal(new Vector3(0f, 0.1f, 8f), thrown.transform.position);
 		Assert.Equal(thrown.gameObject, zombie.GetTargetObject());
 		Assert.Equal(0, gs.getPackItemNum(cfg.zombieAttractTarget.id));
 		thrown.gameObject.SendMessage("ApplyDamage", new Damage(400f, zombie));

@@ -1,10 +1,10 @@
 // Issue 7, the story battle's world: zombies of each FSM kind against the player and the decoy (job 2), and the
 // mission's state machine from its first event to the score screen or back to the map (job 4).
-using System.Reflection;
 using UnityEngine;
 using UnityHost;
 using Xunit;
 using static TestScene;
+using static BattleScene;
 
 public class StoryBattleTests
 {
@@ -19,160 +19,19 @@ public class StoryBattleTests
 		GameSetting gs = NewGame();
 		gs.playerConfiguration.tutorialsState = 49;
 		gs.playerConfiguration.grenade.itemId = gs.weaponConfiguration.normalGrenade.id;
-		foreach (string loop in new[] { "idle", "walk", "shamble", "zombieRun" }) Host.RegisterClip(loop, 1f).wrapMode = WrapMode.Loop;
-		foreach (string once in new[] { "hit", "hit1", "hit2", "die", "fallBack", "fallToFace", "roar" }) Host.RegisterClip(once, 0.5f);
-		// the claw lands half way through an attack clip: attack hits ahead, attack1 from the left, attack2 from the right
-		string[] attacks = { "attack", "attack1", "attack2", "throw" };
-		for (int i = 0; i < attacks.Length; i++)
-			Host.RegisterClip(attacks[i], 1f).AddEvent(new AnimationEvent { time = 0.5f, functionName = "attackTarget", intParameter = i % 3 });
+		UnityEngine.Random.seed = 7;
 		Host.errors.Clear();
 		return gs;
 	}
 
-	// The story scene: "!!!FPS Player Main" with the FPS player, its camera and weapons, the HUD, the score screen and
-	// "StoryController" with its stories (each story's events given as built).
+	// The story scene with the given stories.
 	static void Scene(params SFSM_Sniper_Zombie[] stories)
 	{
-		GameObject main = Go("!!!FPS Player Main");
-		props = main.AddComponent<PlayerPropsManager>();
-		props.audioSource = props.musicSource = props.missionEffectSource = props.headShootSource = main.AddComponent<AudioSource>();
-		props.scenMusic = new[] { Host.Sound("street", 60f) };
-		GameObject fps = Go("FPS Player", main.transform, "Player");
-		fps.SetActive(false);
-		player = props.fPSPlayer = fps.AddComponent<FPSPlayer>();
-		player.heartSource = fps.AddComponent<AudioSource>();
-		player.levelLoadFadeObj = Host.Prefab("LevelLoadFade");
-		player.levelLoadFadeObj.AddComponent<LevelLoadFade>();
-		player.shadow = Add<Projector>(fps.transform, "shadow");
-		props.smoothMouseLook = Add<SmoothMouseLook>(main.transform, "FPS Camera");
-		props.smoothMouseLook.playerPropsManager = props;
-		Camera camera = Add<Camera>(props.smoothMouseLook.transform, "Main Camera");
-		camera.tag = "MainCamera";
-		camera.gameObject.AddComponent<CameraKick>();
-		camera.gameObject.AddComponent<CameraBoom>().weaponCamera = camera.gameObject;
-		camera.transform.position = new Vector3(0, 1.7f, 0);
-		GameObject weapons = Go("FPS Weapons", camera.transform);
-		player.weaponObj = weapons;
-		PlayerWeapons pw = props.playerWeapons = weapons.AddComponent<PlayerWeapons>();
-		GameObject gun = Go(GameSetting.GetInstance().mainWeapon.name, weapons.transform);
-		gun.SetActive(false);
-		gun.AddComponent<WeaponBehavior>().playerPropsManager = props;
-		pw.weaponOrder = new[] { gun };
-		fps.AddComponent<Ironsights>().playerWeapons = pw;
-
-		GameObject hud = Go("SnipUIManager");
-		hud.SetActive(false);
-		ui = props.snipUIManager = hud.AddComponent<SnipUIManager>();
-		hud.AddComponent<HurtFadeController>().hurtFadeSprites = new UISprite[0];
-		ui.hurtFadeController = hud.GetComponent<HurtFadeController>();
-		hud.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
-		Add<UICamera>(hud.transform, "UI Camera").gameObject.AddComponent<Camera>();
-		ui.playerPropsManager = props;
-		ui.itemMessageReciever = main;
-		foreach (FieldInfo f in typeof(SnipUIManager).GetFields())
-		{
-			if (f.GetValue(ui) != null) continue;
-			if (f.FieldType == typeof(GameObject)) f.SetValue(ui, Go(f.Name, hud.transform));
-			else if (f.FieldType == typeof(Transform)) f.SetValue(ui, Go(f.Name, hud.transform).transform);
-			else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(StoryController)) f.SetValue(ui, Go(f.Name, hud.transform).AddComponent(f.FieldType));
-		}
-		ui.grenadeBtnObject.AddComponent<UIButtonMessage>();
-		ui.hideUIs = new GameObject[0];
-		ui.successSignObject.SetActive(false);
-		ui.failedSignObject.SetActive(false);
-		ui.itemSlots = new SnipUIItemSlot[4];
-		for (int i = 0; i < 4; i++)
-		{
-			ui.itemSlots[i] = Add<SnipUIItemSlot>(hud.transform, "slot" + i);
-			ui.itemSlots[i].label = Add<UILabel>(ui.itemSlots[i].transform, "num");
-			ui.itemSlots[i].sprite = ui.itemSlots[i].gameObject.AddComponent<UISprite>();
-		}
-		ui.hurtDirectorController.sprite = ui.hurtDirectorController.gameObject.AddComponent<UISprite>();
-		ui.dogBitController.sprite = ui.dogBitController.gameObject.AddComponent<UISprite>();
-		ui.clawController.sprite = ui.clawController.gameObject.AddComponent<UISprite>();
-		ui.crossHairManager.bars = new CrossHairBar[0];
-		fps.AddComponent<FPSRigidBodyWalker>().crossHairManager = ui.crossHairManager;
-		HeadShotUIController headshot = ui.headShotUIController;
-		KillStreakUIController streak = ui.killStreakUIController;
-		headshot.headshot = streak.num = Go("num", headshot.transform);
-		Add<UILabel>(streak.num.transform, "label");
-		headshot.word = streak.word = Go("word", headshot.transform);
-		headshot.gold = streak.gold = Host.Prefab("gold");
-		FlyingGoldController flyingGold = headshot.gold.AddComponent<FlyingGoldController>();
-		flyingGold.label = Add<UILabel>(headshot.gold.transform, "label");
-		flyingGold.sprite = headshot.gold.AddComponent<UISprite>();
-
-		GameObject scoreScreen = Go("Score");
-		scoreScreen.SetActive(false);
-		score = props.scoreViewController = scoreScreen.AddComponent<ScoreViewController>();
-		score.killLabel = Add<UILabel>(scoreScreen.transform, "kills");
-		score.headShotsLabel = Add<UILabel>(scoreScreen.transform, "headshots");
-		score.cashRewardsLabel = Add<UILabel>(scoreScreen.transform, "cash");
-		score.levelLabel = Add<UILabel>(scoreScreen.transform, "level");
-
-		storyController = Go("StoryController").AddComponent<StoryController>();
-		storyController.stories = stories;
-		ui.storyController = storyController;
-		fps.SetActive(true);
-		hud.SetActive(true);
-	}
-
-	// A story: its type, target, and one state per array of events.
-	static SFSM_Sniper_Zombie Story(string missionType, SFSM_Sniper_Zombie.StoryType type, SFSM_Sniper_Zombie.StoryEnemyType enemy, params GameObject[][] states)
-	{
-		GameObject go = Go("Story_" + missionType);
-		go.SetActive(false);
-		SFSM_Sniper_Zombie story = go.AddComponent<SFSM_Sniper_Zombie>();
-		story.missionType = missionType;
-		story.storyType = type;
-		story.storyEnemyType = enemy;
-		foreach (GameObject[] events in states)
-		{
-			SFSM_Sniper_Zombie.State state = new SFSM_Sniper_Zombie.State();
-			state.deltaTime = 1;
-			foreach (GameObject ev in events) { ev.transform.parent = go.transform; state.eventList.Add(ev); }
-			story.stateList.Add(state);
-		}
-		return story;
-	}
-
-	// A generator that sends one zombie from where it stands once its event starts.
-	static GameObject Spawn(GameObject zombie, Vector3 at)
-	{
-		GameObject go = Go("Generator");
-		go.SetActive(false);
-		go.transform.position = at;
-		go.transform.rotation = Quaternion.LookRotation(-at);
-		go.AddComponent<ZombieBossGenerator>().boss = zombie.transform;
-		return go;
-	}
-
-	// A zombie prefab: the AI and its animation on the root (tag "Zombie"), a head and a body collider (layer "Zombie").
-	static GameObject Zombie(System.Type kind, float hp = 100, float attack = 10)
-	{
-		GameObject z = Host.Prefab(kind.Name);
-		z.tag = "Zombie";
-		FSMZombieAI ai = (FSMZombieAI)z.AddComponent(kind);
-		ai.hp = hp;
-		ai.attackPoint = attack;
-		ai.speed = 4;
-		ai.exp = 5;
-		ai.gold = 10;
-		ai.attackPrepareTime = ai.attackReloadTime = 0.2f;
-		ai.mRenderers = new Renderer[] { Add<MeshRenderer>(z.transform, "mesh") };
-		z.AddComponent<Animation>();
-		Part<ZombieHead>(z, "Head", new Vector3(0, 1.7f, 0)).AddComponent<SphereCollider>().radius = 0.15f;
-		Part<ZombieBody>(z, "Body", new Vector3(0, 1f, 0)).AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.4f);
-		return z;
-	}
-	// A part a shot can hit (tag "ZombieHead" or "ZombieBody", layer "Zombie"), passing hits on to the zombie's AI.
-	static GameObject Part<T>(GameObject z, string name, Vector3 at) where T : MonoBehaviour
-	{
-		GameObject part = Go(name.ToLower(), z.transform, "Zombie" + name);
-		part.layer = 21;
-		part.transform.localPosition = at;
-		typeof(T).GetField("zombieAI").SetValue(part.AddComponent<T>(), z);
-		return part;
+		props = Street(stories);
+		player = props.fPSPlayer;
+		ui = props.snipUIManager;
+		score = props.scoreViewController;
+		storyController = ui.storyController;
 	}
 
 	static FSMZombieAI[] Zombies() { return System.Array.ConvertAll(GameObject.FindGameObjectsWithTag("Zombie"), z => z.GetComponent<FSMZombieAI>()); }
@@ -258,17 +117,13 @@ public class StoryBattleTests
 	{
 		GameSetting gs = Fresh();
 		gs.rewardItems(gs.weaponConfiguration.zombieAttractTarget, 1);
-		GameObject decoy = Host.Prefab("ZombieAttractTarget");
-		decoy.tag = "npc_follow_target";
-		decoy.AddComponent<ZombieAttractTarget>();
-		Host.RegisterAsset("Prefabs/ZombieAttractTarget", decoy);
 		Scene(Story("killAll", SFSM_Sniper_Zombie.StoryType.Normal, SFSM_Sniper_Zombie.StoryEnemyType.Player,
 			new[] { Spawn(Zombie(typeof(FSMZombieAI), 100, 60), new Vector3(0, 0, 25)) }));
 		Host.RunSeconds(2.5f);
 		props.throwZombieAttracTarget();
 		ZombieAttractTarget target = props.zombieAttractTarget;
 		Assert.Equal(300, target.hp);
-		Assert.Equal(new Vector3(0, 0, 8), target.transform.position);
+		Assert.Equal(new Vector3(0, 0.1f, 8), target.transform.position);
 		Assert.True(Until(() => target.hp < 300, 30));
 		Assert.True(Vector3.Distance(Zombies()[0].transform.position, target.transform.position) < 3);
 		Assert.True(Until(() => !target, 30));
@@ -282,9 +137,6 @@ public class StoryBattleTests
 	public void AGrenadeBlastsTheZombiesInItsRangeAndABurnGrenadeBurnsThemDownOverFourSeconds()
 	{
 		GameSetting gs = Fresh();
-		GameObject fire = Host.Prefab("buff_fire");
-		fire.AddComponent<ParticleSystem>();
-		Host.RegisterAsset("Prefabs/buff_fire", fire);
 		Scene(Story("killAll", SFSM_Sniper_Zombie.StoryType.Normal, SFSM_Sniper_Zombie.StoryEnemyType.Player,
 			new[] { Spawn(Zombie(typeof(FSMZombieAI)), new Vector3(0, 0, 30)), Spawn(Zombie(typeof(FSMZombieAI)), new Vector3(0, 0, 60)) }));
 		Host.RunSeconds(2.5f);
@@ -390,23 +242,6 @@ public class StoryBattleTests
 		Assert.Equal(new[] { "Loading", "GamePanel" }, Host.loadedLevels.ToArray());
 		NoErrors();
 	}
-	static ProtectTarget Npc(float hp, Vector3 at)
-	{
-		GameObject go = Go("NPC", null, "NPC");
-		go.transform.position = at;
-		ProtectTarget npc = go.AddComponent<ProtectTarget>();
-		npc.hp = hp;
-		npc.numGroupSign = Add<NumGroupSign>(go.transform, "hp");
-		foreach (FieldInfo f in typeof(NumGroupSign).GetFields())
-			if (f.FieldType == typeof(NumSign))
-			{
-				NumSign n = Add<NumSign>(npc.numGroupSign.transform, f.Name);
-				n.material = n.gameObject.AddComponent<MeshRenderer>().material;
-				f.SetValue(npc.numGroupSign, n);
-			}
-		return npc;
-	}
-
 	[Fact]
 	public void ThePlayersDeathFailsTheMissionCountsADeathAndStopsTheZombies()
 	{
@@ -462,10 +297,6 @@ public class StoryBattleTests
 			new[] { Spawn(Zombie(typeof(FSMBossAI), 500), new Vector3(0, 0, 30)) });
 		boss.newZombieTypes = new[] { "boss" };
 		Scene(killAll, boss);
-		ui.newZombieTypeController.gameObject.SetActive(false);
-		ui.newZombieTypeController.grid = Add<UIGridMid>(ui.newZombieTypeController.transform, "grid");
-		ui.newZombieTypeController.originalItem = Host.Prefab("zombie");
-		ui.newZombieTypeController.originalItem.AddComponent<UISprite>();
 		Host.RunSeconds(3f);
 		Assert.Same(boss.gameObject, storyController.currentStoryGameObject);
 		Assert.False(killAll.gameObject.activeSelf);
