@@ -207,6 +207,7 @@ public static class BattleScene
 	static UICalcExpression HudButton(SnipUIManager ui, string name, string function, UIButtonMessage.Trigger trigger = UIButtonMessage.Trigger.OnClick)
 	{
 		UICalcExpression b = Add<UICalcExpression>(ui.transform, name);
+		b.gameObject.layer = 8;
 		b.gameObject.AddComponent<UISprite>();
 		if (function != null) Message(b.gameObject, ui.gameObject, function).trigger = trigger;
 		else b.gameObject.AddComponent<UIButtonMessage>();
@@ -412,7 +413,7 @@ public static class BattleScene
 		Universal("Tutorials_2", 2, false, "Tap the mission on the map.", "Tutorials_Story_0", true, false);
 		Universal("Tutorials_3", 3, false, "Tap START to go into battle.", "MissionInfo_C/Start", false, false);
 		Universal("Tutorials_4", 4, true, "Drag the screen to turn and aim at the zombies.");
-		Universal("Tutorials_5", 5, false, "Tap FIRE to shoot.", "fireBtn", true, false);
+		Universal("Tutorials_5", 5, false, "Tap FIRE to shoot.", "fireBtn");
 		Universal("Tutorials_6", 6, false, "Tap AIM to zoom in: headshots kill faster.", "aimBtn", true, false);
 		Universal("Tutorials_7", 48, true, "Kill every zombie to win the mission!", "", false);
 		Universal("Chris_Tutorials_1", 1, true, "Merry Christmas! Festive weapons are in town.");

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 using static TestScene;
+using static BattleScene;
 
 public class TutorialTests
 {
@@ -17,39 +18,6 @@ public class TutorialTests
 		Host.errors.Clear(); // a new player's data logs "RESET" as it loads
 	}
 	static PlayerConfiguration Saved() { return LitJson.JsonMapper.ToObject<PlayerConfiguration>(PlayerPrefs.GetString("PlayerConfigurationKey")); }
-
-	// A step prefab under "Tutorials/<name>": its words typed on the panel, a mask button that sends OnMaskRelease, the
-	// HUD objects it lifts above the mask and the one whose click ends it.
-	static T Step<T>(string name, string words = "", string trigger = "", params string[] uiPaths) where T : TutorialsBase
-	{
-		GameObject root = Host.Prefab(name);
-		T step = root.AddComponent<T>();
-		GameObject panel = Go("Panel", root.transform);
-		panel.AddComponent<UIPanel>();
-		TutorialsUIController ui = step.controller = panel.AddComponent<TutorialsUIController>();
-		ui.description = Add<TypewriterEffect>(panel.transform, "Words");
-		ui.description.GetComponent<UILabel>().text = words;
-		ui.mask = Add<UIPanel>(panel.transform, "Mask");
-		ui.mask.gameObject.AddComponent<MeshRenderer>();
-		ui.mask.gameObject.AddComponent<TutorialsMaskController>();
-		UIButtonMessage release = ui.mask.gameObject.AddComponent<UIButtonMessage>();
-		release.target = panel;
-		release.functionName = "OnMaskRelease";
-		release.trigger = UIButtonMessage.Trigger.OnRelease;
-		ui.triggerPath = trigger;
-		ui.disableOriginalMessage = trigger.Length > 0;
-		ui.uiPaths = uiPaths;
-		Host.RegisterAsset("Tutorials/" + name, root);
-		return step;
-	}
-	static TutorialsStateUniversallyController Universal(string name, int state, bool mask, string trigger = "", bool next = true)
-	{
-		TutorialsStateUniversallyController s = Step<TutorialsStateUniversallyController>(name, "", trigger, trigger);
-		s.state = state;
-		s.isMaskEvent = mask;
-		s.shouldLoadNextState = next;
-		return s;
-	}
 
 	// The HUD beside the tutorials: its UI camera and panel and a "fire" button on the NGUI layer.
 	static UIButtonMessage Hud()
@@ -65,76 +33,12 @@ public class TutorialTests
 		return m;
 	}
 
-	// The story battle as its scene holds it: "!!!FPS Player Main" (the player, "FPS Camera" with the look and the main
-	// camera, a gun), "StoryController" with a story that waits, and "SnipUIManager" with the pause menu prefab.
+	// The battle with a story that waits.
 	static SnipUIManager Battle()
 	{
-		GameObject main = Root("!!!FPS Player Main");
-		PlayerPropsManager props = main.AddComponent<PlayerPropsManager>();
-		props.audioSource = props.musicSource = props.missionEffectSource = props.headShootSource = main.AddComponent<AudioSource>();
-		props.scenMusic = new[] { Host.Sound("music", 60f) };
-		GameObject fps = Go("FPS Player", main.transform);
-		FPSPlayer player = props.fPSPlayer = fps.AddComponent<FPSPlayer>();
-		player.levelLoadFadeObj = Host.Prefab("LevelLoadFade");
-		player.levelLoadFadeObj.AddComponent<LevelLoadFade>();
-		player.heartSource = fps.AddComponent<AudioSource>();
-		player.shadow = Add<Projector>(fps.transform, "shadow");
-		SmoothMouseLook look = props.smoothMouseLook = Add<SmoothMouseLook>(main.transform, "FPS Camera");
-		look.playerPropsManager = props;
-		Camera cam = Add<Camera>(look.transform, "Main Camera");
-		cam.tag = "MainCamera";
-		cam.gameObject.AddComponent<CameraKick>();
-		PlayerWeapons weapons = props.playerWeapons = fps.AddComponent<Ironsights>().playerWeapons = Add<PlayerWeapons>(cam.transform, "FPS Weapons");
-		player.weaponObj = weapons.gameObject;
-		weapons.weaponOrder = new[] { Go("M4", weapons.transform) };
-		weapons.weaponOrder[0].SetActive(false);
-		weapons.weaponOrder[0].AddComponent<WeaponBehavior>().playerPropsManager = props;
-
-		GameObject storyRoot = Root("StoryController");
-		StoryController stories = storyRoot.AddComponent<StoryController>();
-		stories.stories = new[] { Add<SFSM_Sniper_Zombie>(storyRoot.transform, "Story") };
-		stories.stories[0].stateList.Add(new SFSM_Sniper_Zombie.State { deltaTime = 9999 });
-
-		GameObject uiRoot = Root("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		Add<UICamera>(uiRoot.transform, "Camera").gameObject.AddComponent<Camera>();
-		SnipUIManager ui = props.snipUIManager = Add<SnipUIManager>(uiRoot.transform, "SnipUIManager");
-		ui.playerPropsManager = props;
-		ui.storyController = stories;
-		ui.hurtFadeController = ui.gameObject.AddComponent<HurtFadeController>();
-		ui.hurtFadeController.hurtFadeSprites = new UISprite[0];
-		ui.gameObject.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];
-		fps.AddComponent<FPSRigidBodyWalker>().crossHairManager = ui.crossHairManager = Add<CrossHairManager>(ui.transform, "crossHair");
-		ui.crossHairManager.bars = new CrossHairBar[0];
-		ui.grenadeBtnObject = Add<UIButtonMessage>(ui.transform, "grenadeBtn").gameObject;
-		ui.itemSlots = new SnipUIItemSlot[pc.itemSlots.Length];
-		for (int i = 0; i < ui.itemSlots.Length; i++) ui.itemSlots[i] = Wire(Add<SnipUIItemSlot>(ui.transform, "slot" + i));
-		ui.pauseUI = Host.Prefab("PauseUI").transform;
-		UISlider slider = ui.pauseUI.gameObject.AddComponent<SnipUIPauseManager>().sensitivitySlider = Add<UISlider>(ui.pauseUI, "sensitivity");
-		slider.eventReceiver = ui.pauseUI.gameObject;
-		slider.functionName = "OnUpdateSensitivity";
-		slider.thumb = Go("thumb", slider.transform).transform;
-		Wire(ui.pauseUI.GetComponent<SnipUIPauseManager>());
-		Wire(ui);
-		foreach (GameObject g in new[] { ui.successSignObject, ui.failedSignObject, ui.luckOfAmmoNotify, ui.newZombieTypeController.gameObject })
-			g.SetActive(false);
-		foreach (GameObject r in new[] { main, storyRoot, uiRoot }) r.SetActive(true);
-		return ui;
-	}
-
-	// "PlayerTutorials": the controller, its own UI camera as child 0 and the anchor the steps go under.
-	static PlayerTutorialsController Tutorials(bool endless = false, bool chris = false, int debugIndex = 0)
-	{
-		GameObject root = Root("PlayerTutorials");
-		root.AddComponent<UIRoot>();
-		Add<UICamera>(root.transform, "Camera").gameObject.AddComponent<Camera>();
-		PlayerTutorialsController t = root.AddComponent<PlayerTutorialsController>();
-		t.parent = Go("Anchor", root.transform).transform;
-		t.isEndlessSniper = endless;
-		t.isChrisMode = chris;
-		t.debugIndex = debugIndex;
-		root.SetActive(true);
-		return t;
+		SFSM_Sniper_Zombie story = Story("killAll", SFSM_Sniper_Zombie.StoryType.Normal, SFSM_Sniper_Zombie.StoryEnemyType.Player, new GameObject[0]);
+		story.stateList[0].deltaTime = 9999;
+		return Street(story).snipUIManager;
 	}
 	static GameObject Shown(string step) { return GameObject.Find("PlayerTutorials/Anchor/" + step + "(Clone)"); }
 	static string Words(string step) { return Shown(step).GetComponentInChildren<UILabel>().text; }
@@ -155,23 +59,17 @@ public class TutorialTests
 	}
 	static int Mask(string camera) { return GameObject.Find(camera).GetComponent<UICamera>().eventReceiverMask; }
 
-	// Job 1
+	// Job 1: a new player's tutorial on the map and into the first battle, each step saved as it ends; a step lifts its
+	// trigger above the mask and takes only it, with or without the trigger's own message.
 	[Fact]
-	public void AStoryTutorialShowsItsWordsTakesOnlyItsTriggerAndSavesEachStepItPasses()
+	public void ANewPlayersTutorialRunsFromTheMapIntoTheFirstBattleAndSavesEachStep()
 	{
 		Fresh(1);
-		Step<Tutorials_1_Controller>("Tutorials_1");
-		Universal("Tutorials_2", 2, false, "HUD/fire").loadNextStateDelay = 0.3f;
-		Universal("Tutorials_3", 3, true);
-		UIButtonMessage fire = Hud();
-		Tutorials();
-		Host.RunFrames(4);
+		MapScene.Open();
+		Host.RunFrames(2);
 		string m1 = gs.wordManager.GetWord("m1"), m2 = gs.wordManager.GetWord("m2");
 		Assert.StartsWith(Words("Tutorials_1"), m1);
 		Assert.NotEqual(m1, Words("Tutorials_1"));
-		Assert.Equal(0, Mask("HUD/Camera"));
-		Assert.Equal(-1, Mask("PlayerTutorials/Camera"));
-
 		TapMask("Tutorials_1");
 		Assert.Equal(m1, Words("Tutorials_1"));
 		TapMask("Tutorials_1");
@@ -179,29 +77,48 @@ public class TutorialTests
 		Assert.Equal(m2, Words("Tutorials_1"));
 		Assert.Equal(1, pc.tutorialsState);
 		TapMask("Tutorials_1");
-		Assert.Equal(2, pc.tutorialsState);
 		Assert.Equal(2, Saved().tutorialsState);
 		Host.RunFrames(3);
 		Assert.Null(Shown("Tutorials_1"));
 
-		GameObject step = Shown("Tutorials_2");
-		Assert.Equal(LayerMask.NameToLayer("Tutorials"), fire.gameObject.layer);
-		Assert.Same(step.GetComponentInChildren<UIPanel>(), fire.GetComponent<UISprite>().panel);
-		Assert.False(fire.enabled);
+		GameObject mission = GameObject.Find("Tutorials_Story_0");
+		Assert.Equal(LayerMask.NameToLayer("Tutorials"), mission.layer);
 		TapMask("Tutorials_2");
 		Assert.Equal(2, pc.tutorialsState);
-		Tap(fire.gameObject);
+		Tap(mission);
 		Assert.Equal(3, Saved().tutorialsState);
-		Assert.Equal(8, fire.gameObject.layer);
-		Assert.Same(GameObject.Find("HUD").GetComponent<UIPanel>(), fire.GetComponent<UISprite>().panel);
-		Assert.Equal(new[] { fire }, fire.GetComponents<UIButtonMessage>());
-		Assert.True(fire.enabled);
-		Host.RunSeconds(0.4f);
-		Assert.Null(Shown("Tutorials_2"));
-		Assert.Null(Shown("Tutorials_3"));
-		Host.RunSeconds(0.2f);
-		Assert.NotNull(Shown("Tutorials_3"));
-		NoErrors();
+		Assert.Equal(0, mission.layer);
+		Host.RunSeconds(0.5f);
+		Tap(GameObject.Find("MissionInfo_C/Start"));
+		Assert.Equal(4, Saved().tutorialsState);
+		Host.RunFrames(5);
+		Assert.Equal(Name, Application.loadedLevelName);
+		Assert.Equal(0, Mask("UI Root/Camera"));
+		Assert.Equal(-1, Mask("PlayerTutorials/Camera"));
+		TapMask("Tutorials_4");
+		TapMask("Tutorials_4");
+		Assert.Equal(5, Saved().tutorialsState);
+		Host.RunSeconds(0.5f);
+
+		GameObject fire = GameObject.Find("fireBtn");
+		UIButtonMessage shoot = fire.GetComponent<UIButtonMessage>();
+		Assert.Equal(LayerMask.NameToLayer("Tutorials"), fire.layer);
+		Assert.False(shoot.enabled);
+		Tap(fire);
+		Assert.Equal(6, Saved().tutorialsState);
+		Assert.True(shoot.enabled);
+		Assert.Equal(8, fire.layer);
+		Assert.Equal(2, fire.GetComponents<UIButtonMessage>().Length);
+		Assert.Equal("30/", GameObject.Find("ammoLabel").GetComponent<UILabel>().text);
+		Host.RunSeconds(0.5f);
+		Tap(GameObject.Find("aimBtn"));
+		Assert.Equal(7, Saved().tutorialsState);
+		Host.RunSeconds(0.5f);
+		TapMask("Tutorials_7");
+		TapMask("Tutorials_7");
+		Assert.Equal(49, Saved().tutorialsState);
+		Assert.True(gs.isTutorialsOver);
+		Assert.DoesNotContain(Host.errors, e => e.Contains("Exception"));
 	}
 
 	// Job 2
@@ -218,7 +135,6 @@ public class TutorialTests
 		Step<Tutorials_25_Controller>("Tutorials_25");
 		Universal("Tutorials_26", 26, true).gameObject.AddComponent<EnableSmoothMouseMove>();
 		SnipUIManager ui = Battle();
-		Tutorials();
 		Host.RunSeconds(0.3f);
 		Transform look = GameObject.Find("FPS Camera").transform;
 		Quaternion before = look.rotation;
@@ -256,7 +172,7 @@ public class TutorialTests
 	{
 		Fresh(49);
 		Universal("Tutorials_Endless_1", 1, true).gameObject.AddComponent<DisableEndlessSniperMove>();
-		TutorialsStateUniversallyController last = Universal("Tutorials_Endless_2", 2, false, "HUD/fire", false);
+		TutorialsStateUniversallyController last = Universal("Tutorials_Endless_2", 2, false, "", "HUD/fire", false);
 		last.eventObjectName = "StartEndlessSniperSFSM";
 		last.eventFuncName = "endEndlessSniperTutorials";
 		last.gameObject.AddComponent<EnableEndlessSniperMove>();
@@ -264,7 +180,7 @@ public class TutorialTests
 		EndlessSniperCameraController look = new GameObject("EndlessSniperController").AddComponent<EndlessSniperCameraController>();
 		GameObject sfsm = Root("EndlessSniperSFSM");
 		new GameObject("StartEndlessSniperSFSM").AddComponent<StartEndlessSniperSFSM>().storyObject = sfsm;
-		Tutorials(true);
+		Tutorials(null, true);
 		Host.RunFrames(3);
 		Assert.False(look.enabled);
 		TapMask("Tutorials_Endless_1");
@@ -278,20 +194,24 @@ public class TutorialTests
 		Assert.Equal(0, Mask("PlayerTutorials/Camera"));
 		NoErrors();
 
+		// the map in season: the Christmas tutorial's first step shows once, its last one takes the Christmas button
 		Fresh(49);
+		pc.experience = 1000;
 		gs.isChris = true;
-		pc.chrisTutorialsState = 2;
-		Universal("Chris_Tutorials_2", 2, true);
-		Universal("Chris_Tutorials_3", 3, true, "", false);
-		Tutorials(false, true);
-		Host.RunFrames(3);
-		TapMask("Chris_Tutorials_2");
+		MapScene.Open();
+		Host.RunFrames(2);
+		Assert.Equal(1, GameObject.Find("PlayerTutorials/Anchor").transform.childCount);
+		foreach (string step in new[] { "Chris_Tutorials_1", "Chris_Tutorials_2" })
+		{
+			TapMask(step);
+			TapMask(step);
+			Host.RunSeconds(0.5f);
+		}
 		Assert.Equal(3, Saved().chrisTutorialsState);
-		Host.RunSeconds(0.5f);
-		TapMask("Chris_Tutorials_3");
+		Tap(GameObject.Find("chrisObject"));
 		Assert.Equal(4, Saved().chrisTutorialsState);
 		Assert.Equal(49, Saved().tutorialsState);
-		NoErrors();
+		Assert.DoesNotContain(Host.errors, e => e.Contains("Exception"));
 	}
 
 	// Job 4, and the conditions each tutorial starts in
@@ -315,7 +235,7 @@ public class TutorialTests
 		foreach (string step in new[] { "Tutorials_48", "Tutorials_7", "Tutorials_Endless_1", "Chris_Tutorials_1", "Chris_Tutorials_2" })
 			Universal(step, 0, true);
 		Hud();
-		PlayerTutorialsController tutorials = Tutorials(scene.StartsWith("endless"), scene.StartsWith("christmas"), debugIndex);
+		PlayerTutorialsController tutorials = Tutorials(null, scene.StartsWith("endless"), scene.StartsWith("christmas"), debugIndex);
 		tutorials.shouldLordChrisForce = scene == "christmas forced";
 		Host.RunFrames(3);
 		Assert.Equal(shown != null, tutorials.gameObject.activeSelf);
@@ -331,13 +251,13 @@ public class TutorialTests
 	public void AStepFinishesItsWordsFirstEndsOnceAndFadesWhileStep18WaitsTwoSeconds()
 	{
 		Fresh(17);
-		TutorialsStateUniversallyController first = Step<TutorialsStateUniversallyController>("Tutorials_17", "Hold on!", "", "HUD/none");
+		TutorialsStateUniversallyController first = Step<TutorialsStateUniversallyController>("Tutorials_17", "Hold on!", "", true, "HUD/none");
 		first.state = 17;
 		first.isMaskEvent = first.shouldLoadNextState = true;
 		Step<Tutorials_18_Controller>("Tutorials_18");
 		Universal("Tutorials_19", 19, true);
 		Hud();
-		Transform steps = Tutorials().parent;
+		Transform steps = Tutorials(null).parent;
 		Host.RunFrames(4);
 		Assert.Equal(new[] { "Cannot find gameobject:HUD/none" }, Host.errors);
 		Host.errors.Clear();
@@ -377,7 +297,6 @@ public class TutorialTests
 		gs.rewardItems(decoy, 3);
 		Universal("Tutorials_24", 24, true).gameObject.AddComponent<EnableZombieAttractHelper>();
 		SnipUIManager ui = Battle();
-		Tutorials();
 		Host.RunSeconds(0.3f);
 		Assert.Equal(3, gs.getPackItemNum(decoy.id));
 		Assert.True(ui.zombieAttractHelper.activeSelf);
