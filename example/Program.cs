@@ -145,7 +145,9 @@ static class Program
 		UILabel label = t.GetComponent<UILabel>();
 		bool button = t.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public
 			| BindingFlags.NonPublic).Any(m => m.Name == "OnClick" || m.Name == "OnPress"));
-		o.WriteLine(indent + (button ? "*" : "") + t.name + (label != null && label.text != "" ? " \"" + label.text + "\"" : ""));
+		UISlider slider = t.GetComponent<UISlider>();
+		o.WriteLine(indent + (button ? "*" : "") + t.name + (label != null && label.text != "" ? " \"" + label.text + "\"" : "")
+			+ (slider != null ? string.Format(CultureInfo.InvariantCulture, " {0:0.##}", slider.sliderValue) : ""));
 		foreach (Transform c in t) Show(c, indent + "  ");
 	}
 }
