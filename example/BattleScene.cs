@@ -209,8 +209,7 @@ public static class BattleScene
 		UICalcExpression b = Add<UICalcExpression>(ui.transform, name);
 		b.gameObject.layer = 8;
 		b.gameObject.AddComponent<UISprite>();
-		if (function != null) Message(b.gameObject, ui.gameObject, function).trigger = trigger;
-		else b.gameObject.AddComponent<UIButtonMessage>();
+		Message(b.gameObject, ui.gameObject, function).trigger = trigger;
 		return b;
 	}
 	static GameObject FlyingGold(string name)

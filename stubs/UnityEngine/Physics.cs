@@ -122,7 +122,7 @@ namespace UnityEngine
 			RaycastHit hit;
 			if (Physics.Cast(from, step, step.magnitude, c => !Physics.ignored[layer, c.gameObject.layer] && !Within(c.transform, root), out hit))
 			{
-				transform.position = hit.point;
+				transform.position = hit.point + hit.normal * 0.001f;
 				velocity = Vector3.zero;
 				gameObject.SendMessage("OnCollisionEnter", new Collision { collider = hit.collider }, SendMessageOptions.DontRequireReceiver);
 				if (hit.collider) hit.collider.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = GetComponent<Collider>() }, SendMessageOptions.DontRequireReceiver);
