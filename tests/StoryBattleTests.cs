@@ -286,20 +286,17 @@ public class StoryBattleTests
 	}
 
 	[Fact]
-	public void TheStoryForTheMissionsTypeIsChosenItsNewZombiesShownFirstAndItsBossEndsIt()
+	public void TheScenesStoryForTheMissionsTypeIsChosenItsNewZombiesShownFirstAndItsBossEndsIt()
 	{
 		GameSetting gs = Fresh();
 		LevelController.nextMission = gs.staticMissionContent.missions[11];
 		Assert.Equal("boss", LevelController.nextMission.type);
-		SFSM_Sniper_Zombie killAll = Story("killAll", SFSM_Sniper_Zombie.StoryType.Normal, SFSM_Sniper_Zombie.StoryEnemyType.Player,
-			new[] { Spawn(Zombie(typeof(FSMZombieAI)), new Vector3(0, 0, 30)) });
-		SFSM_Sniper_Zombie boss = Story("boss", SFSM_Sniper_Zombie.StoryType.Normal, SFSM_Sniper_Zombie.StoryEnemyType.Player,
-			new[] { Spawn(Zombie(typeof(FSMBossAI), 500), new Vector3(0, 0, 30)) });
-		boss.newZombieTypes = new[] { "boss" };
-		Scene(killAll, boss);
+		Scene();
 		Host.RunSeconds(3f);
-		Assert.Same(boss.gameObject, storyController.currentStoryGameObject);
-		Assert.False(killAll.gameObject.activeSelf);
+		SFSM_Sniper_Zombie boss = Current();
+		Assert.Equal("boss", boss.missionType);
+		Assert.Equal(new[] { "killAll", "protect", "timeLimit", "boss" }, System.Array.ConvertAll(storyController.stories, st => st.missionType));
+		Assert.Equal(1, System.Array.FindAll(storyController.stories, st => st.gameObject.activeSelf).Length);
 		Assert.True(ui.newZombieTypeController.gameObject.activeSelf);
 		Assert.Equal("boss", ui.newZombieTypeController.GetComponentInChildren<UISprite>().spriteName);
 		Assert.Equal(0, Time.timeScale);
@@ -308,8 +305,11 @@ public class StoryBattleTests
 		ui.newZombieTypeController.OnContinue();
 		Assert.Equal(1, Time.timeScale);
 		Host.RunSeconds(2.5f);
-		FSMZombieAI bossZombie = Zombies()[0];
-		Assert.IsType<FSMBossAI>(bossZombie);
+		Assert.IsType<FSMRemoteZombieAI>(Zombies()[0]);
+		Hit(Zombies()[0], "head", 10000);
+		Assert.True(Until(() => System.Array.Exists(Zombies(), z => z is FSMBossAI), 5));
+		Host.RunFrames(2);
+		FSMZombieAI bossZombie = System.Array.Find(Zombies(), z => z is FSMBossAI);
 		Assert.Equal(500 * LevelController.nextMission.hp_rate, bossZombie.hp, 3);
 		Hit(bossZombie, "body", 10000);
 		Host.RunSeconds(1.5f);
