@@ -21,6 +21,7 @@ static class Program
 		Console.SetOut(TextWriter.Null);
 		Console.SetError(TextWriter.Null);
 		Host.Reset();
+		UnityEngine.Random.seed = 1; // a session typed again plays again the same
 		if (args.Contains("veteran"))
 		{
 			GameSetting gs = GameSetting.GetInstance();
