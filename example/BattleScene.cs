@@ -405,7 +405,8 @@ public static class BattleScene
 	}
 
 	// The story tutorial's steps: on the map the words, the mission to tap and its start button; in the first battle
-	// the look, the fire and aim buttons, and the last step, which ends the tutorial. The Christmas tutorial's steps.
+	// the look, the fire and aim buttons, and the last step, which ends the tutorial and gives the HUD its input back.
+	// The Christmas tutorial's steps.
 	static void TutorialSteps()
 	{
 		Step<Tutorials_1_Controller>("Tutorials_1");
@@ -414,7 +415,9 @@ public static class BattleScene
 		Universal("Tutorials_4", 4, true, "Drag the screen to turn and aim at the zombies.");
 		Universal("Tutorials_5", 5, false, "Tap FIRE to shoot.", "fireBtn");
 		Universal("Tutorials_6", 6, false, "Tap AIM to zoom in: headshots kill faster.", "aimBtn", true, false);
-		Universal("Tutorials_7", 48, true, "Kill every zombie to win the mission!", "", false);
+		TutorialsStateUniversallyController last = Universal("Tutorials_7", 48, true, "Kill every zombie to win the mission!", "", false);
+		last.eventObjectName = "PlayerTutorials";
+		last.eventFuncName = "enableEventMask";
 		Universal("Chris_Tutorials_1", 1, true, "Merry Christmas! Festive weapons are in town.");
 		Universal("Chris_Tutorials_2", 2, true, "Christmas presents wait for you every day of the season.");
 		Universal("Chris_Tutorials_3", 3, false, "Tap the Christmas tree to see them.", "chrisObject", false, false);

@@ -118,6 +118,7 @@ public class TutorialTests
 		TapMask("Tutorials_7");
 		Assert.Equal(49, Saved().tutorialsState);
 		Assert.True(gs.isTutorialsOver);
+		Assert.Equal(1 << 8, Mask("UI Root/Camera"));
 		Assert.DoesNotContain(Host.errors, e => e.Contains("Exception"));
 	}
 
