@@ -1,4 +1,4 @@
-// Issue 9, the tutorials: "PlayerTutorials" (PlayerTutorialsController) loads each step prefab from Resources, built here as
+// Issue 9, the tutorials: "PlayerTutorials" (PlayerTutorialsController) loads each step prefab from Resources, built by BattleScene as
 // the prefab holds it (the step's TutorialsBase on its root, a panel as child 0 with the TutorialsUIController, its typing
 // words and the mask button), masks the rest of the UI and moves on as each step ends; the steps' helpers act on the battle.
 using UnityEngine;
