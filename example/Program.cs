@@ -67,7 +67,10 @@ static class Program
 			{
 				GameObject go = GameObject.Find(arg);
 				if (go == null) { o.WriteLine("no active object " + arg); continue; }
-				MapScene.Click(go);
+				// the finger rests a frame on the widget (a held button such as FIRE acts then), then lifts
+				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				Host.Frame();
+				if (go) { go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
 				Host.RunFrames(3);
 			}
 			else if (w[0] == "drag")
@@ -158,7 +161,9 @@ static class Program
 		UILabel label = t.GetComponent<UILabel>();
 		bool button = t.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public
 			| BindingFlags.NonPublic).Any(m => m.Name == "OnClick" || m.Name == "OnPress"));
-		o.WriteLine(indent + (button ? "*" : "") + t.name + (label != null && label.text != "" ? " \"" + label.text + "\"" : ""));
+		UISlider slider = t.GetComponent<UISlider>();
+		o.WriteLine(indent + (button ? "*" : "") + t.name + (label != null && label.text != "" ? " \"" + label.text + "\"" : "")
+			+ (slider != null ? string.Format(CultureInfo.InvariantCulture, " {0:0.##}", slider.sliderValue) : ""));
 		foreach (Transform c in t) Show(c, indent + "  ");
 	}
 }
