@@ -151,7 +151,7 @@ public class MapTests : System.IDisposable
 		MapScene.Open();
 		Click("Map/bankBtn");
 		Assert.Equal("shop", scene);
-		Assert.Equal("bank", levels.transmitObject);
+		Assert.Equal(ShopManagerLogic.Force.BAMK, Popup<ShopManagerLogic>().currentForce);
 		Assert.Equal(GameSetting.BANK_SOURCE.MAP, gs.bankSource);
 		Click("TopBar/Back");
 		Click("BankBtn");
@@ -179,7 +179,7 @@ public class MapTests : System.IDisposable
 		Assert.Null(levels.transmitObject);
 		Click("NewWeaponNotification/Buy");
 		Assert.Equal("weapon", scene);
-		Assert.Same(w, levels.transmitObject);
+		Assert.Same(w, Popup<WeaponManagerLogic>().currentSelectedWeapon);
 	}
 
 	[Fact]
@@ -263,7 +263,8 @@ public class MapTests : System.IDisposable
 		Assert.Contains("lackOfMoney", Host.sounds);
 		Click("LuckOfMoney(Clone)/Confirm");
 		Assert.Equal("shop", scene);
-		Assert.Equal(price.gold > 0 ? "bank" : "bank_cash", levels.transmitObject);
+		Assert.Equal(ShopManagerLogic.Force.BAMK, Popup<ShopManagerLogic>().currentForce);
+		Assert.Equal(price.gold > 0 ? 0f : 495f, Popup<ShopManagerLogic>().panel.transform.localPosition.y, 3);
 		Assert.Equal(GameSetting.BANK_SOURCE.LUCKOFMONEY, gs.bankSource);
 	}
 

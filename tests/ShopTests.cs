@@ -1,5 +1,5 @@
-// Issue 6: the shops. Each screen is built as its scene holds it (the root script, the widgets and prefabs its
-// inspector fields point at) and driven by frames and the messages NGUI's buttons send.
+// Issue 6: the shops. Each screen is built as the example builds its scene (example/ShopScenes.cs) and driven by frames
+// and the messages NGUI's buttons send.
 using System.Reflection;
 using UnityEngine;
 using UnityHost;
@@ -21,20 +21,10 @@ public class ShopTests
 		gs.save();
 		Random.seed = 6;
 		Reload();
-		Host.sceneBuilder = Build;
+		Host.sceneBuilder = scene => ShopScenes.Build(scene);
 		Host.errors.Clear();
 	}
 
-	// What each scene holds, built when the game loads it.
-	static void Build(string scene)
-	{
-		if (scene == "weapon") WeaponScene<WeaponManagerLogic>();
-		if (scene == "ChrisWeapon") ChrisWeaponScene();
-		if (scene == "shop") ShopScene();
-		if (scene == "Equip") EquipScene();
-		if (scene == "Spinner") SpinnerScene();
-		if (scene == "ChrisShop") ChrisShopScene();
-	}
 	static T Load<T>(string scene) where T : Component
 	{
 		LevelController.GetInstance().loadLevel(scene);
@@ -42,117 +32,10 @@ public class ShopTests
 		return Find<T>();
 	}
 
-	static T Prefab<T>(string name) where T : Component { return Wire(Host.Prefab(name).AddComponent<T>()); }
 	static T Find<T>() where T : Component { return (T)Object.FindObjectOfType(typeof(T)); }
 	static void Click(Component c, string message) { c.gameObject.SendMessage(message); }
 	static void Click(GameObject g, string message) { g.SendMessage(message); }
 
-	// The inspector fields the test left empty get what the scene puts there: a child object named as the field
-	// with the widget or the game's small UI part on it.
-	static T Wire<T>(T c) where T : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			System.Type t = f.FieldType;
-			if ((f.GetValue(c) as Object) != null) continue;
-			if (t == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
-			else if (t == typeof(Transform)) f.SetValue(c, Go(f.Name, c.transform).transform);
-			else if (typeof(UIWidget).IsAssignableFrom(t) || t == typeof(UICalcExpression) || t == typeof(WeaponResourceLabel) || t == typeof(EuiqpItemNumController)) f.SetValue(c, Wire(Go(f.Name, c.transform).AddComponent(t)));
-			else if (t == typeof(WeaponUIProgress)) f.SetValue(c, Progress(c.transform, f.Name));
-			else if (t == typeof(UIWeaponStarController)) f.SetValue(c, Stars(c.transform, f.Name));
-			else if (t == typeof(WeaponDamageAnimation))
-			{
-				GameObject g = Go(f.Name, c.transform);
-				g.AddComponent<UILabel>().text = "0";
-				f.SetValue(c, g.AddComponent<WeaponDamageAnimation>());
-			}
-		}
-		return c;
-	}
-	static WeaponUIProgress Progress(Transform parent, string name)
-	{
-		GameObject g = Go(name, parent);
-		g.AddComponent<MeshFilter>();
-		g.AddComponent<MeshRenderer>();
-		return g.AddComponent<WeaponUIProgress>();
-	}
-	static UIWeaponStarController Stars(Transform parent, string name)
-	{
-		UIWeaponStarController s = Add<UIWeaponStarController>(parent, name);
-		s.stars = new UISprite[5];
-		for (int i = 0; i < 5; i++) s.stars[i] = Add<UISprite>(s.transform, "star" + i);
-		return s;
-	}
-	static UIRoot Root() { return Go("UI Root", null).AddComponent<UIRoot>(); }
-	static T TopBar<T>(Transform parent) where T : TopBarLogic
-	{
-		T t = Wire(Add<T>(parent, "TopBar"));
-		t.loadingObject.SetActive(false);
-		return t;
-	}
-	static GameObject Luck() { return Prefab<LuckOfMoneyController>("LuckOfMoney").gameObject; }
-
-	// The 3D preview: one model per weapon, each turning and firing (WeaponUIRotationAndFire) its gun.
-	static WeaponUI3DController Preview(Transform parent, params string[] names)
-	{
-		Camera cam = Add<Camera>(parent, "Camera3D");
-		cam.tag = "MainCamera";
-		WeaponUI3DController p = Add<WeaponUI3DController>(parent, "weapon3D");
-		p.camera = cam;
-		p.sparkObject = Host.Prefab("spark");
-		GameObject shell = Host.Prefab("shell");
-		shell.AddComponent<ShellEjection>();
-		shell.AddComponent<Rigidbody>();
-		shell.AddComponent<BoxCollider>();
-		p.weaponObjs = new GameObject[names.Length];
-		for (int i = 0; i < names.Length; i++)
-		{
-			GameObject model = p.weaponObjs[i] = Go(names[i], p.transform);
-			model.SetActive(false);
-			GameObject gun = Go("gun", model.transform);
-			Clip(gun, "Fire");
-			WeaponUIWeaponController w = gun.AddComponent<WeaponUIWeaponController>();
-			w.fireSnd = Host.Sound("shot_" + names[i], 0.2f);
-			w.shellPrefab = shell;
-			w.shellEjectPosition = Go("eject", gun.transform).transform;
-			w.muzzleFlash = Add<MeshRenderer>(gun.transform, "muzzle");
-			model.AddComponent<WeaponUIRotationAndFire>();
-			model.AddComponent<WeaponUIBlink>();
-			Clip(model, "Blink");
-		}
-		return p;
-	}
-
-	// An Animation holding its own clip (a zero-length one: no model to pose).
-	static void Clip(GameObject g, string name)
-	{
-		Animation a = g.AddComponent<Animation>();
-		a.clip = new AnimationClip();
-		a.clip.name = name;
-		a.AddClip(a.clip, name);
-		a.playAutomatically = false;
-	}
-
-	// The "weapon" scene (or "ChrisWeapon" with T = ChrisWeaponManagerLogic).
-	static T WeaponScene<T>() where T : WeaponManagerLogic
-	{
-		UIRoot root = Root();
-		T w = Add<T>(root.transform, "WeaponManagerLogic");
-		w.root = root;
-		w.tablePanel = Add<UIPanel>(root.transform, "table");
-		w.tableCellParent = Add<UIGrid>(w.tablePanel.transform, "grid");
-		w.topBar = TopBar<TopBarLogic>(root.transform).gameObject;
-		w.weaponUI3DController = Preview(root.transform, "M4", "Sniper", "SVD", "AK47_2");
-		w.weaponTableCell = Prefab<WeaponScenTableCell>("WeaponCell").transform;
-		w.weaponBuyConfirm = Prefab<WeaponBuyConfirmLogic>("WeaponBuyConfirm").transform;
-		w.chooseEquipWeaponIndex = Prefab<ChooseEquipIndexController>("ChooseEquipIndex").transform;
-		w.luckOfMoneyGameObject = Luck();
-		w.unlockRightWeaponSlotGameObject = Prefab<UnlockItemConfirm>("UnlockSlot").gameObject;
-		w.weaponFlyingAmmo = Prefab<WeaponFlyingAmmoController>("FlyingAmmo").gameObject;
-		w.unlockWord = Add<UILabel>(root.transform, "unlockWord").gameObject;
-		w.ammoBtnObj = Add<BoxCollider>(root.transform, "ammoBtn").gameObject;
-		return Wire(w);
-	}
 	static string[] Listed(WeaponManagerLogic w)
 	{
 		return System.Array.ConvertAll(w.tableCellParent.GetComponentsInChildren<WeaponScenTableCell>(), c => c.weapon.name);
@@ -346,26 +229,6 @@ public class ShopTests
 		Assert.Equal("map", Application.loadedLevelName);
 	}
 
-	// The "shop" scene.
-	static ShopManagerLogic ShopScene()
-	{
-		UIRoot root = Root();
-		ShopManagerLogic s = Add<ShopManagerLogic>(root.transform, "ShopManagerLogic");
-		s.topBar = TopBar<TopBarLogic>(root.transform);
-		s.panel = Add<UIPanel>(root.transform, "panel");
-		s.grid = Add<UIGrid>(s.panel.transform, "grid");
-		s.grid.cellHeight = 100;
-		s.characterCell = Prefab<ShopCharacterCell>("CharacterCell").transform;
-		s.itemCell = Prefab<ShopItemCell>("ItemCell").transform;
-		s.bankCell = Prefab<ShopBankItemCell>("BankCell").transform;
-		s.shopCharacterBuyConfirm = Prefab<ShopCharacterBuyConfirm>("CharacterBuy").transform;
-		s.shopItemBuyConfirm = Prefab<ShopItemBuyConfirm>("ItemBuy").transform;
-		s.shopBankBuyConfirm = Prefab<ShopBankBuyConfirm>("BankBuy").transform;
-		s.camera = root.transform;
-		s.luckOfMoneyGameObject = Luck();
-		Wire(s).firstPurchaseBonusObject.SetActive(false);
-		return s;
-	}
 	static T[] Cells<T>(ShopManagerLogic s) where T : Component { return s.grid.GetComponentsInChildren<T>(); }
 
 	// Job 3
@@ -452,48 +315,6 @@ public class ShopTests
 		Assert.Equal(GameSetting.BANK_SOURCE.LUCKOFMONEY, gs.bankSource);
 	}
 
-	// The "Equip" scene: the slot frames around the table of cells.
-	static readonly string[] frames = { "mainWeaponSlot", "secondWeaponSlot", "item1Slot", "item2Slot", "item3Slot", "item4Slot", "grenadeSlot", "bulletProofSlot", "gloveSlot", "goldenClipSlot", "goldenBulletSlot" };
-	static EquipManagerLogic EquipScene()
-	{
-		UIRoot root = Root();
-		EquipManagerLogic e = Add<EquipManagerLogic>(root.transform, "EquipManagerLogic");
-		e.CameraObject = root.transform;
-		e.topBar = TopBar<TopBarLogic>(root.transform).gameObject;
-		e.panel = Add<UIPanel>(root.transform, "panel");
-		e.table = Add<UIGrid>(e.panel.transform, "table");
-		e.scrollBar = Add<UIScrollBar>(root.transform, "scrollBar");
-		foreach (string f in frames)
-		{
-			Add<EquipItemFrame>(root.transform, f).manager = e;
-			root.transform.Find(f).gameObject.AddComponent<UISprite>();
-		}
-		e.defaultForceGameObject = root.transform.Find("mainWeaponSlot").gameObject;
-		e.secondWeaponSlot = root.transform.Find("secondWeaponSlot").gameObject;
-		e.itemSlots = new GameObject[4];
-		e.items = new UISprite[4];
-		e.itemsNumController = new EuiqpItemNumController[4];
-		for (int i = 0; i < 4; i++)
-		{
-			e.itemSlots[i] = root.transform.Find("item" + (i + 1) + "Slot").gameObject;
-			e.items[i] = Add<UISprite>(e.itemSlots[i].transform, "icon");
-			e.itemsNumController[i] = Wire(Add<EuiqpItemNumController>(e.itemSlots[i].transform, "num"));
-		}
-		e.buyConfirmObject = Prefab<BuyConfirmLogic>("BuyConfirm").transform;
-		e.itemBuyConfirm = Prefab<ShopItemBuyConfirm>("ItemBuy").transform;
-		e.unlockItemSlotConfirm = Prefab<UnlockItemConfirm>("UnlockSlot").transform;
-		e.characterBuyConfirm = Prefab<ShopCharacterBuyConfirm>("CharacterBuy").transform;
-		EquipTableWeaponCell weapon = Host.Prefab("WeaponCell").AddComponent<EquipTableWeaponCell>();
-		weapon.rightBtn = Add<UIButtonPressState>(weapon.transform, "rightBtn").gameObject;
-		e.weaponCell = Wire(weapon).gameObject;
-		EquipCharacterCell character = Host.Prefab("CharacterCell").AddComponent<EquipCharacterCell>();
-		character.btnSprite = Add<UISprite>(Add<UIButtonPressState>(character.transform, "btn").transform, "btnSprite");
-		e.characterCell = Wire(character).gameObject;
-		e.itemCell = Prefab<EquipTableItemCell>("ItemCell").gameObject;
-		e.compareGameObject = Prefab<EquipWeaponCompareManager>("Compare").gameObject;
-		e.luckOfMoneyGameObject = Luck();
-		return Wire(e);
-	}
 	static GameObject Slot(EquipManagerLogic e, string frame) { return e.transform.parent.Find(frame).gameObject; }
 	static T[] Table<T>(EquipManagerLogic e) where T : Component { return e.table.GetComponentsInChildren<T>(); }
 	static void Confirm<T>(string message = "OnConfirm") where T : Component
@@ -638,26 +459,6 @@ public class ShopTests
 		Assert.Equal(ShopManagerLogic.Force.BAMK, Find<ShopManagerLogic>().currentForce);
 	}
 
-	// The "Spinner" scene: eight slots round the wheel.
-	static SpinnerManager SpinnerScene()
-	{
-		UIRoot root = Root();
-		SpinnerManager s = Add<SpinnerManager>(root.transform, "SpinnerManager");
-		s.spinCost = new[] { 0, 2, 4, 6, 8, 10, 12, 14 };
-		s.uicamera = Add<UICamera>(root.transform, "Camera");
-		s.topBar = TopBar<TopBarLogic>(root.transform);
-		s.slotList = new SpinnerSlot[8];
-		for (int i = 0; i < 8; i++) s.slotList[i] = Wire(Add<SpinnerSlot>(root.transform, "slot" + i));
-		s.rotationItem = Add<SpinnerRotationItem>(root.transform, "wheel");
-		s.rotationItem.spinnerManager = s;
-		s.rotationItem.maxSpeed = s.rotationItem.upAccelerated = 720;
-		s.rotationItem.n = 3;
-		s.prizeGameObject = Prefab<SpinnerPriceController>("Prize").gameObject;
-		s.luckOfMoneyGameObject = Luck();
-		s.popupParent = root.transform;
-		return Wire(s);
-	}
-	// How much of a prize the player has: gold, cash or the item's count.
 	static int Has(string prize)
 	{
 		if (prize.StartsWith("cash")) return pc.resource.cash;
@@ -789,33 +590,6 @@ public class ShopTests
 		Assert.Equal(ShopManagerLogic.Force.BAMK, Find<ShopManagerLogic>().currentForce);
 	}
 
-	// The "ChrisWeapon" scene: the weapon screen with the Christmas prices.
-	static ChrisWeaponManagerLogic ChrisWeaponScene()
-	{
-		ChrisWeaponManagerLogic w = WeaponScene<ChrisWeaponManagerLogic>();
-		w.chrisWeaponResourceItem = new ChrisWeaponResourceItem[3];
-		for (int i = 0; i < 3; i++) w.chrisWeaponResourceItem[i] = Wire(Add<ChrisWeaponResourceItem>(w.transform, "cost" + i));
-		w.luckItem.SetActive(false);
-		return w;
-	}
-	// The "ChrisShop" scene; its popups are inactive copies in the scene, cloned when shown.
-	static ChrisShopViewController ChrisShopScene()
-	{
-		UIRoot root = Root();
-		ChrisShopViewController c = Add<ChrisShopViewController>(root.transform, "ChrisShop");
-		c.ct = TopBar<ChrisTopBarViewController>(root.transform);
-		ChrisGiftBoxViewController gift = Add<ChrisGiftBoxViewController>(root.transform, "giftBox");
-		gift.itemObject = Wire(Add<ChrisGiftResourceItem>(gift.transform, "item")).gameObject;
-		ChrisItemBoxViewController item = Add<ChrisItemBoxViewController>(root.transform, "itemBox");
-		item.itemObject = Wire(Add<ChrisGiftResourceItem>(item.transform, "item")).gameObject;
-		c.gbox = gift.gameObject;
-		c.ibox = item.gameObject;
-		c.gWeaponSign = Wire(Add<ChrisShopGiftWeapon>(root.transform, "giftWeapon")).gameObject;
-		c.luckOfMoneyGameObject = Wire(Add<LuckOfMoneyController>(root.transform, "luckOfMoney")).gameObject;
-		Wire(c);
-		foreach (GameObject g in new[] { gift.itemObject, item.itemObject, c.gbox, c.ibox, c.gWeaponSign, c.luckOfMoneyGameObject, c.luckOfItemObject }) g.SetActive(false);
-		return c;
-	}
 	static int Shown(Component box, string resource)
 	{
 		foreach (ChrisGiftResourceItem i in box.GetComponentsInChildren<ChrisGiftResourceItem>())
@@ -934,7 +708,8 @@ public class ShopTests
 	public void WeaponPreviewShowsTheSelectedModelTurnsItAndFires()
 	{
 		Player(0, 0);
-		WeaponUI3DController p = Preview(Root().transform, "M4", "Sniper");
+		WeaponUI3DController p = Load<WeaponManagerLogic>("weapon").weaponUI3DController;
+		Assert.True(p.weaponObjs[0].activeSelf);
 		p.weapon = gs.weaponWithName("Sniper");
 		GameObject model = p.weaponObjs[1];
 		Assert.True(model.activeSelf);
@@ -967,21 +742,8 @@ public class ShopTests
 	public void SlotMachineReelsSpinAndStopOnACell()
 	{
 		Player(0, 0);
-		SlotController slot = Go("SlotController", null).AddComponent<SlotController>();
-		slot.spinItem = Host.Prefab("spinItem");
-		slot.spinItem.AddComponent<UISprite>();
-		UIGrid[] reels = new UIGrid[3];
-		for (int i = 0; i < 3; i++)
-		{
-			reels[i] = Go("reel" + i, null).AddComponent<UIGrid>();
-			reels[i].arrangement = UIGrid.Arrangement.Vertical;
-			reels[i].cellHeight = 100;
-			reels[i].gameObject.AddComponent<SlotGrid>().speedCurve = AnimationCurve.Linear(0, 40, 1, 0);
-		}
-		slot.leftGrid = reels[0];
-		slot.midGrid = reels[1];
-		slot.rightGrid = reels[2];
-		Host.RunFrames(2);
+		SlotController slot = Load<SlotController>("slot");
+		UIGrid[] reels = { slot.leftGrid, slot.midGrid };
 		Assert.Equal(8, reels[0].transform.childCount);
 		Assert.Equal(12, reels[1].transform.childCount);
 		Click(slot, "OnSpinLeft");
@@ -1001,9 +763,7 @@ public class ShopTests
 	public void CasinoTableWheelSpinsAndStops()
 	{
 		Player(0, 0);
-		CasinoTableController table = Go("CasinoTable", null).AddComponent<CasinoTableController>();
-		table.casinoTableSpinItem = Go("wheel", null).AddComponent<CasinoTableSpinItem>();
-		Host.Frame();
+		CasinoTableController table = Load<CasinoTableController>("CasinoTable");
 		Click(table, "OnSpin");
 		Host.RunSeconds(3f);
 		float z = table.casinoTableSpinItem.transform.eulerAngles.z;
