@@ -439,6 +439,7 @@ public class ShopTests
 		Assert.Equal("3000", unlock.priceLabel.text);
 		Confirm<UnlockItemConfirm>();
 		Assert.Equal(500, pc.resource.cash);
+		Assert.Equal("500", Find<TopBarLogic>().cashLabel.text);
 		Assert.Equal(1, pc.itemSlots[1].unlockState);
 		Assert.Equal("item2Slot", e.lastForceSlotName);
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // The slot-unlock popup: shows the slot's price; OnConfirm pays it through GameSetting.unlockSlot and tells
-// updateObject (updateUnlockItemSlotForce with the slot index), or shows the not-enough-money popup.
+// updateObject (updateUnlockItemSlotForce with the slot index, then UpdateDataInTable where it has one: the cells and
+// the top bar), or shows the not-enough-money popup.
 public class UnlockItemConfirm : MonoBehaviour
 {
 	public PlayerConfiguration.EquipSlot slot;
@@ -37,6 +38,7 @@ public class UnlockItemConfirm : MonoBehaviour
 		if (GameSetting.GetInstance().unlockSlot(slot))
 		{
 			updateObject.SendMessage("updateUnlockItemSlotForce", index);
+			updateObject.SendMessage("UpdateDataInTable", SendMessageOptions.DontRequireReceiver);
 		}
 		else
 		{
