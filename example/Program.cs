@@ -1,5 +1,5 @@
 // The start: the game's map screen ("GamePanel") on the engine stand-in, driven by typed commands:
-//   click <object name or path> | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit
+//   click <object name or path>[#n] | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit
 // It prints what the game asks of the outside: scenes, URLs, Android calls, errors. The game's own log is muted.
 // "veteran" as argument starts from a saved player past the tutorials (12 missions, one won and two lost this session,
 // a Sniper with 20 rounds).
@@ -29,7 +29,7 @@ static class Program
 			PlayerConfiguration p = gs.playerConfiguration;
 			p.tutorialsState = 49;
 			p.experience = 1000;
-			p.resource = new Resource(10, 1000);
+			p.resource = new Resource(100, 10000);
 			for (int i = 0; i < 11; i++) p.missionPrecess[i] = true;
 			gs.completeMission(gs.staticMissionContent.missions[11]);
 			gs.failTimes = 2;
@@ -65,7 +65,7 @@ static class Program
 			}
 			else if (w[0] == "click")
 			{
-				GameObject go = GameObject.Find(arg);
+				GameObject go = Find(arg);
 				if (go == null) { o.WriteLine("no active object " + arg); continue; }
 				// the finger rests a frame on the widget (a held button such as FIRE acts then), then lifts
 				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
@@ -98,7 +98,7 @@ static class Program
 				receiver.SendMessage("AndroidMsgReceiver", arg);
 				Host.RunFrames(3);
 			}
-			else if (w[0] != "") o.WriteLine("commands: click <object name or path> | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit");
+			else if (w[0] != "") o.WriteLine("commands: click <object name or path>[#n] | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit");
 			Report();
 			if (Host.quit) { o.WriteLine("the game quit"); break; }
 		}
@@ -121,6 +121,24 @@ static class Program
 			if (!c.Contains(".get ")) o.WriteLine("android: " + c.Substring(i + 1));
 		}
 		for (; errors < Host.errors.Count; errors++) o.WriteLine("error: " + Host.errors[errors].Split('\n')[0]);
+	}
+
+	// The active object of that name or path; "<name or path>#n" is the n-th of them in the order show lists them (the
+	// cells a screen clones from one prefab share their name).
+	static GameObject Find(string arg)
+	{
+		int n, at = arg.LastIndexOf('#');
+		if (at < 0 || !int.TryParse(arg.Substring(at + 1), out n)) return GameObject.Find(arg);
+		string[] path = arg.Substring(0, at).Trim('/').Split('/');
+		foreach (GameObject root in Host.Roots())
+			foreach (Transform t in root.GetComponentsInChildren<Transform>())
+			{
+				Transform p = t;
+				int i = path.Length - 1;
+				for (; i >= 0 && p != null && p.name == path[i]; i--) p = p.parent;
+				if (i < 0 && --n == 0) return t.gameObject;
+			}
+		return null;
 	}
 
 	// One finger dragged across the screen from its middle over ten frames, then lifted.
