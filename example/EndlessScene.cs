@@ -188,8 +188,17 @@ public static class EndlessScene
 			story.state.eventList.Add(g);
 		}
 		Add<EndlessSniperStoryController>(null, "EndlessSniperStoryController").storyObject = storyGo;
+		// For a player new to the scope: its tutorial ("PlayerTutorials" in endless mode), which locks the look for its
+		// first step; its second, taken by the fire button, starts the waves through "StartEndlessSniperSFSM".
+		Add<StartEndlessSniperSFSM>(null, "StartEndlessSniperSFSM").storyObject = storyGo;
+		BattleScene.Universal("Tutorials_Endless_1", 1, true, "Drag the screen to look for zombies.").gameObject.AddComponent<DisableEndlessSniperMove>();
+		TutorialsStateUniversallyController fireStep = BattleScene.Universal("Tutorials_Endless_2", 2, false, "Tap FIRE to shoot through the scope.", "FireBtn", false, false);
+		fireStep.eventObjectName = "StartEndlessSniperSFSM";
+		fireStep.eventFuncName = "endEndlessSniperTutorials";
+		fireStep.gameObject.AddComponent<EnableEndlessSniperMove>();
 		me.SetActive(true);
 		hud.SetActive(true);
+		BattleScene.Tutorials(null, true);
 		return player;
 	}
 

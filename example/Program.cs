@@ -1,8 +1,8 @@
 // The start: the game's map screen ("GamePanel") on the engine stand-in, driven by typed commands:
 //   click <object name or path>[#n] | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit
 // It prints what the game asks of the outside: scenes, URLs, Android calls, errors. The game's own log is muted.
-// "veteran" as argument starts from a saved player past the tutorials (12 missions, one won and two lost this session,
-// a Sniper with 20 rounds).
+// "veteran" as argument starts from a saved player past the tutorial (12 missions, one won and two lost this session,
+// 100 gold and 10000 cash).
 using System;
 using System.Globalization;
 using System.IO;
@@ -33,10 +33,6 @@ static class Program
 			for (int i = 0; i < 11; i++) p.missionPrecess[i] = true;
 			gs.completeMission(gs.staticMissionContent.missions[11]);
 			gs.failTimes = 2;
-			p.isNotNewToScopeMode = true;
-			UserWeapon sniper = gs.weaponWithName("Sniper");
-			gs.addPackItem(new UserPack.PackItem(sniper.id, 20, 0));
-			sniper.level = 0;
 		}
 		Heyzap.HZIncentivizedAd.available = true;
 		o.WriteLine("Heyzap has a rewarded video ready; billing answers unpaid.");
@@ -158,7 +154,7 @@ static class Program
 	}
 
 	// The active objects, indented by depth, with the texts of their labels; * marks what takes clicks. In battle, each
-	// live zombie with its hp and where it stands on the screen (from its middle; behind the camera: not in view).
+	// live zombie with its hp and where its head is on the screen (from its middle; behind the camera: not in view).
 	static void Show()
 	{
 		foreach (GameObject root in Host.Roots()) Show(root.transform, "");
@@ -168,9 +164,10 @@ static class Program
 		{
 			FSMZombieAI ai = z.GetComponent<FSMZombieAI>();
 			if (ai == null || !ai.isLive || cam == null) continue;
-			Vector3 p = cam.WorldToScreenPoint(z.transform.position);
+			Transform head = z.transform.Find("head");
+			Vector3 p = cam.WorldToScreenPoint(head != null ? head.position : z.transform.position);
 			o.WriteLine("zombie " + z.name + " hp " + ai.hp + (p.z <= 0 ? " not in view" : string.Format(CultureInfo.InvariantCulture,
-				" at screen {0:0} {1:0} (from the middle)", p.x - Screen.width / 2f, p.y - Screen.height / 2f)));
+				" head at screen {0:0} {1:0} (from the middle)", p.x - Screen.width / 2f, p.y - Screen.height / 2f)));
 		}
 	}
 	static void Show(Transform t, string indent)

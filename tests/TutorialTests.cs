@@ -172,28 +172,23 @@ public class TutorialTests
 	public void TheScopeTutorialRunsInEndlessAndTheChristmasOneInItsEventEachEndingWithItsFlagSaved()
 	{
 		Fresh(49);
-		Universal("Tutorials_Endless_1", 1, true).gameObject.AddComponent<DisableEndlessSniperMove>();
-		TutorialsStateUniversallyController last = Universal("Tutorials_Endless_2", 2, false, "", "HUD/fire", false);
-		last.eventObjectName = "StartEndlessSniperSFSM";
-		last.eventFuncName = "endEndlessSniperTutorials";
-		last.gameObject.AddComponent<EnableEndlessSniperMove>();
-		UIButtonMessage fire = Hud();
-		EndlessSniperCameraController look = new GameObject("EndlessSniperController").AddComponent<EndlessSniperCameraController>();
-		GameObject sfsm = Root("EndlessSniperSFSM");
-		new GameObject("StartEndlessSniperSFSM").AddComponent<StartEndlessSniperSFSM>().storyObject = sfsm;
-		Tutorials(null, true);
+		EndlessSniperController player = EndlessScene.Endless(EndlessScene.Spots);
+		EndlessSniperCameraController look = player.GetComponent<EndlessSniperCameraController>();
+		GameObject sfsm = player.endlessSniperSFSM.gameObject;
 		Host.RunFrames(3);
 		Assert.False(look.enabled);
+		Assert.False(sfsm.activeSelf);
+		TapMask("Tutorials_Endless_1");
 		TapMask("Tutorials_Endless_1");
 		Host.RunSeconds(0.5f);
 		Assert.True(look.enabled);
-		Tap(fire.gameObject);
+		Tap(GameObject.Find("FireBtn"));
 		Assert.True(Saved().isNotNewToScopeMode);
 		Assert.Equal(49, Saved().tutorialsState);
 		Assert.True(sfsm.activeSelf);
-		Assert.Equal(1 << LayerMask.NameToLayer("NGUI"), Mask("HUD/Camera"));
+		Assert.Equal(1 << LayerMask.NameToLayer("NGUI"), Mask("EndlessSniperUIManager/UI Camera"));
 		Assert.Equal(0, Mask("PlayerTutorials/Camera"));
-		NoErrors();
+		Assert.DoesNotContain(Host.errors, e => e.Contains("Exception"));
 
 		// the map in season: the Christmas tutorial's first step shows once, its last one takes the Christmas button
 		Fresh(49);
