@@ -1,6 +1,7 @@
 // The map scene "GamePanel" as its scene file would hold it (Unity's scenes and prefabs are not in the project):
 // GameObjects with the game's components and the inspector fields they read, and the prefabs the map instantiates.
-// Also the profile scene, and for the other screens their top bar only. Shared by the example and the tests.
+// Also the profile scene; the shops, battles and endless mode are built by the files beside it, and a screen that names
+// no root script ("propsManager") gets its top bar only. Shared by the example and the tests.
 using System.IO;
 using System.Reflection;
 using Lantevan.BannerAd;

@@ -61,23 +61,6 @@ public static class TestScene
 		return g;
 	}
 
-	// Inspector fields left empty get what the scene puts there: a child named as the field holding the widget or the
-	// game's own part (wired the same way).
-	public static T Wire<T>(T c, int depth = 2) where T : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			System.Type t = f.FieldType;
-			if ((f.GetValue(c) as Object) != null || f.IsDefined(typeof(HideInInspector), false)) continue;
-			if (t == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
-			else if (t == typeof(Transform)) f.SetValue(c, Go(f.Name, c.transform).transform);
-			else if ((typeof(UIWidget).IsAssignableFrom(t) && !t.IsAbstract) || t == typeof(UISlider) || t == typeof(UICalcExpression)) f.SetValue(c, Go(f.Name, c.transform).AddComponent(t));
-			else if (depth > 0 && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == typeof(SnipUIManager).Assembly && !t.IsAbstract)
-				f.SetValue(c, Wire(Go(f.Name, c.transform).AddComponent(t), depth - 1));
-		}
-		return c;
-	}
-
 	// A key pressed for a frame and released.
 	public static void Key(KeyCode key)
 	{
