@@ -125,11 +125,16 @@ public static class BattleScene
 		GameObject fire = Host.Prefab("buff_fire");
 		fire.AddComponent<ParticleSystem>();
 		Host.RegisterAsset("Prefabs/buff_fire", fire);
+		Decoy();
+		TutorialSteps();
+	}
+	// The decoy the player throws.
+	public static void Decoy()
+	{
 		GameObject decoy = Host.Prefab("ZombieAttractTarget");
 		decoy.tag = "npc_follow_target";
 		decoy.AddComponent<ZombieAttractTarget>();
 		Host.RegisterAsset("Prefabs/ZombieAttractTarget", decoy);
-		TutorialSteps();
 	}
 	static void Thrown<T>(string path) where T : Component
 	{
@@ -221,7 +226,7 @@ public static class BattleScene
 
 	// The pause menu prefab (SnipUIManager.OnPause instantiates it as "PauseUI_C"): sensitivity, music, sound and
 	// left-hand aim, continue and exit.
-	static GameObject PauseUI()
+	public static GameObject PauseUI()
 	{
 		GameObject p = Host.Prefab("PauseUI");
 		SnipUIPauseManager m = p.AddComponent<SnipUIPauseManager>();
@@ -229,22 +234,12 @@ public static class BattleScene
 		m.sensitivitySlider.eventReceiver = p;
 		m.sensitivitySlider.functionName = "OnUpdateSensitivity";
 		m.sensitivitySlider.thumb = Go("thumb", m.sensitivitySlider.transform).transform;
-		m.musicSwitcher = Switcher(p, "music", "OnUpdateMusicState");
-		m.soundSwitcher = Switcher(p, "sound", "OnUpdateSoundState");
-		m.leftAimSwitcher = Switcher(p, "leftAim", "OnUpdateLeftHandAimState");
+		m.musicSwitcher = Switcher(m, "music", "OnUpdateMusicState");
+		m.soundSwitcher = Switcher(m, "sound", "OnUpdateSoundState");
+		m.leftAimSwitcher = Switcher(m, "leftAim", "OnUpdateLeftHandAimState");
 		Wire(m, "OnClose", "OnExit");
 		return p;
 	}
-	static SnipUISwitcher Switcher(GameObject pause, string name, string message)
-	{
-		SnipUISwitcher s = Add<SnipUISwitcher>(pause.transform, name);
-		s.block = Go("block", s.transform).transform;
-		s.switcherBg = s.block.gameObject.AddComponent<UISwitcherBg>();
-		s.eventListener = pause;
-		s.eventFuncName = message;
-		return s;
-	}
-
 	// The score screen, shown once a mission is won; its close button goes back to the map.
 	static ScoreViewController Score(Transform uiRoot, StoryController storyController)
 	{

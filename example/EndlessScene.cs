@@ -37,31 +37,12 @@ public static class EndlessScene
 		Button(map, "endlessBtn", e.gameObject, "OnEndlessSniper", 0, -230);
 	}
 
-	// A zombie prefab as Resources/Zombies/<name> holds it: the AI and its animation on the root (tag "Zombie"), a head
-	// and a body collider on the zombie layer; a shambler (speed 0: it walks at 0.1 to 0.5 m/s).
+	// A zombie prefab as Resources/Zombies/<name> holds it: the battle's plain zombie as a shambler (speed 0: it walks at
+	// 0.1 to 0.5 m/s).
 	static GameObject Zombie(string name, float hp, float attack)
 	{
-		GameObject z = Host.Prefab(name);
-		z.tag = "Zombie";
-		FSMZombieAI ai = z.AddComponent<FSMZombieAI>();
-		ai.hp = hp;
-		ai.attackPoint = attack;
-		ai.speed = 0;
-		ai.exp = 5;
-		ai.gold = 10;
-		ai.attackPrepareTime = ai.attackReloadTime = 0.2f;
-		ai.mRenderers = new Renderer[0];
-		z.AddComponent<Animation>();
-		GameObject head = Go("head", z.transform), body = Go("body", z.transform);
-		head.tag = "ZombieHead";
-		body.tag = "ZombieBody";
-		head.layer = body.layer = 21;
-		head.transform.localPosition = new Vector3(0, 1.7f, 0);
-		head.AddComponent<SphereCollider>().radius = 0.2f;
-		head.AddComponent<ZombieHead>().zombieAI = z;
-		body.transform.localPosition = new Vector3(0, 1f, 0);
-		body.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.4f);
-		body.AddComponent<ZombieBody>().zombieAI = z;
+		GameObject z = BattleScene.Zombie(typeof(FSMZombieAI), hp, attack, 0);
+		z.name = name;
 		return z;
 	}
 
@@ -74,10 +55,7 @@ public static class EndlessScene
 		Host.RegisterClip("attack", 1f, (0.5f, "attackTarget"));
 		foreach (string[] kind in new[] { Const.t1, Const.t2, Const.t3, Const.t4 })
 			foreach (string name in kind) Host.RegisterAsset("Zombies/" + name, Zombie(name, hp, attack));
-		GameObject decoy = Host.Prefab("ZombieAttractTarget");
-		decoy.tag = "npc_follow_target";
-		decoy.AddComponent<ZombieAttractTarget>();
-		Host.RegisterAsset("Prefabs/ZombieAttractTarget", decoy);
+		BattleScene.Decoy();
 
 		GameObject ground = Go("Ground", null);
 		ground.layer = 10;
@@ -139,16 +117,7 @@ public static class EndlessScene
 		best.originalItem = Item();
 		ui.bestWave = Wire(best, "OnClose").gameObject;
 		best.itemParent.gameObject.AddComponent<UIGridMid>();
-		SnipUIPauseManager pm = Prefab<SnipUIPauseManager>("PauseUI");
-		pm.sensitivitySlider = Add<UISlider>(pm.transform, "sensitivity");
-		foreach (string sw in new[] { "musicSwitcher", "soundSwitcher", "leftAimSwitcher" })
-		{
-			SnipUISwitcher switcher = Add<SnipUISwitcher>(pm.transform, sw);
-			switcher.block = Go("block", switcher.transform).transform;
-			switcher.switcherBg = switcher.gameObject.AddComponent<UISwitcherBg>();
-			typeof(SnipUIPauseManager).GetField(sw).SetValue(pm, switcher);
-		}
-		ui.pauseUI = Wire(pm, "OnExit", "OnClose").transform;
+		ui.pauseUI = BattleScene.PauseUI().transform;
 		ui.hurtFadeController = hud.AddComponent<HurtFadeController>();
 		ui.hurtFadeController.hurtFadeSprites = new[] { Add<UISprite>(hud.transform, "hurtFade") };
 		hud.AddComponent<SplashBloodController>().bloods = new SplashBlood[0];

@@ -58,10 +58,13 @@ public static class MapScene
 		else if (scene != "Loading") TopBar(Go("UI Root", null).transform);
 	}
 
-	// A tap as NGUI sends it to the widget under the finger.
+	// A tap as NGUI sends it to the widget under the finger: the finger rests a frame on the widget (a held button such
+	// as FIRE acts then), then lifts.
 	public static void Click(GameObject go)
 	{
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Host.Frame();
+		if (!go) return;
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
@@ -178,9 +181,7 @@ public static class MapScene
 		tasks.cellParent.gameObject.AddComponent<UIGrid>();
 		e.onlineRewardObject = Wire(Prefab<OnlineRewardsViewController>("OnlineRewards"), "OnCollect", "OnClose").gameObject;
 		e.failRecommendObject = Wire(Prefab<FailRecommendViewController>("FailRecommend"), "OnConfirm", "OnClose").gameObject;
-		LuckOfMoneyController luck = Prefab<LuckOfMoneyController>("LuckOfMoney");
-		luck.clip = Host.Sound("lackOfMoney", 1f);
-		e.luckOfMoneyGameObject = Wire(luck, "OnConfirm", "OnClose", "OnFreeGold").gameObject;
+		e.luckOfMoneyGameObject = Luck();
 
 		e.newWeaponNotification = Wire(Hidden("NewWeaponNotification", ui).AddComponent<NewWeaponNotification>(), "OnBuy", "OnClose");
 		e.ratePopupObject = Wire(Hidden("RatePopup", ui).AddComponent<RateController>(), "OnRate", "OnClose").gameObject;
@@ -190,6 +191,14 @@ public static class MapScene
 		settings.musicSwitch = Switcher(settings, "musicSwitch", "OnUpdateMusic");
 		Wire(settings, "OnClose");
 		Button(bottom, "SettingBtn", null, null).AddComponent<UIButtonActivate>().target = settings.gameObject;
+	}
+
+	// The not-enough-money popup prefab, with its sound.
+	public static GameObject Luck()
+	{
+		LuckOfMoneyController luck = Prefab<LuckOfMoneyController>("LuckOfMoney");
+		luck.clip = Host.Sound("lackOfMoney", 1f);
+		return Wire(luck, "OnConfirm", "OnClose", "OnFreeGold").gameObject;
 	}
 
 	static void Profile()
@@ -215,7 +224,8 @@ public static class MapScene
 		return b.gameObject;
 	}
 
-	static SnipUISwitcher Switcher(PanelSettingController owner, string name, string function)
+	// An on/off switch telling its owner of each change.
+	public static SnipUISwitcher Switcher(Component owner, string name, string function)
 	{
 		SnipUISwitcher s = Add<SnipUISwitcher>(owner.transform, name);
 		s.block = Go("block", s.transform).transform;

@@ -63,27 +63,20 @@ static class Program
 			{
 				GameObject go = Find(arg);
 				if (go == null) { o.WriteLine("no active object " + arg); continue; }
-				// the finger rests a frame on the widget (a held button such as FIRE acts then), then lifts
-				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-				Host.Frame();
-				if (go) { go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
+				MapScene.Click(go);
 				Host.RunFrames(3);
 			}
 			else if (w[0] == "drag")
 			{
-				string[] d = arg.Split(' ');
-				float dx, dy;
-				if (d.Length != 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
-					|| !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy)) { o.WriteLine("drag <dx> <dy>"); continue; }
-				Drag(new Vector2(dx, dy));
+				Vector2 by;
+				if (!Point(arg, out by)) { o.WriteLine("drag <dx> <dy>"); continue; }
+				Drag(by);
 			}
 			else if (w[0] == "tap")
 			{
-				string[] d = arg.Split(' ');
-				float x, y;
-				if (d.Length != 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-					|| !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) { o.WriteLine("tap <x> <y>"); continue; }
-				MapScene.Tap(x, y);
+				Vector2 at;
+				if (!Point(arg, out at)) { o.WriteLine("tap <x> <y>"); continue; }
+				MapScene.Tap(at.x, at.y);
 				Host.RunFrames(3);
 			}
 			else if (w[0] == "android")
@@ -135,6 +128,17 @@ static class Program
 				if (i < 0 && --n == 0) return t.gameObject;
 			}
 		return null;
+	}
+
+	// Two numbers "x y".
+	static bool Point(string arg, out Vector2 p)
+	{
+		string[] d = arg.Split(' ');
+		float x = 0, y = 0;
+		bool ok = d.Length == 2 && float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+			&& float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+		p = new Vector2(x, y);
+		return ok;
 	}
 
 	// One finger dragged across the screen from its middle over ten frames, then lifted.

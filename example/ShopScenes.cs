@@ -49,12 +49,6 @@ public static class ShopScenes
 		return MapScene.Wire(c, buttons);
 	}
 	static T Popup<T>(string name, params string[] buttons) where T : Component { return Wire(Prefab<T>(name), buttons); }
-	static GameObject Luck()
-	{
-		LuckOfMoneyController luck = Prefab<LuckOfMoneyController>("LuckOfMoney");
-		luck.clip = Host.Sound("lackOfMoney", 1f);
-		return Wire(luck, "OnConfirm", "OnClose", "OnFreeGold").gameObject;
-	}
 	// A popup with no script of its own: its Close button hides it.
 	static void Closes(GameObject popup)
 	{
