@@ -40,12 +40,11 @@ public static class MapScene
 		GameAdCache.EnsureFolder();
 		Host.sceneBuilder = Build;
 		Application.LoadLevel(Name);
-		Host.RunFrames(3);
-		// The house ads' answers come in within the map's first second, before it picks its interstitial.
-		FTGameAdLoader loader = FTGameAdLoader.instance;
-		for (int i = 0; i < 25 && loader != null && !loader.isDone; i++)
+		// The servers' answers (the ad settings, the house ads and their images, the Christmas flag) come in before the
+		// map picks its interstitial, each within a frame: the same frames on every run.
+		for (int i = 0; i < 8; i++)
 		{
-			System.Threading.Thread.Sleep(20);
+			Host.AwaitWWW();
 			Host.Frame();
 		}
 	}

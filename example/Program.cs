@@ -28,7 +28,7 @@ static class Program
 			GameSetting gs = GameSetting.GetInstance();
 			PlayerConfiguration p = gs.playerConfiguration;
 			p.tutorialsState = 49;
-			p.experience = 1000;
+			p.experience = 1497; // three short of level 6: his first won mission or endless run levels him up
 			p.resource = new Resource(100, 10000);
 			for (int i = 0; i < 11; i++) p.missionPrecess[i] = true;
 			gs.completeMission(gs.staticMissionContent.missions[11]);

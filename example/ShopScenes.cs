@@ -67,7 +67,7 @@ public static class ShopScenes
 		w.topBar = TopBar(ui).gameObject;
 		w.tablePanel = Add<UIPanel>(ui, "table");
 		w.tableCellParent = Add<UIGrid>(w.tablePanel.transform, "grid");
-		w.weaponUI3DController = Preview(ui, "M4", "Sniper", "SVD", "AK47_2");
+		w.weaponUI3DController = Preview(ui, System.Array.ConvertAll(GameSetting.GetInstance().weapons, x => x.name));
 		w.weaponTableCell = Wire(Prefab<WeaponScenTableCell>("WeaponCell")).transform;
 		w.weaponBuyConfirm = Popup<WeaponBuyConfirmLogic>("WeaponBuyConfirm", "OnConfirm", "OnClose").transform;
 		w.chooseEquipWeaponIndex = Popup<ChooseEquipIndexController>("ChooseEquipIndex", "OnSelectLeft", "OnSelectRight", "OnClose").transform;

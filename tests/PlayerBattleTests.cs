@@ -527,10 +527,6 @@ public class PlayerBattleTests
 	{
 		Player(1000, (cfg.normalGrenade, 2));
 		Scene();
-		GameObject wall = new GameObject("wall");
-		wall.layer = 10;
-		wall.transform.position = new Vector3(0f, 2f, 9f);
-		wall.AddComponent<BoxCollider>().size = new Vector3(20f, 10f, 0.5f);
 		GameObject ground = new GameObject("ground");
 		ground.layer = 10;
 		ground.transform.position = new Vector3(0f, -0.5f, 0f);

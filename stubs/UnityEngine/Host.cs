@@ -28,7 +28,7 @@ namespace UnityHost
 			Time.fixedDeltaTime = 0.02f; Time.maximumDeltaTime = 0.3333333f;
 			Screen.SetResolution(960, 640, true); Screen.showCursor = true; Screen.lockCursor = false;
 			Application.pending = null; Application.loadedLevelName = ""; Application.platform = RuntimePlatform.Android;
-			ResetWorld();
+			ResetWorld(); WWW.all = System.Threading.Tasks.Task.CompletedTask;
 		}
 
 		public static void Frame()
@@ -72,6 +72,8 @@ namespace UnityHost
 			foreach (MonoBehaviour b in Engine.behaviours.ToArray())
 				if (b.started && b.m_Enabled && !b.destroyed && b.gameObject.activeInHierarchy) Engine.Call(b, message);
 		}
+		// Waits, running no frame, until every WWW made so far has its answer.
+		public static void AwaitWWW() { WWW.all.Wait(); }
 		public static void RunFrames(int n) { for (int i = 0; i < n; i++) Frame(); }
 		public static void RunSeconds(float s) { double end = Time.m_Real + s - 1e-6; while (Time.m_Real < end) Frame(); }
 

@@ -105,9 +105,10 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool freezeRotation;
+		public float mass = 1f;
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		// A body of mass 1: an impulse is a change of velocity, a force acts over one physics step.
-		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime; }
+		// An impulse changes the momentum, a force acts over one physics step.
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += (mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime) / mass; }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
 
 		// Falls and flies on its velocity; at the first collider of another object on its path it stops there,

@@ -13,7 +13,8 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> task;
 		string m_Error;
-		public WWW(string url) { task = Task.Run(() => Fetch(url)); }
+		internal static Task all = Task.CompletedTask; // every request since the host's reset, for Host.AwaitWWW
+		public WWW(string url) { task = Task.Run(() => Fetch(url)); all = Task.WhenAll(all, task); }
 		async Task<byte[]> Fetch(string u)
 		{
 			try
