@@ -1,5 +1,5 @@
 // Engine stand-in: Unity's legacy Animation, AnimationState, AnimationClip and AnimationEvent (no poses): states
-// advance in time each frame (speed, wrap mode, cross-fades, queues) and fire their clips' events on the GameObject.
+// advance in time each frame (speed, wrap mode, queues) and fire their clips' events on the GameObject.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,11 +25,10 @@ namespace UnityEngine
 	public sealed class AnimationState
 	{
 		internal AnimationClip m_Clip;
-		internal float fade;
 		internal bool queued, waiting;
 		public string name;
 		public bool enabled;
-		public float speed = 1f, time, weight;
+		public float speed = 1f, time;
 		public WrapMode wrapMode;
 		public float length { get { return m_Clip.length; } }
 		public float normalizedTime { get { return length == 0f ? 0f : time / length; } set { time = value * length; } }
@@ -84,25 +83,17 @@ namespace UnityEngine
 			AnimationState p = Find(animation);
 			if (p == null) return false;
 			foreach (AnimationState s in states.ToArray()) if (s != p) Halt(s);
-			p.enabled = true; p.weight = 1f; p.fade = 0f; p.waiting = false;
+			p.enabled = true; p.waiting = false;
 			return true;
 		}
-		// Fades the state in and the others out over Unity's default 0.3 seconds.
-		public void CrossFade(string animation)
-		{
-			const float fadeLength = 0.3f;
-			AnimationState p = Find(animation);
-			if (p == null) return;
-			foreach (AnimationState s in states.ToArray()) if (s != p && s.enabled) s.fade = -1f / fadeLength;
-			if (!p.enabled) { p.enabled = true; p.weight = 0f; }
-			p.fade = 1f / fadeLength;
-		}
+		// No poses to blend here: the state takes over at once.
+		public void CrossFade(string animation) { Play(animation); }
 		// A copy of the state that plays once all the others have stopped.
 		public AnimationState PlayQueued(string animation)
 		{
 			AnimationState p = Find(animation);
 			if (p == null) return null;
-			AnimationState q = new AnimationState { name = animation + " - Queued Clone", m_Clip = p.m_Clip, speed = p.speed, wrapMode = p.wrapMode, queued = true, waiting = true };
+			AnimationState q = new AnimationState { name = animation + " (queued)", m_Clip = p.m_Clip, speed = p.speed, wrapMode = p.wrapMode, queued = true, waiting = true };
 			states.Add(q);
 			NextQueued();
 			return q;
@@ -114,22 +105,22 @@ namespace UnityEngine
 		AnimationState Find(string animation)
 		{
 			AnimationState p = this[animation];
-			if (p == null) Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
+			if (p == null) Debug.LogWarning(name + " has no animation " + animation);
 			return p;
 		}
 		void Halt(AnimationState s)
 		{
 			if (s.waiting) return;
-			s.enabled = false; s.time = 0f; s.weight = 0f; s.fade = 0f;
+			s.enabled = false; s.time = 0f;
 			if (s.queued) states.Remove(s);
 		}
 		void NextQueued()
 		{
 			AnimationState q = states.Find(s => s.waiting);
-			if (q != null && !states.Exists(s => s.enabled && !s.waiting)) { q.waiting = false; q.enabled = true; q.weight = 1f; }
+			if (q != null && !states.Exists(s => s.enabled && !s.waiting)) { q.waiting = false; q.enabled = true; }
 		}
 
-		// One frame (run by the host after Update): weights fade, times advance, events between the old and the new
+		// One frame (run by the host after Update): times advance, events between the old and the new
 		// time fire; a Default clip plays once, stopping and rewinding at its end, Loop and PingPong go round, ClampForever holds.
 		internal void Step(float dt)
 		{
@@ -137,12 +128,6 @@ namespace UnityEngine
 			foreach (AnimationState s in states.ToArray())
 			{
 				if (!s.enabled || s.waiting || !states.Contains(s)) continue;
-				if (s.fade != 0f)
-				{
-					s.weight += s.fade * dt;
-					if (s.weight >= 1f) { s.weight = 1f; s.fade = 0f; }
-					else if (s.weight <= 0f) { Halt(s); continue; }
-				}
 				WrapMode w = s.wrapMode;
 				bool cycle = w == WrapMode.Loop || w == WrapMode.PingPong, once = !cycle && w != WrapMode.ClampForever;
 				float L = s.length, t0 = s.time, t1 = t0 + dt * s.speed;
@@ -180,7 +165,7 @@ namespace UnityEngine
 				Engine.Call(b, e.functionName, arg, t != null);
 				received = true;
 			}
-			if (!received) Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + name + "' has no receiver! Are you missing a component?");
+			if (!received) Debug.LogError("animation event " + e.functionName + ": no script on " + name + " has it");
 		}
 
 		internal static void StepAll(float dt)

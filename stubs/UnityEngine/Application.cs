@@ -15,7 +15,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { LoadLevelAsync(index); }
 		public static AsyncOperation LoadLevelAsync(int index)
 		{
-			if (index < 0 || index >= Host.levelNames.Count) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return null; }
+			if (index < 0 || index >= Host.levelNames.Count) { Debug.LogError("LoadLevel: no scene " + index); return null; }
 			return LoadLevelAsync(Host.levelNames[index]);
 		}
 		public static AsyncOperation LoadLevelAsync(string name)

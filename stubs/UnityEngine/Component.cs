@@ -59,14 +59,14 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			MethodInfo m = Engine.Find(GetType(), methodName, value != null);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) { Debug.LogError("StartCoroutine: " + GetType().Name + " has no coroutine " + methodName); return null; }
 			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null), methodName);
 		}
 		internal Coroutine StartCoroutine(IEnumerator routine, string method)
 		{
 			if (!m_GameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				Debug.LogError("StartCoroutine: " + name + " is inactive, nothing started");
 				return null;
 			}
 			Coroutine c = new Coroutine { owner = this, routine = routine, method = method };

@@ -49,7 +49,7 @@ namespace UnityEngine
 				if (e != null) b.StartCoroutine(e, null);
 			}
 			catch (TargetInvocationException x) { Debug.LogException(x.InnerException); }
-			catch (ArgumentException x) { Debug.LogError("Failed to call function " + name + " of class " + b.GetType().Name + ": " + x.Message); }
+			catch (ArgumentException x) { Debug.LogError(b.GetType().Name + "." + name + ": wrong argument: " + x.Message); }
 			return true;
 		}
 
@@ -120,7 +120,7 @@ namespace UnityEngine
 				foreach (GameObject g in tree) { g.destroyed = true; objects.Remove(g); }
 				go.transform.Link(null);
 			}
-			else if (o is Transform) Debug.LogError("Can't destroy Transform component of '" + o.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
+			else if (o is Transform) Debug.LogError("Destroy: a Transform goes only with its GameObject (" + o.name + ")");
 			else if (o is Component)
 			{
 				Component c = (Component)o;

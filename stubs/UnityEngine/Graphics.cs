@@ -24,7 +24,8 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f;
+		// The game's cameras see 60 degrees unzoomed (Ironsights.defaultFov, SmoothMouseLook); the example sets the UI camera's size.
+		public float fieldOfView = 60f, orthographicSize;
 		public bool orthographic;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
@@ -58,8 +59,9 @@ namespace UnityEngine
 		}
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			Vector3 o = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			return new Ray(o, orthographic ? transform.forward : o - transform.position);
+			// From the point on the camera's plane through the point one unit ahead.
+			Vector3 o = ScreenToWorldPoint(new Vector3(position.x, position.y, 0f));
+			return new Ray(o, ScreenToWorldPoint(new Vector3(position.x, position.y, 1f)) - o);
 		}
 	}
 

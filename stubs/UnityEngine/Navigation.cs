@@ -14,7 +14,7 @@ namespace UnityEngine
 		{
 			if (!enabled || !gameObject.activeInHierarchy)
 			{
-				Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh.");
+				Debug.LogError("SetDestination: the agent on " + name + " is off or inactive");
 				return false;
 			}
 			m_Destination = target;

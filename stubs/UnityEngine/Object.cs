@@ -57,7 +57,7 @@ namespace UnityEngine
 
 		static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
 		{
-			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (!original) throw new ArgumentException("Instantiate: no original");
 			GameObject src = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
 			if (src == null)
 			{

@@ -1,7 +1,6 @@
 // Engine stand-in: Unity's Quaternion and Matrix4x4 (real math; Unity's Euler order Z, X, Y, left-handed).
 using System;
 using System.Diagnostics.CodeAnalysis;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -88,8 +87,7 @@ namespace UnityEngine
 			return new Vector3(v.x + q.w * tx + q.y * tz - q.z * ty, v.y + q.w * ty + q.z * tx - q.x * tz, v.z + q.w * tz + q.x * ty - q.y * tx);
 		}
 		public override bool Equals(object o) { return o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
-		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1; }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
 	}
 
 	public struct Matrix4x4
@@ -103,7 +101,7 @@ namespace UnityEngine
 				case 4: return ref m01; case 5: return ref m11; case 6: return ref m21; case 7: return ref m31;
 				case 8: return ref m02; case 9: return ref m12; case 10: return ref m22; case 11: return ref m32;
 				case 12: return ref m03; case 13: return ref m13; case 14: return ref m23; case 15: return ref m33;
-				default: throw new IndexOutOfRangeException("Invalid matrix index!");
+				default: throw new IndexOutOfRangeException();
 			}
 		}
 		// Column-major index, like Unity.
@@ -143,6 +141,5 @@ namespace UnityEngine
 				return r;
 			}
 		}
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n", m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33); }
 	}
 }
