@@ -3,12 +3,8 @@ using UnityEngine;
 
 static public class NGUITools
 {
-	// Global UI sound volume, kept in PlayerPrefs "Sound" as NGUI does.
-	static public float soundVolume
-	{
-		get { return PlayerPrefs.GetFloat("Sound", 1f); }
-		set { PlayerPrefs.SetFloat("Sound", value); }
-	}
+	// The UI sounds' volume: the game sets it from its own sound setting (the host puts it back to 1 between tests).
+	static public float soundVolume = 1f;
 
 	static public AudioSource PlaySound (AudioClip clip) { return PlaySound(clip, 1f, 1f); }
 

@@ -128,34 +128,36 @@ public class UIDraggablePanel : MonoBehaviour
 	}
 }
 
-public class SpringPanel : IgnoreTimeScale
+// Slides its panel to target on real time: each frame strength * seconds of the way left, the clip going the other
+// way so that the view stays; it stops on arrival (within a hundredth), or when the game disables it.
+public class SpringPanel : MonoBehaviour
 {
-	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
+	public Vector3 target;
+	public float strength;
+	float lastReal;
 
-	// Moves the panel's local position a share of the way to target each frame (a larger share with more strength
-	// and more time), shifting its clip so the view stays put; stops once within a hundredth of a unit.
+	void OnEnable () { lastReal = Time.realtimeSinceStartup; }
+
 	void Update ()
 	{
-		float delta = UpdateRealTimeDelta();
-		Transform t = transform;
-		Vector3 before = t.localPosition;
-		Vector3 after = Vector3.Lerp(before, target, Mathf.Clamp01(strength * delta));
-		if ((after - target).magnitude < 0.01f) { after = target; enabled = false; }
-		t.localPosition = after;
+		float now = Time.realtimeSinceStartup;
+		Vector3 left = target - transform.localPosition;
+		Vector3 move = left * Mathf.Clamp01(strength * (now - lastReal));
+		lastReal = now;
+		if ((left - move).magnitude < 0.01f) { move = left; enabled = false; }
+		transform.localPosition += move;
 		UIPanel p = GetComponent<UIPanel>();
-		Vector4 cr = p.clipRange;
-		cr.x -= after.x - before.x;
-		cr.y -= after.y - before.y;
-		p.clipRange = cr;
-		UIDraggablePanel drag = GetComponent<UIDraggablePanel>();
-		if (drag != null) drag.UpdateScrollbars();
+		Vector4 clip = p.clipRange;
+		clip.x -= move.x;
+		clip.y -= move.y;
+		p.clipRange = clip;
+		if (GetComponent<UIDraggablePanel>() != null) GetComponent<UIDraggablePanel>().UpdateScrollbars();
 	}
 
 	static public SpringPanel Begin (GameObject go, Vector3 pos, float strength)
 	{
+		if (go.GetComponent<SpringPanel>() == null) go.AddComponent<SpringPanel>();
 		SpringPanel sp = go.GetComponent<SpringPanel>();
-		if (sp == null) sp = go.AddComponent<SpringPanel>();
 		sp.target = pos;
 		sp.strength = strength;
 		sp.enabled = true;

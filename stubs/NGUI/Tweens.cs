@@ -1,63 +1,46 @@
 // NGUI 2.x stand-in: UITweener and TweenAlpha/Position/Rotation/Scale/FOV interpolating over real time (NGUI's
-// default ignores Time.timeScale), and TypewriterEffect with the game's ShowText/isFinished/finishLabel.
+// tweens ignore Time.timeScale), and TypewriterEffect with the game's ShowText/isFinished/finishLabel.
 using UnityEngine;
 
-public class IgnoreTimeScale : MonoBehaviour
-{
-	float mLast = -1f;
-
-	protected virtual void OnEnable () { mLast = Time.realtimeSinceStartup; }
-
-	// Real seconds since the last call (at most 1).
-	protected float UpdateRealTimeDelta ()
-	{
-		float now = Time.realtimeSinceStartup;
-		float delta = (mLast < 0f) ? 0f : Mathf.Clamp(now - mLast, 0f, 1f);
-		mLast = now;
-		return delta;
-	}
-}
-
-public abstract class UITweener : IgnoreTimeScale
+public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
 
 	public Style style = Style.Once;
 	public float duration = 1f;
-	float mFactor = 0f;
-	float mDirection = 1f;
+	float at;           // how far along, 0 to 1
+	bool back;          // a PingPong on its way back
+	float lastReal;
 
-	void Start () { Update(); }
+	void OnEnable () { lastReal = Time.realtimeSinceStartup; }
 
-	// Advances the factor by real time over duration; Once stops at the end, Loop wraps, PingPong turns back.
+	// Moves along by the real seconds since the last frame over duration (a zero duration ends at once);
+	// Once stops at the end, Loop starts again, PingPong turns round at each end.
 	void Update ()
 	{
-		mFactor += mDirection * ((duration > 0f) ? 1f / duration : 1000f) * UpdateRealTimeDelta();
-		if (style == Style.Loop)
+		float now = Time.realtimeSinceStartup;
+		float step = (duration > 0f) ? (now - lastReal) / duration : 1f;
+		lastReal = now;
+		at += back ? -step : step;
+		if (style == Style.Once && at >= 1f)
 		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mDirection = -mDirection; }
-			else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mDirection = -mDirection; }
-		}
-		if (style == Style.Once && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor = Mathf.Clamp01(mFactor);
-			Sample(mFactor, true);
+			Sample(1f, true);
 			enabled = false;
+			return;
 		}
-		else Sample(mFactor, false);
+		if (style == Style.Loop) at = Mathf.Repeat(at, 1f);
+		if (style == Style.PingPong)
+			while (at > 1f || at < 0f) { at = (at > 1f) ? 2f - at : -at; back = !back; }
+		Sample(at, false);
 	}
 
 	public void Sample (float factor, bool isFinished) { OnUpdate(Mathf.Clamp01(factor), isFinished); }
 
-	// Back to the start of the current direction.
+	// To the end it is moving away from.
 	public void Reset ()
 	{
-		mFactor = (mDirection < 0f) ? 1f : 0f;
-		Sample(mFactor, false);
+		at = back ? 1f : 0f;
+		Sample(at, false);
 	}
 
 	abstract protected void OnUpdate (float factor, bool isFinished);
@@ -68,8 +51,8 @@ public abstract class UITweener : IgnoreTimeScale
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
 		comp.duration = duration;
-		comp.mFactor = 0f;
-		comp.mDirection = 1f;
+		comp.at = 0f;
+		comp.back = false;
 		comp.style = Style.Once;
 		comp.enabled = true;
 		return comp;
@@ -106,7 +89,6 @@ public class TweenAlpha : UITweener
 		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
 		comp.from = comp.alpha;
 		comp.to = alpha;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
 		return comp;
 	}
 }
@@ -152,48 +134,46 @@ public class TweenFOV : UITweener
 		TweenFOV comp = UITweener.Begin<TweenFOV>(go, duration);
 		comp.from = comp.fov;
 		comp.to = to;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
 		return comp;
 	}
 }
 
-// Types the label's text a character at a time (four times slower after . ! ? and line breaks), on game time.
+// Types the label's text one character a frame at most, charsPerSecond at most, on game time.
 [RequireComponent(typeof(UILabel))]
 public class TypewriterEffect : MonoBehaviour
 {
 	public int charsPerSecond = 40;
-	UILabel mLabel;
-	string mText;
-	int mOffset = 0;
-	float mNextChar = 0f;
+	string whole;       // the text to type; null before any
+	int typed;          // how many of its characters the label shows
+	float nextTime;     // when the next one may come
 
 	// With no ShowText before Start, it types the label's own text.
-	void Start () { if (mText == null) ShowText(GetComponent<UILabel>().text); }
+	void Start () { if (whole == null) ShowText(GetComponent<UILabel>().text); }
 
 	void Update ()
 	{
-		if (mText == null || mOffset >= mText.Length || mNextChar > Time.time) return;
-		mNextChar = Time.time + 1f / Mathf.Max(1, charsPerSecond);
-		mLabel.text = mText.Substring(0, ++mOffset);
+		if (isFinished() || Time.time < nextTime) return;
+		nextTime = Time.time + 1f / Mathf.Max(1, charsPerSecond);
+		typed++;
+		GetComponent<UILabel>().text = whole.Substring(0, typed);
 	}
 
 	// The game's addition: starts typing text from an empty label.
 	public void ShowText (string text)
 	{
-		if (mLabel == null) mLabel = GetComponent<UILabel>();
-		mText = text ?? "";
-		mOffset = 0;
-		mNextChar = 0f;
-		mLabel.text = "";
+		whole = text ?? "";
+		typed = 0;
+		nextTime = 0f;
+		GetComponent<UILabel>().text = "";
 	}
 
-	public bool isFinished () { return mText == null || mOffset >= mText.Length; }
+	public bool isFinished () { return whole == null || typed >= whole.Length; }
 
 	// Shows the whole text at once.
 	public void finishLabel ()
 	{
-		if (mText == null) return;
-		mOffset = mText.Length;
-		mLabel.text = mText;
+		if (whole == null) return;
+		typed = whole.Length;
+		GetComponent<UILabel>().text = whole;
 	}
 }

@@ -1,5 +1,5 @@
-// NGUI 2.x stand-in: the widgets (UIWidget, UISprite, UILabel, UITexture) and the atlas and font they read.
-// Widgets are data: no geometry or draw calls; sizes come from the transform scale, the atlas rects and the font metrics.
+// NGUI 2.x stand-in: the widgets (UIWidget, UISprite, UILabel, UITexture), the atlas and the font they read.
+// Widgets are data: no geometry or draw calls; sizes come from the transform scale and the font metrics.
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -53,31 +53,10 @@ public abstract class UIWidget : MonoBehaviour
 
 public class UISprite : UIWidget
 {
-	public UIAtlas atlas;
 	public string spriteName;
 
-	UIAtlas.Sprite sprite { get { return (atlas != null) ? atlas.GetSprite(spriteName) : null; } }
-
-	// The sprite's inner rect in texture coordinates (pixel rects are divided by the atlas texture's size).
-	public Rect innerUV
-	{
-		get
-		{
-			UIAtlas.Sprite sp = sprite;
-			if (sp == null) return new Rect();
-			Texture tex = atlas.texture;
-			if (tex == null) return sp.inner;
-			return new Rect(sp.inner.x / tex.width, 1f - sp.inner.yMax / tex.height, sp.inner.width / tex.width, sp.inner.height / tex.height);
-		}
-	}
-
-	// Scales the sprite to its pixel size in the atlas.
-	public override void MakePixelPerfect ()
-	{
-		UIAtlas.Sprite sp = sprite;
-		if (sp != null) cachedTransform.localScale = new Vector3(sp.outer.width, sp.outer.height, 1f);
-		base.MakePixelPerfect();
-	}
+	// No atlas images here: every sprite is a unit square.
+	public Rect innerUV { get { return new Rect(0f, 0f, 1f, 1f); } }
 }
 
 public class UILabel : UIWidget
@@ -119,21 +98,8 @@ public class UILabel : UIWidget
 
 public class UITexture : UIWidget { }
 
-public class UIAtlas : MonoBehaviour
-{
-	public class Sprite
-	{
-		public string name;
-		public Rect outer;
-		public Rect inner;
-	}
-
-	public List<Sprite> spriteList = new List<Sprite>();
-	// With no texture the rects are already texture coordinates.
-	public Texture texture;
-
-	public Sprite GetSprite (string name) { return spriteList.Find(s => s.name == name); }
-}
+// Only held in a field (WeaponManagerLogic.weaponAtlas): no images here.
+public class UIAtlas : MonoBehaviour { }
 
 public class UIFont : MonoBehaviour
 {

@@ -31,7 +31,7 @@ namespace UnityEngine
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public static Camera main
 		{
-			get { foreach (Camera c in allCameras) if (c.CompareTag("MainCamera")) return c; return null; }
+			get { foreach (Camera c in allCameras) if (c.tag == "MainCamera") return c; return null; }
 		}
 		public static Camera mainCamera { get { return main; } }
 		public static Camera[] allCameras { get { return Array.FindAll(Array.ConvertAll(FindObjectsOfType(typeof(Camera)), c => (Camera)c), c => c.enabled); } }

@@ -28,6 +28,7 @@ namespace UnityHost
 			Time.fixedDeltaTime = 0.02f; Time.maximumDeltaTime = 0.3333333f;
 			Screen.SetResolution(960, 640, true); Screen.showCursor = true; Screen.lockCursor = false;
 			Application.pending = null; Application.loadedLevelName = ""; Application.platform = RuntimePlatform.Android;
+			NGUITools.soundVolume = 1f;
 			ResetWorld();
 		}
 

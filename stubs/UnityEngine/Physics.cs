@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public class Physics
 	{
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		internal static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		public static float minPenetrationForPenalty = 0.01f;
 		internal static bool[,] ignored = new bool[32, 32];
 
@@ -50,7 +50,7 @@ namespace UnityEngine
 				if ((object)body != null) body.Move(dt);
 			}
 		}
-		internal static void Reset() { ignored = new bool[32, 32]; gravity = new Vector3(0f, -9.81f, 0f); }
+		internal static void Reset() { ignored = new bool[32, 32]; }
 	}
 
 	public class Collider : Component
