@@ -6,257 +6,233 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { easeInQuad, easeInQuart, easeInOutQuart, easeOutQuint, easeOutExpo, linear, easeOutBack }
+	// The curves the game names; a tween that names none slows down towards its end.
+	public enum EaseType { easeInQuad, easeInQuart, easeInOutQuart, easeOutQuint, linear, easeOutBack }
 	public enum LoopType { none }
 
-	public string type, method;
-	public EaseType easeType;
-	public float time, delay;
-	public bool isRunning;
-
 	Hashtable args;
-	bool isLocal, useRealTime;
-	float percentage, runningTime, lastRealTime;
-	Vector3 from, to, prev;
+	string kind;
+	bool started, local, realTime;
+	float duration, wait, elapsed, lastReal;
+	// Start and end values; for a relative move, turn or shake, the part already applied in done.
+	Vector3 from, to, done;
+	Quaternion fromRotation, toRotation;
 	Vector3[] path;
-	AudioSource audioSource;
+	AudioSource source;
 
 	public static Hashtable Hash (params object[] args)
 	{
-		Hashtable hashTable = new Hashtable (args.Length / 2);
+		Hashtable table = new Hashtable ();
 		for (int i = 0; i + 1 < args.Length; i += 2)
-			hashTable [args [i]] = args [i + 1];
-		return hashTable;
+			table [args [i]] = args [i + 1];
+		return table;
 	}
 
 	public static void MoveTo (GameObject target, Vector3 position, float time) { MoveTo (target, Hash ("position", position, "time", time)); }
-	public static void MoveTo (GameObject target, Hashtable args) { Launch (target, args, "move", "to"); }
-	public static void MoveBy (GameObject target, Hashtable args) { Launch (target, args, "move", "by"); }
-	public static void ScaleTo (GameObject target, Hashtable args) { Launch (target, args, "scale", "to"); }
+	public static void MoveTo (GameObject target, Hashtable args) { Launch (target, args, "moveto"); }
+	public static void MoveBy (GameObject target, Hashtable args) { Launch (target, args, "moveby"); }
+	public static void ScaleTo (GameObject target, Hashtable args) { Launch (target, args, "scaleto"); }
 	public static void RotateTo (GameObject target, Vector3 rotation, float time) { RotateTo (target, Hash ("rotation", rotation, "time", time)); }
-	public static void RotateTo (GameObject target, Hashtable args) { Launch (target, args, "rotate", "to"); }
-	public static void RotateAdd (GameObject target, Vector3 amount, float time) { Launch (target, Hash ("amount", amount, "time", time), "rotate", "add"); }
-	public static void PunchPosition (GameObject target, Hashtable args) { Launch (target, args, "punch", "position"); }
-	public static void PunchRotation (GameObject target, Hashtable args) { Launch (target, args, "punch", "rotation"); }
-	public static void ValueTo (GameObject target, Hashtable args) { Launch (target, args, "value", "to"); }
-
+	public static void RotateTo (GameObject target, Hashtable args) { Launch (target, args, "rotateto"); }
+	public static void RotateAdd (GameObject target, Vector3 amount, float time) { Launch (target, Hash ("amount", amount, "time", time), "rotateadd"); }
+	public static void PunchPosition (GameObject target, Hashtable args) { Launch (target, args, "punchposition"); }
+	public static void PunchRotation (GameObject target, Hashtable args) { Launch (target, args, "punchrotation"); }
+	public static void ValueTo (GameObject target, Hashtable args) { Launch (target, args, "valueto"); }
+	// A volume and pitch fade of the object's AudioSource, at an even pace.
 	public static void AudioTo (GameObject target, float volume, float pitch, float time)
 	{
-		// audio fades default to linear, as in iTween
-		Launch (target, Hash ("volume", volume, "pitch", pitch, "time", time, "easetype", EaseType.linear), "audio", "to");
+		Launch (target, Hash ("volume", volume, "pitch", pitch, "time", time, "easetype", EaseType.linear), "audioto");
 	}
 
-	static void Launch (GameObject target, Hashtable args, string type, string method)
+	static void Launch (GameObject target, Hashtable args, string kind)
 	{
 		iTween tween = target.AddComponent<iTween> ();
 		tween.args = args;
-		tween.type = type;
-		tween.method = method;
-		tween.time = tween.Float ("time", 1f);
-		tween.delay = tween.Float ("delay", 0f);
-		tween.easeType = args.Contains ("easetype") ? (EaseType)args ["easetype"] : EaseType.easeOutExpo;
-		tween.isLocal = tween.Bool ("islocal", false);
-		tween.useRealTime = tween.Bool ("ignoretimescale", false);
-		tween.lastRealTime = Time.realtimeSinceStartup;
+		tween.kind = kind;
+		tween.duration = tween.Float ("time", 1f);
+		tween.wait = tween.Float ("delay", 0f);
+		tween.local = tween.Flag ("islocal");
+		tween.realTime = tween.Flag ("ignoretimescale");
+		tween.lastReal = Time.realtimeSinceStartup;
 	}
 
 	float Float (string key, float value) { return args.Contains (key) ? Convert.ToSingle (args [key]) : value; }
-	bool Bool (string key, bool value) { return args.Contains (key) ? (bool)args [key] : value; }
-
-	Vector3 Target (string key, Vector3 value)
+	bool Flag (string key) { return args.Contains (key) && (bool)args [key]; }
+	// The Vector3 under key, or else the x, y and z given, each defaulting to value's.
+	Vector3 Vector (string key, Vector3 value)
 	{
 		if (args.Contains (key))
 			return (Vector3)args [key];
 		return new Vector3 (Float ("x", value.x), Float ("y", value.y), Float ("z", value.z));
 	}
 
-	void Update ()
-	{
-		if (!isRunning) {
-			if (delay > 0f && (delay -= Step ()) > 0f)
-				return;
-			TweenStart ();
-		}
-		if (percentage < 1f) {
-			Apply ();
-			CallBack ("onupdate");
-			runningTime += Step ();
-			percentage = runningTime / time;
-		} else {
-			isRunning = false;
-			percentage = 1f;
-			Apply ();
-			if (type == "value")
-				CallBack ("onupdate");
-			Dispose ();
-			CallBack ("oncomplete");
-		}
-	}
-
+	// Seconds since the last frame: game time, or real time for "ignoretimescale".
 	float Step ()
 	{
-		if (!useRealTime)
+		if (!realTime)
 			return Time.deltaTime;
-		float now = Time.realtimeSinceStartup, step = now - lastRealTime;
-		lastRealTime = now;
+		float now = Time.realtimeSinceStartup, step = now - lastReal;
+		lastReal = now;
 		return step;
 	}
 
-	void TweenStart ()
+	// After its delay, each frame shows where the tween was at the time run until then (the first frame shows the
+	// start); once its time is up it shows the end, goes, and calls "oncomplete".
+	void Update ()
 	{
-		// a new tween of the same kind takes over from a running one
-		if (type != "value")
+		if (!started) {
+			if (wait > 0f && (wait -= Step ()) > 0f)
+				return;
+			Begin ();
+		}
+		bool shake = kind.StartsWith ("punch");
+		float share = duration > 0f ? elapsed / duration : 1f;
+		if (share < 1f) {
+			Put (shake ? Shake (share) : Ease (share));
+			Call ("onupdate");
+			elapsed += Step ();
+			return;
+		}
+		Put (shake ? 0f : 1f);
+		if (kind == "valueto")
+			Call ("onupdate");
+		enabled = false;
+		Destroy (this);
+		Call ("oncomplete");
+	}
+
+	void Begin ()
+	{
+		// a newer tween of the same kind on the object replaces a running one (value tweens run side by side)
+		if (kind != "valueto")
 			foreach (iTween other in GetComponents<iTween> ())
-				if (other != this && other.isRunning && other.type == type && other.method == method)
-					other.Dispose ();
-		isRunning = true;
+				if (other != this && other.started && other.kind == kind) {
+					other.enabled = false;
+					Destroy (other);
+				}
+		started = true;
 		Transform t = transform;
-		switch (type + method) {
+		switch (kind) {
 		case "moveto":
-			from = isLocal ? t.localPosition : t.position;
+			from = local ? t.localPosition : t.position;
 			if (args.Contains ("path"))
-				path = CatmullRomPoints ((Vector3[])args ["path"]);
+				path = Legs ((Vector3[])args ["path"]);
 			else
-				to = Target ("position", from);
+				to = Vector ("position", from);
 			break;
 		case "scaleto":
 			from = t.localScale;
-			to = Target ("scale", from);
+			to = Vector ("scale", from);
 			break;
 		case "rotateto":
-			from = isLocal ? t.localEulerAngles : t.eulerAngles;
-			to = Target ("rotation", from);
-			to = new Vector3 (Clerp (from.x, to.x), Clerp (from.y, to.y), Clerp (from.z, to.z));
+			fromRotation = local ? t.localRotation : t.rotation;
+			toRotation = Quaternion.Euler ((Vector3)args ["rotation"]);
 			break;
 		case "valueto":
 			from = new Vector3 (Float ("from", 0f), 0f, 0f);
 			to = new Vector3 (Float ("to", 0f), 0f, 0f);
 			break;
 		case "audioto":
-			audioSource = GetComponent<AudioSource> ();
-			from = new Vector3 (audioSource.volume, audioSource.pitch, 0f);
+			source = GetComponent<AudioSource> ();
+			from = new Vector3 (source.volume, source.pitch, 0f);
 			to = new Vector3 (Float ("volume", from.x), Float ("pitch", from.y), 0f);
 			break;
-		default: // moveby, rotateadd, punch: relative amounts
-			from = prev = Vector3.zero;
+		default:
+			from = done = Vector3.zero;
 			to = (Vector3)args ["amount"];
 			break;
 		}
 	}
 
-	// shortest way round for an euler angle, as iTween's clerp
-	static float Clerp (float start, float end)
+	// The path's nodes, from where the object is if that is not the first node.
+	Vector3[] Legs (Vector3[] nodes)
 	{
-		return end - start < -180f ? end + 360f : end - start > 180f ? end - 360f : end;
+		if (nodes [0] == from)
+			return nodes;
+		Vector3[] all = new Vector3[nodes.Length + 1];
+		all [0] = from;
+		nodes.CopyTo (all, 1);
+		return all;
 	}
 
-	// the path's nodes with the start added (movetopath) and the end control points of a Catmull-Rom spline
-	Vector3[] CatmullRomPoints (Vector3[] nodes)
-	{
-		bool plotStart = from != nodes [0] && Bool ("movetopath", true);
-		int offset = plotStart ? 2 : 1;
-		Vector3[] pts = new Vector3[nodes.Length + offset + 1];
-		pts [1] = from;
-		Array.Copy (nodes, 0, pts, offset, nodes.Length);
-		int n = pts.Length;
-		pts [0] = pts [1] + (pts [1] - pts [2]);
-		pts [n - 1] = pts [n - 2] + (pts [n - 2] - pts [n - 3]);
-		return pts;
-	}
-
-	Vector3 Interp (float t)
-	{
-		int sections = path.Length - 3, i = Mathf.Min (Mathf.FloorToInt (t * sections), sections - 1);
-		float u = t * sections - i;
-		Vector3 a = path [i], b = path [i + 1], c = path [i + 2], d = path [i + 3];
-		return .5f * ((-a + 3f * b - 3f * c + d) * (u * u * u) + (2f * a - 5f * b + 4f * c - d) * (u * u) + (-a + c) * u + 2f * b);
-	}
-
+	// 0 at the start, 1 at the end.
 	float Ease (float v)
 	{
-		switch (easeType) {
+		float u = 1f - v;
+		if (!args.Contains ("easetype"))
+			return 1f - u * u;
+		switch ((EaseType)args ["easetype"]) {
 		case EaseType.easeInQuad: return v * v;
 		case EaseType.easeInQuart: return v * v * v * v;
-		case EaseType.easeInOutQuart:
-			v *= 2f;
-			if (v < 1f)
-				return .5f * v * v * v * v;
-			v -= 2f;
-			return -.5f * (v * v * v * v - 2f);
-		case EaseType.easeOutQuint: v -= 1f; return v * v * v * v * v + 1f;
-		case EaseType.easeOutBack: v -= 1f; return v * v * (2.70158f * v + 1.70158f) + 1f;
-		case EaseType.linear: return v;
-		default: return 1f - Mathf.Pow (2f, -10f * v);
+		case EaseType.easeInOutQuart: return v < .5f ? 8f * v * v * v * v : 1f - 8f * u * u * u * u;
+		case EaseType.easeOutQuint: return 1f - u * u * u * u * u;
+		// past the end by up to an eighth, then back
+		case EaseType.easeOutBack: return 1f - u * u * (1f - 3f * v);
+		default: return v;
 		}
 	}
 
-	// iTween's punch: a decaying shake that ends where it began
-	static float Punch (float v)
+	// Three swings that die away, back at the start at the end.
+	static float Shake (float v)
 	{
-		return v <= 0f || v >= 1f ? 0f : Mathf.Pow (2f, -10f * v) * Mathf.Sin (v * 2f * Mathf.PI / .3f);
+		return (1f - v) * Mathf.Sin (v * 6f * Mathf.PI);
 	}
 
-	void Apply ()
+	void Put (float e)
 	{
-		float e = type == "punch" ? Punch (percentage) : percentage >= 1f ? 1f : Ease (percentage);
 		Vector3 value = from + (to - from) * e;
 		Transform t = transform;
-		switch (type + method) {
+		switch (kind) {
 		case "moveto":
+			// a path's legs each take an equal share of the time; "orienttopath" faces the next node
+			int i = 0;
 			if (path != null) {
-				value = Interp (Mathf.Clamp01 (e));
-				if (Bool ("orienttopath", false)) {
-					Vector3 ahead = Interp (Mathf.Clamp01 (Ease (Mathf.Min (1f, percentage + .05f))));
-					if (ahead != value)
-						t.LookAt (ahead);
-				}
+				float s = Mathf.Clamp01 (e) * (path.Length - 1);
+				i = Mathf.Min ((int)s, path.Length - 2);
+				value = Vector3.Lerp (path [i], path [i + 1], s - i);
 			}
-			if (isLocal)
+			if (local)
 				t.localPosition = value;
 			else
 				t.position = value;
+			if (path != null && Flag ("orienttopath") && value != path [i + 1])
+				t.LookAt (path [i + 1]);
 			break;
 		case "scaleto":
 			t.localScale = value;
 			break;
 		case "rotateto":
-			if (isLocal)
-				t.localRotation = Quaternion.Euler (value);
+			Quaternion q = Quaternion.Slerp (fromRotation, toRotation, e);
+			if (local)
+				t.localRotation = q;
 			else
-				t.rotation = Quaternion.Euler (value);
+				t.rotation = q;
 			break;
 		case "moveby":
 		case "punchposition":
-			t.position += t.rotation * (value - prev);
-			prev = value;
+			t.position += t.rotation * (value - done);
+			done = value;
 			break;
 		case "rotateadd":
 		case "punchrotation":
-			t.localRotation *= Quaternion.Euler (value - prev);
-			prev = value;
+			t.localRotation *= Quaternion.Euler (value - done);
+			done = value;
 			break;
 		case "valueto":
 			args ["onupdateparams"] = value.x;
 			break;
 		case "audioto":
-			audioSource.volume = value.x;
-			audioSource.pitch = value.y;
+			source.volume = value.x;
+			source.pitch = value.y;
 			break;
 		}
 	}
 
-	void CallBack (string callbackType)
+	void Call (string callback)
 	{
-		if (!args.Contains (callbackType))
+		if (!args.Contains (callback))
 			return;
-		GameObject target = args.Contains (callbackType + "target") ? (GameObject)args [callbackType + "target"] : gameObject;
-		target.SendMessage ((string)args [callbackType], args [callbackType + "params"], SendMessageOptions.DontRequireReceiver);
-	}
-
-	void Dispose ()
-	{
-		isRunning = false;
-		enabled = false;
-		Destroy (this);
+		GameObject target = args.Contains (callback + "target") ? (GameObject)args [callback + "target"] : gameObject;
+		target.SendMessage ((string)args [callback], args [callback + "params"], SendMessageOptions.DontRequireReceiver);
 	}
 }
