@@ -1,7 +1,6 @@
 // NGUI 2.x stand-in: the widgets (UIWidget, UISprite, UILabel, UITexture), the atlas and the font they read.
 // Widgets are data: no geometry or draw calls; sizes come from the transform scale and the font metrics.
 using UnityEngine;
-using System.Collections.Generic;
 
 public abstract class UIWidget : MonoBehaviour
 {
