@@ -24,13 +24,14 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f;
+		// The game's cameras see 60 degrees unzoomed (Ironsights.defaultFov, SmoothMouseLook); the example sets the UI camera's size.
+		public float fieldOfView = 60f, orthographicSize;
 		public bool orthographic;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public static Camera main
 		{
-			get { foreach (Camera c in allCameras) if (c.CompareTag("MainCamera")) return c; return null; }
+			get { foreach (Camera c in allCameras) if (c.tag == "MainCamera") return c; return null; }
 		}
 		public static Camera mainCamera { get { return main; } }
 		public static Camera[] allCameras { get { return Array.FindAll(Array.ConvertAll(FindObjectsOfType(typeof(Camera)), c => (Camera)c), c => c.enabled); } }
@@ -58,8 +59,9 @@ namespace UnityEngine
 		}
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			Vector3 o = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			return new Ray(o, orthographic ? transform.forward : o - transform.position);
+			// From the point on the camera's plane through the point one unit ahead.
+			Vector3 o = ScreenToWorldPoint(new Vector3(position.x, position.y, 0f));
+			return new Ray(o, ScreenToWorldPoint(new Vector3(position.x, position.y, 1f)) - o);
 		}
 	}
 
