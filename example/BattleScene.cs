@@ -234,6 +234,7 @@ public static class BattleScene
 		m.sensitivitySlider.eventReceiver = p;
 		m.sensitivitySlider.functionName = "OnUpdateSensitivity";
 		m.sensitivitySlider.thumb = Go("thumb", m.sensitivitySlider.transform).transform;
+		m.sensitivitySlider.gameObject.AddComponent<BoxCollider>().size = new Vector3(300, 40, 1);
 		m.musicSwitcher = Switcher(m, "music", "OnUpdateMusicState");
 		m.soundSwitcher = Switcher(m, "sound", "OnUpdateSoundState");
 		m.leftAimSwitcher = Switcher(m, "leftAim", "OnUpdateLeftHandAimState");

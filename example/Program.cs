@@ -1,5 +1,6 @@
 // The start: the game's map screen ("GamePanel") on the engine stand-in, driven by typed commands:
-//   click <object name or path>[#n] | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit
+//   click <object name or path>[#n] | press <key> | drag <dx> <dy> | slide <name or path> <value 0..1> | tap <x> <y>
+//   | wait <seconds> | show | android <message> | quit
 // It prints what the game asks of the outside: scenes, URLs, Android calls, errors. The game's own log is muted.
 // "veteran" as argument starts from a saved player past the tutorial (12 missions, one won and two lost this session,
 // 100 gold and 10000 cash).
@@ -72,6 +73,17 @@ static class Program
 				if (!Point(arg, out by)) { o.WriteLine("drag <dx> <dy>"); continue; }
 				Drag(by);
 			}
+			else if (w[0] == "slide")
+			{
+				int at = arg.LastIndexOf(' ');
+				string name = at < 0 ? "" : arg.Substring(0, at).Trim();
+				float v;
+				GameObject go = Find(name);
+				if (at < 0 || !float.TryParse(arg.Substring(at + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out v) || v < 0 || v > 1)
+					o.WriteLine("slide <name or path> <value 0..1>");
+				else if (go == null) o.WriteLine("no active object " + name);
+				else if (!Slide(go, v)) o.WriteLine("no slider to drag on " + name);
+			}
 			else if (w[0] == "tap")
 			{
 				Vector2 at;
@@ -87,7 +99,7 @@ static class Program
 				receiver.SendMessage("AndroidMsgReceiver", arg);
 				Host.RunFrames(3);
 			}
-			else if (w[0] != "") o.WriteLine("commands: click <object name or path>[#n] | press <key> | drag <dx> <dy> | tap <x> <y> | wait <seconds> | show | android <message> | quit");
+			else if (w[0] != "") o.WriteLine("commands: click <object name or path>[#n] | press <key> | drag <dx> <dy> | slide <name or path> <value 0..1> | tap <x> <y> | wait <seconds> | show | android <message> | quit");
 			Report();
 			if (Host.quit) { o.WriteLine("the game quit"); break; }
 		}
@@ -157,6 +169,36 @@ static class Program
 		Host.RunFrames(3);
 	}
 
+	// A finger pressed on the slider's thumb, dragged over ten frames to where value lies along the slider and lifted, as
+	// NGUI's UICamera hands it to the object under it: go is the slider or an object that passes its touches on to one.
+	static bool Slide(GameObject go, float value)
+	{
+		UISlider s = go.GetComponent<UISlider>();
+		foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
+			foreach (FieldInfo f in b.GetType().GetFields())
+				if (s == null && f.FieldType == typeof(UISlider) && b.GetType().GetMethod("OnDrag", BindingFlags.Instance
+					| BindingFlags.Public | BindingFlags.NonPublic) != null) s = f.GetValue(b) as UISlider;
+		BoxCollider box = s != null ? s.GetComponent<BoxCollider>() : null;
+		UICamera ui = null;
+		for (Transform t = go.transform; t != null && ui == null; t = t.parent) ui = t.GetComponentInChildren<UICamera>();
+		if (box == null || ui == null) return false;
+		Camera cam = UICamera.currentCamera = ui.GetComponent<Camera>();
+		Vector2 from = cam.WorldToScreenPoint(s.transform.TransformPoint(box.center + new Vector3((s.sliderValue - 0.5f) * box.size.x, 0, 0)));
+		Vector2 to = cam.WorldToScreenPoint(s.transform.TransformPoint(box.center + new Vector3((value - 0.5f) * box.size.x, 0, 0)));
+		UICamera.lastTouchPosition = from;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		for (int i = 1; i <= 10; i++)
+		{
+			Host.Frame();
+			UICamera.lastTouchPosition = from + (to - from) * (i / 10f);
+			if (go) go.SendMessage("OnDrag", (to - from) * 0.1f, SendMessageOptions.DontRequireReceiver);
+		}
+		Host.Frame();
+		if (go) go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		Host.RunFrames(3);
+		return true;
+	}
+
 	// The active objects, indented by depth, with the texts of their labels; * marks what takes clicks. In battle, each
 	// live zombie with its hp and where its head is on the screen (from its middle; behind the camera: not in view).
 	static void Show()
@@ -181,8 +223,21 @@ static class Program
 		bool button = t.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public
 			| BindingFlags.NonPublic).Any(m => m.Name == "OnClick" || m.Name == "OnPress"));
 		UISlider slider = t.GetComponent<UISlider>();
+		SnipUISwitcher switcher = t.GetComponent<SnipUISwitcher>();
+		SlotGrid reel = t.GetComponent<SlotGrid>();
+		CasinoTableSpinItem wheel = t.GetComponent<CasinoTableSpinItem>();
+		string at = "";
+		if (reel != null)
+		{
+			// the reel's cells moved up from where it started (SlotGrid's own count) and the item that brings to the window
+			float start = (float)typeof(SlotGrid).GetField("originalY", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reel);
+			int k = (int)((t.position.y - start) / t.GetComponent<UIGrid>().cellHeight + 0.5f);
+			at = " at " + k + (k < t.childCount ? " " + t.GetChild(k).GetComponent<UISprite>().spriteName : "");
+		}
 		o.WriteLine(indent + (button ? "*" : "") + t.name + (label != null && label.text != "" ? " \"" + label.text + "\"" : "")
-			+ (slider != null ? string.Format(CultureInfo.InvariantCulture, " {0:0.##}", slider.sliderValue) : ""));
+			+ (slider != null ? string.Format(CultureInfo.InvariantCulture, " {0:0.##}", slider.sliderValue) : "")
+			+ (switcher != null ? " " + switcher.mode : "") + at
+			+ (wheel != null ? string.Format(CultureInfo.InvariantCulture, " at {0:0} degrees", wheel.transform.eulerAngles.z) : ""));
 		foreach (Transform c in t) Show(c, indent + "  ");
 	}
 }

@@ -198,7 +198,7 @@ public class EndlessTests
 		Assert.Equal("0/1", ui.killNumLabel.text);
 		Assert.Equal(1000 + 15, pc.resource.cash);
 
-		zoom.GetComponent<UISlider>().sliderValue = 0.5f;
+		Slide(zoom.GetComponent<UISlider>(), uiCam, 0.5f);
 		Host.RunFrames(2);
 		Assert.Equal(25f, cam.fieldOfView, 1);
 		Click(Btn("AimBtn"));

@@ -683,7 +683,7 @@ public class PlayerBattleTests
 		Key(KeyCode.P);
 		Assert.Single(Object.FindObjectsOfType(typeof(SnipUIPauseManager)));
 
-		pause.sensitivitySlider.sliderValue = 0.9f;
+		Slide(pause.sensitivitySlider, ui.transform.parent.Find("Camera").GetComponent<Camera>(), 0.9f);
 		Assert.Equal(0.9f, (float)pc.sensitivity, 3);
 		pause.musicSwitcher.SendMessage("OnPress", false);
 		Assert.False(pc.isMusicOn);

@@ -69,6 +69,15 @@ public static class TestScene
 		Host.SetKey(key, false);
 		Host.Frame();
 	}
+	// A finger put on a slider where value lies along its collider, seen through the UI camera cam, as NGUI hands it on.
+	public static void Slide(UISlider s, Camera cam, float value)
+	{
+		BoxCollider box = s.GetComponent<BoxCollider>();
+		UICamera.currentCamera = cam;
+		UICamera.lastTouchPosition = cam.WorldToScreenPoint(s.transform.TransformPoint(box.center + new Vector3((value - 0.5f) * box.size.x, 0, 0)));
+		s.SendMessage("OnPress", true);
+		s.SendMessage("OnPress", false);
+	}
 	// A hit on a zombie's "head" or "body" as a shot sends it.
 	public static void Hit(FSMZombieAI z, string part, float damage) { z.transform.Find(part).gameObject.SendMessage("ApplyDamage", damage); }
 	public static void NoErrors() { Assert.True(Host.errors.Count == 0, string.Join("\n", Host.errors)); }

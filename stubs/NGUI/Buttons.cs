@@ -1,5 +1,6 @@
 // NGUI 2.x stand-in: UICamera (event settings and the game's disableMouseOrTouch/enableMouseOrTouch; no raycasting:
-// events arrive as NGUI sends them, by SendMessage "OnPress"(bool), "OnClick", ...), UIButtonMessage and UISlider.
+// events arrive as NGUI sends them, by SendMessage "OnPress"(bool), "OnClick", "OnDrag"(delta), ...), UIButtonMessage
+// and UISlider.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -9,6 +10,9 @@ public class UICamera : MonoBehaviour
 	public bool useTouch = true;
 	public bool useKeyboard = true;
 	public bool allowMultiTouch = true;
+	// The camera and the screen point of the touch being handed out (read by a dragged slider).
+	static public Camera currentCamera;
+	static public Vector2 lastTouchPosition;
 
 	// The camera of the first enabled UICamera.
 	static public Camera mainCamera
@@ -63,43 +67,25 @@ public class UIButtonMessage : MonoBehaviour
 	}
 }
 
+// A value from 0 to 1 along its BoxCollider, left to right: a finger pressed or dragged on it (or on what passes its
+// touches on) puts the value under the finger; a new value is sent as functionName(value) to eventReceiver.
 public class UISlider : MonoBehaviour
 {
-	public enum Direction { Horizontal, Vertical }
-
-	public Transform foreground;
 	public Transform thumb;
-	public Direction direction = Direction.Horizontal;
 	public GameObject eventReceiver;
 	public string functionName = "OnSliderChange";
 	float rawValue = 1f;
-	Vector3 mSize = Vector3.zero;
 
 	public float sliderValue { get { return rawValue; } set { Set(value, false); } }
 
 	void Start () { Set(rawValue, true); }
 
-	// Scales the foreground to the value along the direction, puts the thumb at its end and sends functionName(value).
 	void Set (float input, bool force)
 	{
-		if (mSize == Vector3.zero && foreground != null) mSize = foreground.localScale;
 		float val = Mathf.Clamp01(input);
 		if (val < 0.001f) val = 0f;
 		if (!force && val == rawValue) return;
 		rawValue = val;
-		if (foreground != null)
-		{
-			Vector3 s = mSize;
-			if (direction == Direction.Horizontal) s.x *= val; else s.y *= val;
-			foreground.localScale = s;
-			if (thumb != null)
-			{
-				Vector3 pos = thumb.localPosition;
-				if (direction == Direction.Horizontal) pos.x = foreground.localPosition.x + s.x;
-				else pos.y = foreground.localPosition.y + s.y;
-				thumb.localPosition = pos;
-			}
-		}
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 			eventReceiver.SendMessage(functionName, val, SendMessageOptions.DontRequireReceiver);
 	}
@@ -108,19 +94,16 @@ public class UISlider : MonoBehaviour
 
 	public void OnDrag (Vector2 delta) { UpdateDrag(); }
 
-	// Moves the value to the pointer (Input.mousePosition), both read in the UIRoot's units; the UI camera looks at the root.
+	// The finger (UICamera.lastTouchPosition) seen through UICamera.currentCamera: where its line of sight meets the
+	// slider's plane, as a share of the collider's width.
 	void UpdateDrag ()
 	{
-		UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
-		if (root == null || foreground == null) return;
-		if (mSize == Vector3.zero) mSize = foreground.localScale;
-		float px = root.activeHeight / (float)Screen.height;
-		Vector3 m = Input.mousePosition;
-		Vector3 cursor = new Vector3(m.x * px, (m.y - Screen.height * 0.5f) * px, 0f);
-		Transform p = foreground.parent;
-		Vector3 a = root.GetFixedPosition(foreground.position);
-		Vector3 b = root.GetFixedPosition((p != null) ? p.TransformPoint(foreground.localPosition + mSize) : mSize);
-		Set((direction == Direction.Horizontal) ? (cursor.x - a.x) / (b.x - a.x) : (cursor.y - a.y) / (b.y - a.y), false);
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (box == null || UICamera.currentCamera == null) return;
+		Ray ray = UICamera.currentCamera.ScreenPointToRay(UICamera.lastTouchPosition);
+		Vector3 o = transform.InverseTransformPoint(ray.origin), d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+		Vector3 p = o - d * (o.z / d.z);
+		Set((p.x - box.center.x) / box.size.x + 0.5f, false);
 	}
 }
 
