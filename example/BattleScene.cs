@@ -101,6 +101,7 @@ public static class BattleScene
 		SnipUIManager ui = props.snipUIManager = Hud(uiRoot.transform, props, storyController);
 		walker.crossHairManager = ui.crossHairManager;
 		props.scoreViewController = Score(uiRoot.transform, storyController);
+		SliderMask(ui.pauseUI);
 		Tutorials(null);
 
 		storyController.stories = stories.Length > 0 ? stories : Stories();
@@ -273,6 +274,7 @@ public static class BattleScene
 			new[] { Spawn(Zombie(typeof(FSMZombieAI), 100, 10, 2), new Vector3(0, 0, 30)) },
 			new[] { Spawn(Zombie(typeof(FSMRunAI), 100, 10, 3), new Vector3(-8, 0, 35)), Spawn(Zombie(typeof(FSMCrawlZombieAI), 100, 10, 1.5f), new Vector3(8, 0, 30)) });
 		killAll.sumZombie = 3;
+		killAll.stateList[0].eventList[0].AddComponent<Tutorials0_ZombieGenerator>(); // the first tutorial's zombie
 		SFSM_Sniper_Zombie protect = Story("protect", SFSM_Sniper_Zombie.StoryType.Normal, SFSM_Sniper_Zombie.StoryEnemyType.Protect,
 			new[] { Spawn(Zombie(typeof(FSMZombieAI), 100, 10, 2), new Vector3(5, 0, 30)), Spawn(Zombie(typeof(FSMDogAI), 60, 5, 3), new Vector3(-5, 0, 35)) });
 		protect.sumZombie = 2;
@@ -399,23 +401,64 @@ public static class BattleScene
 		return t;
 	}
 
-	// The story tutorial's steps: on the map the words, the mission to tap and its start button; in the first battle
-	// the look, the fire and aim buttons, and the last step, which ends the tutorial and gives the HUD its input back.
+	// The story tutorial's steps, in the parts GameSetting's checkpoints border (a new start goes back to 1, 15 or 28):
+	// 1-14, the map and the first battle: the words, the mission and its start button; the look, the fire and aim
+	// buttons, and the fight, handed on to 16 so that the map then offers the second tutorial mission.
+	// 15-27, the second battle: the map offers its mission (after a new start at 15 it offers the first one, so that
+	// step shows the second one's info); in the battle the low health, the decoy, the pause menu's sensitivity and the
+	// fight. 28-47: the equipment screen's grenade slot and back. 48, on the map: the last words.
 	// The Christmas tutorial's steps.
-	static void TutorialSteps()
+	public static void TutorialSteps()
 	{
 		Step<Tutorials_1_Controller>("Tutorials_1");
 		Universal("Tutorials_2", 2, false, "Tap the mission on the map.", "Tutorials_Story_0", true, false);
 		Universal("Tutorials_3", 3, false, "Tap START to go into battle.", "MissionInfo_C/Start", false, false);
-		Universal("Tutorials_4", 4, true, "Drag the screen to turn and aim at the zombies.");
-		Universal("Tutorials_5", 5, false, "Tap FIRE to shoot.", "fireBtn");
-		Universal("Tutorials_6", 6, false, "Tap AIM to zoom in: headshots kill faster.", "aimBtn", true, false);
-		TutorialsStateUniversallyController last = Universal("Tutorials_7", 48, true, "Kill every zombie to win the mission!", "", false);
-		last.eventObjectName = "PlayerTutorials";
-		last.eventFuncName = "enableEventMask";
+		Universal("Tutorials_4", 4, true, "Drag the screen to turn and aim at the zombies.").gameObject.AddComponent<SetSensitivityHelper>();
+		Hole(Universal("Tutorials_5", 5, false, "Tap FIRE to shoot.", "fireBtn"));
+		Hole(Universal("Tutorials_6", 6, false, "Tap AIM to zoom in: headshots kill faster.", "aimBtn", true, false)).gameObject.AddComponent<EnableAimHelper>();
+		Fight(Universal("Tutorials_7", 15, true, "Kill every zombie to win the mission!", "", false));
+		TutorialsStateUniversallyController again = Universal("Tutorials_15", 16, true, "The next mission is harder. Tap to see it.");
+		again.eventObjectName = "PanelLogic";
+		again.eventFuncName = "OnShowTutorials1MissionInfo";
+		Universal("Tutorials_16", 16, false, "Well done! Tap the next mission.", "Tutorials_Story_1", true, false);
+		Universal("Tutorials_17", 17, false, "Tap START.", "MissionInfo_C/Start", false, false);
+		GameObject hurt = Step<Tutorials_18_Controller>("Tutorials_18", "You are badly hurt: one more claw or two and you die!").gameObject;
+		hurt.AddComponent<DisableSmoothMouseMove>();
+		hurt.AddComponent<TutorialsStory1Helper>();
+		Universal("Tutorials_19", 23, false, "Throw a decoy: the zombies go for it, not for you.", "slot0", true, false).gameObject.AddComponent<EnableZombieAttractHelper>();
+		TutorialsStateUniversallyController pause = Universal("Tutorials_24", 24, true, "The view turns too fast or too slow? Set it in the pause menu.");
+		pause.eventObjectName = "SnipUIManager";
+		pause.eventFuncName = "OnTutorialsPause";
+		Step<Tutorials_25_Controller>("Tutorials_25", "Drag the sensitivity slider.", "", true, "PauseUI_C/sensitivity");
+		Fight(Universal("Tutorials_26", 27, false, "Close the menu and kill every zombie!", "PauseUI_C/Close", false, false)).gameObject.AddComponent<EnableSmoothMouseMove>();
+		Universal("Tutorials_28", 28, false, "Tap EQUIP to see your gear.", "BottomPanel/EquipBtn", false, false);
+		Hole(Universal("Tutorials_29", 29, false, "Tap the grenade slot.", "grenadeSlot", true, false));
+		Universal("Tutorials_30", 47, false, "Buy grenades here with the cash you win. Tap BACK.", "TopBar/Back", false, false);
+		Fight(Universal("Tutorials_48", 48, true, "You are ready: the missions wait on the map. Good luck!", "", false));
 		Universal("Chris_Tutorials_1", 1, true, "Merry Christmas! Festive weapons are in town.");
 		Universal("Chris_Tutorials_2", 2, true, "Christmas presents wait for you every day of the season.");
 		Universal("Chris_Tutorials_3", 3, false, "Tap the Christmas tree to see them.", "chrisObject", false, false);
+	}
+	// A step that ends the tutorial for now, giving the other UI cameras their input back.
+	static TutorialsStateUniversallyController Fight(TutorialsStateUniversallyController s)
+	{
+		s.eventObjectName = "PlayerTutorials";
+		s.eventFuncName = "enableEventMask";
+		return s;
+	}
+	// The mask's window over the step's trigger, which MaskHelper keeps on it.
+	static TutorialsStateUniversallyController Hole(TutorialsStateUniversallyController s)
+	{
+		GameObject helper = Go("maskHelper", s.controller.transform);
+		helper.AddComponent<MaskHelper>().anchorPath = s.controller.triggerPath;
+		s.controller.mask.GetComponent<TutorialsMaskController>().maskHelper = helper.transform;
+		return s;
+	}
+	// Step 25's slider: an area over the pause menu's sensitivity slider that drags it.
+	static void SliderMask(Transform pauseUI)
+	{
+		UISlider slider = pauseUI.GetComponent<SnipUIPauseManager>().sensitivitySlider;
+		Add<Tutorials_25_MaskHelper>(slider.transform, "mask").slider = slider;
 	}
 
 	// A step prefab under "Tutorials/<name>": its words typed on the panel, a mask button that sends OnMaskRelease, the
@@ -429,6 +472,7 @@ public static class BattleScene
 		TutorialsUIController ui = step.controller = panel.AddComponent<TutorialsUIController>();
 		ui.description = Add<TypewriterEffect>(panel.transform, "Words");
 		ui.description.GetComponent<UILabel>().text = words;
+		ui.description.gameObject.AddComponent<TutorialsFixDescriptionWidth>();
 		ui.mask = Add<UIPanel>(panel.transform, "Mask");
 		ui.mask.gameObject.AddComponent<MeshRenderer>();
 		ui.mask.gameObject.AddComponent<TutorialsMaskController>();

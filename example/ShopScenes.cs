@@ -134,7 +134,7 @@ public static class ShopScenes
 		Button(w.transform, "shopBtn", w.gameObject, "OnShop");
 	}
 
-	// "Equip": the slot frames (each takes clicks) around the table of cells.
+	// "Equip": the slot frames (each takes clicks) around the table of cells, and "PlayerTutorials".
 	static void Equip()
 	{
 		Transform ui = Root();
@@ -183,6 +183,7 @@ public static class ShopScenes
 		e.compareGameObject = Popup<EquipWeaponCompareManager>("Compare", "OnClose").gameObject;
 		e.luckOfMoneyGameObject = Luck();
 		Wire(e);
+		BattleScene.Tutorials(null); // the new player's steps on this screen
 	}
 
 	// "shop": the character, item and bank tabs over one grid of cells; a bank cell's Buy asks the store.

@@ -1,8 +1,10 @@
-// Issue 9, the tutorials: "PlayerTutorials" (PlayerTutorialsController) loads each step prefab from Resources, built by BattleScene as
-// the prefab holds it (the step's TutorialsBase on its root, a panel as child 0 with the TutorialsUIController, its typing
-// words and the mask button), masks the rest of the UI and moves on as each step ends; the steps' helpers act on the battle.
+// Issues 9 and 18, the tutorials: "PlayerTutorials" (PlayerTutorialsController) loads each step prefab from Resources, built by
+// BattleScene as the prefab holds it (the step's TutorialsBase on its root, a panel as child 0 with the TutorialsUIController,
+// its typing words and the mask button), masks the rest of the UI and moves on as each step ends; the steps' helpers act on
+// the battle. The new player's tutorial runs from state 1 to 49 through the map, both tutorial battles and the equipment screen.
 using UnityEngine;
 using UnityHost;
+using Object = UnityEngine.Object;
 using Xunit;
 using static TestScene;
 using static BattleScene;
@@ -19,20 +21,6 @@ public class TutorialTests
 	}
 	static PlayerConfiguration Saved() { return LitJson.JsonMapper.ToObject<PlayerConfiguration>(PlayerPrefs.GetString("PlayerConfigurationKey")); }
 
-	// The HUD beside the tutorials: its UI camera and panel and a "fire" button on the NGUI layer.
-	static UIButtonMessage Hud()
-	{
-		GameObject hud = Root("HUD");
-		hud.AddComponent<UIPanel>();
-		Add<UICamera>(hud.transform, "Camera").gameObject.AddComponent<Camera>();
-		GameObject fire = Add<UISprite>(hud.transform, "fire").gameObject;
-		fire.layer = 8;
-		UIButtonMessage m = fire.AddComponent<UIButtonMessage>();
-		m.functionName = "OnFire";
-		hud.SetActive(true);
-		return m;
-	}
-
 	// The battle with a story that waits.
 	static SnipUIManager Battle()
 	{
@@ -48,6 +36,7 @@ public class TutorialTests
 		MapScene.Click(g);
 		Host.Frame();
 	}
+	static void Tap(string path) { Tap(GameObject.Find(path)); }
 	static void TapMask(string step) { Tap(Shown(step).transform.Find("Panel/Mask").gameObject); }
 	// A finger dragged across the view outside the HUD.
 	static void Drag()
@@ -58,11 +47,35 @@ public class TutorialTests
 		Host.Frame();
 	}
 	static int Mask(string camera) { return GameObject.Find(camera).GetComponent<UICamera>().eventReceiverMask; }
+	// The pause menu's sensitivity slider let go at a value: what its drag sets (the value, told to the menu), then the
+	// finger's release on the thumb.
+	static void Slide(float value)
+	{
+		UISlider slider = GameObject.Find("PauseUI_C").GetComponent<SnipUIPauseManager>().sensitivitySlider;
+		slider.sliderValue = value;
+		slider.thumb.gameObject.SendMessage("OnPress", false);
+		Host.Frame();
+	}
+	// The fight: each zombie shot in the head as it comes until the score screen shows, whose close goes to the map.
+	static void Win()
+	{
+		for (int i = 0; i < 60 && GameObject.Find("Score") == null; i++)
+		{
+			foreach (GameObject z in GameObject.FindGameObjectsWithTag("Zombie"))
+				if (z.GetComponent<FSMZombieAI>().isLive) Hit(z.GetComponent<FSMZombieAI>(), "head", 1000);
+			Host.RunSeconds(0.5f);
+		}
+		Tap("Score/Close");
+		Host.RunSeconds(1f);
+		Assert.Equal(MapScene.Name, Application.loadedLevelName);
+	}
 
-	// Job 1: a new player's tutorial on the map and into the first battle, each step saved as it ends; a step lifts its
-	// trigger above the mask and takes only it, with or without the trigger's own message.
+	// Job 1: a new player's whole tutorial, each step saved as it ends: on the map and into the first battle, a step
+	// lifts its trigger above the mask and takes only it, with or without the trigger's own message; the map then offers
+	// the second mission, whose battle hurts the player, gives a decoy and opens the pause menu for the sensitivity with
+	// the look locked; then the equipment screen's grenade slot and, back on the map, the last words.
 	[Fact]
-	public void ANewPlayersTutorialRunsFromTheMapIntoTheFirstBattleAndSavesEachStep()
+	public void ANewPlayerPlaysTheWholeTutorialThroughBothBattlesAndTheEquipmentScreenSavingEachStep()
 	{
 		Fresh(1);
 		MapScene.Open();
@@ -89,7 +102,7 @@ public class TutorialTests
 		Assert.Equal(3, Saved().tutorialsState);
 		Assert.Equal(0, mission.layer);
 		Host.RunSeconds(0.5f);
-		Tap(GameObject.Find("MissionInfo_C/Start"));
+		Tap("MissionInfo_C/Start");
 		Assert.Equal(4, Saved().tutorialsState);
 		Host.RunFrames(5);
 		Assert.Equal(Name, Application.loadedLevelName);
@@ -111,60 +124,102 @@ public class TutorialTests
 		Assert.Equal(2, fire.GetComponents<UIButtonMessage>().Length);
 		Assert.Equal("30/", GameObject.Find("ammoLabel").GetComponent<UILabel>().text);
 		Host.RunSeconds(0.5f);
-		Tap(GameObject.Find("aimBtn"));
+		SnipUIManager ui = GameObject.Find("SnipUIManager").GetComponent<SnipUIManager>();
+		Assert.True(ui.aimWeaponHelperRight.activeSelf);
+		Tap("aimBtn");
 		Assert.Equal(7, Saved().tutorialsState);
+		Assert.False(ui.aimWeaponHelperRight.activeSelf);
 		Host.RunSeconds(0.5f);
 		TapMask("Tutorials_7");
 		TapMask("Tutorials_7");
-		Assert.Equal(49, Saved().tutorialsState);
-		Assert.True(gs.isTutorialsOver);
+		Assert.Equal(16, Saved().tutorialsState);
 		Assert.Equal(1 << 8, Mask("UI Root/Camera"));
-		Assert.DoesNotContain(Host.errors, e => e.Contains("Exception"));
-	}
+		Win();
 
-	// Job 2
-	[Fact]
-	public void TheStepHelpersLockTheLookShowTheAimHelperGiveADecoySetTheHpAndPassTheSensitivityAbove04()
-	{
-		Fresh(24);
-		pc.grenade.itemId = gs.weaponConfiguration.normalGrenade.id;
-		GameObject step = Universal("Tutorials_24", 24, true).gameObject;
-		step.GetComponent<TutorialsStateUniversallyController>().eventObjectName = "SnipUIManager";
-		step.GetComponent<TutorialsStateUniversallyController>().eventFuncName = "OnTutorialsPause";
-		foreach (System.Type helper in new[] { typeof(DisableSmoothMouseMove), typeof(EnableAimHelper), typeof(EnableZombieAttractHelper), typeof(TutorialsStory1Helper) })
-			step.AddComponent(helper);
-		Step<Tutorials_25_Controller>("Tutorials_25");
-		Universal("Tutorials_26", 26, true).gameObject.AddComponent<EnableSmoothMouseMove>();
-		SnipUIManager ui = Battle();
-		Host.RunSeconds(0.3f);
+		Assert.Null(GameObject.Find("Tutorials_Story_0"));
+		Tap("Tutorials_Story_1");
+		Assert.Equal(17, Saved().tutorialsState);
+		Host.RunSeconds(0.5f);
+		Assert.Same(gs.staticMissionContent.missions[1], GameObject.Find("MissionInfo_C").GetComponent<MissionInfoController>().mission);
+		Tap("MissionInfo_C/Start");
+		Assert.Equal(18, Saved().tutorialsState);
+		Host.RunFrames(5);
+		ui = GameObject.Find("SnipUIManager").GetComponent<SnipUIManager>();
+		Assert.Equal(20f, GameObject.Find("FPS Player").GetComponent<FPSPlayer>().hitPoints);
+		Assert.Equal(0.2f, ui.healthSlider.sliderValue);
 		Transform look = GameObject.Find("FPS Camera").transform;
 		Quaternion before = look.rotation;
 		Drag();
 		Assert.Equal(before, look.rotation);
-		Assert.True(ui.aimWeaponHelperRight.activeSelf);
+		TapMask("Tutorials_18");
+		TapMask("Tutorials_18");
+		Host.RunSeconds(2.5f);
+		Assert.Equal(19, Saved().tutorialsState);
 		Assert.Equal(1, System.Array.Find(LitJson.JsonMapper.ToObject<UserPack>(PlayerPrefs.GetString("UserPackKey")).pack, i => i.id == decoy.id).num);
 		Assert.True(ui.zombieAttractHelper.activeSelf);
 		Assert.Same(decoy, ui.itemSlots[0].item);
-		Assert.Equal(20f, GameObject.Find("FPS Player").GetComponent<FPSPlayer>().hitPoints);
-		Assert.Equal(0.2f, ui.healthSlider.sliderValue);
-
+		Tap("slot0");
+		Assert.Equal(24, Saved().tutorialsState);
+		Assert.NotNull(Object.FindObjectOfType(typeof(ZombieAttractTarget)));
+		Host.RunSeconds(0.5f);
+		TapMask("Tutorials_24");
 		TapMask("Tutorials_24");
 		Assert.Equal(25, Saved().tutorialsState);
-		UISlider slider = GameObject.Find("PauseUI_C").GetComponent<SnipUIPauseManager>().sensitivitySlider;
 		Host.RunSeconds(0.5f);
-		slider.sliderValue = 0.3f;
-		Tap(slider.gameObject);
+		Slide(0.3f);
 		Assert.Equal(0.3, pc.sensitivity, 3);
 		Assert.Equal(25, pc.tutorialsState);
-		slider.sliderValue = 0.8f;
-		Tap(slider.thumb.gameObject);
+		Slide(0.8f);
 		Assert.Equal(26, Saved().tutorialsState);
 		Assert.Equal(0.5, pc.sensitivity);
 		Host.RunSeconds(0.5f);
-		Assert.NotNull(Shown("Tutorials_26"));
+		Assert.Equal(before, look.rotation);
+		Tap("PauseUI_C/Close");
+		Assert.Equal(28, Saved().tutorialsState);
+		Assert.Equal(1 << 8, Mask("UI Root/Camera"));
 		Drag();
 		Assert.NotEqual(before, look.rotation);
-		NoErrors();
+		Win();
+
+		Assert.NotNull(Shown("Tutorials_28"));
+		Tap("BottomPanel/EquipBtn");
+		Assert.Equal(29, Saved().tutorialsState);
+		Host.RunSeconds(1f);
+		Assert.Equal("Equip", Application.loadedLevelName);
+		Tap("grenadeSlot");
+		Assert.Equal(30, Saved().tutorialsState);
+		Assert.NotNull(GameObject.Find("ItemCell_0_normalGrenade"));
+		Host.RunSeconds(0.5f);
+		Tap("TopBar/Back");
+		Assert.Equal(48, Saved().tutorialsState);
+		Host.RunSeconds(1f);
+		Assert.Equal(MapScene.Name, Application.loadedLevelName);
+		TapMask("Tutorials_48");
+		TapMask("Tutorials_48");
+		Assert.Equal(49, Saved().tutorialsState);
+		Assert.True(gs.isTutorialsOver);
+		Assert.DoesNotContain(Host.errors, e => e.Contains("Exception"));
+	}
+
+	// A new start within the second part goes back to its checkpoint, 15, whose map offers the first mission: the step
+	// shows the second one's info instead.
+	[Fact]
+	public void ANewStartInTheSecondPartGoesBackTo15WhoseStepShowsTheSecondMission()
+	{
+		Fresh(1);
+		pc.tutorialsState = 20;
+		gs.save();
+		Assert.Equal(15, Reload().playerConfiguration.tutorialsState);
+		MapScene.Open();
+		Host.RunFrames(2);
+		Assert.NotNull(GameObject.Find("Tutorials_Story_0"));
+		TapMask("Tutorials_15");
+		TapMask("Tutorials_15");
+		Assert.Equal(17, Saved().tutorialsState);
+		Assert.Same(gs.staticMissionContent.missions[1], GameObject.Find("MissionInfo_C").GetComponent<MissionInfoController>().mission);
+		Host.RunSeconds(0.5f);
+		Assert.NotNull(Shown("Tutorials_17"));
+		Assert.DoesNotContain(Host.errors, e => e.Contains("Exception"));
 	}
 
 	// Job 3
@@ -228,32 +283,34 @@ public class TutorialTests
 		pc.isNotNewToScopeMode = scene == "endless scoped";
 		gs.isChris = scene != "christmas over";
 		pc.chrisTutorialsState = chrisState;
-		foreach (string step in new[] { "Tutorials_48", "Tutorials_7", "Tutorials_Endless_1", "Chris_Tutorials_1", "Chris_Tutorials_2" })
-			Universal(step, 0, true);
-		Hud();
-		PlayerTutorialsController tutorials = Tutorials(null, scene.StartsWith("endless"), scene.StartsWith("christmas"), debugIndex);
+		pc.grenade.itemId = gs.weaponConfiguration.normalGrenade.id;
+		string camera = "UI Root/Camera";
+		if (scene.StartsWith("endless")) { EndlessScene.Endless(EndlessScene.Spots); camera = "EndlessSniperUIManager/UI Camera"; }
+		else Battle();
+		PlayerTutorialsController tutorials = GameObject.Find("PlayerTutorials").GetComponent<PlayerTutorialsController>();
+		tutorials.isChrisMode = scene.StartsWith("christmas");
+		tutorials.debugIndex = debugIndex;
 		tutorials.shouldLordChrisForce = scene == "christmas forced";
 		Host.RunFrames(3);
 		Assert.Equal(shown != null, tutorials.gameObject.activeSelf);
-		Assert.Equal(shown != null ? 0 : -1, Mask("HUD/Camera"));
+		Assert.Equal(shown != null ? 0 : -1, Mask(camera));
 		Assert.Equal(shown != null ? 1 : 0, tutorials.parent.childCount);
 		if (shown != null) Assert.NotNull(Shown(shown));
 		NoErrors();
 	}
 
 	// A step's words finish before a release counts, it ends once, fades its mask and goes; step 18 waits 2 s; a HUD
-	// path that isn't there is logged and the step still runs.
+	// path that isn't there is logged and the step still runs (a step built here for it).
 	[Fact]
 	public void AStepFinishesItsWordsFirstEndsOnceAndFadesWhileStep18WaitsTwoSeconds()
 	{
 		Fresh(17);
+		pc.grenade.itemId = gs.weaponConfiguration.normalGrenade.id;
+		Battle();
 		TutorialsStateUniversallyController first = Step<TutorialsStateUniversallyController>("Tutorials_17", "Hold on!", "", true, "HUD/none");
 		first.state = 17;
 		first.isMaskEvent = first.shouldLoadNextState = true;
-		Step<Tutorials_18_Controller>("Tutorials_18");
-		Universal("Tutorials_19", 19, true);
-		Hud();
-		Transform steps = Tutorials(null).parent;
+		Transform steps = GameObject.Find("PlayerTutorials/Anchor").transform;
 		Host.RunFrames(4);
 		Assert.Equal(new[] { "Cannot find gameobject:HUD/none" }, Host.errors);
 		Host.errors.Clear();
@@ -288,10 +345,9 @@ public class TutorialTests
 	[Fact]
 	public void TheDecoyStepGivesNoDecoyWhenThePackHasSome()
 	{
-		Fresh(24);
+		Fresh(19);
 		pc.grenade.itemId = gs.weaponConfiguration.normalGrenade.id;
 		gs.rewardItems(decoy, 3);
-		Universal("Tutorials_24", 24, true).gameObject.AddComponent<EnableZombieAttractHelper>();
 		SnipUIManager ui = Battle();
 		Host.RunSeconds(0.3f);
 		Assert.Equal(3, gs.getPackItemNum(decoy.id));
