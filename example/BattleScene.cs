@@ -408,7 +408,7 @@ public static class BattleScene
 	// step shows the second one's info); in the battle the low health, the decoy, the pause menu's sensitivity and the
 	// fight. 28-47: the equipment screen's grenade slot and back. 48, on the map: the last words.
 	// The Christmas tutorial's steps.
-	public static void TutorialSteps()
+	static void TutorialSteps()
 	{
 		Step<Tutorials_1_Controller>("Tutorials_1");
 		Universal("Tutorials_2", 2, false, "Tap the mission on the map.", "Tutorials_Story_0", true, false);
@@ -416,7 +416,7 @@ public static class BattleScene
 		Universal("Tutorials_4", 4, true, "Drag the screen to turn and aim at the zombies.").gameObject.AddComponent<SetSensitivityHelper>();
 		Hole(Universal("Tutorials_5", 5, false, "Tap FIRE to shoot.", "fireBtn"));
 		Hole(Universal("Tutorials_6", 6, false, "Tap AIM to zoom in: headshots kill faster.", "aimBtn", true, false)).gameObject.AddComponent<EnableAimHelper>();
-		Fight(Universal("Tutorials_7", 15, true, "Kill every zombie to win the mission!", "", false));
+		Release(Universal("Tutorials_7", 15, true, "Kill every zombie to win the mission!", "", false));
 		TutorialsStateUniversallyController again = Universal("Tutorials_15", 16, true, "The next mission is harder. Tap to see it.");
 		again.eventObjectName = "PanelLogic";
 		again.eventFuncName = "OnShowTutorials1MissionInfo";
@@ -430,17 +430,17 @@ public static class BattleScene
 		pause.eventObjectName = "SnipUIManager";
 		pause.eventFuncName = "OnTutorialsPause";
 		Step<Tutorials_25_Controller>("Tutorials_25", "Drag the sensitivity slider.", "", true, "PauseUI_C/sensitivity");
-		Fight(Universal("Tutorials_26", 27, false, "Close the menu and kill every zombie!", "PauseUI_C/Close", false, false)).gameObject.AddComponent<EnableSmoothMouseMove>();
+		Release(Universal("Tutorials_26", 27, false, "Close the menu and kill every zombie!", "PauseUI_C/Close", false, false)).gameObject.AddComponent<EnableSmoothMouseMove>();
 		Universal("Tutorials_28", 28, false, "Tap EQUIP to see your gear.", "BottomPanel/EquipBtn", false, false);
 		Hole(Universal("Tutorials_29", 29, false, "Tap the grenade slot.", "grenadeSlot", true, false));
 		Universal("Tutorials_30", 47, false, "Buy grenades here with the cash you win. Tap BACK.", "TopBar/Back", false, false);
-		Fight(Universal("Tutorials_48", 48, true, "You are ready: the missions wait on the map. Good luck!", "", false));
+		Release(Universal("Tutorials_48", 48, true, "You are ready: the missions wait on the map. Good luck!", "", false));
 		Universal("Chris_Tutorials_1", 1, true, "Merry Christmas! Festive weapons are in town.");
 		Universal("Chris_Tutorials_2", 2, true, "Christmas presents wait for you every day of the season.");
 		Universal("Chris_Tutorials_3", 3, false, "Tap the Christmas tree to see them.", "chrisObject", false, false);
 	}
 	// A step that ends the tutorial for now, giving the other UI cameras their input back.
-	static TutorialsStateUniversallyController Fight(TutorialsStateUniversallyController s)
+	static TutorialsStateUniversallyController Release(TutorialsStateUniversallyController s)
 	{
 		s.eventObjectName = "PlayerTutorials";
 		s.eventFuncName = "enableEventMask";
