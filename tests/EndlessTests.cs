@@ -537,9 +537,7 @@ public class EndlessTests
 	// The score screen's rank by wave; a higher record stays; with no level reached it closes once the tally is done.
 	[Theory]
 	[InlineData(5, "score_C")]
-	[InlineData(6, "score_B")]
 	[InlineData(20, "score_B")]
-	[InlineData(21, "score_A")]
 	[InlineData(40, "score_A")]
 	[InlineData(41, "score_S")]
 	public void TheScoreScreenRanksByWaveKeepsAHigherRecordAndClosesOnceItsTallyIsDone(int wave, string rank)

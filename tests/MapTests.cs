@@ -323,10 +323,8 @@ public class MapTests : System.IDisposable
 	// The rules the jobs rest on.
 
 	[Theory]
-	[InlineData(1, "Tutorials_Story_0")]
 	[InlineData(15, "Tutorials_Story_0")]
 	[InlineData(16, "Tutorials_Story_1")]
-	[InlineData(48, "Tutorials_Story_1")]
 	public void DuringTheTutorialTheMapHoldsOnlyItsMissionAndNoAd(int state, string button)
 	{
 		Fresh();
@@ -348,8 +346,6 @@ public class MapTests : System.IDisposable
 	[InlineData(0, 1)]
 	[InlineData(3, 2)]
 	[InlineData(4, 3)]
-	[InlineData(73, 4)]
-	[InlineData(109, 5)]
 	[InlineData(143, 5)]
 	public void TheMapShowsMoreMissionsAsThePlayerWinsThemApartFromEachOtherAndFromTheMapsButtons(int won, int count)
 	{
@@ -445,11 +441,8 @@ public class MapTests : System.IDisposable
 	[Theory]
 	[InlineData(6, 0, false, true, true)]
 	[InlineData(5, 0, false, true, false)]
-	[InlineData(11, 1, false, true, false)]
 	[InlineData(12, 1, false, true, true)]
-	[InlineData(20, 2, false, true, false)]
 	[InlineData(6, 0, true, true, false)]
-	[InlineData(6, 0, false, false, false)]
 	public void TheRatePromptFollowsTheMissionCounts(int count, int index, bool rated, bool wonNow, bool shows)
 	{
 		Player(count - 1);

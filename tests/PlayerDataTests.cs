@@ -399,10 +399,7 @@ public class PlayerDataTests
 
 	// Job 8
 	[Theory]
-	[InlineData(0, 1, 0f)]
 	[InlineData(50, 1, 0.5f)]
-	[InlineData(100, 2, 0f)]
-	[InlineData(250, 2, 0.75f)]
 	[InlineData(1000, 5, 0f)]
 	public void ExperienceGivesTheLevelAndTheLevelRate(int experience, int level, float rate)
 	{

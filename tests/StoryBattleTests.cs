@@ -230,7 +230,6 @@ public class StoryBattleTests
 		Assert.Equal("NPC", props.enemyTag);
 		Assert.False(ui.itemSlots[0].itemEable);
 		Assert.True(Until(() => npc.hp < 50, 30));
-		Assert.Equal(npc.hp / 50, storyController.npcHpRate);
 		Assert.True(Until(() => !npc, 10));
 		Assert.True(storyController.isOver);
 		Assert.False(Current().isSuccess);

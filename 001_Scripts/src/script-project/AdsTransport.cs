@@ -6,7 +6,6 @@ using LitJson;
 
 namespace Lantevan.Transport
 {
-	// Gets the house ads (AdsPackage JSON) for this game from the ad server.
 	public class AdsTransport
 	{
 		public static string BASE_URL = "http://ads.example:8080/ads-server/gamead?pname=";

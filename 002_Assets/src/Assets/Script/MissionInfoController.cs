@@ -1,39 +1,38 @@
 using UnityEngine;
 
-// The mission popup on the map: the chosen mission's name, kind and difficulty; OnStart starts it through PanelLogic.
 public class MissionInfoController : MonoBehaviour
 {
-	public StaticMissionContent.Mission mission;
-	public UILabel nameLabel;
-	public UISprite typeSprite;
-	public GameObject[] difficultyStars;
+    public StaticMissionContent.Mission mission;
+    public UILabel nameLabel;
+    public UISprite typeSprite;
+    public GameObject[] difficultyStars;
 
-	void Update()
-	{
-		if (Input.GetKeyUp(KeyCode.Escape) && GameSetting.GetInstance().isTutorialsOver)
-		{
-			OnClose();
-		}
-	}
+    void Update()
+    {
+        if (Input.GetKeyUp(KeyCode.Escape) && GameSetting.GetInstance().isTutorialsOver)
+        {
+            OnClose();
+        }
+    }
 
-	public void UpdateUI()
-	{
-		nameLabel.text = mission.missionName;
-		typeSprite.spriteName = mission.type;
-		for (int i = 0; i < difficultyStars.Length; i++)
-		{
-			difficultyStars[i].SetActive(i < mission.difficulty);
-		}
-	}
+    public void UpdateUI()
+    {
+        nameLabel.text = mission.missionName;
+        typeSprite.spriteName = mission.type;
+        for (int i = 0; i < difficultyStars.Length; i++)
+        {
+            difficultyStars[i].SetActive(i < mission.difficulty);
+        }
+    }
 
-	public void OnStart()
-	{
-		int index = System.Array.IndexOf(GameSetting.GetInstance().staticMissionContent.missions, mission);
-		GameObject.Find("PanelLogic").SendMessage("OnStartStory", index);
-	}
+    public void OnStart()
+    {
+        int index = System.Array.IndexOf(GameSetting.GetInstance().staticMissionContent.missions, mission);
+        GameObject.Find("PanelLogic").SendMessage("OnStartStory", index);
+    }
 
-	public void OnClose()
-	{
-		Destroy(gameObject);
-	}
+    public void OnClose()
+    {
+        Destroy(gameObject);
+    }
 }

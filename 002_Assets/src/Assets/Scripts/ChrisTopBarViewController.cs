@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The Christmas shop's top bar: the top bar with the player's Christmas items (snow, trees, gingerbread, hats).
 public class ChrisTopBarViewController : TopBarLogic
 {
 	public UILabel snowLabel;

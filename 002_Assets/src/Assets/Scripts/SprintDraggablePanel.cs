@@ -1,8 +1,5 @@
 using UnityEngine;
 
-// The map's draggable panel (NGUI's UIDraggablePanel as SprintDragContent drives it): the pointer drags the content,
-// the wheel scrolls it, and boundsDistance (set by FixMapPanelClip) keeps the view on the map: the clip's centre may
-// travel (clip size - softness - boundsDistance) / 2 either way from the content's centre.
 public class SprintDraggablePanel : UIDraggablePanel
 {
 	public Vector2 boundsDistance;

@@ -1,4 +1,3 @@
-// The story missions: two tutorial missions, then 143 missions whose type cycles and whose zombies grow stronger.
 public class StaticMissionContent
 {
 	public class Mission

@@ -1,5 +1,3 @@
-// The game's wrapper over its SDKs (Countly, Google Analytics, Adx, billing, offerwall, Vungle, Bee, mail): each call
-// goes to the Android activity through AndroidUtil. PurchasePay only asks; the activity credits through GameSetting.OnPaySuccess(sku).
 public class GAEvent
 {
 	public enum ECategory

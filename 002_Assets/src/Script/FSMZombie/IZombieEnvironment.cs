@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// What a zombie reads from the side it fights (PlayerPropsManager in a story, EndlessSniperController in endless).
 public interface IZombieEnvironment {
 	float zombieMotionSpeed { get; }
 	float headLargenRate { get; }

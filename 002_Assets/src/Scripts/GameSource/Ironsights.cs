@@ -1,17 +1,16 @@
 using UnityEngine;
 
-// On "FPS Player": narrows the main camera's view to the weapon's zoom while FPSPlayer is zoomed and not reloading.
 public class Ironsights : MonoBehaviour
 {
-	public float defaultFov = 60f;
-	public float zoomSpeed = 8f;
-	public PlayerWeapons playerWeapons;
-	[HideInInspector] public bool reloading;
+    public float defaultFov = 60f;
+    public float zoomSpeed = 8f;
+    public PlayerWeapons playerWeapons;
+    [HideInInspector] public bool reloading;
 
-	void Update()
-	{
-		bool zoomed = GetComponent<FPSPlayer>().zoomed && !reloading;
-		float fov = zoomed ? playerWeapons.weaponOrder[playerWeapons.childNum].GetComponent<WeaponBehavior>().zoomFOV : defaultFov;
-		Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, fov, Mathf.Min(1f, Time.deltaTime * zoomSpeed));
-	}
+    void Update()
+    {
+        bool zoomed = GetComponent<FPSPlayer>().zoomed && !reloading;
+        float fov = zoomed ? playerWeapons.weaponOrder[playerWeapons.childNum].GetComponent<WeaponBehavior>().zoomFOV : defaultFov;
+        Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, fov, Mathf.Min(1f, Time.deltaTime * zoomSpeed));
+    }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The zombie's head collider (tag "ZombieHead"): a shot here is a headshot; it grows while the head-largen item works.
 public class ZombieHead : MonoBehaviour {
 
 	public GameObject zombieAI;

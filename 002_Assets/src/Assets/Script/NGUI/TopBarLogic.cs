@@ -1,7 +1,5 @@
 using UnityEngine;
 
-// The top bar of the menu screens: the player's gold and cash, the loading sign while the next scene loads,
-// the way back (closed while a screen is busy: goBack) and the free-gold offer wall.
 public class TopBarLogic : MonoBehaviour
 {
 	public UILabel goldLabel;

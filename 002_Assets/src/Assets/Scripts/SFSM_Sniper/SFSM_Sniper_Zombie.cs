@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-// A story mission's state machine (the story object StoryController picks): runs its states' SZEvents in turn,
-// counts kills, headshots, shots and cash, and ends the mission in success (score screen) or failure (back to the map).
 public class SFSM_Sniper_Zombie : MonoBehaviour
 {
 	public enum StoryType { Normal, KillAll }

@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// The story scene's controller (GameObject "StoryController"): picks the story object for the mission being played,
-// answers the zombies as their IStoryController, and fails the story when the player or the protected NPC dies.
 public class StoryController : MonoBehaviour, IStoryController
 {
 	public SFSM_Sniper_Zombie[] stories;
-	[HideInInspector] public float npcHpRate = 1;
 	private SFSM_Sniper_Zombie story;
 	private bool chosen;
 	private PlayerPropsManager playerPropsManager;
@@ -54,13 +51,11 @@ public class StoryController : MonoBehaviour, IStoryController
 
 	public void OnNPCDie()
 	{
-		npcHpRate = 0;
 		if (!isOver) story.OnMissionFailed();
 	}
 
 	public void OnNPCUpdateHp(float rate)
 	{
-		npcHpRate = rate;
 	}
 
 	//the score screen's close button

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-// The slot-unlock popup: shows the slot's price; OnConfirm pays it through GameSetting.unlockSlot and tells
-// updateObject (updateUnlockItemSlotForce with the slot index, then UpdateDataInTable where it has one: the cells and
-// the top bar), or shows the not-enough-money popup.
 public class UnlockItemConfirm : MonoBehaviour
 {
 	public PlayerConfiguration.EquipSlot slot;

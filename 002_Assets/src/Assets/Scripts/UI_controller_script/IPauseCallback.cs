@@ -1,4 +1,3 @@
-// What the pause menu (SnipUIPauseManager) tells the HUD it was opened from.
 public interface IPauseCallback {
 	void OnContinue();
 	void OnExit();

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// The thrown grenade (prefab "Prefabs/grenades_1"): after its fuse it shakes the camera and blasts every zombie
-// within the item's range.
 public class Grenade : MonoBehaviour {
 	public static float throwRange = 100f;
 	public float damage;

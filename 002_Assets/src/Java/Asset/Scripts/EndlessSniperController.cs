@@ -445,6 +445,10 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
         {
             return;
         }
+        if (lockUserBehaviour)
+        {
+            return;
+        }
         if (zombieAttractTarget == null && setting.getPackItemNum(setting.weaponConfiguration.zombieAttractTarget.id) > 0)
         {
             if (GameSetting.GetInstance().playerConfiguration.isSoundOn)

@@ -1,4 +1,3 @@
-// What one endless-sniper run earned: filled by EndlessSniperSFSM, shown and paid by EndlessScoreViewController.
 public class MissionReward
 {
 	public enum Rank

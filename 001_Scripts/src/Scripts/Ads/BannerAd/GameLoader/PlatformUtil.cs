@@ -1,9 +1,9 @@
 public static class PlatformUtil
 {
-	public static string packageName = "com.lantevan.sniperzombie";
+    public static string packageName = "com.lantevan.sniperzombie";
 
-	public static bool isInstalled(string packageName)
-	{
-		return AndroidUtil.IsInstalled(packageName);
-	}
+    public static bool isInstalled(string packageName)
+    {
+        return AndroidUtil.IsInstalled(packageName);
+    }
 }

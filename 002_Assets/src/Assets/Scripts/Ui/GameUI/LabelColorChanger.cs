@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The label twin of SpriteColorChanger: keeps the UILabel's colour at `color` (the mission words fade through it).
 [ExecuteInEditMode]
 public class LabelColorChanger : MonoBehaviour {
 	public Color color;

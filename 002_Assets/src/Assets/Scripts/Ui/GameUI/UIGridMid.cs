@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// A UIGrid whose cells are laid out around the grid's centre (the new-zombie popup, the best-wave rewards):
-// its active children in rows of maxPerLine cells (0: one row), each row centred on x = 0, the rows centred on y = 0.
 public class UIGridMid : MonoBehaviour {
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;

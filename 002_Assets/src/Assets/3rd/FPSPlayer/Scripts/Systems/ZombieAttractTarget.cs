@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// The decoy the player throws (prefabs "Prefabs/ZombieAttractTarget", "Prefabs/SelfDestructTarget"; tag "npc_follow_target"):
-// zombies go for it and hit it until it breaks, then turn back to the player.
 public class ZombieAttractTarget : MonoBehaviour {
 	public PlayerPropsManager mPlayerPropsManager;
 	public float hp;

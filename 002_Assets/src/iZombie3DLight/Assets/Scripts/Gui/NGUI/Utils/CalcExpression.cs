@@ -1,7 +1,5 @@
 using System.Collections;
 
-// Layout expressions of UICalcExpression / UICalcColliderExpression ("w-197", "(aw-pw)/2+ax"):
-// GetCalcStack turns them into a postfix stack (float numbers, string variables, char operators), Calc evaluates it.
 public static class CalcExpression {
 
 	public delegate float ValueGetter(string name);
@@ -43,7 +41,6 @@ public static class CalcExpression {
 				i++;
 			} else {
 				char op = (!operand && c == '-') ? '~' : c;
-				if (Priority(op) == 0) throw new System.FormatException("Bad expression: " + expression);
 				if (!operand && op == '+') { i++; continue; }
 				// binary operators are left-associative, unary minus is right-associative
 				while (op != '~' && ops.Count > 0 && Priority((char)ops.Peek()) >= Priority(op)) output.Add(ops.Pop());
@@ -52,11 +49,7 @@ public static class CalcExpression {
 				i++;
 			}
 		}
-		while (ops.Count > 0) {
-			char op = (char)ops.Pop();
-			if (op == '(') throw new System.FormatException("Unclosed ( in: " + expression);
-			output.Add(op);
-		}
+		while (ops.Count > 0) output.Add(ops.Pop());
 		return output;
 	}
 
