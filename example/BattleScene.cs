@@ -95,6 +95,8 @@ public static class BattleScene
 		GameObject uiRoot = Hidden("UI Root", null);
 		uiRoot.AddComponent<UIRoot>();
 		Camera uiCam = Add<Camera>(uiRoot.transform, "Camera");
+		uiCam.orthographic = true; // NGUI's UI cameras: orthographic, one unit up from the middle
+		uiCam.orthographicSize = 1;
 		uiCam.gameObject.AddComponent<UICamera>();
 		uiCam.gameObject.layer = 8;
 		look.ignoreCamera = uiCam;
@@ -394,7 +396,9 @@ public static class BattleScene
 	{
 		GameObject root = Hidden("PlayerTutorials", parent);
 		root.AddComponent<UIRoot>();
-		Add<UICamera>(root.transform, "Camera").gameObject.AddComponent<Camera>();
+		Camera cam = Add<UICamera>(root.transform, "Camera").gameObject.AddComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = 1;
 		PlayerTutorialsController t = root.AddComponent<PlayerTutorialsController>();
 		t.parent = Go("Anchor", root.transform).transform;
 		t.isEndlessSniper = endless;

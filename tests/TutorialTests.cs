@@ -47,13 +47,12 @@ public class TutorialTests
 		Host.Frame();
 	}
 	static int Mask(string camera) { return GameObject.Find(camera).GetComponent<UICamera>().eventReceiverMask; }
-	// The pause menu's sensitivity slider let go at a value: what its drag sets (the value, told to the menu), then the
-	// finger's release on the thumb.
+	// A finger on the pause menu's sensitivity slider at a value, seen through the tutorial's camera (the step lifts the
+	// slider into its panel), and let go.
 	static void Slide(float value)
 	{
 		UISlider slider = GameObject.Find("PauseUI_C").GetComponent<SnipUIPauseManager>().sensitivitySlider;
-		slider.sliderValue = value;
-		slider.thumb.gameObject.SendMessage("OnPress", false);
+		TestScene.Slide(slider, GameObject.Find("PlayerTutorials/Camera").GetComponent<Camera>(), value);
 		Host.Frame();
 	}
 	// The fight: each zombie shot in the head as it comes until the score screen shows, whose close goes to the map.
