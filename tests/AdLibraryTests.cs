@@ -441,6 +441,6 @@ public class AdLibraryTests
 		go.SendMessage("AndroidMsgReceiver", "Show");
 		Assert.True(slide.enabled);
 		go.SendMessage("AndroidMsgReceiver", "Unknown");
-		Assert.Contains("SendMessage Unknown has no receiver!", Host.errors);
+		Assert.Contains("nothing on AndroidMessageReceiver takes Unknown", Host.errors);
 	}
 }

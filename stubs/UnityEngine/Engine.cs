@@ -66,7 +66,7 @@ namespace UnityEngine
 				foreach (Component c in g.components.ToArray())
 					if (c is MonoBehaviour && !c.destroyed && Call((MonoBehaviour)c, name, value, hasValue)) received = true;
 			}
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("nothing on " + go.name + " takes " + name);
 		}
 
 		internal static void Wake(MonoBehaviour b)
