@@ -80,6 +80,13 @@ public static class MapScene
 		Host.Frame();
 	}
 
+	// Where a finger on the slider s at value (0..1 along its collider) lies on the screen of the UI camera cam.
+	public static Vector2 SliderPoint(UISlider s, Camera cam, float value)
+	{
+		BoxCollider box = s.GetComponent<BoxCollider>();
+		return cam.WorldToScreenPoint(s.transform.TransformPoint(box.center + new Vector3((value - 0.5f) * box.size.x, 0, 0)));
+	}
+
 	static void Map()
 	{
 		Transform ui = Go("UI Root", null).transform;

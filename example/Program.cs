@@ -178,13 +178,11 @@ static class Program
 			foreach (FieldInfo f in b.GetType().GetFields())
 				if (s == null && f.FieldType == typeof(UISlider) && b.GetType().GetMethod("OnDrag", BindingFlags.Instance
 					| BindingFlags.Public | BindingFlags.NonPublic) != null) s = f.GetValue(b) as UISlider;
-		BoxCollider box = s != null ? s.GetComponent<BoxCollider>() : null;
 		UICamera ui = null;
 		for (Transform t = go.transform; t != null && ui == null; t = t.parent) ui = t.GetComponentInChildren<UICamera>();
-		if (box == null || ui == null) return false;
+		if (s == null || s.GetComponent<BoxCollider>() == null || ui == null) return false;
 		Camera cam = UICamera.currentCamera = ui.GetComponent<Camera>();
-		Vector2 from = cam.WorldToScreenPoint(s.transform.TransformPoint(box.center + new Vector3((s.sliderValue - 0.5f) * box.size.x, 0, 0)));
-		Vector2 to = cam.WorldToScreenPoint(s.transform.TransformPoint(box.center + new Vector3((value - 0.5f) * box.size.x, 0, 0)));
+		Vector2 from = MapScene.SliderPoint(s, cam, s.sliderValue), to = MapScene.SliderPoint(s, cam, value);
 		UICamera.lastTouchPosition = from;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		for (int i = 1; i <= 10; i++)

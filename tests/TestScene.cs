@@ -72,9 +72,8 @@ public static class TestScene
 	// A finger put on a slider where value lies along its collider, seen through the UI camera cam, as NGUI hands it on.
 	public static void Slide(UISlider s, Camera cam, float value)
 	{
-		BoxCollider box = s.GetComponent<BoxCollider>();
 		UICamera.currentCamera = cam;
-		UICamera.lastTouchPosition = cam.WorldToScreenPoint(s.transform.TransformPoint(box.center + new Vector3((value - 0.5f) * box.size.x, 0, 0)));
+		UICamera.lastTouchPosition = MapScene.SliderPoint(s, cam, value);
 		s.SendMessage("OnPress", true);
 		s.SendMessage("OnPress", false);
 	}
