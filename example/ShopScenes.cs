@@ -272,7 +272,7 @@ public static class ShopScenes
 			reels[i] = Add<UIGrid>(null, new[] { "leftGrid", "midGrid", "rightGrid" }[i]);
 			reels[i].arrangement = UIGrid.Arrangement.Vertical;
 			reels[i].cellHeight = 100;
-			reels[i].gameObject.AddComponent<SlotGrid>().speedCurve = AnimationCurve.Linear(0, 40, 1, 0);
+			reels[i].gameObject.AddComponent<SlotGrid>().speedCurve = AnimationCurve.Linear(0, 1200, 1, 0);
 		}
 		slot.leftGrid = reels[0];
 		slot.midGrid = reels[1];

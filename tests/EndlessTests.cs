@@ -579,4 +579,18 @@ public class EndlessTests
 		Assert.Equal(new Resource(0, 1000 + 8 * 10), pc.resource);
 		Assert.Empty(Host.errors);
 	}
+
+	// A counter with no sound source of its own still counts, the sound on (issue 24: 21).
+	[Fact]
+	public void AScoreCounterWithoutASoundSourceStillCounts()
+	{
+		Player(exp: 0);
+		LevelController.GetInstance().transmitObject = new MissionReward { wave = 5, exp = 10, kills = 3, endlessResource = new Resource(1, 100) };
+		LevelController.GetInstance().loadLevelWithClearStack("endlessSniperScore");
+		Host.RunFrames(2);
+		score.kills.GetComponent<WordCountAnimation>().audioSource = null;
+		Host.RunSeconds(3f);
+		Assert.Equal("3", score.kills.text);
+		NoErrors();
+	}
 }

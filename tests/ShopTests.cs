@@ -760,20 +760,72 @@ public class ShopTests
 		Assert.Equal(Mathf.Round(y / 100f) * 100f, y, 2);
 	}
 
+	// The wheel slows to a stop where each spin drew it (issue 24: 6).
 	[Fact]
 	public void CasinoTableWheelSpinsAndStops()
 	{
 		Player(0, 0);
 		CasinoTableController table = Load<CasinoTableController>("CasinoTable");
-		Click(table, "OnSpin");
-		Host.RunSeconds(3f);
-		float z = table.casinoTableSpinItem.transform.eulerAngles.z;
-		Host.Frame();
-		Assert.NotEqual(z, table.casinoTableSpinItem.transform.eulerAngles.z);
-		Host.RunSeconds(4f);
-		// CasinoTableController always stops the wheel at 130 degrees (eight turns on).
-		Assert.Equal(130f, table.casinoTableSpinItem.transform.eulerAngles.z, 2);
-		Host.RunSeconds(1f);
-		Assert.Equal(130f, table.casinoTableSpinItem.transform.eulerAngles.z, 2);
+		Transform wheel = table.casinoTableSpinItem.transform;
+		float[] rest = new float[2];
+		for (int i = 0; i < 2; i++)
+		{
+			Click(table, "OnSpin");
+			Host.RunSeconds(3f);
+			float z = wheel.eulerAngles.z;
+			Host.Frame();
+			Assert.NotEqual(z, wheel.eulerAngles.z);
+			Host.RunSeconds(2.8f);
+			z = wheel.eulerAngles.z;
+			Host.Frame();
+			Assert.InRange(Mathf.DeltaAngle(z, wheel.eulerAngles.z), 0f, 3f);
+			Host.RunSeconds(1f);
+			rest[i] = wheel.eulerAngles.z;
+			Host.RunSeconds(1f);
+			Assert.Equal(rest[i], wheel.eulerAngles.z);
+		}
+		Assert.NotEqual(rest[0], rest[1], 0);
+	}
+
+	// The weapon screen sizes its stat bars as it opens (issue 24: 11).
+	[Fact]
+	public void WeaponScreenSizesItsStatBarsAsItOpens()
+	{
+		Player(0, 0);
+		WeaponManagerLogic w = Load<WeaponManagerLogic>("weapon");
+		Assert.True(w.maxProcessBgWidth > 0);
+		Assert.Equal(w.currentSelectedWeapon.maxRacc * w.maxProcessBgWidth + 8, w.accProgressBg.transform.localScale.x, 2);
+	}
+
+	// A reel turns as far in the same time at any frame rate (issue 24: 12).
+	[Fact]
+	public void ASlotReelTurnsAsFarAtAnyFrameRate()
+	{
+		float[] y = new float[2];
+		for (int i = 0; i < 2; i++)
+		{
+			Player(0, 0);
+			Host.frameTime = 1f / (30 * (i + 1));
+			SlotController slot = Load<SlotController>("slot");
+			Click(slot, "OnSpinLeft");
+			Host.RunSeconds(0.3f);
+			y[i] = slot.leftGrid.transform.position.y;
+		}
+		Assert.InRange(y[1] - y[0], -3f, 3f);
+	}
+
+	// A back key held down goes back one scene (issue 24: 25).
+	[Fact]
+	public void AHeldBackKeyGoesBackOneScene()
+	{
+		Player(0, 0);
+		Host.sceneBuilder = scene => { ShopScenes.Build(scene); Go("keys").AddComponent<GameScenKeyEvent>(); };
+		Load<WeaponManagerLogic>("weapon");
+		Load<EquipManagerLogic>("Equip");
+		Host.SetKey(KeyCode.Escape, true);
+		Host.RunFrames(3);
+		Host.SetKey(KeyCode.Escape, false);
+		Host.RunFrames(3);
+		Assert.Equal("weapon", Application.loadedLevelName);
 	}
 }

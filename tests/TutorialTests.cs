@@ -353,4 +353,21 @@ public class TutorialTests
 		Assert.True(ui.zombieAttractHelper.activeSelf);
 		NoErrors();
 	}
+
+	// A mask helper given its anchor, with no path, keeps to it (issue 24: 22).
+	[Fact]
+	public void AMaskHelperGivenItsAnchorKeepsToIt()
+	{
+		Fresh(49);
+		Host.sceneBuilder = scene => ShopScenes.Build(scene);
+		LevelController.GetInstance().loadLevel("Equip");
+		Host.Frame();
+		GameObject slot = GameObject.Find("grenadeSlot");
+		slot.transform.localPosition = new Vector3(300f, 200f, 0f);
+		MaskHelper helper = Go("maskHelper").AddComponent<MaskHelper>();
+		helper.anchor = slot;
+		Host.Frame();
+		Assert.Equal(slot.transform.position.x, helper.transform.position.x, 5);
+		NoErrors();
+	}
 }

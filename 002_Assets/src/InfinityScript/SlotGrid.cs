@@ -25,7 +25,7 @@ public class SlotGrid : MonoBehaviour
 	void Update () {
         if (leftTweenTime > currentTime) {
             float ratio = speedCurve.Evaluate(currentTime / leftTweenTime);
-            transform.position = new Vector3(transform.position.x, transform.position.y + ratio,
+            transform.position = new Vector3(transform.position.x, transform.position.y + ratio * Time.deltaTime,
                 transform.position.z);
             currentTime += Time.deltaTime;
         } else if (currentBackTime > 0) {

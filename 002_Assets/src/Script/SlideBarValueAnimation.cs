@@ -38,5 +38,10 @@ public class SlideBarValueAnimation : MonoBehaviour {
 				this.slider.sliderValue = 0;
 			}
 		}
+		else if( this.startAnimation )
+		{
+			this.startAnimation = false;
+			this.startAnimationTime = 0;
+		}
 	}
 }

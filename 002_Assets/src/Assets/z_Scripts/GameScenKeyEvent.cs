@@ -8,7 +8,7 @@ public class GameScenKeyEvent : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyUp(KeyCode.Escape))
         {
             LevelController.GetInstance().backLastLevel();
         }

@@ -156,6 +156,10 @@ public class WeaponManagerLogic : MonoBehaviour {
             hasGoldenClip = false;
         }
 
+        maxProcessBgWidth = root.GetFixedWidth() - 536;
+
+        processPosition = maxProcessBgWidth / 2 + 352;
+
         initWeaponTable();
         updateWeaponData(false);
 
@@ -181,10 +185,6 @@ public class WeaponManagerLogic : MonoBehaviour {
         
 
         isInUpgrading = false;
-
-        maxProcessBgWidth = root.GetFixedWidth() - 536;
-
-        processPosition = maxProcessBgWidth / 2 + 352;
     }
 
     public virtual void setUpWeapon()
@@ -405,7 +405,7 @@ public class WeaponManagerLogic : MonoBehaviour {
                 }
                 else
                 {
-                    if (currentSelectedWeapon.restAmmo > 999)
+                    if (currentSelectedWeapon.restAmmo > 999 || !hasGoldenClip)
                     {
                         restAmmoLabel.text = 999 + "";
                         ammoBtnBackground.spriteName = "grayBtn";

@@ -20,7 +20,6 @@ public class CasinoTableController : MonoBehaviour {
 		float max = dividLine [i];
 
 		float random = UnityEngine.Random.Range (min, max);
-		random = 130;
 		random += 360 * 8;
 		casinoTableSpinItem.OnSpin (random);
 

@@ -19,6 +19,7 @@ public class CasinoTableSpinItem : MonoBehaviour {
 
 			if ((currentAnimationTime + Time.deltaTime * 2) > duration) {
 				transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, leftRotation));
+				currentAnimationTime = duration;
 
 			} else {
 				float speed = maxRotationSpeed;
@@ -27,7 +28,7 @@ public class CasinoTableSpinItem : MonoBehaviour {
 				}
 				
 				if (currentAnimationTime > (duration - slowDownDuration)) {
-					speed = Mathf.Lerp(maxRotationSpeed, 0, (currentAnimationTime - slowDownDuration) / duration);
+					speed = Mathf.Lerp(maxRotationSpeed, 0, (currentAnimationTime - (duration - slowDownDuration)) / slowDownDuration);
 				}
 				float addition = speed * Time.deltaTime;
 				

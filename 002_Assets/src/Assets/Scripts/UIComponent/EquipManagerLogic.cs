@@ -659,7 +659,7 @@ public class EquipManagerLogic : MonoBehaviour {
 	}
 
 	public void updateUnlockItemSlotForce(int index) {
-		if (index > 0) {
+		if (index >= 0) {
 			SetForceSlot(itemSlots[index], "item" + (index +1) +"Slot");
 		} else {
 			resetWeaponSlotSprite();

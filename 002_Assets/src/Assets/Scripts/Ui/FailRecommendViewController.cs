@@ -63,7 +63,7 @@ public class FailRecommendViewController : MonoBehaviour {
     public void OnConfirm() {
         if (fItem.isItem)
         {
-            if (!GameSetting.GetInstance().buyItems(fItem.item, 5))
+            if (!GameSetting.GetInstance().buyItems(fItem.item, 5) && updateGameObject != null)
             {
                 updateGameObject.SendMessage("ShowLuckOfMoney", fItem.item.resource * 5);
             }

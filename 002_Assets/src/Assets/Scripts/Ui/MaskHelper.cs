@@ -10,6 +10,8 @@ public class MaskHelper : MonoBehaviour {
 		if(anchorPath != null && anchorPath.Length > 0) {
 			anchor = GameObject.Find(anchorPath);
 			sprite = anchor.GetComponent<UISprite>();
+		} else if(anchor != null) {
+			sprite = anchor.GetComponent<UISprite>();
 		}
 		Update ();
 	}

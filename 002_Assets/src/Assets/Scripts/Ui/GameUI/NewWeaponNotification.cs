@@ -54,6 +54,7 @@ public class NewWeaponNotification : MonoBehaviour {
 		
 		damageLabel.text = weapon.Rdamage.ToString();
 		
+		damageProgress.rate = (float)weapon.Rdamage;
 		accProgress.rate = (float)weapon.Racc;
 		fireProgress.rate = (float)weapon.RfireRate;
 		reloadProgress.rate = (float)weapon.RreloadRate;

@@ -48,7 +48,7 @@ public class WordCountAnimation : MonoBehaviour
 	void Update ()
 	{	
 		if(startAnimation && startAnimationTime<=0 && startNum!=endNum){
-			if(GameSetting.GetInstance().playerConfiguration.isSoundOn==true)
+			if(GameSetting.GetInstance().playerConfiguration.isSoundOn==true && audioSource!=null)
 							audioSource.Play();
 			startAnimationTime = Time.time;
 		}
