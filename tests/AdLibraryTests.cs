@@ -258,6 +258,26 @@ public class AdLibraryTests
 		Assert.False(show.gameObject.activeSelf);
 	}
 
+	[Fact]
+	public void AFeaturedAdWhoseInfoAnEarlierShowSavedOverStillDownloadsAndHides()
+	{
+		Fresh();
+		Assert.Empty(LocalAdInfoPackage.LoadLocalAdInfoPackage().localAdInfoList);
+		Saved("com.b", 5);
+		Serve(Ad("com.a"));
+		GameAdShow show = Featured();
+		Load();
+		UnityEngine.Object.Destroy(show.gameObject);
+		Host.Frame();
+		show = Featured();
+		show.Show();
+		Host.Frame();
+		Press(400 * ScreenUtil.rateX, 400 * ScreenUtil.rateY);
+		Host.Frame();
+		Assert.False(show.gameObject.activeSelf);
+		Assert.Contains("com.lantevan.unityandroid.net.NetUtils.submitClickFeature(com.a)", Host.androidCalls);
+	}
+
 	static MonoBehaviour Exit(System.Type type)
 	{
 		dynamic d = new GameObject("ExitDialog").AddComponent(type);
@@ -424,6 +444,45 @@ public class AdLibraryTests
 		runner.StartCoroutine(Party());
 		Until(() => partyDone);
 		Assert.False(party.isChris);
+	}
+
+	[Fact]
+	public void OnACommaLocaleTheSettingsReadTheServersDecimalsAndTheFlagIsNotDoneBeforeItsAnswer()
+	{
+		Fresh();
+		File.WriteAllText(site + "felad", "1;0;0\nx\nkey: ca-app-pub-1\n0.3;0.7\n1\n0.5;0.25;0.25\n");
+		File.WriteAllText(site + "chris", "1\n");
+		FTTransportManager runner = new GameObject("Transports").AddComponent<FTTransportManager>();
+		FTAdSettingTransport setting = new FTAdSettingTransport();
+		FTPartyTransport party = new FTPartyTransport();
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			runner.StartCoroutine(setting.LoadCoroutine());
+			runner.StartCoroutine(party.LoadCoroutine());
+			Assert.False(party.isDone);
+			Until(() => setting.isDone && party.isDone);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		Assert.True(party.isChris);
+		Assert.Equal(new[] { 0.3f, 0.7f, 0.5f, 0.25f, 0.25f }, new[] { FTAdSetting.offerwall_tapjoy_per, FTAdSetting.offerwall_sponsorpay_per,
+			FTAdSetting.ad_ftgames_per, FTAdSetting.ad_chartboost_per, FTAdSetting.ad_applovin_per });
+	}
+
+	[Fact]
+	public void TheNetControllerIsOneThatConnects()
+	{
+		System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 8907);
+		server.Start();
+		try
+		{
+			SBNetController net = SBNetController.getInstance();
+			Assert.NotNull(net);
+			Assert.Same(net, SBNetController.getInstance());
+			server.AcceptTcpClient().Close();
+		}
+		finally { server.Stop(); }
 	}
 
 	// Job 6

@@ -234,11 +234,26 @@ public class MapTests : System.IDisposable
 		Heyzap.HZIncentivizedAd.available = true;
 		Host.RunSeconds(10f);
 		Click("Map/vungleGold");
+		Host.RunSeconds(15f);
+		Press(KeyCode.Escape);
 		Click(entry.vungleGold);
 		Assert.Equal(12, pc.resource.gold);
 		Assert.Equal(1, pc.videoTimes);
 		Host.RunSeconds(1.1f);
 		Assert.Equal("12", Text("TopBar/goldLabel"));
+	}
+
+	[Fact]
+	public void ARewardedVideoClosedBeforeItsEndPaysNothing()
+	{
+		Player(3);
+		Heyzap.HZIncentivizedAd.available = true;
+		MapScene.Open();
+		Click("Map/vungleGold");
+		Host.RunSeconds(5f);
+		Press(KeyCode.Escape);
+		Assert.Equal(10, pc.resource.gold);
+		Assert.Equal(0, pc.videoTimes);
 	}
 
 	[Fact]

@@ -92,6 +92,16 @@ public class PlayerDataTests
 		Assert.Null(p.missionInfoList);
 	}
 
+	[Fact]
+	public void AnUnreadableSavedPackStartsFromThePackFileAndKeepsTheProgress()
+	{
+		Veteran(cash: 500);
+		PlayerPrefs.SetString("UserPackKey", "{\"pack\":[{\"id\":");
+		GameSetting gs = Reload();
+		Assert.Equal(500, gs.playerConfiguration.resource.cash);
+		Assert.Equal(150, gs.getPackItemNum("20001"));
+	}
+
 	// Job 2
 	[Fact]
 	public void BuyingAndUpgradingAWeaponSpendsRaisesItsLevelAndSaves()

@@ -121,7 +121,10 @@ public class GameAdShow : MonoBehaviour
 			if (this._downLoad.OnGUI(this.downLoadNormal, this.downLoadPress, x + (float)(ScreenUtil.STANDARD_WIDTH / 2 - this.downLoadNormal.width / 2), y + (float)(ScreenUtil.STANDARD_HEIGHT * 3 / 4) + (float)(ScreenUtil.isPortrait ? 50 : 0), (float)this.downLoadNormal.width, (float)this.downLoadNormal.height))
 			{
 				Application.OpenURL(this._marketLink);
-				this._featureAdInfo.showCount = 6;
+				if (this._featureAdInfo != null)
+				{
+					this._featureAdInfo.showCount = 6;
+				}
 				this.Hide();
 				AndroidUtil.SubmitClickFeature(this._packageName);
 			}

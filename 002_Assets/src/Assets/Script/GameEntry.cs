@@ -1112,8 +1112,14 @@ public partial class GameEntry : MonoBehaviour
     {
         if (Heyzap.HZIncentivizedAd.IsAvailable())
         {
+            Heyzap.HZIncentivizedAd.SetDisplayListener(delegate(string adState, string adTag)
+            {
+                if (adState == "incentivized_result_complete")
+                {
+                    OnVungleAdEnd();
+                }
+            });
             Heyzap.HZIncentivizedAd.Show();
-            OnVungleAdEnd();
         }
     }
 

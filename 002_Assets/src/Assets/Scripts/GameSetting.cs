@@ -123,6 +123,7 @@ public class GameSetting
         catch (Exception s)
         {
             Debug.LogError("Pack error:" + s);
+            userPack = JsonMapper.ToObject<UserPack>((Resources.Load("pack", typeof(TextAsset)) as TextAsset).text);
         }
 
         Debug.Log("userPack:" + userPack.pack.Length);

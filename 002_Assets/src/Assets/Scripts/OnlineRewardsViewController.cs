@@ -86,7 +86,7 @@ public class OnlineRewardsViewController : MonoBehaviour
 		Vector3[] vgs = new Vector3[] {
 			fg.transform.position,
 			vc2,
-			new Vector3 (topBarLogic.goldLabel.transform.position.x, topBarLogic.goldLabel.transform.position.y, fc.transform.position.z),
+			new Vector3 (topBarLogic.goldLabel.transform.position.x, topBarLogic.goldLabel.transform.position.y, fg.transform.position.z),
 		};
 		iTween.MoveTo (fg, iTween.Hash ("path", vgs, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f));
 

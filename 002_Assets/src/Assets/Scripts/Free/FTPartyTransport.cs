@@ -17,6 +17,7 @@ public class FTPartyTransport{
 	}
 
 	public IEnumerator LoadCoroutine() {
+		_isDone = false;
     	WWW www = new WWW(BASE_URL);
     	
         yield return www;	

@@ -25,6 +25,7 @@ public class SBNetController {
     }
 
     public static SBNetController getInstance() {
+        if (mSBNetController == null) mSBNetController = new SBNetController();
         return mSBNetController;
     }
 
@@ -34,8 +35,9 @@ public class SBNetController {
 
     void onLoop() {
         try {
-            while (true) {
-                Debug.Log(reader.ReadLine());
+            string line;
+            while ((line = reader.ReadLine()) != null) {
+                Debug.Log(line);
             }
         } catch (Exception e) {
             Debug.Log("Net Error:" + e);
@@ -45,7 +47,7 @@ public class SBNetController {
     Thread worker;
 
     void sayHello() {
-        if (writer != null) writer.WriteLine("{\"userID\":1234}");
+        if (writer != null) { writer.WriteLine("{\"userID\":1234}"); writer.Flush(); }
     }
 
     static void Main() {

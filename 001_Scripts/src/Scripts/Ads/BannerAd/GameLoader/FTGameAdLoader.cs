@@ -334,7 +334,14 @@ public class FTGameAdLoader : SingletonMonoBehaviour<FTGameAdLoader>
                     FTBannerAdSource.instance.AddBannerAds(new BannerAdSource(www.texture, ad.marketLink, ad.httpLink, ad.packageName, ad.desc, ad.gameName, isBannerBar));
 
                     //save to cache
-                    File.WriteAllBytes(GameAdCache.CACHE_ICON_ROOT + fileName, www.bytes);
+                    try
+                    {
+                        File.WriteAllBytes(GameAdCache.CACHE_ICON_ROOT + fileName, www.bytes);
+                    }
+                    catch (System.Exception e)
+                    {
+                        Debug.LogError(e.StackTrace);
+                    }
                 }
 
             }

@@ -59,7 +59,7 @@ namespace Lantevan.BannerAd
 
         public static LocalAdInfoPackage LoadLocalAdInfoPackage()
         {
-            var json = PlayerPrefs.GetString(LOCAL_AD_INFO_PACKAGE_PREFERENCE, string.Empty);
+            var json = PlayerPrefs.GetString(LOCAL_AD_INFO_PACKAGE_PREFERENCE, "{}");
             return JsonMapper.ToObject<LocalAdInfoPackage>(json);
         }
 

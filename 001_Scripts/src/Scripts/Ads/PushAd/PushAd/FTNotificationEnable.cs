@@ -64,6 +64,7 @@ public class FTNotificationEnable : MonoBehaviour
             AndroidUtil.SetNotificationEnable(false);
             PlayerPrefs.SetInt("isNotification", 0);
 			Hide();
+			GUI.matrix = backMatrix;
 			return;
 		}
 		//accept
@@ -72,6 +73,7 @@ public class FTNotificationEnable : MonoBehaviour
             AndroidUtil.SetNotificationEnable(true);
             PlayerPrefs.SetInt("isNotification", 1);
 			Hide();
+			GUI.matrix = backMatrix;
 			return;
 		}
 

@@ -39,6 +39,7 @@ public class DailyTaskViewController : MonoBehaviour {
         if (tasks.Length != 4)
         {
             Destroy(gameObject);
+            return;
         }
 
         int finishTask = 0;
@@ -153,7 +154,7 @@ public class DailyTaskViewController : MonoBehaviour {
             golds[1] = goldCenter;
             golds[2] = new Vector3(gameEntry.topBarLogic.goldLabel.transform.position.x,
                                     gameEntry.topBarLogic.goldLabel.transform.position.y,
-                                    fc.transform.position.z);
+                                    fg.transform.position.z);
 
             iTween.MoveTo(fg, iTween.Hash("path", golds, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1f));
 
