@@ -122,16 +122,20 @@ public static class BattleScene
 		for (int i = 0; i < attacks.Length; i++)
 			Host.RegisterClip(attacks[i], 1f).AddEvent(new AnimationEvent { time = 0.5f, functionName = "attackTarget", intParameter = i % 3 });
 		foreach (string s in new[] { "buy_bullet", "head_shot", "hit_body", "fail" }) Host.RegisterAsset("audio/" + s, Host.Sound(s, 0.5f));
-		// The masses for which PlayerPropsManager's forces (over one 0.01 s physics step) bring each grenade down on the
-		// zombie it is thrown at: sqrt(24 / g) for grenades_1, sqrt(10 / g) (about 1) for the others.
+		Grenades();
+		Decoy();
+		TutorialSteps();
+	}
+	// The grenades and the burn they set. The masses for which PlayerPropsManager's forces (over one 0.01 s physics step)
+	// bring each grenade down on the zombie it is thrown at: sqrt(24 / g) for grenades_1, sqrt(10 / g) (about 1) for the others.
+	public static void Grenades()
+	{
 		Thrown<Grenade>("Prefabs/grenades_1", 1.56f);
 		Thrown<HighGrenade>("Prefabs/grenades_2", 1f);
 		Thrown<BurnGrenade>("Prefabs/grenades_3", 1f);
 		GameObject fire = Host.Prefab("buff_fire");
 		fire.AddComponent<ParticleSystem>();
 		Host.RegisterAsset("Prefabs/buff_fire", fire);
-		Decoy();
-		TutorialSteps();
 	}
 	// The decoy the player throws.
 	public static void Decoy()

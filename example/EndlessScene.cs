@@ -1,6 +1,6 @@
 // The endless sniper scenes as their scene files would hold them: the map's endless panel, "endless_sniper" (the player
 // "EndlessSniperController" with its camera and rifles, "Story" with its zombie generators, the HUD
-// "EndlessSniperUIManager", the zombie prefabs under Resources/Zombies and the decoy) and "endlessSniperScore".
+// "EndlessSniperUIManager", the zombie prefabs under Resources/Zombies, the decoy and the grenades) and "endlessSniperScore".
 // Shared by the example and the tests.
 using System;
 using UnityEngine;
@@ -56,6 +56,7 @@ public static class EndlessScene
 		foreach (string[] kind in new[] { Const.t1, Const.t2, Const.t3, Const.t4 })
 			foreach (string name in kind) Host.RegisterAsset("Zombies/" + name, Zombie(name, hp, attack));
 		BattleScene.Decoy();
+		BattleScene.Grenades();
 
 		GameObject ground = Go("Ground", null);
 		ground.layer = 10;

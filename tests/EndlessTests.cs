@@ -263,7 +263,7 @@ public class EndlessTests
 		Host.RunFrames(3);
 		Assert.InRange(cam.transform.localEulerAngles.x, 355f, 359f);
 		Assert.InRange(cam.fieldOfView, 11f, 15f);
-		Host.RunSeconds(3f);
+		Host.RunSeconds(10f);
 		Assert.Equal(0f, Quaternion.Angle(cam.transform.localRotation, Quaternion.identity), 1);
 		Assert.Equal(10f, cam.fieldOfView, 1);
 		Assert.Empty(Host.errors);
@@ -531,6 +531,23 @@ public class EndlessTests
 		float hp = player.hitPoints;
 		Key(KeyCode.N);
 		Assert.Equal(hp, player.hitPoints);
+		Assert.Empty(Host.errors);
+	}
+
+	// High and burn grenades carry their own damage.
+	[Fact]
+	public void HighAndBurnGrenadesCarryTheirOwnDamage()
+	{
+		Player(owned: "Sniper");
+		gs.rewardItems(cfg.highGrenade, 1);
+		gs.rewardItems(cfg.burnGrenade, 1);
+		Endless();
+		Host.RunSeconds(0.7f);
+		ui.OnUserItem(cfg.highGrenade);
+		Host.RunSeconds(0.6f);
+		ui.OnUserItem(cfg.burnGrenade);
+		Assert.Equal(250f, ((Grenade)Object.FindObjectOfType(typeof(HighGrenade))).damage);
+		Assert.Equal(60f, ((Grenade)Object.FindObjectOfType(typeof(BurnGrenade))).damage);
 		Assert.Empty(Host.errors);
 	}
 

@@ -575,6 +575,19 @@ public class PlayerBattleTests
 	}
 
 	[Fact]
+	public void HighAndBurnGrenadesCarryTheirOwnDamage()
+	{
+		Player(1000, (cfg.highGrenade, 1), (cfg.burnGrenade, 1));
+		Scene();
+		Host.RunSeconds(0.6f);
+		ui.OnUserItem(cfg.highGrenade);
+		Host.RunSeconds(0.6f);
+		ui.OnUserItem(cfg.burnGrenade);
+		Assert.Equal(250f, ((Grenade)Object.FindObjectOfType(typeof(HighGrenade))).damage);
+		Assert.Equal(60f, ((Grenade)Object.FindObjectOfType(typeof(BurnGrenade))).damage);
+	}
+
+	[Fact]
 	public void TimeFreezeSlowsTheZombiesForAWhile()
 	{
 		Player(1000, (cfg.timeFreeze, 2));

@@ -54,6 +54,16 @@ public class PlayerDataTests
 		Assert.Equal(new Resource(85, 400), p.resource);
 	}
 
+	// A device whose numbers take a decimal comma reads the weapon table's dotted decimals as they are.
+	[Fact]
+	public void TheWeaponTableReadsTheSameOnADecimalCommaDevice()
+	{
+		System.Globalization.CultureInfo was = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Assert.Equal(0.12f, Fresh().weaponWithName("M4").fireRate); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = was; }
+	}
+
 	[Theory]
 	[InlineData(5, 1, 400, 0)]
 	[InlineData(20, 15, 400, 0)]

@@ -68,6 +68,8 @@ namespace UnityEngine
 			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
 			return true;
 		}
+		public void SetPixel(int x, int y, Color color) { }
+		public void Apply() { }
 	}
 
 	public class Shader : Object

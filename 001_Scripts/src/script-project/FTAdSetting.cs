@@ -37,21 +37,21 @@ namespace Lantevan.Transport
 					string[] array = text.Split(separator1, StringSplitOptions.RemoveEmptyEntries);
 					this.ParseLine1(array[0]);
 					FTAdSetting.admobID = array[2].Split(this.separator3, StringSplitOptions.RemoveEmptyEntries)[1].Trim();
-					FTAdSetting.offerwall_tapjoy_per = float.Parse(array[3].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[0]);
-					FTAdSetting.offerwall_sponsorpay_per = float.Parse(array[3].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[1]);
+					FTAdSetting.offerwall_tapjoy_per = float.Parse(array[3].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[0], System.Globalization.CultureInfo.InvariantCulture);
+					FTAdSetting.offerwall_sponsorpay_per = float.Parse(array[3].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[1], System.Globalization.CultureInfo.InvariantCulture);
 					FTAdSetting.cutoff = array[4].Trim();
-					FTAdSetting.ad_ftgames_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[0]);
-					FTAdSetting.ad_chartboost_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[1]);
-					FTAdSetting.ad_applovin_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[2]);
+					FTAdSetting.ad_ftgames_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[0], System.Globalization.CultureInfo.InvariantCulture);
+					FTAdSetting.ad_chartboost_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[1], System.Globalization.CultureInfo.InvariantCulture);
+					FTAdSetting.ad_applovin_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[2], System.Globalization.CultureInfo.InvariantCulture);
 					if (array.Length > 7)
 					{
 						string[] values = array[7].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries);
 						if (values.Length >= 4)
 						{
-							FTAdSetting.v_vungle = float.Parse(values[0]);
-							FTAdSetting.v_adcolony = float.Parse(values[1]);
-							FTAdSetting.v_applovin = float.Parse(values[2]);
-							FTAdSetting.v_chartboost = float.Parse(values[3]);
+							FTAdSetting.v_vungle = float.Parse(values[0], System.Globalization.CultureInfo.InvariantCulture);
+							FTAdSetting.v_adcolony = float.Parse(values[1], System.Globalization.CultureInfo.InvariantCulture);
+							FTAdSetting.v_applovin = float.Parse(values[2], System.Globalization.CultureInfo.InvariantCulture);
+							FTAdSetting.v_chartboost = float.Parse(values[3], System.Globalization.CultureInfo.InvariantCulture);
 							if (values.Length >= 5)
 							{
 								string[] priorParts = values[4].Split(this.separator4, StringSplitOptions.RemoveEmptyEntries);

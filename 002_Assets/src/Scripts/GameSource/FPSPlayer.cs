@@ -313,6 +313,12 @@ public class FPSPlayer : MonoBehaviour {
         else if (crosshairTextureState)
         {
         }
+
+        //Only one pick up for each press of the use key
+        if (!Input.GetKey(use))
+        {
+            pickUpBtnState = true;
+        }
     }
     //Updates the reticle state
     void UpdateReticle(bool reticleType)

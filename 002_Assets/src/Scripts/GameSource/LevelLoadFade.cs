@@ -10,6 +10,8 @@ public class LevelLoadFade : MonoBehaviour
     {
         this.color = color;
         fadeTexture = new Texture2D(1, 1);
+        fadeTexture.SetPixel(0, 0, Color.white);
+        fadeTexture.Apply();
         DontDestroyOnLoad(gameObject);
         StartCoroutine(DoFade(fadeLength, fadeIn));
     }

@@ -123,7 +123,7 @@ public class WeaponBehavior : MonoBehaviour
         }
         shooting = true;
         bulletsLeft--;
-        if (!hasGoldenClip) userWeapon.restAmmo--;
+        if (!hasGoldenClip && userWeapon != null) userWeapon.restAmmo--;
         updateUI();
         StoryController story = playerPropsManager.fPSPlayer.mStoryController;
         if (story != null && story.currentStoryGameObject != null)

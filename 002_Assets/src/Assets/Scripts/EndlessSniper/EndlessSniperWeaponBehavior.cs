@@ -270,7 +270,7 @@ public class EndlessSniperWeaponBehavior : MonoBehaviour
 		shooting = true;
 		bulletsLeft--;	
 		
-		if (!hasGoldenClip) userWeapon.restAmmo--;
+		if (!hasGoldenClip && userWeapon != null) userWeapon.restAmmo--;
 		endlessSniperController.OnUpdateAmmo (this.bulletsLeft, this.ammo, false, hasGoldenClip);
 		
 		AudioSource weaponFxNew = endlessSniperController.audioSource;

@@ -220,7 +220,7 @@ public class SnipUIManager : MonoBehaviour, IPauseCallback,IUIItemSlotCallback {
 	}
 	void Update(){
 	
-		if(Input.GetKeyUp(KeyCode.M)){
+		if(Input.GetKeyUp(KeyCode.M) && throwGrenade!=null){
 			throwGrenade();
 		}
 		if(Input.GetKeyUp(KeyCode.N)){
@@ -375,7 +375,7 @@ public class SnipUIManager : MonoBehaviour, IPauseCallback,IUIItemSlotCallback {
 		playerPropsManager.OnStopFire();
 	}
 	public void _throwGrenade(){
-		if(!storyController.isOver){
+		if(!storyController.isOver && throwGrenade!=null){
 			throwGrenade();
 		}
 	}

@@ -205,7 +205,7 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
 			setting.save();
 			//投掷物
 			GameObject grenade = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/grenades_2"),player.transform.position +  player.transform.rotation * new Vector3(1,1,0),Random.rotation);
-			grenade.GetComponent<HighGrenade>().damage = setting.weaponConfiguration.normalGrenade.damage;
+			grenade.GetComponent<HighGrenade>().damage = setting.weaponConfiguration.highGrenade.damage;
 			grenade.SetActive(true);
 			
 			GameObject weaponObject = GameObject.Find("FPS Weapons");
@@ -252,7 +252,7 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
 			setting.save();
 			//投掷物
 			GameObject grenade = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/grenades_3"),player.transform.position +  player.transform.rotation * new Vector3(1,1,0),Random.rotation);
-			grenade.GetComponent<BurnGrenade>().damage = setting.weaponConfiguration.normalGrenade.damage;
+			grenade.GetComponent<BurnGrenade>().damage = setting.weaponConfiguration.burnGrenade.damage;
 			grenade.SetActive(true);
 			
 			GameObject weaponObject = GameObject.Find("FPS Weapons");
@@ -351,7 +351,8 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
 			}
 			lastUseItemTime = Time.time;
 		
-			StartCoroutine(recoverZombieHeadLarger());
+			StopCoroutine("recoverZombieHeadLarger");
+			StartCoroutine("recoverZombieHeadLarger");
 			isHeadLarge = true;
 			setting.GetPackItem(setting.weaponConfiguration.headLargen.id).num --;
 			setting.save();

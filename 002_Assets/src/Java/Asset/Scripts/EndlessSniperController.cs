@@ -321,7 +321,7 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
             setting.GetPackItem(setting.weaponConfiguration.highGrenade.id).num--;
             setting.save();
             GameObject grenadeObject = (GameObject)Instantiate(Resources.Load("Prefabs/grenades_2"), transform.position + transform.rotation * new Vector3(1, 1, 0), UnityEngine.Random.rotation);
-            grenadeObject.GetComponent<HighGrenade>().damage = setting.weaponConfiguration.normalGrenade.damage;
+            grenadeObject.GetComponent<HighGrenade>().damage = setting.weaponConfiguration.highGrenade.damage;
             grenadeObject.SetActive(true);
             GameObject weaponObject = GameObject.Find("FPS Weapons");
             if (weaponObject == null)
@@ -349,7 +349,7 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
             setting.GetPackItem(setting.weaponConfiguration.burnGrenade.id).num--;
             setting.save();
             GameObject grenadeObject = (GameObject)Instantiate(Resources.Load("Prefabs/grenades_3"), transform.position + transform.rotation * new Vector3(1, 1, 0), UnityEngine.Random.rotation);
-            grenadeObject.GetComponent<BurnGrenade>().damage = setting.weaponConfiguration.normalGrenade.damage;
+            grenadeObject.GetComponent<BurnGrenade>().damage = setting.weaponConfiguration.burnGrenade.damage;
             grenadeObject.SetActive(true);
             GameObject weaponObject = GameObject.Find("FPS Weapons");
             if (weaponObject == null)
@@ -430,7 +430,8 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
                 audioSource.PlayOneShot(headLargenAudio);
             }
             lastUseItemTime = Time.time;
-            StartCoroutine(recoverZombieHeadLarger());
+            StopCoroutine("recoverZombieHeadLarger");
+            StartCoroutine("recoverZombieHeadLarger");
             isHeadLarge = true;
             setting.GetPackItem(setting.weaponConfiguration.headLargen.id).num--;
             setting.save();

@@ -219,7 +219,7 @@ public class EndlessSniperUIManager : MonoBehaviour, IPauseCallback, IUIItemSlot
 	
 	void Update()
 	{
-		if(Input.GetKeyUp(KeyCode.M))
+		if(Input.GetKeyUp(KeyCode.M) && throwGrenade != null)
 		{
 			throwGrenade();
 		}
@@ -418,7 +418,7 @@ public class EndlessSniperUIManager : MonoBehaviour, IPauseCallback, IUIItemSlot
 	
 	public void _throwGrenade()
 	{
-		if(!endlessSniperController.isOver)
+		if(!endlessSniperController.isOver && throwGrenade != null)
 		{
 			throwGrenade();
 		}

@@ -97,6 +97,7 @@ public class WeaponUIWeaponController : MonoBehaviour
 			yield return new WaitForSeconds(delayMuzzle);			
 			Vector3 r = muzzleFlash.transform.localRotation.eulerAngles;
 			r.z = Random.value * 360;
+			muzzleFlash.transform.localRotation = Quaternion.Euler(r);
 			muzzleFlash.enabled = true;
 			muzzleFlashColor.a = 0.6f;
 				
