@@ -346,6 +346,77 @@ public class StoryBattleTests
 		NoErrors();
 	}
 
+	// attack2 lasts 2 s, attack1 1 s: each attack2 the zombie starts plays to its end
+	[Fact]
+	public void ALeftOrRightClawLastsAsLongAsTheClipItPlays()
+	{
+		Fresh();
+		GameObject prefab = Zombie(typeof(FSMRunAI), 100, 1);
+		prefab.GetComponent<Animation>().AddClip(Host.RegisterClip("attackLong", 2f), "attack2");
+		Scene(Story("killAll", SFSM_Sniper_Zombie.StoryType.Normal, SFSM_Sniper_Zombie.StoryEnemyType.Player,
+			new[] { Spawn(prefab, new Vector3(0, 0, 5)) }));
+		Host.RunSeconds(2.5f);
+		AnimationState claw = Zombies()[0].animation["attack2"];
+		int claws = 0, cut = 0;
+		for (float t = 0, last = 0; t < 20; t += Host.frameTime, Host.RunFrames(1))
+		{
+			if (claw.enabled) last = claw.time;
+			else if (last > 0) { claws++; if (last < 1.9f) cut++; last = 0; }
+		}
+		Assert.True(claws > 2);
+		Assert.Equal(0, cut);
+	}
+
+	// A zombie with one of the older AI scripts, as its prefab holds it, at z before the player and facing him.
+	static MonoBehaviour Older(System.Type kind, float z)
+	{
+		Fresh();
+		Scene(Story("killAll", SFSM_Sniper_Zombie.StoryType.Normal, SFSM_Sniper_Zombie.StoryEnemyType.Player,
+			new[] { Spawn(Zombie(typeof(FSMZombieAI)), new Vector3(0, 0, 300)) }));
+		GameObject g = Go(kind.Name);
+		g.transform.position = new Vector3(0, 0, z);
+		g.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, -1));
+		g.AddComponent<Animation>();
+		Go("hand", g.transform).transform.localPosition = new Vector3(0, 1.7f, 0);
+		return (MonoBehaviour)g.AddComponent(kind);
+	}
+
+	[Fact]
+	public void AZombieAIInReachAndFacingThePlayerAttacks()
+	{
+		ZombieAI z = (ZombieAI)Older(typeof(ZombieAI), 1.5f);
+		Host.RunFrames(1);
+		Assert.Equal(ZombieAI.Action.attack, z.action);
+	}
+
+	[Theory]
+	[InlineData(typeof(ZombieBossAI))]
+	[InlineData(typeof(ZombieAIV2))]
+	public void AnOlderZombieStandsIdleOnceThePlayerIsGone(System.Type kind)
+	{
+		MonoBehaviour z = Older(kind, 30);
+		Host.RunFrames(1);
+		z.transform.position = new Vector3(0, 0, 1.5f);
+		UnityEngine.Object.DestroyImmediate(player.gameObject);
+		Host.RunFrames(1);
+		Assert.Equal("Idle", kind.GetField("state").GetValue(z).ToString());
+		Assert.Equal("none", kind.GetField("action").GetValue(z).ToString());
+	}
+
+	[Theory]
+	[InlineData(typeof(ZombieBossAI))]
+	[InlineData(typeof(ZombieAIV2))]
+	public void AnOlderZombieThrowsItsBombUpAndOverAtThePlayer(System.Type kind)
+	{
+		MonoBehaviour z = Older(kind, 6);
+		kind.GetField("throwObject").SetValue(z, Host.Prefab("bomb"));
+		kind.GetField("throwTransform").SetValue(z, z.transform.Find("hand"));
+		if (z is ZombieAIV2) { ((ZombieAIV2)z).zombieSort = ZombieAIV2.ZombieSort.remote_jiangshi; ((ZombieAIV2)z).meleeAttackRange = 10; }
+		Assert.True(Until(() => GameObject.Find("bomb(Clone)") != null, 5));
+		Vector3 v = GameObject.Find("bomb(Clone)").GetComponent<Rigidbody>().velocity;
+		Assert.True(v.y > 0 && v.z < 0, v.ToString());
+	}
+
 	[Fact]
 	public void TimeFreezeSlowsTheZombiesForItsDurationAndHeadLargenGrowsTheirHeadsForShots()
 	{

@@ -9,6 +9,8 @@ namespace UnityEngine
 		public float speed = 3.5f, angularSpeed = 120f;
 		Vector3 m_Destination;
 		public bool hasPath { get; private set; }
+		// A path is found at once here, never pending.
+		public bool pathPending { get { return false; } }
 
 		public bool SetDestination(Vector3 target)
 		{

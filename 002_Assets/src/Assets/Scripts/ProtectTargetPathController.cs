@@ -16,7 +16,7 @@ public class ProtectTargetPathController : SZEvent {
 	
 	protected override void OnEventStart() {
 		iTweenPath path = GetComponent<iTweenPath>();
-		Debug.Log("CharacterPathController OnEventStart:"+path.pathName);
+		Debug.Log("CharacterPathController OnEventStart:"+(path != null ? path.pathName : null));
 		float duration = endTime - startTime;
 		if (path!=null  && duration > 0) {
 			iTween.MoveTo(target.gameObject, iTween.Hash("path", iTweenPath.GetPath(path.pathName), "time", duration, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "orienttopath" ,true,"movetopath",true, "oncomplete", "OnTweenEnd", "oncompletetarget", gameObject, "oncompleteparams", "complete") );

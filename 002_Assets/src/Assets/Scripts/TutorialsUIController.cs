@@ -151,7 +151,7 @@ public class TutorialsUIController : MonoBehaviour {
 		if (triggerButtonMessage != null) {
 			Destroy(triggerButtonMessage);
 		}
-		if (disableOriginalMessage) {
+		if (disableOriginalMessage && triggerObject != null) {
 			UIButtonMessage[] ms = triggerObject.GetComponents<UIButtonMessage>();
 			foreach	(UIButtonMessage m in ms) {
 				m.enabled = true;

@@ -611,7 +611,6 @@ public class FSMZombieAI : MonoBehaviour
 		{
 			DestroyImmediate(this.burnAudioSource.gameObject);
 		}
-		else
 		{
 			if (iZombieEnvironment.canGetBurnSound())
 			{

@@ -30,8 +30,8 @@ public class ZombieAttackLeftRightState : ZombieAttackState
 		public override void DoEnter()
 		{
 			this.startTime = Time.time;
-			this.parentState.zombieAI.playAnimation(this.attackName);
 			this.attackName = Random.Range(0, 2) == 0 ? "attack1" : "attack2";
+			this.parentState.zombieAI.playAnimation(this.attackName);
 		}
 
 		public override void DoExecute()

@@ -119,8 +119,6 @@ public class ZombieBossAI : MonoBehaviour
     void Start()
     {
         cameraObject = Camera.main.gameObject;
-        maxHp = hp;
-        lastCheckedHp = hp;
         shaderDissolve = Shader.Find("Dissolve/Dissolve_TexturCoords_mobile");
         obstacle = gameObject.GetComponent<NavMeshObstacle>();
         attackMode = AttackMode.Range;
@@ -132,12 +130,14 @@ public class ZombieBossAI : MonoBehaviour
             playerPropsManager.updateZombieTargetHandle += OnUpdateZombieTarget;
             this.enemyTag = playerPropsManager.enemyTag;
 
-            storyController = obj.GetComponent<StoryController>();
+            storyController = GameObject.Find("StoryController").GetComponent<StoryController>();
             storyGameObject = storyController.currentStoryGameObject;
         }
 
         int playerLevel = GameSetting.GetInstance().playerConfiguration.GetLevel();
         hp += playerLevel * 2;
+        maxHp = hp;
+        lastCheckedHp = hp;
         attackPoint += playerLevel / 4;
 
         if (obstacle != null)
@@ -237,6 +237,10 @@ public class ZombieBossAI : MonoBehaviour
                 state = State.Move;
             }
         }
+        if (state == State.Move && (followTarget == null || followTarget.transform == null))
+        { //玩家死亡
+            state = State.Idle;
+        }
         if (state == State.Move)
         {
             float distance = getDistance();
@@ -257,11 +261,6 @@ public class ZombieBossAI : MonoBehaviour
                     action = Action.attack;
                     StartCoroutine("attackAction");
                 }
-            }
-
-            if (followTarget == null || followTarget.transform == null)
-            { //玩家死亡
-                state = State.Idle;
             }
         }
 
@@ -372,7 +371,7 @@ public class ZombieBossAI : MonoBehaviour
                 Vector3 pointForce = cube.transform.position;
                 pointForce.z = pointForce.z + Random.Range(-1f, 1f); // 设置力的作用点
                 pointForce.x = pointForce.x + Random.Range(-1f, 1f); // 设置力的作用点
-                float v0 = -2 + Random.Range(-1f, 1f); // 初速度
+                float v0 = throwTransform.position.y + 2 + Random.Range(-1f, 1f); // 最高点的高度
                 float a = 0.2f;
                 float x1 = GetTargetObject().transform.position.x + Random.Range(-0.25f, 0.25f);
                 float y1 = GetTargetObject().transform.position.y + 0.7f;
@@ -692,6 +691,7 @@ public class ZombieBossAI : MonoBehaviour
 
     private IEnumerator roarAction()
     {
+        StopCoroutine("attackAction");
         action = Action.roar;
         playAnimation("roar");
         yield return new WaitForSeconds(getAnimationTime("roar"));

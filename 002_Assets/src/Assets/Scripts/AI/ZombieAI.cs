@@ -34,7 +34,7 @@ public class ZombieAI : MonoBehaviour
 
             enemyTag = propsManager.enemyTag;
 
-            storyController = fpsPlayer.GetComponent<StoryController>();
+            storyController = GameObject.Find("StoryController").GetComponent<StoryController>();
             storyGameObject = storyController.currentStoryGameObject;
         }
 
@@ -185,10 +185,10 @@ public class ZombieAI : MonoBehaviour
                     
         if(hp > 0 && distance < meleeAttackRange && action == Action.none &&
             angle < 30 ){
-            return false;
+            return true;
         }
 
-        return true;    
+        return false;    
     }
 
     protected virtual void OnAttack(){

@@ -122,7 +122,7 @@ public class ZombieAIV2 : MonoBehaviour
 
             enemyTag = propsManager.enemyTag;
 
-            storyController = fpsPlayer.GetComponent<StoryController>();
+            storyController = GameObject.Find("StoryController").GetComponent<StoryController>();
             storyGameObject = storyController.currentStoryGameObject;
         }
         
@@ -228,6 +228,9 @@ public class ZombieAIV2 : MonoBehaviour
             }
         }
 		
+        if(state == State.Move && (followTarget == null || followTarget.transform == null) ){
+				state = State.Idle;
+        }
         if(state == State.Move){
 		
             float distance = getDistance();
@@ -248,12 +251,6 @@ public class ZombieAIV2 : MonoBehaviour
                 action = Action.attack;
                 StartCoroutine("attackAction");
             }
-
-
-            if(followTarget == null || followTarget.transform == null ){
-				state = State.Idle;
-            }
-
         }
 		
 
@@ -360,7 +357,7 @@ public class ZombieAIV2 : MonoBehaviour
                 position.x += Random.Range(-1f, 1f);
 
     
-                float vy = -2 + Random.Range(-1f, 1f); //最终速度垂直分量
+                float vy = throwTransform.position.y + 2 + Random.Range(-1f, 1f); //抛物线最高点的高度
                 float tx = GetTargetObject().transform.position.x + Random.Range(-0.25f, 0.25f);
                 float ty = GetTargetObject().transform.position.y + 0.7f; //投掷目标位置调整
                 float tz = GetTargetObject().transform.position.z + Random.Range(-0.25f, 0.25f);

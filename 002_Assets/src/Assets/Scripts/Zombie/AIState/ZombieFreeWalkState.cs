@@ -74,14 +74,14 @@ public class ZombieFreeWalkState:FSMBaseState {
 				rate = parentState.zombieAI.iZombieEnvironment.zombieMotionSpeed;
 			}
 				
-			parentState.zombieAI.agent.speed = 1;
+			parentState.zombieAI.agent.speed = rate;
 			parentState.zombieAI.agent.angularSpeed
 					= parentState.zombieAI.angularSpeed * rate / 2;
+			parentState.zombieAI.agent.SetDestination(destination);
 		}
 		
 		public override void DoExecute() {
-			parentState.zombieAI.agent.SetDestination(destination);
-			if (!parentState.zombieAI.agent.hasPath) {
+			if (!parentState.zombieAI.agent.pathPending && !parentState.zombieAI.agent.hasPath) {
 				stateMachine.changeToNextState(parentState.states["idle"]);
 			}
 		}
