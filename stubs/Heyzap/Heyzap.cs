@@ -23,7 +23,7 @@ namespace Heyzap
 
 		public static bool available;
 		public static bool showing;
-		public static float length = 15f;
+		internal const float length = 15f;
 		internal static float shownAt;
 		internal static AdDisplayListener listener;
 
