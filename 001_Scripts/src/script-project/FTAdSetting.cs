@@ -12,10 +12,10 @@ namespace Lantevan.Transport
 
 		public static string BASE_URL = "http://ads.example:8080/ads-server/felad?pname=";
 
-		private char[] separator1 = new char[] { '\n' };
-		private char[] separator2 = new char[] { ';' };
-		private char[] separator3 = new char[] { ':' };
-		private char[] separator4 = new char[] { '-' };
+		private char[] lineSeparator = new char[] { '\n' };
+		private char[] fieldSeparator = new char[] { ';' };
+		private char[] keyValueSeparator = new char[] { ':' };
+		private char[] priorSeparator = new char[] { '-' };
 
 		private bool _isDone = true;
 
@@ -23,7 +23,7 @@ namespace Lantevan.Transport
 		{
 			Debug.Log("start load FTAdSettingTransport");
 			_isDone = false;
-			WWW www = new WWW(BASE_URL + "com.lantevan.sniperzombie");
+			WWW www = new WWW(BASE_URL + PlatformUtil.packageName);
 			yield return www;
 			// Check if we failed to send
 			if (www.error != null)
@@ -34,19 +34,18 @@ namespace Lantevan.Transport
 			{
 				try
 				{
-					string text = www.text;
-					string[] array = text.Split(separator1, StringSplitOptions.RemoveEmptyEntries);
-					this.ParseLine1(array[0]);
-					FTAdSetting.admobID = array[2].Split(this.separator3, StringSplitOptions.RemoveEmptyEntries)[1].Trim();
-					FTAdSetting.offerwall_tapjoy_per = float.Parse(array[3].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[0], CultureInfo.InvariantCulture);
-					FTAdSetting.offerwall_sponsorpay_per = float.Parse(array[3].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[1], CultureInfo.InvariantCulture);
-					FTAdSetting.cutoff = array[4].Trim();
-					FTAdSetting.ad_ftgames_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[0], CultureInfo.InvariantCulture);
-					FTAdSetting.ad_chartboost_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[1], CultureInfo.InvariantCulture);
-					FTAdSetting.ad_applovin_per = float.Parse(array[5].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries)[2], CultureInfo.InvariantCulture);
-					if (array.Length > 7)
+					string[] lines = www.text.Split(lineSeparator, StringSplitOptions.RemoveEmptyEntries);
+					this.ParseLine1(lines[0]);
+					FTAdSetting.admobID = lines[2].Split(this.keyValueSeparator, StringSplitOptions.RemoveEmptyEntries)[1].Trim();
+					FTAdSetting.offerwall_tapjoy_per = float.Parse(lines[3].Split(this.fieldSeparator, StringSplitOptions.RemoveEmptyEntries)[0], CultureInfo.InvariantCulture);
+					FTAdSetting.offerwall_sponsorpay_per = float.Parse(lines[3].Split(this.fieldSeparator, StringSplitOptions.RemoveEmptyEntries)[1], CultureInfo.InvariantCulture);
+					FTAdSetting.cutoff = lines[4].Trim();
+					FTAdSetting.ad_ftgames_per = float.Parse(lines[5].Split(this.fieldSeparator, StringSplitOptions.RemoveEmptyEntries)[0], CultureInfo.InvariantCulture);
+					FTAdSetting.ad_chartboost_per = float.Parse(lines[5].Split(this.fieldSeparator, StringSplitOptions.RemoveEmptyEntries)[1], CultureInfo.InvariantCulture);
+					FTAdSetting.ad_applovin_per = float.Parse(lines[5].Split(this.fieldSeparator, StringSplitOptions.RemoveEmptyEntries)[2], CultureInfo.InvariantCulture);
+					if (lines.Length > 7)
 					{
-						string[] values = array[7].Split(this.separator2, StringSplitOptions.RemoveEmptyEntries);
+						string[] values = lines[7].Split(this.fieldSeparator, StringSplitOptions.RemoveEmptyEntries);
 						if (values.Length >= 4)
 						{
 							FTAdSetting.v_vungle = float.Parse(values[0], CultureInfo.InvariantCulture);
@@ -55,7 +54,7 @@ namespace Lantevan.Transport
 							FTAdSetting.v_chartboost = float.Parse(values[3], CultureInfo.InvariantCulture);
 							if (values.Length >= 5)
 							{
-								string[] priorParts = values[4].Split(this.separator4, StringSplitOptions.RemoveEmptyEntries);
+								string[] priorParts = values[4].Split(this.priorSeparator, StringSplitOptions.RemoveEmptyEntries);
 								if (priorParts.Length == 2)
 								{
 									FTAdSetting.v_prior_name = priorParts[0];
@@ -103,16 +102,16 @@ namespace Lantevan.Transport
 						break;
 				}
 			}
-			float num = UnityEngine.Random.Range(0f, 1f);
-			if (num < FTAdSetting.v_vungle)
+			float roll = UnityEngine.Random.Range(0f, 1f);
+			if (roll < FTAdSetting.v_vungle)
 			{
 				return "vungle";
 			}
-			if (num < FTAdSetting.v_vungle + FTAdSetting.v_adcolony)
+			if (roll < FTAdSetting.v_vungle + FTAdSetting.v_adcolony)
 			{
 				return "adcolony";
 			}
-			if (num < FTAdSetting.v_vungle + FTAdSetting.v_adcolony + FTAdSetting.v_applovin)
+			if (roll < FTAdSetting.v_vungle + FTAdSetting.v_adcolony + FTAdSetting.v_applovin)
 			{
 				return "applovin";
 			}
@@ -121,14 +120,14 @@ namespace Lantevan.Transport
 
 		private void ParseLine1(string line1)
 		{
-			string[] array = line1.Split(this.separator2, StringSplitOptions.RemoveEmptyEntries);
-			if (array.Length > 0)
+			string[] fields = line1.Split(this.fieldSeparator, StringSplitOptions.RemoveEmptyEntries);
+			if (fields.Length > 0)
 			{
-				FTAdSetting.isEnableAd = (array[0].Trim() == "1");
+				FTAdSetting.isEnableAd = (fields[0].Trim() == "1");
 			}
-			if (array.Length > 2)
+			if (fields.Length > 2)
 			{
-				FTAdSetting.isEnableOfferwallLocal = (array[2].Trim() == "1");
+				FTAdSetting.isEnableOfferwallLocal = (fields[2].Trim() == "1");
 			}
 		}
 

@@ -70,23 +70,23 @@ public class FTExitDialogAdLandscape : MonoBehaviour
 			return;
 		}
 		Matrix4x4 matrix = GUI.matrix;
-		float num = ScreenUtil.STANDARD_WIDTH / 2;
-		float num2 = ScreenUtil.STANDARD_HEIGHT / 2;
+		float midX = ScreenUtil.STANDARD_WIDTH / 2;
+		float midY = ScreenUtil.STANDARD_HEIGHT / 2;
 		GUI.matrix = Matrix4x4.Scale(new Vector3(ScreenUtil.rateX, ScreenUtil.rateY, 1f));
-		GUISupport.DrawTextureMiddle(this.background, num, num2, 1f, 1.2f);
-		this.DrawTitle(num - 130f, num2 - 190f);
+		GUISupport.DrawTextureMiddle(this.background, midX, midY, 1f, 1.2f);
+		this.DrawTitle(midX - 130f, midY - 190f);
 		if (this._src.Count == 1)
 		{
-			this.DrawItem(num, num2 - 70f, this._src[0]);
+			this.DrawItem(midX, midY - 70f, this._src[0]);
 		}
 		else
 		{
-			this.DrawItem(num, num2 - 70f, this._src[0]);
-			this.DrawItem(num, num2 + 80f, this._src[1]);
+			this.DrawItem(midX, midY - 70f, this._src[0]);
+			this.DrawItem(midX, midY + 80f, this._src[1]);
 		}
-		this.DrawYesButton(num - 150f, num2 + 190f, 100f, 50f);
-		this.DrawNoButton(num + 150f, num2 + 190f, 100f, 50f);
-		if (GUI.Button(new Rect(num + 290f, num2 - 210f, 50f, 50f), GUIContent.none, GUIStyle.none))
+		this.DrawYesButton(midX - 150f, midY + 190f, 100f, 50f);
+		this.DrawNoButton(midX + 150f, midY + 190f, 100f, 50f);
+		if (GUI.Button(new Rect(midX + 290f, midY - 210f, 50f, 50f), GUIContent.none, GUIStyle.none))
 		{
 			this.Hide();
 		}
@@ -112,9 +112,9 @@ public class FTExitDialogAdLandscape : MonoBehaviour
 	private void DrawItemWithBanner(float midX, float midY, BannerAdSource src)
 	{
 		GUISupport.DrawTextureMiddle(src.icon, midX, midY, 1f, 1f);
-		int num = src.icon.width;
-		int num2 = src.icon.height;
-		if (GUI.Button(new Rect(midX - num / 2, midY - num2 / 2, (float)num, (float)num2), GUIContent.none, GUIStyle.none))
+		int width = src.icon.width;
+		int height = src.icon.height;
+		if (GUI.Button(new Rect(midX - width / 2, midY - height / 2, width, height), GUIContent.none, GUIStyle.none))
 		{
 			Application.OpenURL(src.marketLink);
 		}
@@ -130,7 +130,7 @@ public class FTExitDialogAdLandscape : MonoBehaviour
 
 	private void DrawDownLoad(float midX, float midY, BannerAdSource src)
 	{
-		if (GUI.Button(new Rect(midX - this.button.width / 2, midY - this.button.height / 2, (float)this.button.width, (float)this.button.height), this.button, GUIStyle.none))
+		if (GUI.Button(new Rect(midX - this.button.width / 2, midY - this.button.height / 2, this.button.width, this.button.height), this.button, GUIStyle.none))
 		{
 			Application.OpenURL(src.marketLink);
 		}

@@ -71,23 +71,23 @@ public class FTExitDialogAdPortrait : MonoBehaviour
 			return;
 		}
 		Matrix4x4 matrix = GUI.matrix;
-		float num = ScreenUtil.STANDARD_WIDTH / 2;
-		float num2 = ScreenUtil.STANDARD_HEIGHT / 2;
+		float midX = ScreenUtil.STANDARD_WIDTH / 2;
+		float midY = ScreenUtil.STANDARD_HEIGHT / 2;
 		GUI.matrix = Matrix4x4.Scale(new Vector3(ScreenUtil.rateX, ScreenUtil.rateY, 1f));
-		GUISupport.DrawTextureMiddle(this.background, num, num2, 1f, 0.8f);
-		this.DrawTitle(num - 130f, num2 - 190f);
+		GUISupport.DrawTextureMiddle(this.background, midX, midY, 1f, 0.8f);
+		this.DrawTitle(midX - 130f, midY - 190f);
 		if (this._src.Count == 1)
 		{
-			this.DrawItem(num, num2 - 80f, this._src[0]);
+			this.DrawItem(midX, midY - 80f, this._src[0]);
 		}
 		else
 		{
-			this.DrawItem(num, num2 - 80f, this._src[0]);
-			this.DrawItem(num, num2 + 60f, this._src[1]);
+			this.DrawItem(midX, midY - 80f, this._src[0]);
+			this.DrawItem(midX, midY + 60f, this._src[1]);
 		}
-		this.DrawYesButton(num - 120f, num2 + 160f, 100f, 50f);
-		this.DrawNoButton(num + 120f, num2 + 160f, 100f, 50f);
-		if (GUI.Button(new Rect(num + 160f, num2 - 200f, 50f, 50f), GUIContent.none, GUIStyle.none))
+		this.DrawYesButton(midX - 120f, midY + 160f, 100f, 50f);
+		this.DrawNoButton(midX + 120f, midY + 160f, 100f, 50f);
+		if (GUI.Button(new Rect(midX + 160f, midY - 200f, 50f, 50f), GUIContent.none, GUIStyle.none))
 		{
 			this.Hide();
 		}
@@ -112,10 +112,10 @@ public class FTExitDialogAdPortrait : MonoBehaviour
 
 	private void DrawItemWithBanner(float midX, float midY, BannerAdSource src)
 	{
-		float num = src.icon.width;
-		float num2 = src.icon.height;
-		GUISupport.DrawTextureMiddleWithSize(src.icon, midX, midY, num, num2, 0.7f);
-		if (GUI.Button(new Rect(midX - num / 2f, midY - num2 / 2f, num, num2), GUIContent.none, GUIStyle.none))
+		float width = src.icon.width;
+		float height = src.icon.height;
+		GUISupport.DrawTextureMiddleWithSize(src.icon, midX, midY, width, height, 0.7f);
+		if (GUI.Button(new Rect(midX - width / 2f, midY - height / 2f, width, height), GUIContent.none, GUIStyle.none))
 		{
 			Application.OpenURL(src.marketLink);
 		}
@@ -131,7 +131,7 @@ public class FTExitDialogAdPortrait : MonoBehaviour
 
 	private void DrawDownLoad(float midX, float midY, BannerAdSource src)
 	{
-		if (GUI.Button(new Rect(midX - this.button.width * 0.8f / 2f, midY - this.button.height * 0.8f / 2f, (float)this.button.width * 0.8f, (float)this.button.height * 0.8f), this.button, GUIStyle.none))
+		if (GUI.Button(new Rect(midX - this.button.width * 0.8f / 2f, midY - this.button.height * 0.8f / 2f, this.button.width * 0.8f, this.button.height * 0.8f), this.button, GUIStyle.none))
 		{
 			Application.OpenURL(src.marketLink);
 		}

@@ -93,7 +93,7 @@ public class FTSlideAd : MonoBehaviour
 		GUI.Label(new Rect(x + 130f, y + 20f, 400f, 100f), this._current.gameName, this._titleStyle);
 		GUI.Label(new Rect(x + 130f, y + 50f, 400f, 100f), this._current.desc, this._desStyle);
 		this._download.OnGUI(this.downloadNormal, this.downloadPress, x + 370f, y + 65f);
-		if (GUI.Button(new Rect(x, y, (float)this.background.width, (float)this.background.height), GUIContent.none, GUIStyle.none))
+		if (GUI.Button(new Rect(x, y, this.background.width, this.background.height), GUIContent.none, GUIStyle.none))
 		{
 			Application.OpenURL(this._current.marketLink);
 			AndroidUtil.SubmitClickBanner(this._current.packageName);
@@ -104,7 +104,7 @@ public class FTSlideAd : MonoBehaviour
 	{
 		GUI.matrix = Matrix4x4.Scale(new Vector3(ScreenUtil.rateX * this.scale, ScreenUtil.rateY * this.scale, 1f));
 		GUISupport.DrawTexture(this._current.icon, x, y, 1f);
-		if (GUI.Button(new Rect(x, y, (float)this._current.icon.width, (float)this._current.icon.height), GUIContent.none, GUIStyle.none))
+		if (GUI.Button(new Rect(x, y, this._current.icon.width, this._current.icon.height), GUIContent.none, GUIStyle.none))
 		{
 			Application.OpenURL(this._current.marketLink);
 			AndroidUtil.SubmitClickBanner(this._current.packageName);

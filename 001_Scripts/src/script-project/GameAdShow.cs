@@ -112,13 +112,13 @@ public class GameAdShow : MonoBehaviour
 			float x = base.transform.position.x;
 			float y = base.transform.position.y;
 			Matrix4x4 matrix = GUI.matrix;
-			GUI.matrix = Matrix4x4.TRS(new Vector3(((float)Screen.width - (float)this._displayAds.width * this.scale * ScreenUtil.rateX) / 2f, ((float)Screen.height - (float)this._displayAds.height * this.scale * ScreenUtil.rateY) / 2f, 0f), Quaternion.identity, new Vector3(ScreenUtil.rateX * this.scale, ScreenUtil.rateY * this.scale, 1f));
-			GUISupport.DrawTexture(this._displayAds, x, y, (float)ScreenUtil.STANDARD_WIDTH, (float)ScreenUtil.STANDARD_HEIGHT, 1f);
-			if (this._close.OnGUI(this.closeNormal, this.closePress, x + (float)(ScreenUtil.isPortrait ? 323 : 700), y, (float)this.closeNormal.width, (float)this.closeNormal.height))
+			GUI.matrix = Matrix4x4.TRS(new Vector3((Screen.width - this._displayAds.width * this.scale * ScreenUtil.rateX) / 2f, (Screen.height - this._displayAds.height * this.scale * ScreenUtil.rateY) / 2f, 0f), Quaternion.identity, new Vector3(ScreenUtil.rateX * this.scale, ScreenUtil.rateY * this.scale, 1f));
+			GUISupport.DrawTexture(this._displayAds, x, y, ScreenUtil.STANDARD_WIDTH, ScreenUtil.STANDARD_HEIGHT, 1f);
+			if (this._close.OnGUI(this.closeNormal, this.closePress, x + (ScreenUtil.isPortrait ? 323 : 700), y, this.closeNormal.width, this.closeNormal.height))
 			{
 				this.Hide();
 			}
-			if (this._downLoad.OnGUI(this.downLoadNormal, this.downLoadPress, x + (float)(ScreenUtil.STANDARD_WIDTH / 2 - this.downLoadNormal.width / 2), y + (float)(ScreenUtil.STANDARD_HEIGHT * 3 / 4) + (float)(ScreenUtil.isPortrait ? 50 : 0), (float)this.downLoadNormal.width, (float)this.downLoadNormal.height))
+			if (this._downLoad.OnGUI(this.downLoadNormal, this.downLoadPress, x + (ScreenUtil.STANDARD_WIDTH / 2 - this.downLoadNormal.width / 2), y + (ScreenUtil.STANDARD_HEIGHT * 3 / 4) + (ScreenUtil.isPortrait ? 50 : 0), this.downLoadNormal.width, this.downLoadNormal.height))
 			{
 				Application.OpenURL(this._marketLink);
 				if (this._featureAdInfo != null)

@@ -1,7 +1,4 @@
-using System;
-using System.Net.Sockets;
 using UnityEngine;
-using Object=System.Object;
 
 namespace Lantevan.Base
 {
@@ -14,7 +11,7 @@ public static class DefaultPreferenceUtil
 
     public static bool GetBoolean(string key,bool defaultValue)
     {
-        return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1 ? true : false;
+        return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
     }
 
     public static void SetInt(string key, int value)

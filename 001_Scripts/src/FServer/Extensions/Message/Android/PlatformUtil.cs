@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Object = System.Object;
 
 public static class AndroidUtil
 {
@@ -84,19 +83,19 @@ public static class AndroidUtil
 
     public static void CheckPayItems(Action<PayItem> action)
     {
-        using (var obj = new AndroidJavaClass("com.lantevan.unityandroid.DataCache"))
+        using (var cls = new AndroidJavaClass("com.lantevan.unityandroid.DataCache"))
         {
-            var flag = obj.CallStatic<bool>("isPayItemConfirmed");
+            var isConfirmed = cls.CallStatic<bool>("isPayItemConfirmed");
 
-            if (!flag)
+            if (!isConfirmed)
             {
-                using (var jobj = obj.CallStatic<AndroidJavaObject>("lastPayItem"))
+                using (var jobj = cls.CallStatic<AndroidJavaObject>("lastPayItem"))
                 {
                     var item = new PayItem(jobj.Get<string>("title"), jobj.Get<string>("desc"), jobj.Get<string>("pid"),
                                            jobj.Get<int>("count"), jobj.Get<float>("price"), jobj.Get<int>("index"));
                     action(item);
 
-                    obj.CallStatic("confirmPayItem");
+                    cls.CallStatic("confirmPayItem");
                 }
             }
         }
@@ -161,8 +160,7 @@ public static class AndroidUtil
     {
         using (var cls = new AndroidJavaClass("com.lantevan.unityandroid.systeminfo.SystemInfo"))
         {
-            var isInstall = cls.CallStatic<bool>("isInstalled", packageName);
-            return isInstall;
+            return cls.CallStatic<bool>("isInstalled", packageName);
         }
     }
 

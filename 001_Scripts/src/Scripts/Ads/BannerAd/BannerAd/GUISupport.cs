@@ -58,14 +58,14 @@ namespace Lantevan.BannerAd
 		//draw the texture middle of screen(midx,midy)
 		public static void DrawTextureMiddle(Texture2D tex, float midx, float midy, float scaleX, float scaleY)
 		{
-			float retX = tex.width * scaleX;
-			float retY = tex.height * scaleY;
+			float width = tex.width * scaleX;
+			float height = tex.height * scaleY;
 
 			GUI.DrawTexture(new Rect(
-                                    midx - retX / 2f,
-                                    midy - retY / 2f, 
-                                    retX,
-                                    retY), tex);
+                                    midx - width / 2f,
+                                    midy - height / 2f, 
+                                    width,
+                                    height), tex);
 		}
 		
 		public static void DrawTextureMiddleWithSize(Texture2D tex, float midx, float midy, float width, float height, float scale)
