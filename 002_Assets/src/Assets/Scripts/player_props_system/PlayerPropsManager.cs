@@ -472,14 +472,14 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
 		GameObject[] zombies = GameObject.FindGameObjectsWithTag("Zombie");
 		Debug.Log("Checking zombies:"+zombies.Length );
 		List<GameObject> zombieList = new List<GameObject>(zombies);
-		List<GameObject> list = new List <GameObject>();
+		List<GameObject> farZombies = new List <GameObject>();
 		foreach (GameObject zombie in zombieList) {
 			if (Mathf.Abs(zombie.transform.position.x - position.x) > error || Mathf.Abs(zombie.transform.position.z - position.y) > error) {
-				list.Add(zombie);
+				farZombies.Add(zombie);
 			}	
 		}
 		
-		foreach (GameObject p in list) {
+		foreach (GameObject p in farZombies) {
 			zombieList.Remove(p);	
 		}
 		

@@ -29,10 +29,10 @@ public class WeaponResourceLabel : MonoBehaviour
 			num.text=resource.gold.ToString();
 		}
 		
-		float num1 = num.relativeSize.x * num.transform.localScale.x;
-		float num2 = resourceSign.transform.localScale.x;
-		resourceSign.transform.localPosition = new Vector3((num1 + num2) / 2f, 0, 0)		;
-		num.transform.localPosition = new Vector3((num1 + num2) / 2f - num2, 0, -1);
+		float labelWidth = num.relativeSize.x * num.transform.localScale.x;
+		float signWidth = resourceSign.transform.localScale.x;
+		resourceSign.transform.localPosition = new Vector3((labelWidth + signWidth) / 2f, 0, 0)		;
+		num.transform.localPosition = new Vector3((labelWidth + signWidth) / 2f - signWidth, 0, -1);
 		
 		
 			

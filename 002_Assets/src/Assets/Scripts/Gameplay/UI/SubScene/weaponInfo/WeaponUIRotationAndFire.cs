@@ -82,8 +82,8 @@ public class WeaponUIRotationAndFire : MonoBehaviour
 			
 			if(maxTime > 3)
 				maxTime = 3;
-			float endTime= Random.Range(minTime,maxTime);
-			yield return new WaitForSeconds(endTime);
+			float fireDuration= Random.Range(minTime,maxTime);
+			yield return new WaitForSeconds(fireDuration);
 			isFiring = false;
 			yield return new WaitForSeconds(1.5f);
 			iTween.RotateAdd(rotationItem, new Vector3(0,-295f,0), 7);
