@@ -50,8 +50,8 @@ public class ZombieBossGenerator : SZEvent
 	public int aliveZombie(){
 		int leftZombieCount = 0;
 		for (int i = 0; i < transform.childCount; ++i) {
-			Transform transform = this.transform.GetChild(i);
-			FSMZombieAI AI = transform.gameObject.GetComponent<FSMZombieAI>();
+			Transform child = this.transform.GetChild(i);
+			FSMZombieAI AI = child.gameObject.GetComponent<FSMZombieAI>();
 			if(AI.isLive == true){
 				leftZombieCount ++;
 			}

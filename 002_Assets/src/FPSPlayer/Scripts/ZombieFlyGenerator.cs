@@ -47,8 +47,8 @@ public class ZombieFlyGenerator : SZEvent
 	public int aliveZombie(){
 		int leftZombieCount = 0;
 		for (int i = 0; i < transform.childCount; ++i) {
-			Transform transform = this.transform.GetChild(i);
-			FSMZombieAI AI = transform.gameObject.GetComponent<FSMZombieAI>();
+			Transform child = this.transform.GetChild(i);
+			FSMZombieAI AI = child.gameObject.GetComponent<FSMZombieAI>();
 			if(AI.isLive == true){
 				leftZombieCount ++;
 			}
@@ -77,7 +77,7 @@ public class ZombieFlyGenerator : SZEvent
 	protected void OnDrawGizmos(){
 		base.OnDrawGizmos ();
 		Vector3 position = transform.position;
-		Vector3 destionation = transform.rotation * new Vector3( 0f, 0f, straightFlyDistance);
-		Debug.DrawLine (position, destionation + position, Color.red);
+		Vector3 destination = transform.rotation * new Vector3( 0f, 0f, straightFlyDistance);
+		Debug.DrawLine (position, destination + position, Color.red);
 	}
 }

@@ -16,8 +16,8 @@ public class ZombieFlyGeneratorCurve : SZEvent
 		Debug.Log("GenerateZombies");
 		while(true){
 			int currentTime = (int)(Time.time - markTime);
-			int num = (int)generateCurve.Evaluate(currentTime);
-			for (int i = 0; i < num; ++i) {
+			int spawnCount = (int)generateCurve.Evaluate(currentTime);
+			for (int i = 0; i < spawnCount; ++i) {
 				Vector3 position = new Vector3(transform.position.x + Random.Range (-randomPositionRange.x, randomPositionRange.x), transform.position.y + Random.Range (-randomPositionRange.y, randomPositionRange.y), transform.position.z + Random.Range (-randomPositionRange.z, randomPositionRange.z));
 				Transform t = zombieList[Random.Range(0, zombieList.Length)];
 				Transform zombie = Instantiate (t, position, transform.rotation) as Transform;
@@ -52,8 +52,8 @@ public class ZombieFlyGeneratorCurve : SZEvent
 	public int aliveZombie(){
 		int leftZombieCount = 0;
 		for (int i = 0; i < transform.childCount; ++i) {
-			Transform transform = this.transform.GetChild(i);
-			FSMZombieAI AI = transform.gameObject.GetComponent<FSMZombieAI>();
+			Transform child = this.transform.GetChild(i);
+			FSMZombieAI AI = child.gameObject.GetComponent<FSMZombieAI>();
 			if(AI.isLive == true){
 				leftZombieCount ++;
 			}
@@ -82,7 +82,7 @@ public class ZombieFlyGeneratorCurve : SZEvent
 	protected void OnDrawGizmos(){
 		base.OnDrawGizmos ();
 		Vector3 position = transform.position;
-		Vector3 destionation = transform.rotation * new Vector3( 0f, 0f, straightFlyDistance);
-		Debug.DrawLine (position, destionation + position, Color.red);
+		Vector3 destination = transform.rotation * new Vector3( 0f, 0f, straightFlyDistance);
+		Debug.DrawLine (position, destination + position, Color.red);
 	}
 }

@@ -56,9 +56,9 @@ public class ZombieFlyAI : MonoBehaviour
 		}
 		Debug.Log("init zombieObject:"+zombieObject+" "+gameObject);
 		
-		GameObject obj = GameObject.Find ("!!!FPS Player Main");
-		if(obj != null){
-			playerPropsManager = obj.GetComponent<PlayerPropsManager>();
+		GameObject playerObject = GameObject.Find ("!!!FPS Player Main");
+		if(playerObject != null){
+			playerPropsManager = playerObject.GetComponent<PlayerPropsManager>();
 			playerPropsManager.updatezombieMotionSpeedHandle += resetPlayingAnimationSpeed;  //Update with action
 			playerPropsManager.updateZombieTargetHandle += OnUpdateZombieTarget;             //Join corpse attraction to the method pool
 			enemyTag = playerPropsManager.enemyTag;
