@@ -208,7 +208,7 @@ public class FPSPlayer : MonoBehaviour {
 			shadow.transform.parent = Camera.main.transform.parent;
 			restarting = true;
 			//Iterate through all the objects components and diable them
-			foreach(MonoBehaviour behaviour in ((Transform)transform.parent.transform).gameObject.GetComponentsInChildren<MonoBehaviour>())
+			foreach(MonoBehaviour behaviour in transform.parent.transform.gameObject.GetComponentsInChildren<MonoBehaviour>())
 			{
 
 				if (behaviour)

@@ -160,8 +160,7 @@ public class ZombieFlyAI : MonoBehaviour
 				if(state == State.Dead){
 					Debug.Log("fly zombie is playing dead:"+GetInstanceID());
 				}
-				string name = getAnimationName(state);
-				playAnimation(name);
+				playAnimation(getAnimationName(state));
 			}
 		}
 		
