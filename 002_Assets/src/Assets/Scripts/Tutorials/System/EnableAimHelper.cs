@@ -4,9 +4,9 @@ public class EnableAimHelper : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject gameObject = GameObject.Find("SnipUIManager");
-		if (gameObject != null) {
-			SnipUIManager snip = gameObject.GetComponent<SnipUIManager>();
+		GameObject uiManagerObject = GameObject.Find("SnipUIManager");
+		if (uiManagerObject != null) {
+			SnipUIManager snip = uiManagerObject.GetComponent<SnipUIManager>();
 			if (snip != null) {
 				snip.showAimHelper = true;
 				snip.updateData();

@@ -4,8 +4,8 @@ public class EnableEndlessSniperMove : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject gameObject = GameObject.Find ("EndlessSniperController");
-		EndlessSniperCameraController sniperCameraController = gameObject.GetComponent<EndlessSniperCameraController> ();
+		GameObject controllerObject = GameObject.Find ("EndlessSniperController");
+		EndlessSniperCameraController sniperCameraController = controllerObject.GetComponent<EndlessSniperCameraController> ();
 		sniperCameraController.enabled = true;
 	}
 	

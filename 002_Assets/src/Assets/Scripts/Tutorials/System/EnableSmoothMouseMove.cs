@@ -4,8 +4,8 @@ public class EnableSmoothMouseMove : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject gameObject = GameObject.Find ("!!!FPS Player Main/FPS Camera");
-		SmoothMouseLook smoothMouseLook = gameObject.GetComponent<SmoothMouseLook> ();
+		GameObject cameraObject = GameObject.Find ("!!!FPS Player Main/FPS Camera");
+		SmoothMouseLook smoothMouseLook = cameraObject.GetComponent<SmoothMouseLook> ();
 		smoothMouseLook.setIsTutorialsFalse ();
 	}
 	

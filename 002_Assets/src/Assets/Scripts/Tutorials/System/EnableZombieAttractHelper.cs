@@ -4,12 +4,12 @@ public class EnableZombieAttractHelper : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject gameObject = GameObject.Find("SnipUIManager");
-		if (gameObject != null) {
+		GameObject uiManagerObject = GameObject.Find("SnipUIManager");
+		if (uiManagerObject != null) {
 			if (GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.zombieAttractTarget.id) <= 0) {
 				GameSetting.GetInstance().rewardItems(GameSetting.GetInstance().weaponConfiguration.zombieAttractTarget,1);
 			}
-			SnipUIManager snip = gameObject.GetComponent<SnipUIManager>();
+			SnipUIManager snip = uiManagerObject.GetComponent<SnipUIManager>();
 			if (snip != null) {
 				snip.showZombieAttractToturial = true;
 				snip.updateData();
