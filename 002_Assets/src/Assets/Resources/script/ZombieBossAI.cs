@@ -122,10 +122,10 @@ public class ZombieBossAI : MonoBehaviour
         shaderDissolve = Shader.Find("Dissolve/Dissolve_TexturCoords_mobile");
         obstacle = gameObject.GetComponent<NavMeshObstacle>();
         attackMode = AttackMode.Range;
-        GameObject obj = GameObject.Find("!!!FPS Player Main");
-        if (obj != null)
+        GameObject fpsPlayer = GameObject.Find("!!!FPS Player Main");
+        if (fpsPlayer != null)
         {
-            playerPropsManager = obj.GetComponent<PlayerPropsManager>();
+            playerPropsManager = fpsPlayer.GetComponent<PlayerPropsManager>();
             playerPropsManager.updatezombieMotionSpeedHandle += resetPlayingAnimationSpeed;
             playerPropsManager.updateZombieTargetHandle += OnUpdateZombieTarget;
             this.enemyTag = playerPropsManager.enemyTag;
@@ -244,11 +244,11 @@ public class ZombieBossAI : MonoBehaviour
         if (state == State.Move)
         {
             float distance = getDistance();
-            Vector3 temp = GetTargetObject().transform.position - transform.position;
-            temp.y = 0;
-            Quaternion q2 = Quaternion.LookRotation(temp);
-            float angle2 = Quaternion.Angle(q2, transform.rotation);
-            if (hp > 0 && action == Action.none && angle2 < 30)
+            Vector3 dir = GetTargetObject().transform.position - transform.position;
+            dir.y = 0;
+            Quaternion lookRotation = Quaternion.LookRotation(dir);
+            float angle = Quaternion.Angle(lookRotation, transform.rotation);
+            if (hp > 0 && action == Action.none && angle < 30)
             {
                 if ((distance < meleeAttackRange && attackMode == AttackMode.Melee) || (distance < rangeAttackRange && attackMode == AttackMode.Range))
                 {
@@ -292,9 +292,9 @@ public class ZombieBossAI : MonoBehaviour
             if (action == Action.none || state == State.Dead)
             {
                 //只有没操作，或者是死亡情况允许动作切换
-                string name = getAnimationName(state);
+                string animationName = getAnimationName(state);
                 //播放
-                playAnimation(name);
+                playAnimation(animationName);
             }
         }
 
@@ -365,24 +365,24 @@ public class ZombieBossAI : MonoBehaviour
         {
             if (throwObject != null)
             {
-                GameObject cube = Instantiate(throwObject, throwTransform.position, Quaternion.identity) as GameObject;
-                cube.SetActive(true);
-                Rigidbody rigidbody = cube.AddComponent<Rigidbody>();
-                Vector3 pointForce = cube.transform.position;
+                GameObject projectile = Instantiate(throwObject, throwTransform.position, Quaternion.identity) as GameObject;
+                projectile.SetActive(true);
+                Rigidbody body = projectile.AddComponent<Rigidbody>();
+                Vector3 pointForce = projectile.transform.position;
                 pointForce.z = pointForce.z + Random.Range(-1f, 1f); // 设置力的作用点
                 pointForce.x = pointForce.x + Random.Range(-1f, 1f); // 设置力的作用点
-                float v0 = throwTransform.position.y + 2 + Random.Range(-1f, 1f); // 最高点的高度
+                float peakY = throwTransform.position.y + 2 + Random.Range(-1f, 1f); // 最高点的高度
                 float a = 0.2f;
-                float x1 = GetTargetObject().transform.position.x + Random.Range(-0.25f, 0.25f);
-                float y1 = GetTargetObject().transform.position.y + 0.7f;
-                float z1 = GetTargetObject().transform.position.z + Random.Range(-0.25f, 0.25f);
-                float x2 = throwTransform.position.x;
-                float y2 = throwTransform.position.y;
-                float z2 = throwTransform.position.z;
-                float v1 = 100 * (x1-x2)/(Mathf.Sqrt((v0 - y2) * a) + Mathf.Sqrt((v0 - y1) * a));
-                float force = 100 * Mathf.Sqrt(20 * (v0 - y2)); // 设置的初速度
-                float v2 = 100 * (z1 - z2) / (Mathf.Sqrt((v0 - y2) * a) + Mathf.Sqrt((v0 - y1) * a));
-                rigidbody.AddForceAtPosition(new Vector3(v1, force, v2), pointForce); // 在pointForce点施加力
+                float tx = GetTargetObject().transform.position.x + Random.Range(-0.25f, 0.25f);
+                float ty = GetTargetObject().transform.position.y + 0.7f;
+                float tz = GetTargetObject().transform.position.z + Random.Range(-0.25f, 0.25f);
+                float sx = throwTransform.position.x;
+                float sy = throwTransform.position.y;
+                float sz = throwTransform.position.z;
+                float vx = 100 * (tx-sx)/(Mathf.Sqrt((peakY - sy) * a) + Mathf.Sqrt((peakY - ty) * a));
+                float vy = 100 * Mathf.Sqrt(20 * (peakY - sy)); // 设置的初速度
+                float vz = 100 * (tz - sz) / (Mathf.Sqrt((peakY - sy) * a) + Mathf.Sqrt((peakY - ty) * a));
+                body.AddForceAtPosition(new Vector3(vx, vy, vz), pointForce); // 在pointForce点施加力
 
             } else {
                 Debug.LogError("throwObject Null");
@@ -416,30 +416,30 @@ public class ZombieBossAI : MonoBehaviour
         Debug.Log("attackAction");
         action = Action.attack;
         agent.speed = 0;
-        string hasAnimationName = null;
+        string animationName = null;
         if (attackMode == AttackMode.Melee)
         {
-            hasAnimationName = Random.Range(0, 2) == 0 ? "attack1" : "attack2";
+            animationName = Random.Range(0, 2) == 0 ? "attack1" : "attack2";
         }
         else
         {
-            hasAnimationName = "throw";
+            animationName = "throw";
         }
 
         //准备时间
         yield return new WaitForSeconds(attackPrepareTime);
         //开始攻击
-        if (hasAnimationName != null)
+        if (animationName != null)
         {
             resetSpeed();
-            animation.CrossFade(hasAnimationName);
+            animation.CrossFade(animationName);
         }
         else
         {
             Debug.Log("Loss attackAction anime");
         }
 
-        yield return new WaitForSeconds(getAnimationTime(hasAnimationName));
+        yield return new WaitForSeconds(getAnimationTime(animationName));
         playAnimation("idle");
         yield return new WaitForSeconds(attackReloadTime / bossSpeed / bossSpeed);
         action = Action.none;
@@ -587,15 +587,15 @@ public class ZombieBossAI : MonoBehaviour
         playerPropsManager.updateZombieTargetHandle -= OnUpdateZombieTarget;
 
         agent.enabled = false;
-        Collider bc = zombieHead.gameObject.GetComponent<Collider>();
-        if (bc != null)
+        Collider headCollider = zombieHead.gameObject.GetComponent<Collider>();
+        if (headCollider != null)
         {
-            bc.enabled = false;
+            headCollider.enabled = false;
         }
-        Collider hc = zombieBody.gameObject.GetComponent<Collider>();
-        if (hc != null)
+        Collider bodyCollider = zombieBody.gameObject.GetComponent<Collider>();
+        if (bodyCollider != null)
         {
-            hc.enabled = false;
+            bodyCollider.enabled = false;
         }
         yield return new WaitForSeconds(2);
         startDissolve = true;

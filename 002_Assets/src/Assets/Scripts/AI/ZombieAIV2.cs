@@ -357,17 +357,17 @@ public class ZombieAIV2 : MonoBehaviour
                 position.x += Random.Range(-1f, 1f);
 
     
-                float vy = throwTransform.position.y + 2 + Random.Range(-1f, 1f); //抛物线最高点的高度
+                float peakY = throwTransform.position.y + 2 + Random.Range(-1f, 1f); //抛物线最高点的高度
                 float tx = GetTargetObject().transform.position.x + Random.Range(-0.25f, 0.25f);
                 float ty = GetTargetObject().transform.position.y + 0.7f; //投掷目标位置调整
                 float tz = GetTargetObject().transform.position.z + Random.Range(-0.25f, 0.25f);
                 float sx = throwTransform.position.x; 
                 float sy = throwTransform.position.y;     //投掷物初始位置
                 float sz = throwTransform.position.z;
-                float vx = 100 * (tx - sx)/(Mathf.Sqrt((vy-sy)*0.2f) + Mathf.Sqrt((vy-ty)*0.2f)); //计算水平初速度
-                float vz = 100 * Mathf.Sqrt(20*(vy - sy));    //计算垂直速度
-                float vz2 = 100 * (tz - sz)/(Mathf.Sqrt((vy-sy)*0.2f) + Mathf.Sqrt((vy-ty)*0.2f));
-                r.AddForceAtPosition(new Vector3(vx, vz, vz2), position);
+                float vx = 100 * (tx - sx)/(Mathf.Sqrt((peakY-sy)*0.2f) + Mathf.Sqrt((peakY-ty)*0.2f)); //计算水平初速度
+                float vy = 100 * Mathf.Sqrt(20*(peakY - sy));    //计算垂直速度
+                float vz = 100 * (tz - sz)/(Mathf.Sqrt((peakY-sy)*0.2f) + Mathf.Sqrt((peakY-ty)*0.2f));
+                r.AddForceAtPosition(new Vector3(vx, vy, vz), position);
 
             }else{
                 Debug.LogError("throwObject Null");
@@ -638,14 +638,14 @@ public class ZombieAIV2 : MonoBehaviour
         agent.enabled = false;
         
 
-        Collider bc = zombieHead.gameObject.GetComponent<Collider> ();
-        if (bc != null) {
-            bc.enabled = false;
+        Collider headCollider = zombieHead.gameObject.GetComponent<Collider> ();
+        if (headCollider != null) {
+            headCollider.enabled = false;
         }
 
-        Collider hc = zombieBody.gameObject.GetComponent<Collider> ();
-        if (hc != null) {
-            hc.enabled = false;
+        Collider bodyCollider = zombieBody.gameObject.GetComponent<Collider> ();
+        if (bodyCollider != null) {
+            bodyCollider.enabled = false;
         }
 
 		yield return new WaitForSeconds(1);
