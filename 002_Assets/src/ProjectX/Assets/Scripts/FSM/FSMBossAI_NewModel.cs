@@ -90,8 +90,7 @@ public class FSMBossAI : FSMZombieAI
 					AudioSource.PlayClipAtPoint(attackAudio, transform.position);
 				}
 
-                Damage attackDamage = new Damage(attackPoint, this);
-                GetTargetObject().gameObject.SendMessage("ApplyDamage", attackDamage);
+                GetTargetObject().gameObject.SendMessage("ApplyDamage", new Damage(attackPoint, this));
 			}
         }
     }

@@ -14,8 +14,7 @@ public class FSMRunAI : FSMFemaleZombieAI
 		
 		((ZombieDieState)this.states ["die"]).animName = "fallToFace";
 		
-		string _animName = "zombieRun";
-		((ZombieWalkState)this.states ["walk"]).animName = _animName;
+		((ZombieWalkState)this.states ["walk"]).animName = "zombieRun";
 		
 		this.states ["freeWalk"] = new ZombieFreeWalkState (stateMachine, this);
 		((ZombieFreeWalkState)this.states ["freeWalk"]).walkAnimName = "shamble";
