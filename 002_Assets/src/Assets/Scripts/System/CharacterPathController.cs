@@ -44,16 +44,16 @@ public class CharacterPathController : SZEvent {
 
 
 		Debug.Log ("CharacterPathController OnEventStart:" + (path != null ? path.pathName : null));
-		float still_work_time = endTime - startTime;
-		if (path != null && still_work_time > 0) {
+		float duration = endTime - startTime;
+		if (path != null && duration > 0) {
 
-			Vector3[] p = iTweenPath.GetPath (path.pathName);
-			p [0] = target.gameObject.transform.position;
+			Vector3[] points = iTweenPath.GetPath (path.pathName);
+			points [0] = target.gameObject.transform.position;
 
 			iTween.MoveTo (target.gameObject,
 				iTween.Hash (
-					"path", p,
-			          "time", still_work_time,
+					"path", points,
+			          "time", duration,
 					"movetopath",true,
 			          "easetype", iTween.EaseType.linear,
 			          "looptype", iTween.LoopType.none,
