@@ -175,9 +175,9 @@ public class GameSetting
                 Debug.LogError("pack not exists");
             }
             userPackString = userPackFile.text;
-            JsonReader reader2 = new JsonReader(userPackString);
-            reader2.SkipNonMembers = true;
-            userPack = JsonMapper.ToObject<UserPack>(reader2);
+            JsonReader packReader = new JsonReader(userPackString);
+            packReader.SkipNonMembers = true;
+            userPack = JsonMapper.ToObject<UserPack>(packReader);
 
         }
 
@@ -212,9 +212,9 @@ public class GameSetting
             Debug.LogError("player configuration not exists");
         }
         Debug.Log("weapon:" + weaponConfigurationFile.text);
-        JsonReader reader1 = new JsonReader(weaponConfigurationFile.text);
-        reader1.SkipNonMembers = true;
-        weaponConfiguration = JsonMapper.ToObject<WeaponConfiguration>(reader1);
+        JsonReader weaponReader = new JsonReader(weaponConfigurationFile.text);
+        weaponReader.SkipNonMembers = true;
+        weaponConfiguration = JsonMapper.ToObject<WeaponConfiguration>(weaponReader);
 
         List<string> weaponIds = new List<string>();
         for (int i = 0; i < weaponTableData.rows.Length; i++)
@@ -474,9 +474,9 @@ public class GameSetting
         {
             Debug.LogError("player configuration not exists");
         }
-        JsonReader reader1 = new JsonReader(newPlayerConfigurationFile.text);
-        reader1.SkipNonMembers = true;
-        PlayerConfiguration newPlayerConfiguration = JsonMapper.ToObject<PlayerConfiguration>(reader1);
+        JsonReader reader = new JsonReader(newPlayerConfigurationFile.text);
+        reader.SkipNonMembers = true;
+        PlayerConfiguration newPlayerConfiguration = JsonMapper.ToObject<PlayerConfiguration>(reader);
         playerConfiguration.versionCode = newPlayerConfiguration.versionCode;
     }
     public static GameSetting GetInstance()
@@ -530,9 +530,9 @@ public class GameSetting
         userPlayerConfigurationString = userPlayerConfigurationFile.text;
         PlayerPrefs.SetString(PlayerConfigurationKey, userPlayerConfigurationString);
         //解析配置文件
-        JsonReader reader1 = new JsonReader(userPlayerConfigurationString);
-        reader1.SkipNonMembers = true;
-        playerConfiguration = JsonMapper.ToObject<PlayerConfiguration>(reader1);
+        JsonReader playerReader = new JsonReader(userPlayerConfigurationString);
+        playerReader.SkipNonMembers = true;
+        playerConfiguration = JsonMapper.ToObject<PlayerConfiguration>(playerReader);
 
         string userPackString;
         TextAsset userPackFile = Resources.Load("pack", typeof(TextAsset)) as TextAsset;
@@ -545,9 +545,9 @@ public class GameSetting
         //Add to player pref
         PlayerPrefs.SetString(UserPackKey, userPackString);
         //解析配置文件
-        JsonReader reader2 = new JsonReader(userPackString);
-        reader2.SkipNonMembers = true;
-        userPack = JsonMapper.ToObject<UserPack>(reader2);
+        JsonReader packReader = new JsonReader(userPackString);
+        packReader.SkipNonMembers = true;
+        userPack = JsonMapper.ToObject<UserPack>(packReader);
     }
 
     public void reset15()
@@ -568,9 +568,9 @@ public class GameSetting
         {
             Debug.LogError("weapon configuration not exists");
         }
-        JsonReader reader1 = new JsonReader(userPlayerConfigurationFile.text);
-        reader1.SkipNonMembers = true;
-        PlayerConfiguration newPlayerConfiguration = JsonMapper.ToObject<PlayerConfiguration>(reader1);
+        JsonReader playerReader = new JsonReader(userPlayerConfigurationFile.text);
+        playerReader.SkipNonMembers = true;
+        PlayerConfiguration newPlayerConfiguration = JsonMapper.ToObject<PlayerConfiguration>(playerReader);
         playerConfiguration.versionCode = newPlayerConfiguration.versionCode;
 
         //initial New User
@@ -581,9 +581,9 @@ public class GameSetting
         }
         userPackString = userPackFile.text;
         PlayerPrefs.SetString(UserPackKey, userPackString);
-        JsonReader reader2 = new JsonReader(userPackString);
-        reader2.SkipNonMembers = true;
-        userPack = JsonMapper.ToObject<UserPack>(reader2);
+        JsonReader packReader = new JsonReader(userPackString);
+        packReader.SkipNonMembers = true;
+        userPack = JsonMapper.ToObject<UserPack>(packReader);
     }
 
     public void reset28()
@@ -604,9 +604,9 @@ public class GameSetting
         {
             Debug.LogError("weapon configuration not exists");
         }
-        JsonReader reader1 = new JsonReader(userPlayerConfigurationFile.text);
-        reader1.SkipNonMembers = true;
-        PlayerConfiguration newPlayerConfiguration = JsonMapper.ToObject<PlayerConfiguration>(reader1);
+        JsonReader playerReader = new JsonReader(userPlayerConfigurationFile.text);
+        playerReader.SkipNonMembers = true;
+        PlayerConfiguration newPlayerConfiguration = JsonMapper.ToObject<PlayerConfiguration>(playerReader);
         playerConfiguration.versionCode = newPlayerConfiguration.versionCode;
 
         //initial New User
@@ -617,9 +617,9 @@ public class GameSetting
         }
         userPackString = userPackFile.text;
         PlayerPrefs.SetString(UserPackKey, userPackString);
-        JsonReader reader2 = new JsonReader(userPackString);
-        reader2.SkipNonMembers = true;
-        userPack = JsonMapper.ToObject<UserPack>(reader2);
+        JsonReader packReader = new JsonReader(userPackString);
+        packReader.SkipNonMembers = true;
+        userPack = JsonMapper.ToObject<UserPack>(packReader);
     }
 
     //强制的刷新GameSettings，在返回主菜单的时候须加此方法
@@ -948,16 +948,16 @@ public class GameSetting
                 {
                     GetInstance().playerConfiguration.missionInfoList = new PlayerConfiguration.MissionInfo[0];
                 }
-                var MissionInfoList = new List<PlayerConfiguration.MissionInfo>(GetInstance().playerConfiguration.missionInfoList);
+                var remainingMissionInfos = new List<PlayerConfiguration.MissionInfo>(GetInstance().playerConfiguration.missionInfoList);
                 for (int j = 0; j < GetInstance().playerConfiguration.missionInfoList.Length; j++)
                 {
                     var missionInfo = GetInstance().playerConfiguration.missionInfoList[j];
                     if (missionInfo.index == i)
                     {
-                        MissionInfoList.Remove(missionInfo);
+                        remainingMissionInfos.Remove(missionInfo);
                     }
                 }
-                GetInstance().playerConfiguration.missionInfoList = MissionInfoList.ToArray();
+                GetInstance().playerConfiguration.missionInfoList = remainingMissionInfos.ToArray();
             }
         }
         completeMissionThisSession++;
