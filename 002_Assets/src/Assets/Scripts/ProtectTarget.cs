@@ -13,7 +13,7 @@ public class ProtectTarget : MonoBehaviour
 	{
 		sc = GameObject.Find("StoryController").GetComponent<StoryController>();
 		maxHp = hp;
-		sc.OnNPCUpdateHp((float)hp/(float)maxHp);
+		sc.OnNPCUpdateHp(hp/maxHp);
 	}
 
 	void Update() {
@@ -37,12 +37,12 @@ public class ProtectTarget : MonoBehaviour
 			if (hp > 0) 
 			{			
 				hp -= hitDamage;
-                int tmpNum = (int)(((float)hp / (float)maxHp) * 100);
-                if (tmpNum < 0) tmpNum = 0;
+                int hpPercent = (int)((hp / maxHp) * 100);
+                if (hpPercent < 0) hpPercent = 0;
 
-                if (tmpNum == 0) tmpNum = 1;
+                if (hpPercent == 0) hpPercent = 1;
 
-                numGroupSign.setNum(tmpNum);
+                numGroupSign.setNum(hpPercent);
 				if (hp <= 0)
 				{
 					hp = 0;
@@ -54,7 +54,7 @@ public class ProtectTarget : MonoBehaviour
 				if (sc.isProtectMode)
 					numGroupSign.setNum(0);
 			}
-			sc.OnNPCUpdateHp((float)hp/(float)maxHp);
+			sc.OnNPCUpdateHp(hp/maxHp);
 		}
 	}
 
