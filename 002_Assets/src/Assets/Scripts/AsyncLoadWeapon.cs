@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 public class AsyncLoadWeapon : MonoBehaviour {
-    private GameObject g;
+    private GameObject weaponModel;
 
     void Start()
     {
@@ -14,26 +14,26 @@ public class AsyncLoadWeapon : MonoBehaviour {
 
     void OnEnable()
     {
-        if (g == null)
+        if (weaponModel == null)
         {
-            g = Instantiate(Resources.Load("weapon/" + gameObject.name)) as GameObject;
-            g.transform.parent = gameObject.transform;
-            g.transform.localPosition = new Vector3(0, 0, 0);
-            g.transform.localScale = new Vector3(1, 1, 1);
-            Renderer[] rList = g.GetComponentsInChildren<Renderer>();
-            List<Material> mList = new List<Material>();
-            foreach (Renderer r in rList)
+            weaponModel = Instantiate(Resources.Load("weapon/" + gameObject.name)) as GameObject;
+            weaponModel.transform.parent = gameObject.transform;
+            weaponModel.transform.localPosition = new Vector3(0, 0, 0);
+            weaponModel.transform.localScale = new Vector3(1, 1, 1);
+            Renderer[] renderers = weaponModel.GetComponentsInChildren<Renderer>();
+            List<Material> blinkMaterials = new List<Material>();
+            foreach (Renderer r in renderers)
             {
                 if(r.material.shader.name=="Mobile/Diffuse"){
                     print("r.name:" + r.gameObject.name);
                     Material m = new Material(Shader.Find("Custom/WeaponBlinkSurface"));
                     m.SetTexture("_MainTex", r.material.GetTexture("_MainTex"));
                     r.material = m; 
-                    mList.Add(m);
+                    blinkMaterials.Add(m);
                 }
                
             }
-            GetComponent<WeaponUIBlink>().mats = mList.ToArray();
+            GetComponent<WeaponUIBlink>().mats = blinkMaterials.ToArray();
         }
     }
 }

@@ -14,8 +14,8 @@ public class OnlineRewardsViewController : MonoBehaviour
 	public TopBarLogic topBarLogic;
 	bool canReward;
 	bool isAnimation;
-	GameObject fg;
-	GameObject fc;
+	GameObject flyingGold;
+	GameObject flyingCash;
 	public GameObject unlockWord;
 	public GameObject rewardParent;
 	// Use this for initialization
@@ -64,31 +64,31 @@ public class OnlineRewardsViewController : MonoBehaviour
 			return;
 		}
 		isAnimation = true;
-		fg = Instantiate (goldObject) as GameObject;
-		fc = Instantiate (cashObject) as GameObject;
-		fg.transform.parent = goldObject.transform.parent;
-		fg.transform.localScale = goldObject.transform.localScale;
-		fg.transform.localPosition = goldObject.transform.localPosition;
-		fc.transform.parent = cashObject.transform.parent;
-		fc.transform.localScale = cashObject.transform.localScale;
-		fc.transform.localPosition = cashObject.transform.localPosition;
+		flyingGold = Instantiate (goldObject) as GameObject;
+		flyingCash = Instantiate (cashObject) as GameObject;
+		flyingGold.transform.parent = goldObject.transform.parent;
+		flyingGold.transform.localScale = goldObject.transform.localScale;
+		flyingGold.transform.localPosition = goldObject.transform.localPosition;
+		flyingCash.transform.parent = cashObject.transform.parent;
+		flyingCash.transform.localScale = cashObject.transform.localScale;
+		flyingCash.transform.localPosition = cashObject.transform.localPosition;
 
-		Vector3 vc1 = new Vector3 (2 * fc.transform.position.x - topBarLogic.cashLabel.transform.position.x, (fc.transform.position.y + topBarLogic.cashLabel.transform.position.y) / 2, fc.transform.position.z);
-		Vector3[] vcs = new Vector3[] {
-			fc.transform.position,
-			vc1,
-			new Vector3 (topBarLogic.cashLabel.transform.position.x, topBarLogic.cashLabel.transform.position.y, fc.transform.position.z),
+		Vector3 cashArcPoint = new Vector3 (2 * flyingCash.transform.position.x - topBarLogic.cashLabel.transform.position.x, (flyingCash.transform.position.y + topBarLogic.cashLabel.transform.position.y) / 2, flyingCash.transform.position.z);
+		Vector3[] cashPath = new Vector3[] {
+			flyingCash.transform.position,
+			cashArcPoint,
+			new Vector3 (topBarLogic.cashLabel.transform.position.x, topBarLogic.cashLabel.transform.position.y, flyingCash.transform.position.z),
 		};
-		iTween.MoveTo (fc, iTween.Hash ("path", vcs, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f));
+		iTween.MoveTo (flyingCash, iTween.Hash ("path", cashPath, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f));
 
 	
-		Vector3 vc2 = new Vector3 (2 * fg.transform.position.x - topBarLogic.goldLabel.transform.position.x, (fg.transform.position.y + topBarLogic.goldLabel.transform.position.y) / 2, fg.transform.position.z);
-		Vector3[] vgs = new Vector3[] {
-			fg.transform.position,
-			vc2,
-			new Vector3 (topBarLogic.goldLabel.transform.position.x, topBarLogic.goldLabel.transform.position.y, fg.transform.position.z),
+		Vector3 goldArcPoint = new Vector3 (2 * flyingGold.transform.position.x - topBarLogic.goldLabel.transform.position.x, (flyingGold.transform.position.y + topBarLogic.goldLabel.transform.position.y) / 2, flyingGold.transform.position.z);
+		Vector3[] goldPath = new Vector3[] {
+			flyingGold.transform.position,
+			goldArcPoint,
+			new Vector3 (topBarLogic.goldLabel.transform.position.x, topBarLogic.goldLabel.transform.position.y, flyingGold.transform.position.z),
 		};
-		iTween.MoveTo (fg, iTween.Hash ("path", vgs, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f));
+		iTween.MoveTo (flyingGold, iTween.Hash ("path", goldPath, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f));
 
 		ThirdPartUtil.CountlyEvent ("ONLINE_REWARD", "SETP",CountdownTimer.StepNum().ToString ());
 		Resource re = CountdownTimer.GetResource ();
@@ -103,8 +103,8 @@ public class OnlineRewardsViewController : MonoBehaviour
 	{
 		yield return new WaitForSeconds (1.0f);
 		isAnimation = false;
-		Destroy (fc);
-		Destroy (fg);
+		Destroy (flyingCash);
+		Destroy (flyingGold);
 		if (hasGold) {
 			gameEntry.topBarGoldObject.GetComponent<TweenScale> ().enabled = true;
 			gameEntry.topBarGoldObject.GetComponent<TweenScale> ().Reset ();

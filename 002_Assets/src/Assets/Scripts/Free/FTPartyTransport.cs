@@ -30,10 +30,10 @@ public class FTPartyTransport{
 				
 				Debug.Log("www:" + json);
 				
-				string[] ss = json.Split('\n');
+				string[] lines = json.Split('\n');
 				
-				if (ss.Length > 0) {
-					if (ss[0].Equals("1")) {
+				if (lines.Length > 0) {
+					if (lines[0].Equals("1")) {
 						isChris = true;
 					} else {
 						isChris = false;
