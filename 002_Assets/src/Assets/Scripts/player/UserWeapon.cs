@@ -205,8 +205,7 @@ public class UserWeapon {
     {
         get
         {
-            float tmp = (float)weapon.property[0].fireRate;
-            return tmp;
+            return (float)weapon.property[0].fireRate;
         }
     }
 
