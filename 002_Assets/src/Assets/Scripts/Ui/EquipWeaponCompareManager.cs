@@ -64,10 +64,10 @@ public class EquipWeaponCompareManager : MonoBehaviour {
             leftWeaponSprite.spriteName = leftWeapon.name;
             damageL.text = leftWeapon.Rdamage.ToString();
             ldp.rate = leftWeapon.Rdamage;
-            lap.rate = (float)leftWeapon.Racc;
-            lfp.rate = (float)leftWeapon.RfireRate;
-            lrp.rate = (float)leftWeapon.RreloadRate;
-            lcp.rate = (float)leftWeapon.Rammo;
+            lap.rate = leftWeapon.Racc;
+            lfp.rate = leftWeapon.RfireRate;
+            lrp.rate = leftWeapon.RreloadRate;
+            lcp.rate = leftWeapon.Rammo;
 
             ldp.nextLevelRate = 0;
             lap.nextLevelRate = 0;
@@ -75,19 +75,19 @@ public class EquipWeaponCompareManager : MonoBehaviour {
             lrp.nextLevelRate = 0;
             lcp.nextLevelRate = 0;
 
-            ldg.transform.localScale = new Vector3((float)leftWeapon.maxRdamage*maxProcessBgWidth+8,13,0);
-            lag.transform.localScale = new Vector3((float)leftWeapon.maxRacc*maxProcessBgWidth+8,13,0);
-            lfg.transform.localScale = new Vector3((float)leftWeapon.maxRfireRate*maxProcessBgWidth+8,13,0);
-            lrg.transform.localScale = new Vector3((float)leftWeapon.maxRreloadRate*maxProcessBgWidth+8,13,0);
-            lcg.transform.localScale = new Vector3((float)leftWeapon.maxRammo*maxProcessBgWidth+8,13,0);
+            ldg.transform.localScale = new Vector3(leftWeapon.maxRdamage*maxProcessBgWidth+8,13,0);
+            lag.transform.localScale = new Vector3(leftWeapon.maxRacc*maxProcessBgWidth+8,13,0);
+            lfg.transform.localScale = new Vector3(leftWeapon.maxRfireRate*maxProcessBgWidth+8,13,0);
+            lrg.transform.localScale = new Vector3(leftWeapon.maxRreloadRate*maxProcessBgWidth+8,13,0);
+            lcg.transform.localScale = new Vector3(leftWeapon.maxRammo*maxProcessBgWidth+8,13,0);
 
             rightWeaponSprite.spriteName = rightWeapon.name;
             damageR.text = rightWeapon.Rdamage.ToString();
             rdp.rate = rightWeapon.Rdamage;
-            rap.rate = (float)rightWeapon.Racc;
-            rfp.rate = (float)rightWeapon.RfireRate;
-            rrp.rate = (float)rightWeapon.RreloadRate;
-            rcp.rate = (float)rightWeapon.Rammo;
+            rap.rate = rightWeapon.Racc;
+            rfp.rate = rightWeapon.RfireRate;
+            rrp.rate = rightWeapon.RreloadRate;
+            rcp.rate = rightWeapon.Rammo;
 
             rdp.nextLevelRate = 0;
             rap.nextLevelRate = 0;
@@ -95,11 +95,11 @@ public class EquipWeaponCompareManager : MonoBehaviour {
             rrp.nextLevelRate = 0;
             rcp.nextLevelRate = 0;
 
-            rdg.transform.localScale = new Vector3((float)rightWeapon.maxRdamage*maxProcessBgWidth+8,13,0);
-            rag.transform.localScale = new Vector3((float)rightWeapon.maxRacc*maxProcessBgWidth+8,13,0);
-            rfg.transform.localScale = new Vector3((float)rightWeapon.maxRfireRate*maxProcessBgWidth+8,13,0);
-            rrg.transform.localScale = new Vector3((float)rightWeapon.maxRreloadRate*maxProcessBgWidth+8,13,0);
-            rcg.transform.localScale = new Vector3((float)rightWeapon.maxRammo*maxProcessBgWidth+8,13,0);
+            rdg.transform.localScale = new Vector3(rightWeapon.maxRdamage*maxProcessBgWidth+8,13,0);
+            rag.transform.localScale = new Vector3(rightWeapon.maxRacc*maxProcessBgWidth+8,13,0);
+            rfg.transform.localScale = new Vector3(rightWeapon.maxRfireRate*maxProcessBgWidth+8,13,0);
+            rrg.transform.localScale = new Vector3(rightWeapon.maxRreloadRate*maxProcessBgWidth+8,13,0);
+            rcg.transform.localScale = new Vector3(rightWeapon.maxRammo*maxProcessBgWidth+8,13,0);
 
             nameLeft.text = leftWeapon.showName;
             nameRight.text = rightWeapon.showName;

@@ -17,7 +17,7 @@ public class LoadingImageScaler : MonoBehaviour {
 		float fixedH = root.activeHeight;
 		float fixedRatio = fixedW/fixedH;
 		float outW; float outH;
-		if (fixedRatio < (float)bounds.x / (float)bounds.y) {
+		if (fixedRatio < bounds.x / bounds.y) {
 			outW = fixedW;
 			outH = fixedW * (bounds.y / bounds.x);
 		} else {

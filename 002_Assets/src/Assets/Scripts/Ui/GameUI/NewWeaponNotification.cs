@@ -54,11 +54,11 @@ public class NewWeaponNotification : MonoBehaviour {
 		
 		damageLabel.text = weapon.Rdamage.ToString();
 		
-		damageProgress.rate = (float)weapon.Rdamage;
-		accProgress.rate = (float)weapon.Racc;
-		fireProgress.rate = (float)weapon.RfireRate;
-		reloadProgress.rate = (float)weapon.RreloadRate;
-		clipProgress.rate = (float)weapon.Rammo;
+		damageProgress.rate = weapon.Rdamage;
+		accProgress.rate = weapon.Racc;
+		fireProgress.rate = weapon.RfireRate;
+		reloadProgress.rate = weapon.RreloadRate;
+		clipProgress.rate = weapon.Rammo;
 		
 		damageProgress.nextLevelRate = 0;
 		accProgress.nextLevelRate = 0;
@@ -68,11 +68,11 @@ public class NewWeaponNotification : MonoBehaviour {
 		
 		weaponSprite.spriteName = weapon.name;
 		
-		damageProgressBg.transform.localScale = new Vector3((float)weapon.maxRdamage*maxProcessBgWidth+12,13,0);
-		accProgressBg.transform.localScale = new Vector3((float)weapon.maxRacc*maxProcessBgWidth+12,13,0);
-		fireProgressBg.transform.localScale = new Vector3((float)weapon.maxRfireRate*maxProcessBgWidth+12,13,0);
-		reloadProgressBg.transform.localScale = new Vector3((float)weapon.maxRreloadRate*maxProcessBgWidth+12,13,0);
-		clipProgressBg.transform.localScale = new Vector3((float)weapon.maxRammo*maxProcessBgWidth+12,13,0);
+		damageProgressBg.transform.localScale = new Vector3(weapon.maxRdamage*maxProcessBgWidth+12,13,0);
+		accProgressBg.transform.localScale = new Vector3(weapon.maxRacc*maxProcessBgWidth+12,13,0);
+		fireProgressBg.transform.localScale = new Vector3(weapon.maxRfireRate*maxProcessBgWidth+12,13,0);
+		reloadProgressBg.transform.localScale = new Vector3(weapon.maxRreloadRate*maxProcessBgWidth+12,13,0);
+		clipProgressBg.transform.localScale = new Vector3(weapon.maxRammo*maxProcessBgWidth+12,13,0);
 		star.setStar(weapon.maxLevel,0);
 	}
 
