@@ -74,37 +74,37 @@ public class UICalcColliderExpression : MonoBehaviour {
 		if (colliderXExpressionStack != null) {
 			float x = CalcExpression.Calc(colliderXExpressionStack, GetValue);
 			
-			Vector3 p1 = this.GetComponent<BoxCollider>().center;
-			p1.x = x;
+			Vector3 center = this.GetComponent<BoxCollider>().center;
+			center.x = x;
 			
-			this.GetComponent<BoxCollider>().center = p1;
+			this.GetComponent<BoxCollider>().center = center;
 		}
 		
 		if (colliderYExpressionStack != null) {
-			float x = CalcExpression.Calc(colliderYExpressionStack, GetValue);
+			float y = CalcExpression.Calc(colliderYExpressionStack, GetValue);
 			
-			Vector3 p1 = this.GetComponent<BoxCollider>().center;
-			p1.y = x;
+			Vector3 center = this.GetComponent<BoxCollider>().center;
+			center.y = y;
 			
-			this.GetComponent<BoxCollider>().center = p1;
+			this.GetComponent<BoxCollider>().center = center;
 		}
 		
 		if (colliderWidthExpressionStack != null) {
 			float width = CalcExpression.Calc(colliderWidthExpressionStack, GetValue);
 
-			Vector3 p1 = this.GetComponent<BoxCollider>().size;
-			p1.x = width;
+			Vector3 size = this.GetComponent<BoxCollider>().size;
+			size.x = width;
 
-			this.GetComponent<BoxCollider>().size = p1;
+			this.GetComponent<BoxCollider>().size = size;
 		}
 
 		if (colliderHeightExpressionStack != null) {
 			float height = CalcExpression.Calc(colliderHeightExpressionStack, GetValue);
 			
-			Vector3 p1 = this.GetComponent<BoxCollider>().size;
-			p1.y = height;
+			Vector3 size = this.GetComponent<BoxCollider>().size;
+			size.y = height;
 			
-			this.GetComponent<BoxCollider>().size = p1;
+			this.GetComponent<BoxCollider>().size = size;
 		}
 	}
 

@@ -75,28 +75,28 @@ public class UICalcExpression : MonoBehaviour {
 		if (positionExpressionStack != null) {
 			float x = CalcExpression.Calc(positionExpressionStack, GetValue);
 
-			Vector3 p1 = root.GetFixedPosition(transform.position);
-			p1.x = x;
-			Vector3 p2 = root.GetOriginalPosition(p1);
-			p2.y = transform.position.y;
-			p2.z = transform.position.z;
-			transform.position = p2;
+			Vector3 fixedPosition = root.GetFixedPosition(transform.position);
+			fixedPosition.x = x;
+			Vector3 position = root.GetOriginalPosition(fixedPosition);
+			position.y = transform.position.y;
+			position.z = transform.position.z;
+			transform.position = position;
 		}
 
 		if (widthExpressionStack != null) {
 			float width = CalcExpression.Calc(widthExpressionStack, GetValue);
 
-			Vector3 p1 = transform.localScale;
-			p1.x = width;
-			transform.localScale = p1;
+			Vector3 scale = transform.localScale;
+			scale.x = width;
+			transform.localScale = scale;
 		}
 
 		if (heightExpressionStack != null) {
 			float height = CalcExpression.Calc(heightExpressionStack, GetValue);
 			
-			Vector3 p1 = transform.localScale;
-			p1.y = height;
-			transform.localScale = p1;
+			Vector3 scale = transform.localScale;
+			scale.y = height;
+			transform.localScale = scale;
 		}
 	}
 
