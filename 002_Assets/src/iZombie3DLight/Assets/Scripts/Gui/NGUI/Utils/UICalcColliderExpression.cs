@@ -120,8 +120,7 @@ public class UICalcColliderExpression : MonoBehaviour {
 		} else if (name == "aw" && anchors.Length > 0) {
 			return anchors[0].localScale.x;
 		} else if (name.Length > 2 && name[0] == 'a' && char.IsNumber(name[1])) {
-			string n = name.Substring(1, name.Length - 2);
-			int index = int.Parse(n);
+			int index = int.Parse(name.Substring(1, name.Length - 2));
 			if (index < anchors.Length) {
 				if (name[name.Length-1] == 'x') {
 					return root.GetFixedPosition(anchors[index].position).x;
