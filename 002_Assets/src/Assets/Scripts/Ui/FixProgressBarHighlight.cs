@@ -17,9 +17,9 @@ public class FixProgressBarHighlight : MonoBehaviour {
         if (archor != null)
         {
             float x = archor.localPosition.x + archor.localScale.x;
-            Vector3 y = transform.localPosition;
-            y.x = x + delta;
-            transform.localPosition = y;
+            Vector3 position = transform.localPosition;
+            position.x = x + delta;
+            transform.localPosition = position;
         }
     }
 }

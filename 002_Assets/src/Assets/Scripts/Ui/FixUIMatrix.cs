@@ -34,20 +34,20 @@ public class FixUIMatrix : MonoBehaviour {
 	void Update () {
         if (type == TYPE.PositionX)
         {
-            calculatorXX();
+            calculatePositionX();
         }
         if (type == TYPE.Width)
         {
-            calculatorWW();
+            calculateWidth();
         }
         if (type == TYPE.Both)
         {
-            calculatorWW();
-            calculatorXX();
+            calculateWidth();
+            calculatePositionX();
         }
 	}
 
-    private void calculatorXX() {
+    private void calculatePositionX() {
         float fixedWidth = 0;
         float anchorWidth = 0;
         float anchorPositionX = 0;
@@ -70,7 +70,7 @@ public class FixUIMatrix : MonoBehaviour {
         transform.position = root.GetOriginalPosition(srcPosition);
     }
 
-    private void calculatorWW()
+    private void calculateWidth()
     {
         float fixedWidth = 0;
         float anchorWidth = 0;
@@ -90,9 +90,9 @@ public class FixUIMatrix : MonoBehaviour {
 
         float newWidth = WWidthRate * fixedWidth + WAnchorWidthRate * anchorWidth + WAnchorPositionRate * anchorPositionX + WPositionX * localPositionX + WDelta;
 
-        Vector3 srcPosition = transform.localScale;
-        srcPosition.x = newWidth;
+        Vector3 scale = transform.localScale;
+        scale.x = newWidth;
 
-        transform.localScale = srcPosition;
+        transform.localScale = scale;
     }
 }

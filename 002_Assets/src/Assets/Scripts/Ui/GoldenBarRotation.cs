@@ -11,8 +11,8 @@ public class GoldenBarRotation : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Vector3 eluar = transform.rotation.eulerAngles;
-        eluar.z += speed * Time.deltaTime;
-        transform.rotation = Quaternion.Euler(eluar);
+        Vector3 euler = transform.rotation.eulerAngles;
+        euler.z += speed * Time.deltaTime;
+        transform.rotation = Quaternion.Euler(euler);
 	}
 }

@@ -15,11 +15,11 @@ public class NewZombieTypeController : MonoBehaviour {
 	}
 
 	public void setZombies(string[] zombies){
-		int num = zombies.Length;
-		if (num > 3) {
-			num = 3;
+		int count = zombies.Length;
+		if (count > 3) {
+			count = 3;
 		}
-		for (int i=0; i<num; i++ ) {
+		for (int i=0; i<count; i++ ) {
 			GameObject z = Instantiate(originalItem) as GameObject;
 			z.transform.parent = grid.transform;
 			z.transform.localScale = new Vector3(342,342,1);
