@@ -62,20 +62,20 @@ public class SlotController : MonoBehaviour {
 		
 	}
  
-    void initSpinItems(UIGrid grid, string[] sprints) {
+    void initSpinItems(UIGrid grid, string[] spriteNames) {
         foreach (Transform child in grid.transform) {
             Destroy(child.gameObject);
         }
         
-        for (int n = 0; n < sprints.Length + 3; n++) {
-            int i = n % sprints.Length;
+        for (int n = 0; n < spriteNames.Length + 3; n++) {
+            int i = n % spriteNames.Length;
             GameObject item = Instantiate(spinItem) as GameObject;
             item.transform.parent = grid.transform;
             item.transform.localScale = spinItem.transform.localScale;
             
             UISprite sprite = item.GetComponent<UISprite>();
             
-            sprite.spriteName = sprints[i];
+            sprite.spriteName = spriteNames[i];
         }
         
         grid.Reposition();

@@ -35,12 +35,12 @@ public class SpinnerRotationItem : MonoBehaviour {
 	
 	public void calDownAccelerated() {
 		lastRotation = transform.localRotation.eulerAngles.z;
-		float v = maxSpeed * maxSpeed / 2 / upAccelerated;
+		float upDegree = maxSpeed * maxSpeed / 2 / upAccelerated;
 	
-		Debug.Log("Get tt:" + v);
-		float t = deltaDegree + 360 * n - v;
+		Debug.Log("Get tt:" + upDegree);
+		float downDegree = deltaDegree + 360 * n - upDegree;
 	
-		downAccelerated = (maxSpeed * maxSpeed) / 2 / t;
+		downAccelerated = (maxSpeed * maxSpeed) / 2 / downDegree;
 	}
 	
 	// Update is called once per frame
