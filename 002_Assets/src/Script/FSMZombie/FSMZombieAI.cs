@@ -223,8 +223,8 @@ public class FSMZombieAI : MonoBehaviour
 	{
 		if (this.mission != null)
 		{
-			this.hp *= (float)this.mission.hp_rate;
-			this.attackPoint *= (float)this.mission.attack_Rate;
+			this.hp *= this.mission.hp_rate;
+			this.attackPoint *= this.mission.attack_Rate;
 		} else if (this.endlessZombieProfile != null)
 		{
 			

@@ -11,7 +11,7 @@ public class SnipUISwitcher : MonoBehaviour
 		DOWN
 	}
 	private MODE _mode;
-	public float distance = (float)30.948;
+	public float distance = 30.948f;
 	public float rate;
 	public Transform block;
 	public UISwitcherBg switcherBg;
