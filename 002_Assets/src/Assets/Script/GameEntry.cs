@@ -413,11 +413,11 @@ public partial class GameEntry : MonoBehaviour
             Vector3 position = new Vector3((index % 2 * 2 - 1) * 100, -(index / 2 - 3) * 30, -1);
 
 
-            GameObject obj = Instantiate(mapButton) as GameObject;
-            obj.GetComponent<DebugMapButton>().missionIndex = index;
-            obj.transform.parent = debugMapButtonPanel;
-            obj.transform.localPosition = position;
-            obj.transform.localScale = new Vector3(1, 1, 1);
+            GameObject debugButton = Instantiate(mapButton) as GameObject;
+            debugButton.GetComponent<DebugMapButton>().missionIndex = index;
+            debugButton.transform.parent = debugMapButtonPanel;
+            debugButton.transform.localPosition = position;
+            debugButton.transform.localScale = new Vector3(1, 1, 1);
         }
         debugMapButtonPanel.gameObject.GetComponent<UIGrid>().Reposition();
     }
@@ -426,26 +426,26 @@ public partial class GameEntry : MonoBehaviour
     {
         RefreshMissionPosition();
         bool[] precess = GameSetting.GetInstance().playerConfiguration.missionPrecess;
-        int len = 0;
+        int completedCount = 0;
         for (int i = 2; i < precess.Length; i++)
         {
             if (precess[i])
             {
-                len++;
+                completedCount++;
             }
         }
-        int num = 2 + (int)((len / (float)precess.Length) * 4);
-        if (len == 0)
+        int missionCount = 2 + (int)((completedCount / (float)precess.Length) * 4);
+        if (completedCount == 0)
         {
-            num = 1;
+            missionCount = 1;
         }
-        if (len >= 4 && num <= 3)
+        if (completedCount >= 4 && missionCount <= 3)
         {
-            num = 3;
+            missionCount = 3;
         }
-        Debug.Log("num:" + num);
-        int[] missionIndex = new int[num];
-        for (int i = 0; i < num; i++)
+        Debug.Log("num:" + missionCount);
+        int[] missionIndex = new int[missionCount];
+        for (int i = 0; i < missionCount; i++)
         {
             missionIndex[i] = -1;
         }
@@ -455,42 +455,42 @@ public partial class GameEntry : MonoBehaviour
             if (!precess[i])
             {
                 missionIndex[currentNum++] = i;
-                if (currentNum >= num)
+                if (currentNum >= missionCount)
                 {
                     break;
                 }
             }
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < missionCount; i++)
         {
             if (missionIndex[i] < 0)
             {
-                bool isContine = false;
+                bool hasSavedMission = false;
                 foreach (PlayerConfiguration.MissionInfo info in GameSetting.GetInstance().playerConfiguration.missionInfoList)
                 {
-                    bool isContine2 = true;
-                    for (int k = 0; k < num; k++)
+                    bool isUnused = true;
+                    for (int k = 0; k < missionCount; k++)
                     {
                         if (missionIndex[k] == info.index && missionIndex[k] > 0)
                         {
-                            isContine2 = false;
+                            isUnused = false;
                         }
                     }
-                    if (isContine2)
+                    if (isUnused)
                     {
                         missionIndex[i] = info.index;
-                        isContine = true;
+                        hasSavedMission = true;
                     }
                 }
-                if (!isContine)
+                if (!hasSavedMission)
                 {
                     bool isRepeat = false;
                     do
                     {
                         missionIndex[i] = UnityEngine.Random.Range(100, 145);
                         isRepeat = false;
-                        for (int j = 0; j < num; j++)
+                        for (int j = 0; j < missionCount; j++)
                         {
                             if (j != i && missionIndex[j] == missionIndex[i])
                             {
@@ -503,7 +503,7 @@ public partial class GameEntry : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < missionCount; i++)
         {
             Vector2 position = GetMissionPosition(missionIndex[i]);
             if (position.x == 0)
@@ -515,7 +515,7 @@ public partial class GameEntry : MonoBehaviour
                     position = new Vector2(UnityEngine.Random.Range(-xBoundry, xBoundry),
                                UnityEngine.Random.Range(-120, 150));
                     bool passed = true;
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < missionCount; j++)
                     {
                         if (i != j)
                         {
@@ -643,13 +643,13 @@ public partial class GameEntry : MonoBehaviour
     private void AddMissionPosition(int index, Vector2 position)
     {
         Debug.Log("AddMissionPosition :" + index);
-        List<PlayerConfiguration.MissionInfo> list = new List<PlayerConfiguration.MissionInfo>(GameSetting.GetInstance().playerConfiguration.missionInfoList);
-        PlayerConfiguration.MissionInfo info2 = new PlayerConfiguration.MissionInfo();
-        info2.index = index;
-        info2.x = position.x;
-        info2.y = position.y;
-        list.Add(info2);
-        GameSetting.GetInstance().playerConfiguration.missionInfoList = list.ToArray();
+        List<PlayerConfiguration.MissionInfo> infoList = new List<PlayerConfiguration.MissionInfo>(GameSetting.GetInstance().playerConfiguration.missionInfoList);
+        PlayerConfiguration.MissionInfo info = new PlayerConfiguration.MissionInfo();
+        info.index = index;
+        info.x = position.x;
+        info.y = position.y;
+        infoList.Add(info);
+        GameSetting.GetInstance().playerConfiguration.missionInfoList = infoList.ToArray();
     }
 
     private void RefreshMissionPosition()
