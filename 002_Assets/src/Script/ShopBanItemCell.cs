@@ -38,37 +38,37 @@ public class ShopBankItemCell : MonoBehaviour {
 	
 	public void updateData()
 	{
-		int num = 0;
-		string numStr = string.Empty;
+		int amount = 0;
+		string amountStr = string.Empty;
 		
 		if( payment.resource.gold > 0 )
 		{
 			this.sprite.spriteName = "gold";
-			num = payment.resource.gold;
+			amount = payment.resource.gold;
 			
-			this.label.text = "*" + numStr;
+			this.label.text = "*" + amountStr;
 		}
 		else
 		{
 			this.sprite.spriteName = "cash";
-			num = payment.resource.cash;
+			amount = payment.resource.cash;
 			
-			this.label.text = "*" + numStr;
+			this.label.text = "*" + amountStr;
 		}
 
 		if( GameSetting.GetInstance().isCutOff )
 		{
-			string origin = num.ToString();
+			string origin = amount.ToString();
 			origin = addComma(origin);
-			num = (int)(num * (1.0 + payment.cutOffRate));
-			numStr = num.ToString();
-			numStr = addComma(numStr);
+			amount = (int)(amount * (1.0 + payment.cutOffRate));
+			amountStr = amount.ToString();
+			amountStr = addComma(amountStr);
 			this.label.gameObject.SetActive(false);
 			this.cutOffLine.gameObject.SetActive(true);
 			this.cutOffNowLabel.gameObject.SetActive(true);
 			this.cutOffOriginalLabel.gameObject.SetActive(true);
 			
-			this.cutOffNowLabel.text = "*" + numStr;
+			this.cutOffNowLabel.text = "*" + amountStr;
 			this.cutOffOriginalLabel.text = "*" + origin;
 			this.cutOffLine.transform.localScale = new Vector3( this.cutOffOriginalLabel.relativeSize.x * this.cutOffOriginalLabel.transform.localScale.x + 15    , 4 , 1 );
 			
@@ -85,14 +85,14 @@ public class ShopBankItemCell : MonoBehaviour {
 		}
 		else
 		{
-			numStr = num.ToString();
-			numStr = addComma(numStr);
+			amountStr = amount.ToString();
+			amountStr = addComma(amountStr);
 			this.label.gameObject.SetActive(true);
 			this.cutOffLine.gameObject.SetActive(false);
 			this.cutOffNowLabel.gameObject.SetActive(false);
 			this.cutOffOriginalLabel.gameObject.SetActive(false);
 			
-			this.label.text = "*" + numStr;
+			this.label.text = "*" + amountStr;
 			if( payment.buffUp > 0 )
 			{
 				this.buffUpObject.SetActive(true);

@@ -35,8 +35,7 @@ public class ShopItemCell : MonoBehaviour {
 		this.descritionLabel.text = GameSetting.GetInstance().wordManager.GetWord( item.description );
 		this.nameLabel.text = item.name;
 
-		int num = GameSetting.GetInstance().getPackItemNum( item.id );
-		this.numLabel.text = num.ToString();
+		this.numLabel.text = GameSetting.GetInstance().getPackItemNum( item.id ).ToString();
 
 		if( item.resource.cash > 0 )
 		{

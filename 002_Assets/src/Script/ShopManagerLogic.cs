@@ -191,21 +191,21 @@ public class ShopManagerLogic : MonoBehaviour {
 			panel.gameObject.GetComponent<SpringPanel>().enabled = false;
 		}
 		
-		Vector4 vector = panel.clipRange;
+		Vector4 clipRange = panel.clipRange;
 		
-		vector.y = -30;
+		clipRange.y = -30;
 		
 		Vector3 position = panel.transform.localPosition;
 		position.y = 0;
 
 		if (this.needToJumpCash && this.currentForce == ShopManagerLogic.Force.BAMK)
 		{
-			vector.y = -30 - 5 * grid.cellHeight + 5;
+			clipRange.y = -30 - 5 * grid.cellHeight + 5;
 			position.y += 5 * grid.cellHeight - 5;
 			this.needToJumpCash = false;
 		}
 		
-		panel.clipRange = vector;
+		panel.clipRange = clipRange;
 		panel.transform.localPosition = position;
 	}
 

@@ -24,10 +24,10 @@ public class SnipUIItemSlot : MonoBehaviour {
 
 	public void updateData()
 	{
-		int num = GameSetting.GetInstance().getPackItemNum( item.id );
+		int count = GameSetting.GetInstance().getPackItemNum( item.id );
 		this.label.text = GameSetting.GetInstance().getPackItemNum( item.id ).ToString();
 
-		if( num > 0 && !( iUIItemSlotCallback.enemyType == SFSM_Sniper_Zombie.StoryEnemyType.Protect && (object)item == (object)GameSetting.GetInstance().weaponConfiguration.healthRecover ) )
+		if( count > 0 && !( iUIItemSlotCallback.enemyType == SFSM_Sniper_Zombie.StoryEnemyType.Protect && (object)item == (object)GameSetting.GetInstance().weaponConfiguration.healthRecover ) )
 		{
 			this.label.gameObject.SetActive(true);
 			this.sprite.color = new Color( 1 , 1 , 1 , 1 );
