@@ -23,16 +23,16 @@ public class WeaponDamageAnimation : MonoBehaviour
     {
         if ((Time.time - startTime) < duration)
         {
-            int num;
+            int shownNum;
             float alpha = 0.0f;
 
             if ((Time.time - startTime) < duration / 2)
             {
-                num = originalNum;
+                shownNum = originalNum;
             }
             else
             {
-                num = targetNum;
+                shownNum = targetNum;
             }
 
             alpha = Mathf.Abs((Time.time - startTime) / duration * 2 - 1);
@@ -42,7 +42,7 @@ public class WeaponDamageAnimation : MonoBehaviour
 
             label.color = c;
 
-            label.text = num + "";
+            label.text = shownNum + "";
         }
         else
         {

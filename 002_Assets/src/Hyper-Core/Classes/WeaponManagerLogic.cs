@@ -593,15 +593,15 @@ public class WeaponManagerLogic : MonoBehaviour {
 
         if (!currentSelectedWeapon.isTopLevel)
         {
-            Transform tableCell = Instantiate(weaponBuyConfirm, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
-            tableCell.gameObject.SetActive(true);
-            tableCell.parent = popupParent;
-            tableCell.localScale = new Vector3(1, 1, 1);
-            tableCell.localPosition = new Vector3(tableCell.localPosition.x, tableCell.localPosition.y, -5);
+            Transform popup = Instantiate(weaponBuyConfirm, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+            popup.gameObject.SetActive(true);
+            popup.parent = popupParent;
+            popup.localScale = new Vector3(1, 1, 1);
+            popup.localPosition = new Vector3(popup.localPosition.x, popup.localPosition.y, -5);
 
-            tableCell.gameObject.name = weaponBuyConfirm.gameObject.name + "_C";
+            popup.gameObject.name = weaponBuyConfirm.gameObject.name + "_C";
 
-            WeaponBuyConfirmLogic logic = tableCell.gameObject.GetComponent<WeaponBuyConfirmLogic>();
+            WeaponBuyConfirmLogic logic = popup.gameObject.GetComponent<WeaponBuyConfirmLogic>();
             logic.weapon = currentSelectedWeapon;
             logic.weaponManagerLogic = this;
 
@@ -613,15 +613,15 @@ public class WeaponManagerLogic : MonoBehaviour {
 
     public void OnEquip()
     {
-        Transform tableCell = Instantiate(chooseEquipWeaponIndex, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
-        tableCell.gameObject.SetActive(true);
-        tableCell.gameObject.name = chooseEquipWeaponIndex.gameObject.name + "_C";
+        Transform popup = Instantiate(chooseEquipWeaponIndex, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+        popup.gameObject.SetActive(true);
+        popup.gameObject.name = chooseEquipWeaponIndex.gameObject.name + "_C";
 
-        tableCell.parent = popupParent;
-        tableCell.localScale = new Vector3(1, 1, 1);
-        tableCell.localPosition = new Vector3(tableCell.localPosition.x, tableCell.localPosition.y, -5);
+        popup.parent = popupParent;
+        popup.localScale = new Vector3(1, 1, 1);
+        popup.localPosition = new Vector3(popup.localPosition.x, popup.localPosition.y, -5);
 
-        ChooseEquipIndexController logic = tableCell.gameObject.GetComponent<ChooseEquipIndexController>();
+        ChooseEquipIndexController logic = popup.gameObject.GetComponent<ChooseEquipIndexController>();
         logic.weapon = currentSelectedWeapon;
         logic.weaponManagerLogic = this;
 

@@ -10,8 +10,8 @@ public class WeaponNameFixPosition : MonoBehaviour {
 	void Update () {
         if (description != null)
         {
-            Vector2 y = description.relativeSize * description.transform.localScale.y;
-            transform.localPosition = new Vector3(transform.localPosition.x, description.transform.localPosition.y + y.y);
+            Vector2 size = description.relativeSize * description.transform.localScale.y;
+            transform.localPosition = new Vector3(transform.localPosition.x, description.transform.localPosition.y + size.y);
         }
 	}
 }
