@@ -136,20 +136,20 @@ public class FSMZombieAI : MonoBehaviour
 
 		obstacle = gameObject.GetComponent<NavMeshObstacle>();
 
-		GameObject obj = GameObject.Find("!!!FPS Player Main");
+		GameObject environmentObject = GameObject.Find("!!!FPS Player Main");
 
-		if (obj == null)
+		if (environmentObject == null)
 		{
-			obj = GameObject.Find("EndlessSniperController");
-			this.storyGameObject = obj.GetComponent<EndlessSniperController>().endlessSniperSFSM.gameObject;
+			environmentObject = GameObject.Find("EndlessSniperController");
+			this.storyGameObject = environmentObject.GetComponent<EndlessSniperController>().endlessSniperSFSM.gameObject;
 		}
 
-		if (obj != null)
+		if (environmentObject != null)
 		{
-			this.iZombieEnvironment = obj.GetComponent<PlayerPropsManager>();
+			this.iZombieEnvironment = environmentObject.GetComponent<PlayerPropsManager>();
 			if (this.iZombieEnvironment == null)
 			{
-				this.iZombieEnvironment = obj.GetComponent<EndlessSniperController>();
+				this.iZombieEnvironment = environmentObject.GetComponent<EndlessSniperController>();
 			}
 
 			this.iZombieEnvironment.updatezombieMotionSpeedHandle += this.resetPlayingAnimationSpeed;
@@ -176,7 +176,7 @@ public class FSMZombieAI : MonoBehaviour
 			}
 			else
 			{
-				this.iStoryController = obj.GetComponent<EndlessSniperController>();
+				this.iStoryController = environmentObject.GetComponent<EndlessSniperController>();
 			}
 			if(this.storyGameObject == null)
 			{
@@ -565,8 +565,7 @@ public class FSMZombieAI : MonoBehaviour
 
 	public virtual void destroy()
 	{
-		IZombieEnvironment ie = this.iZombieEnvironment;
-		ie.updateZombieTargetHandle -= this.OnUpdateZombieTarget;
+		this.iZombieEnvironment.updateZombieTargetHandle -= this.OnUpdateZombieTarget;
 		Destroy(this.gameObject);
 	}
 
@@ -598,14 +597,14 @@ public class FSMZombieAI : MonoBehaviour
 	}
 
 	private int restBurnTime;
-	private float burnDamagePecSec;
+	private float burnDamagePerSec;
 	private AudioSource burnAudioSource;
 	public GameObject fireObject;
 	public void GotBurned(int damage)
 	{
 		this.StopCoroutine("calDotDamage");
 		this.restBurnTime = 4;
-		this.burnDamagePecSec = (float)damage / this.restBurnTime;
+		this.burnDamagePerSec = (float)damage / this.restBurnTime;
 		
 		if (this.burnAudioSource != null)
 		{
@@ -614,9 +613,9 @@ public class FSMZombieAI : MonoBehaviour
 		{
 			if (iZombieEnvironment.canGetBurnSound())
 			{
-				GameObject gameObject = new GameObject("burnAudioSource");
-				gameObject.transform.position = iZombieEnvironment.position + (this.transform.position - iZombieEnvironment.position) / 2;
-				this.burnAudioSource = gameObject.AddComponent<AudioSource>();
+				GameObject audioObject = new GameObject("burnAudioSource");
+				audioObject.transform.position = iZombieEnvironment.position + (this.transform.position - iZombieEnvironment.position) / 2;
+				this.burnAudioSource = audioObject.AddComponent<AudioSource>();
 				this.burnAudioSource.loop = true;
 				this.burnAudioSource.clip = Resources.Load("audio/burn", typeof(AudioClip)) as AudioClip;
 				if (GameSetting.GetInstance().playerConfiguration.isSoundOn)
@@ -656,7 +655,7 @@ public class FSMZombieAI : MonoBehaviour
 	{
 		while(true){
 			this.restBurnTime -= 1;
-			this.hp -= this.burnDamagePecSec;
+			this.hp -= this.burnDamagePerSec;
 			
 			if (this.hp <= 0 && stateMachine.currentState != states["die"])
 			{
