@@ -60,9 +60,9 @@ public class SpinnerManager : MonoBehaviour
 	}
 
 
-	private List<SpinnerItem> item1List;
-	private List<SpinnerItem> item3List;
-	private List<SpinnerItem> item4List;
+	private List<SpinnerItem> characterItemList;
+	private List<SpinnerItem> propItemList;
+	private List<SpinnerItem> resourceItemList;
 	private SpinnerItem[] slotItemList;
 
 	public SpinnerSlot[] slotList;
@@ -77,14 +77,14 @@ public class SpinnerManager : MonoBehaviour
 	void Start()
 	{
 		GameSetting.GetInstance().checkSpinnerTime();
-		int hasRecycedCount = 0;
+		int hasReceivedCount = 0;
 		if(GameSetting.GetInstance().playerConfiguration.spinnerItemList != null)
 		{
 			for(int i = 0; i < GameSetting.GetInstance().playerConfiguration.spinnerItemList.Length; i++)
 			{
 				if(GameSetting.GetInstance().playerConfiguration.spinnerItemList[i].hasReceived)
 				{
-					hasRecycedCount++;
+					hasReceivedCount++;
 				}
 			}
 		}
@@ -92,7 +92,7 @@ public class SpinnerManager : MonoBehaviour
 
 		if(GameSetting.GetInstance().playerConfiguration.spinnerItemList != null
 		   && GameSetting.GetInstance().playerConfiguration.spinnerItemList.Length == 8
-		   && hasRecycedCount < 8 )
+		   && hasReceivedCount < 8 )
 		{
 			readSlots();
 		}
@@ -115,98 +115,98 @@ public class SpinnerManager : MonoBehaviour
 
 	private void buildItemList()
 	{
-		item1List = new List<SpinnerItem>();
-		item3List = new List<SpinnerItem>();
-		item4List = new List<SpinnerItem>();
+		characterItemList = new List<SpinnerItem>();
+		propItemList = new List<SpinnerItem>();
+		resourceItemList = new List<SpinnerItem>();
 		
 		int r = 0;
 		
 		//获得小金币
 
 		SpinnerItem itemcash1 = new SpinnerItem("cash1",1500,1.0f*10000,false);
-		item4List.Add(itemcash1);
+		resourceItemList.Add(itemcash1);
 
 		//获得中金币
 		SpinnerItem itemcash2 = new SpinnerItem("cash2",3000,0.5f*10000,false);
-		item4List.Add(itemcash2);
+		resourceItemList.Add(itemcash2);
 
 		//获得大金币
 		SpinnerItem itemcash3 = new SpinnerItem("cash3",5000,0.1f*10000,false);
-		item4List.Add(itemcash3);	
+		resourceItemList.Add(itemcash3);	
 
 		SpinnerItem itemgold1 = new SpinnerItem("gold1",5,1.0f*10000,false);
-		item4List.Add(itemgold1);
+		resourceItemList.Add(itemgold1);
 
 		SpinnerItem itemgold2 = new SpinnerItem("gold2",15,0.5f*10000,false);
-		item4List.Add(itemgold2);
+		resourceItemList.Add(itemgold2);
 
 		SpinnerItem itemgold3 = new SpinnerItem("gold3",30,0.05f*10000,false);
-		item4List.Add(itemgold3);
+		resourceItemList.Add(itemgold3);
 		
 
 		//随机获得1-3个普通榴弹
 		r = UnityEngine.Random.Range(1, 4);
 		SpinnerItem item1 = new SpinnerItem("normalGrenade",r,0.5f*10000,false);
-		item3List.Add(item1);
+		propItemList.Add(item1);
 		
 		//随机获得1-3个核弹
 		r = UnityEngine.Random.Range(1, 4);
 		SpinnerItem item2 = new SpinnerItem("highGrenade",r,0.2f*10000,false);
-		item3List.Add(item2);
+		propItemList.Add(item2);
 		
 		//随机获得1-3个燃烧弹
 		r = UnityEngine.Random.Range(1, 4);
 		SpinnerItem item3 = new SpinnerItem("burnGrenade",r,0.2f*10000,false);
-		item3List.Add(item3);
+		propItemList.Add(item3);
 
 		
 		//随机获得1-3个血药
 		r = UnityEngine.Random.Range(1, 4);
 		SpinnerItem item5 = new SpinnerItem("healthRecover",r,0.5f*10000,false);
-		item3List.Add(item5);
+		propItemList.Add(item5);
 
 		//随机获得1-2个时间暂停
 		r = UnityEngine.Random.Range(1, 3);
 		SpinnerItem item7 = new SpinnerItem("timeFreeze",r,0.2f*10000,false);
-		item3List.Add(item7);
+		propItemList.Add(item7);
 
 		
 		//随机获得1-2个头大
 		r = UnityEngine.Random.Range(1, 3);
 		SpinnerItem item8 = new SpinnerItem("headLargen",r,0.3f*10000,false);
-		item3List.Add(item8);
+		propItemList.Add(item8);
 
 		
 		//随机获得1-2个吸引药水
 		r = UnityEngine.Random.Range(1, 3);
 		SpinnerItem item9 = new SpinnerItem("zombieAttractTarget",r,0.1f*10000,false);
-		item3List.Add(item9);
+		propItemList.Add(item9);
 		
 
 		//获得普通护心镜
 		SpinnerItem bullet4_1 = new SpinnerItem("bulletProof1",50f,false);
-		item1List.Add(bullet4_1);
+		characterItemList.Add(bullet4_1);
 
 		//获得精致护心镜
 		SpinnerItem bullet4_2 = new SpinnerItem("bulletProof2",10f,false);
-		item1List.Add(bullet4_2);
+		characterItemList.Add(bullet4_2);
 
 		//获得高级护心镜
 		SpinnerItem bullet4_3 = new SpinnerItem("bulletProof3",5f,false);
-		item1List.Add(bullet4_3);
+		characterItemList.Add(bullet4_3);
 
 
 		//获得新手手套
 		SpinnerItem glove1 = new SpinnerItem("glove1",50f,false);
-		item1List.Add(glove1);
+		characterItemList.Add(glove1);
 		
 		//获得皮手套
 		SpinnerItem glove2 = new SpinnerItem("glove2",10f,false);
-		item1List.Add(glove2);
+		characterItemList.Add(glove2);
 		
 		//获得铁手套
 		SpinnerItem glove3 = new SpinnerItem("glove3",5f,false);
-		item1List.Add(glove3);
+		characterItemList.Add(glove3);
 
 
 
@@ -215,12 +215,12 @@ public class SpinnerManager : MonoBehaviour
 		
 		//获得黄金弹夹
 		SpinnerItem golden5 = new SpinnerItem("goldenClip",1f,false);
-		item1List.Add(golden5);
+		characterItemList.Add(golden5);
 		
 		
 		//获得黄金子弹
 		SpinnerItem golden6 = new SpinnerItem("goldenBullet",3f,false);
-		item1List.Add(golden6);
+		characterItemList.Add(golden6);
 	}
 
 	private void randomSlots()
@@ -229,9 +229,9 @@ public class SpinnerManager : MonoBehaviour
 
 		List<SpinnerItem> l = new List<SpinnerItem>();
 
-		l.AddRange(GetRandomItem(UnityEngine.Random.Range(1,3),item1List));
-		l.AddRange(GetRandomItem(UnityEngine.Random.Range(3,4),item3List));
-		l.AddRange(GetRandomItem(8-l.Count,item4List));
+		l.AddRange(GetRandomItem(UnityEngine.Random.Range(1,3),characterItemList));
+		l.AddRange(GetRandomItem(UnityEngine.Random.Range(3,4),propItemList));
+		l.AddRange(GetRandomItem(8-l.Count,resourceItemList));
 
 		
 		slotItemList = l.ToArray();
@@ -271,28 +271,28 @@ public class SpinnerManager : MonoBehaviour
 		}
 	}
 
-	private List<SpinnerItem> GetRandomItem(int num,List<SpinnerItem> itemList)
+	private List<SpinnerItem> GetRandomItem(int count,List<SpinnerItem> itemList)
 	{
 		List<SpinnerItem> l = new List<SpinnerItem>();
-		int[] rl = new int[itemList.Count];
+		int[] order = new int[itemList.Count];
 
 		
 		for(int i = 0; i < itemList.Count; i++)
 		{
-			rl[i] = i;
+			order[i] = i;
 		}
 		
-		for(int i = 0; i < num; i++)
+		for(int i = 0; i < count; i++)
 		{
 			int rIndex = UnityEngine.Random.Range(0, itemList.Count);
-			int rIndex2 = rl[i];
-			rl[i] = rl[rIndex];
-			rl[rIndex] = rIndex2;
+			int temp = order[i];
+			order[i] = order[rIndex];
+			order[rIndex] = temp;
 		}
 		
-		for(int i = 0; i < num; i++)
+		for(int i = 0; i < count; i++)
 		{
-			l.Add(itemList[rl[i]]);
+			l.Add(itemList[order[i]]);
 		}
 
 		return l;
