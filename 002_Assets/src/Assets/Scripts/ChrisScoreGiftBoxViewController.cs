@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ChrisScoreGiftBoxViewController1 : MonoBehaviour
+public class ChrisScoreGiftBoxViewController : MonoBehaviour
 {
 
     /// <summary>
