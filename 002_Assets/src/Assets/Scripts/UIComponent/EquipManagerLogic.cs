@@ -49,38 +49,38 @@ public class EquipManagerLogic : MonoBehaviour {
 	private UserWeapon[] weapons;
 	// Use this for initialization
 	void Start () {
-		var list = new System.Collections.Generic.List<UserWeapon>(GameSetting.GetInstance().weapons);
+		var weaponList = new System.Collections.Generic.List<UserWeapon>(GameSetting.GetInstance().weapons);
 		foreach (UserWeapon weapon in GameSetting.GetInstance().weapons)
 		{
 			if(!GameSetting.GetInstance().isChris && weapon.hasWeapon() == false) {
 				if(weapon.name == "AK47_2" || weapon.name == "Shotgun_2" || weapon.name == "zuolun_2") {
-					list.Remove(weapon);
+					weaponList.Remove(weapon);
 				}
 			}
 		}
-		weapons = list.ToArray();
-		ArrayList array = new ArrayList();
+		weapons = weaponList.ToArray();
+		ArrayList shopItems = new ArrayList();
 
-		array.AddRange(GameSetting.GetInstance().weaponConfiguration.bulletProofs);
-		bulletProofList = (WeaponConfiguration.ShopItem[])array.ToArray(typeof(WeaponConfiguration.ShopItem));
-		array.Clear();
+		shopItems.AddRange(GameSetting.GetInstance().weaponConfiguration.bulletProofs);
+		bulletProofList = (WeaponConfiguration.ShopItem[])shopItems.ToArray(typeof(WeaponConfiguration.ShopItem));
+		shopItems.Clear();
 
-		array.AddRange(GameSetting.GetInstance().weaponConfiguration.gloves);
-		gloveList = (WeaponConfiguration.ShopItem[])array.ToArray(typeof(WeaponConfiguration.ShopItem));
-		array.Clear();
+		shopItems.AddRange(GameSetting.GetInstance().weaponConfiguration.gloves);
+		gloveList = (WeaponConfiguration.ShopItem[])shopItems.ToArray(typeof(WeaponConfiguration.ShopItem));
+		shopItems.Clear();
 
-		array.Add (GameSetting.GetInstance().weaponConfiguration.normalGrenade);
-		array.Add (GameSetting.GetInstance().weaponConfiguration.highGrenade);
-		array.Add (GameSetting.GetInstance().weaponConfiguration.burnGrenade);
-		grenadeList = (WeaponConfiguration.ShopItem[])array.ToArray(typeof(WeaponConfiguration.ShopItem));
-		array.Clear ();
+		shopItems.Add (GameSetting.GetInstance().weaponConfiguration.normalGrenade);
+		shopItems.Add (GameSetting.GetInstance().weaponConfiguration.highGrenade);
+		shopItems.Add (GameSetting.GetInstance().weaponConfiguration.burnGrenade);
+		grenadeList = (WeaponConfiguration.ShopItem[])shopItems.ToArray(typeof(WeaponConfiguration.ShopItem));
+		shopItems.Clear ();
 
-		array.Add (GameSetting.GetInstance ().weaponConfiguration.healthRecover);
-		array.Add (GameSetting.GetInstance ().weaponConfiguration.timeFreeze);
-		array.Add (GameSetting.GetInstance ().weaponConfiguration.headLargen);
-		array.Add (GameSetting.GetInstance ().weaponConfiguration.zombieAttractTarget);
-		itemList = (WeaponConfiguration.ShopItem[])array.ToArray (typeof(WeaponConfiguration.ShopItem));
-		array.Clear ();
+		shopItems.Add (GameSetting.GetInstance ().weaponConfiguration.healthRecover);
+		shopItems.Add (GameSetting.GetInstance ().weaponConfiguration.timeFreeze);
+		shopItems.Add (GameSetting.GetInstance ().weaponConfiguration.headLargen);
+		shopItems.Add (GameSetting.GetInstance ().weaponConfiguration.zombieAttractTarget);
+		itemList = (WeaponConfiguration.ShopItem[])shopItems.ToArray (typeof(WeaponConfiguration.ShopItem));
+		shopItems.Clear ();
 
 		SetForceSlot (defaultForceGameObject, defaultForceGameObject.name);
 
@@ -143,7 +143,7 @@ public class EquipManagerLogic : MonoBehaviour {
 		}
 	}
 
-	public void SetForceSlot(GameObject gameObject, string slotName) {
+	public void SetForceSlot(GameObject slotObject, string slotName) {
 		if (lastForceSlotName == slotName) {
 			return;
 		}
@@ -335,9 +335,9 @@ public class EquipManagerLogic : MonoBehaviour {
 			var clipRange = panel.clipRange;
 			clipRange.y = -165.6237f;
 			panel.clipRange = clipRange;
-			var po = panel.transform.localPosition;
-			po.y = 135.377f;
-			panel.transform.localPosition = po;
+			var panelPosition = panel.transform.localPosition;
+			panelPosition.y = 135.377f;
+			panel.transform.localPosition = panelPosition;
 			table.repositionNow = true;
 			table.Reposition ();
 			scrollBar.ForceUpdate ();
@@ -347,14 +347,14 @@ public class EquipManagerLogic : MonoBehaviour {
 			slotName + " " + needUpdate);
 		if (lastForceSlotName == slotName) {
 			if(forceGameObject != null) {
-				UISprite us = forceGameObject.GetComponent<UISprite>();
-				us.spriteName = "equip_frame";
+				UISprite slotSprite = forceGameObject.GetComponent<UISprite>();
+				slotSprite.spriteName = "equip_frame";
 			}
 			
-			if(gameObject != null) {
-				forceGameObject = gameObject;
-				UISprite us = forceGameObject.GetComponent<UISprite>();
-				us.spriteName = "equip_frame_selected";
+			if(slotObject != null) {
+				forceGameObject = slotObject;
+				UISprite slotSprite = forceGameObject.GetComponent<UISprite>();
+				slotSprite.spriteName = "equip_frame_selected";
 			}
 		}
 
@@ -382,10 +382,10 @@ public class EquipManagerLogic : MonoBehaviour {
 	}
 
 	private void resetWeaponSlotSprite() {
-		var w1 = GameSetting.GetInstance().mainWeapon;
-		var w2 = GameSetting.GetInstance().secondWeapon;
-		if(w1!=null) {
-			mainWeaponSprite.spriteName = w1.name;
+		var mainWeapon = GameSetting.GetInstance().mainWeapon;
+		var secondWeapon = GameSetting.GetInstance().secondWeapon;
+		if(mainWeapon!=null) {
+			mainWeaponSprite.spriteName = mainWeapon.name;
 			mainWeaponSprite.gameObject.SetActive(true);
 		}
 		else {
@@ -393,8 +393,8 @@ public class EquipManagerLogic : MonoBehaviour {
 			mainWeaponSprite.spriteName = "empty";
 		}
 
-		if(w2!=null) {
-			secondWeaponSprite.spriteName = w2.name;
+		if(secondWeapon!=null) {
+			secondWeaponSprite.spriteName = secondWeapon.name;
 			secondWeaponSprite.gameObject.SetActive(true);
 		}
 		else {
@@ -557,20 +557,20 @@ public class EquipManagerLogic : MonoBehaviour {
 	
 	//装备角色
 	public void updateCharacterSprites() {
-		var bu = GameSetting.GetInstance ().bulletProofWithId (GameSetting.GetInstance ().playerConfiguration.bulletProof.itemId);
-		if (bu != null) {
+		var bulletProof = GameSetting.GetInstance ().bulletProofWithId (GameSetting.GetInstance ().playerConfiguration.bulletProof.itemId);
+		if (bulletProof != null) {
 			bulletProofSprite.gameObject.SetActive(true);
-			bulletProofSprite.spriteName = bu.altasName;
+			bulletProofSprite.spriteName = bulletProof.altasName;
 		}
 		else {
 			bulletProofSprite.gameObject.SetActive(true);
 			bulletProofSprite.spriteName = "empty";
 		}
 
-		var g = GameSetting.GetInstance ().gloveWithId (GameSetting.GetInstance ().playerConfiguration.glove.itemId);
-		if (g != null) {
+		var glove = GameSetting.GetInstance ().gloveWithId (GameSetting.GetInstance ().playerConfiguration.glove.itemId);
+		if (glove != null) {
 			gloveSprite.gameObject.SetActive(true);
-			gloveSprite.spriteName = g.altasName;
+			gloveSprite.spriteName = glove.altasName;
 		}
 		else {
 			gloveSprite.gameObject.SetActive(true);
