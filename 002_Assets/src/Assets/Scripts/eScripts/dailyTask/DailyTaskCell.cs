@@ -102,21 +102,21 @@ public class DailyTaskCell : MonoBehaviour
             fly.transform.localScale = rewardObject.transform.localScale;
             fly.transform.localPosition = rewardObject.transform.localPosition;
 
-            Vector3 toV3;
+            Vector3 flyTarget;
             if (isGold)
             {
-                toV3 = new Vector3(dailyTaskViewController.gameEntry.topBarLogic.goldLabel.transform.position.x, 
+                flyTarget = new Vector3(dailyTaskViewController.gameEntry.topBarLogic.goldLabel.transform.position.x, 
                                     dailyTaskViewController.gameEntry.topBarLogic.goldLabel.transform.position.y, 
                                     fly.transform.position.z);
             }
             else
             {
-                toV3 = new Vector3(dailyTaskViewController.gameEntry.topBarLogic.cashLabel.transform.position.x,
+                flyTarget = new Vector3(dailyTaskViewController.gameEntry.topBarLogic.cashLabel.transform.position.x,
                                     dailyTaskViewController.gameEntry.topBarLogic.cashLabel.transform.position.y,
                                     fly.transform.position.z);
             }
 
-            iTween.MoveTo(fly, iTween.Hash("position", toV3, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1f));
+            iTween.MoveTo(fly, iTween.Hash("position", flyTarget, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1f));
 
 
             StartCoroutine(addResource(isGold));

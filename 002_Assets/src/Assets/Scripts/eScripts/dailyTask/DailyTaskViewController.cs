@@ -17,8 +17,8 @@ public class DailyTaskViewController : MonoBehaviour {
     public GameObject goldObject;
     public GameObject cashObject;
 
-    private GameObject fg;
-    private GameObject fc;
+    private GameObject flyGold;
+    private GameObject flyCash;
 
     private bool isAnimation;
 
@@ -51,19 +51,19 @@ public class DailyTaskViewController : MonoBehaviour {
 
         for (int i = 0; i < 3; i++)
         {
-            GameObject cellTrans = Instantiate(cell) as GameObject;
+            GameObject cellObject = Instantiate(cell) as GameObject;
 
-            cellTrans.transform.parent = cellParent;
+            cellObject.transform.parent = cellParent;
 
-            cellTrans.transform.localPosition = new Vector3(0, 0, 0);
-            cellTrans.transform.localScale = new Vector3(1, 1, 1);
+            cellObject.transform.localPosition = new Vector3(0, 0, 0);
+            cellObject.transform.localScale = new Vector3(1, 1, 1);
 
-            cellTrans.GetComponent<DailyTaskCell>().index = i;
-            cellTrans.GetComponent<DailyTaskCell>().task = tasks[i];
-            cellTrans.GetComponent<DailyTaskCell>().dailyTaskViewController = this;
+            cellObject.GetComponent<DailyTaskCell>().index = i;
+            cellObject.GetComponent<DailyTaskCell>().task = tasks[i];
+            cellObject.GetComponent<DailyTaskCell>().dailyTaskViewController = this;
 
 
-            cellTrans.GetComponent<DailyTaskCell>().updateData();
+            cellObject.GetComponent<DailyTaskCell>().updateData();
 
             if (GameSetting.GetInstance().dailyTaskController.isTaskCompleted(tasks[i]))
             {
@@ -123,40 +123,40 @@ public class DailyTaskViewController : MonoBehaviour {
             tasks[3].process = tasks[3].goalProcess;
             GameSetting.GetInstance().dailyTaskController.getReward(tasks[3]);
 
-            fg = Instantiate(goldObject) as GameObject;
-            fc = Instantiate(cashObject) as GameObject;
-            fg.transform.parent = goldObject.transform.parent;
-            fg.transform.localScale = goldObject.transform.localScale;
-            fg.transform.localPosition = goldObject.transform.localPosition;
-            fc.transform.parent = cashObject.transform.parent;
-            fc.transform.localScale = cashObject.transform.localScale;
-            fc.transform.localPosition = cashObject.transform.localPosition;
+            flyGold = Instantiate(goldObject) as GameObject;
+            flyCash = Instantiate(cashObject) as GameObject;
+            flyGold.transform.parent = goldObject.transform.parent;
+            flyGold.transform.localScale = goldObject.transform.localScale;
+            flyGold.transform.localPosition = goldObject.transform.localPosition;
+            flyCash.transform.parent = cashObject.transform.parent;
+            flyCash.transform.localScale = cashObject.transform.localScale;
+            flyCash.transform.localPosition = cashObject.transform.localPosition;
 
-            Vector3 cashCenter = new Vector3(2 * fc.transform.position.x - gameEntry.topBarLogic.cashLabel.transform.position.x,
-                                            (fc.transform.position.y + gameEntry.topBarLogic.cashLabel.transform.position.y)/2,
-                                            fc.transform.position.z);
+            Vector3 cashCenter = new Vector3(2 * flyCash.transform.position.x - gameEntry.topBarLogic.cashLabel.transform.position.x,
+                                            (flyCash.transform.position.y + gameEntry.topBarLogic.cashLabel.transform.position.y)/2,
+                                            flyCash.transform.position.z);
 
-            Vector3[] cashs = new Vector3[3];
-            cashs[0] = fc.transform.position;
-            cashs[1] = cashCenter;
-            cashs[2] = new Vector3(gameEntry.topBarLogic.cashLabel.transform.position.x,
+            Vector3[] cashPath = new Vector3[3];
+            cashPath[0] = flyCash.transform.position;
+            cashPath[1] = cashCenter;
+            cashPath[2] = new Vector3(gameEntry.topBarLogic.cashLabel.transform.position.x,
                                     gameEntry.topBarLogic.cashLabel.transform.position.y,
-                                    fc.transform.position.z);
+                                    flyCash.transform.position.z);
 
-            iTween.MoveTo(fc, iTween.Hash("path", cashs, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1f));
+            iTween.MoveTo(flyCash, iTween.Hash("path", cashPath, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1f));
 
-            Vector3 goldCenter = new Vector3(2 * fg.transform.position.x - gameEntry.topBarLogic.goldLabel.transform.position.x,
-                                            (fg.transform.position.y + gameEntry.topBarLogic.goldLabel.transform.position.y) / 2,
-                                            fg.transform.position.z);
+            Vector3 goldCenter = new Vector3(2 * flyGold.transform.position.x - gameEntry.topBarLogic.goldLabel.transform.position.x,
+                                            (flyGold.transform.position.y + gameEntry.topBarLogic.goldLabel.transform.position.y) / 2,
+                                            flyGold.transform.position.z);
 
-            Vector3[] golds = new Vector3[3];
-            golds[0] = fg.transform.position;
-            golds[1] = goldCenter;
-            golds[2] = new Vector3(gameEntry.topBarLogic.goldLabel.transform.position.x,
+            Vector3[] goldPath = new Vector3[3];
+            goldPath[0] = flyGold.transform.position;
+            goldPath[1] = goldCenter;
+            goldPath[2] = new Vector3(gameEntry.topBarLogic.goldLabel.transform.position.x,
                                     gameEntry.topBarLogic.goldLabel.transform.position.y,
-                                    fg.transform.position.z);
+                                    flyGold.transform.position.z);
 
-            iTween.MoveTo(fg, iTween.Hash("path", golds, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1f));
+            iTween.MoveTo(flyGold, iTween.Hash("path", goldPath, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1f));
 
             StartCoroutine(addResource(true));
 
@@ -168,8 +168,8 @@ public class DailyTaskViewController : MonoBehaviour {
     {
         yield return new WaitForSeconds(1);
 
-        Destroy(fc);
-        Destroy(fg);
+        Destroy(flyCash);
+        Destroy(flyGold);
 
         if (hasGold)
         {
