@@ -32,7 +32,7 @@ public class EndlessScoreViewController : MonoBehaviour {
 	public bool canClose = false;
 	public UILabel waveLabel;
 	
-	MissionReward m;
+	MissionReward missionReward;
 	public ScoreSlotItem goldSlot;
 	public ScoreSlotItem cashSlot;
 	public ScoreSlotItem itemSlot;
@@ -68,22 +68,22 @@ public class EndlessScoreViewController : MonoBehaviour {
 		Time.timeScale = 1.0f;
 		
 		
-		m = LevelController.GetInstance().transmitObject as MissionReward;
+		missionReward = LevelController.GetInstance().transmitObject as MissionReward;
 		
 		
-		if(m == null)
+		if(missionReward == null)
 		{
-			m = new MissionReward();
-			m.time = testMissionTime;
-			m.kills = testKills;
-			m.headshots = testHeadshots;
-			m.exp = testExp;
+			missionReward = new MissionReward();
+			missionReward.time = testMissionTime;
+			missionReward.kills = testKills;
+			missionReward.headshots = testHeadshots;
+			missionReward.exp = testExp;
 			
-			m.isSuccess = true;
+			missionReward.isSuccess = true;
 			
-			m.lostHP = 0;	
+			missionReward.lostHP = 0;	
 			
-			m.endlessResource = new Resource(999,999);
+			missionReward.endlessResource = new Resource(999,999);
 			
 		}	
 		
@@ -114,15 +114,15 @@ public class EndlessScoreViewController : MonoBehaviour {
 		
 
 		MissionReward.Rank rank;
-		if(m.wave <= 5)
+		if(missionReward.wave <= 5)
 		{
             rank = MissionReward.Rank.C;
 		}
-		else if(m.wave <= 20)
+		else if(missionReward.wave <= 20)
 		{
             rank =MissionReward.Rank.B;
 		}
-		else if(m.wave <= 40)
+		else if(missionReward.wave <= 40)
 		{
 			rank = MissionReward.Rank.A;
 		}
@@ -133,16 +133,16 @@ public class EndlessScoreViewController : MonoBehaviour {
 		
 		
 			
-		Resource missionResource = m.endlessResource;
-		if(m.wave>GameSetting.GetInstance().playerConfiguration.maxEndlessSniperWave)
+		Resource missionResource = missionReward.endlessResource;
+		if(missionReward.wave>GameSetting.GetInstance().playerConfiguration.maxEndlessSniperWave)
 		{
-			GameSetting.GetInstance().playerConfiguration.maxEndlessSniperWave = m.wave;
+			GameSetting.GetInstance().playerConfiguration.maxEndlessSniperWave = missionReward.wave;
 		}
-		ThirdPartUtil.CountlyEvent("ENDLESSSNIPER", "WAVE", m.wave.ToString());
+		ThirdPartUtil.CountlyEvent("ENDLESSSNIPER", "WAVE", missionReward.wave.ToString());
 		
-		zombieKillAddResource = m.resource;
+		zombieKillAddResource = missionReward.resource;
 		
-		headshotAddResource = new Resource(0,m.headshotCash);
+		headshotAddResource = new Resource(0,missionReward.headshotCash);
 		
 		totalResource = missionResource+zombieKillAddResource+headshotAddResource;
 		
@@ -174,7 +174,7 @@ public class EndlessScoreViewController : MonoBehaviour {
 		itemSlot.gameObject.SetActive(false);
 		
 		
-		waveLabel.text = "wave "+m.wave;
+		waveLabel.text = "wave "+missionReward.wave;
 		
 		rankSprite.spriteName = "score_"+rank.ToString();
 		
@@ -182,7 +182,7 @@ public class EndlessScoreViewController : MonoBehaviour {
 		
 		originalLevel = GameSetting.GetInstance().playerConfiguration.GetLevel();
 			
-		GameSetting.GetInstance().playerConfiguration.experience += m.exp;
+		GameSetting.GetInstance().playerConfiguration.experience += missionReward.exp;
 		
 		XPRate = GameSetting.GetInstance().playerConfiguration.GetLevelRate();
 		
@@ -227,9 +227,9 @@ public class EndlessScoreViewController : MonoBehaviour {
 		
 		xpGameObject.transform.localPosition = new Vector3(outScreenPosition,xpGameObject.transform.localPosition.y,xpGameObject.transform.localPosition.z);	
 		
-		missionTime.GetComponent<WordCountAnimation>().endNum = m.time;
-		kills.GetComponent<WordCountAnimation>().endNum = m.kills;
-		headshots.GetComponent<WordCountAnimation>().endNum = m.headshots;
+		missionTime.GetComponent<WordCountAnimation>().endNum = missionReward.time;
+		kills.GetComponent<WordCountAnimation>().endNum = missionReward.kills;
+		headshots.GetComponent<WordCountAnimation>().endNum = missionReward.headshots;
 	}
 	
 	IEnumerator moveMissionTime()

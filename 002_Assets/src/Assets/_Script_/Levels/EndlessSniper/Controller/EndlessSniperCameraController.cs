@@ -63,25 +63,25 @@ public class EndlessSniperCameraController : MonoBehaviour {
 		
 		if(filterTouchList.Count>0)
 		{
-		    Touch t = filterTouchList[0];
-			foreach(Touch tt in filterTouchList)
+		    Touch leftTouch = filterTouchList[0];
+			foreach(Touch touch in filterTouchList)
 			{
-				if(t.position.x>tt.position.x)
+				if(leftTouch.position.x>touch.position.x)
 				{
-					t = tt;
+					leftTouch = touch;
 				}
 				
 			}
 
-			if(currentFPSTouch==null || currentFPSTouch.touch.fingerId != t.fingerId)
+			if(currentFPSTouch==null || currentFPSTouch.touch.fingerId != leftTouch.fingerId)
 			{
 				currentFPSTouch = new FPSTouch();
-				currentFPSTouch.touch = t;
-				currentFPSTouch.startPosition = t.position;
-				currentFPSTouch.position = t.position;
+				currentFPSTouch.touch = leftTouch;
+				currentFPSTouch.startPosition = leftTouch.position;
+				currentFPSTouch.position = leftTouch.position;
 			}
 			
-			currentFPSTouch.position = t.position;
+			currentFPSTouch.position = leftTouch.position;
 			
 		}
 		else{
