@@ -96,8 +96,8 @@ public class EndlessSniperZombieGenerator : SZEvent {
 		int alive = 0;
 		int childCount = this.transform.childCount;
 		for (int i = 0; i < childCount; i++) {
-			Transform childs = this.transform.GetChild (i);
-			FSMZombieAI zombieAI = childs.gameObject.GetComponent<FSMZombieAI> ();
+			Transform child = this.transform.GetChild (i);
+			FSMZombieAI zombieAI = child.gameObject.GetComponent<FSMZombieAI> ();
 			if (zombieAI.isLive) {
 				alive++;
 			}

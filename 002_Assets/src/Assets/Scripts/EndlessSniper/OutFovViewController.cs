@@ -14,20 +14,20 @@ public class OutFovViewController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3[] vs = endlessSniperUIManger.endlessSniperController.zombieEularOutFOV ();
+		Vector3[] zombieEulers = endlessSniperUIManger.endlessSniperController.zombieEularOutFOV ();
 		
-		if (vs == null || vs.Length <= 0) {
+		if (zombieEulers == null || zombieEulers.Length <= 0) {
 			outFovLeft.SetActive(false);
 			outFovRight.SetActive(false);
 			return;
 		}
 		
-		if(vs [0].y < 180) {
+		if(zombieEulers [0].y < 180) {
 			
-			Vector3 vv = (Vector3)vs[0];
-			Vector3 qq = (Quaternion.Euler(vv) * new Vector3(0,0,1));
+			Vector3 euler = (Vector3)zombieEulers[0];
+			Vector3 direction = (Quaternion.Euler(euler) * new Vector3(0,0,1));
 			
-			float height = (qq.y)*(Screen.width/2f) / (qq.x);
+			float height = (direction.y)*(Screen.width/2f) / (direction.x);
 			if(height < -Screen.height/2){
 				height = -Screen.height/2;
 			}
@@ -44,13 +44,13 @@ public class OutFovViewController : MonoBehaviour {
 		
 		
 		bool showRigth = false;
-		for (int i = 0; i < vs.Length; i++) {
-			if(vs [i].y >= 180) {
+		for (int i = 0; i < zombieEulers.Length; i++) {
+			if(zombieEulers [i].y >= 180) {
 				
-				Vector2 vv = (Vector2)vs[i];
-				Vector3 qq = (Quaternion.Euler(vv) * new Vector3(0,0,1));
+				Vector2 euler = (Vector2)zombieEulers[i];
+				Vector3 direction = (Quaternion.Euler(euler) * new Vector3(0,0,1));
 				
-				float height = (qq.y)*(-Screen.width/2f) / (qq.x);
+				float height = (direction.y)*(-Screen.width/2f) / (direction.x);
 				if(height < -Screen.height/2){
 					height = -Screen.height/2;
 				}

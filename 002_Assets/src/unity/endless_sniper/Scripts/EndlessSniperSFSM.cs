@@ -210,10 +210,10 @@ public class EndlessSniperSFSM : MonoBehaviour
             {
                 for (int i = npcFollowTargets.Length - 1; i >= 0; i--)
                 {
-                    GameObject obj = npcFollowTargets[i];
-                    if (obj.GetComponent<ZombieAttractTarget>() != null)
+                    GameObject followTarget = npcFollowTargets[i];
+                    if (followTarget.GetComponent<ZombieAttractTarget>() != null)
                     {
-                        StartCoroutine(obj.GetComponent<ZombieAttractTarget>().die());
+                        StartCoroutine(followTarget.GetComponent<ZombieAttractTarget>().die());
                     }
                 }
             }

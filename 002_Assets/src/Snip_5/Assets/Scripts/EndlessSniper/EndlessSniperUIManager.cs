@@ -182,9 +182,9 @@ public class EndlessSniperUIManager : MonoBehaviour, IPauseCallback, IUIItemSlot
 		if(item != null)
 		{
 			grenadeNumLabel.gameObject.SetActive(true);
-			int num = GameSetting.GetInstance().getPackItemNum(item.id);
-			grenadeNumLabel.text = num.ToString();
-			if(num > 0)
+			int grenadeNum = GameSetting.GetInstance().getPackItemNum(item.id);
+			grenadeNumLabel.text = grenadeNum.ToString();
+			if(grenadeNum > 0)
 			{
 				grenadeNumLabel.color = new Color(159f/255f, 230f/255f, 89f/255f);
 			}
@@ -556,12 +556,12 @@ public class EndlessSniperUIManager : MonoBehaviour, IPauseCallback, IUIItemSlot
 	
 	public void showWarningWord(string word)
 	{
-		GameObject warningObjectObject = (GameObject)Instantiate(warningObject);
-		warningObjectObject.transform.parent = warningObjectParent;
-		warningObjectObject.transform.localPosition = new Vector3(0,0,0);
-		warningObjectObject.transform.localScale = new Vector3(1,1,1);
+		GameObject warningWordObject = (GameObject)Instantiate(warningObject);
+		warningWordObject.transform.parent = warningObjectParent;
+		warningWordObject.transform.localPosition = new Vector3(0,0,0);
+		warningWordObject.transform.localScale = new Vector3(1,1,1);
 		NGUITools.PlaySound(alertClip);
-		warningObjectObject.GetComponent<MissionWarningWord>().SetWord(word);
+		warningWordObject.GetComponent<MissionWarningWord>().SetWord(word);
 	}
 	
 	public void showMissionWords(string[] words)
@@ -672,13 +672,13 @@ public class EndlessSniperUIManager : MonoBehaviour, IPauseCallback, IUIItemSlot
 					Debug.Log("OnBuyAmmo");
 					if(GameSetting.GetInstance().buyAmmo(currentWeapon))
 					{
-						Resource cash = currentWeapon.buyAmmoResource();
+						Resource cost = currentWeapon.buyAmmoResource();
 						
 						GameObject flyObject = (GameObject)Instantiate(flyGoldOriginal);
 						flyObject.transform.parent = weapinSprite.transform.parent;
 						flyObject.transform.localPosition = weapinSprite.transform.localPosition+new Vector3(-100,-40,5);
 						flyObject.transform.localScale = new Vector3(1,1,1);
-						flyObject.GetComponent<FlyingGoldController>().startNegativeAnim(cash.cash,0.5f);
+						flyObject.GetComponent<FlyingGoldController>().startNegativeAnim(cost.cash,0.5f);
 						
 						endlessSniperController.updateWeaponAmmo();
 						
