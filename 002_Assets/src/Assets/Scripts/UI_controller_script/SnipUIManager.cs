@@ -156,9 +156,9 @@ public class SnipUIManager : MonoBehaviour, IPauseCallback,IUIItemSlotCallback {
 		if(grenadeItem!=null)
 		{
 			grenadeNumLabel.gameObject.SetActive(true);
-			int num=GameSetting.GetInstance().getPackItemNum(grenadeItem.id);
-			grenadeNumLabel.text=num.ToString();
-			if(num>0){
+			int grenadeNum=GameSetting.GetInstance().getPackItemNum(grenadeItem.id);
+			grenadeNumLabel.text=grenadeNum.ToString();
+			if(grenadeNum>0){
 				grenadeNumLabel.color=new Color(159.0f/255.0f,230.0f/255.0f,89.0f/255.0f,1);
 			}else{
 				grenadeNumLabel.color=new Color(1,0,0,1);
@@ -429,15 +429,15 @@ public class SnipUIManager : MonoBehaviour, IPauseCallback,IUIItemSlotCallback {
 		if(time<0){
 			time=0;
 		}
-		int rt=(int)time;
-		string minute=(rt/60).ToString();
-		int second=rt%60;
-		string se=second.ToString();
+		int totalSeconds=(int)time;
+		string minute=(totalSeconds/60).ToString();
+		int second=totalSeconds%60;
+		string secondText=second.ToString();
 		if(second<10){
-			se="0"+se;
+			secondText="0"+secondText;
 		}
 		
-		missionTimeLabel.text=minute+":"+se;
+		missionTimeLabel.text=minute+":"+secondText;
 		
 		if(time<11){
 			TweenScale tween=missionTimeLabel.gameObject.AddComponent<TweenScale>();
