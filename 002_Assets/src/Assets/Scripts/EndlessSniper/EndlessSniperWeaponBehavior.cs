@@ -406,7 +406,7 @@ public class EndlessSniperWeaponBehavior : MonoBehaviour
 			damage *= 1.3f;
 		}
 		
-		hit.collider.SendMessage("ApplyDamage", (float)damage, SendMessageOptions.DontRequireReceiver); 
+		hit.collider.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver); 
 		if (hit.collider.gameObject.tag == "ZombieHead") {
 			endlessSniperController.endlessSniperUIManager.ShowDamage((int)(2f * damage));
 		} else if (hit.collider.gameObject.tag == "ZombieBody") {

@@ -24,7 +24,7 @@ public class OutFovViewController : MonoBehaviour {
 		
 		if(zombieEulers [0].y < 180) {
 			
-			Vector3 euler = (Vector3)zombieEulers[0];
+			Vector3 euler = zombieEulers[0];
 			Vector3 direction = (Quaternion.Euler(euler) * new Vector3(0,0,1));
 			
 			float height = (direction.y)*(Screen.width/2f) / (direction.x);

@@ -417,9 +417,9 @@ public class EquipManagerLogic : MonoBehaviour {
 		p.parent = CameraObject;
 		p.localScale = new Vector3 (1, 1, 1);
 		p.localPosition = new Vector3 (0, 0, -5);
-		((Transform)p).GetComponent<ShopItemBuyConfirm> ().item = item;
-		((Transform)p).GetComponent<ShopItemBuyConfirm> ().updateGameObject = this.gameObject;
-		((Transform)p).GetComponent<ShopItemBuyConfirm> ().updateData();
+		p.GetComponent<ShopItemBuyConfirm> ().item = item;
+		p.GetComponent<ShopItemBuyConfirm> ().updateGameObject = this.gameObject;
+		p.GetComponent<ShopItemBuyConfirm> ().updateData();
 		UpdateDataInTable ();
 	}
 
@@ -604,9 +604,9 @@ public class EquipManagerLogic : MonoBehaviour {
 		p.parent = CameraObject;
 		p.localScale = new Vector3 (1, 1, 1);
 		p.localPosition = new Vector3 (0, 0, -5);
-		((Transform)p).GetComponent<ShopCharacterBuyConfirm> ().item = item;
-		((Transform)p).GetComponent<ShopCharacterBuyConfirm> ().updateGameObject = this.gameObject;
-		((Transform)p).GetComponent<ShopCharacterBuyConfirm> ().updateData();
+		p.GetComponent<ShopCharacterBuyConfirm> ().item = item;
+		p.GetComponent<ShopCharacterBuyConfirm> ().updateGameObject = this.gameObject;
+		p.GetComponent<ShopCharacterBuyConfirm> ().updateData();
 		topBar.SendMessage ("updateUserInfo");
 		UpdateDataInTable ();
 	}

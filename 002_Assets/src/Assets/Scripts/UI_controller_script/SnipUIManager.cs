@@ -622,7 +622,7 @@ public class SnipUIManager : MonoBehaviour, IPauseCallback,IUIItemSlotCallback {
 	}
 	public void OnNoAmmo(){
 		if(ammoObject.GetComponent<TweenAlphaGroup>()==null){
-			TweenAlphaGroup group=ammoObject.AddComponent<TweenAlphaGroup>();
+			ammoObject.AddComponent<TweenAlphaGroup>();
 		}
 	}
 	public void ShowBit(){

@@ -785,7 +785,7 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
         {
             AudioSource.PlayClipAtPoint(die, Camera.main.transform.position);
         }
-		GameObject levelLoadFadeObjInstance =  Instantiate(levelLoadFadeObj) as GameObject;
+		Instantiate(levelLoadFadeObj);
 		GameObject.Find("Story").SendMessage("OnMissionFailed");
 
         Component[] monoBehaviourObjects = transform.gameObject.GetComponentsInChildren<MonoBehaviour>();
