@@ -758,15 +758,15 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
         {
             //If the direction is not within 20 degrees of the player's forward
             var quaternionToZombeiHead = Quaternion.FromToRotation(fromEnemy2PlayerLocal, new Vector3(1, 0, 0));
-            float relativeQuaternionToZomebie = Vector3.Angle(Vector3.left, new Vector3(fromEnemy2PlayerLocal.x, fromEnemy2PlayerLocal.y, 0));
+            float hurtAngle = Vector3.Angle(Vector3.left, new Vector3(fromEnemy2PlayerLocal.x, fromEnemy2PlayerLocal.y, 0));
             if (fromEnemy2PlayerLocal.y < 0)
             {
-                relativeQuaternionToZomebie = 360 - relativeQuaternionToZomebie;
+                hurtAngle = 360 - hurtAngle;
             }
-            relativeQuaternionToZomebie = relativeQuaternionToZomebie - 90;//calculate the position of fromEnemy2PlayerLocal from right-horizontal
-            relativeQuaternionToZomebie = -relativeQuaternionToZomebie;//calculate the position of fromEnemy2PlayerLocal from left-horizontal
+            hurtAngle = hurtAngle - 90;//calculate the position of fromEnemy2PlayerLocal from right-horizontal
+            hurtAngle = -hurtAngle;//calculate the position of fromEnemy2PlayerLocal from left-horizontal
             Debug.Log("checkDamageSource:" + fromEnemy2PlayerLocal);
-            GotHurt(relativeQuaternionToZomebie);
+            GotHurt(hurtAngle);
         }
         Debug.DrawLine(v, Camera.main.transform.position, Color.blue, 3);
     }
@@ -906,8 +906,8 @@ public class EndlessSniperController : MonoBehaviour, IPlayerState, IStoryContro
                 continue;
             }
             Quaternion zombieEular = Quaternion.FromToRotation(tempZombie.transform.position - Camera.main.transform.position, Camera.main.transform.rotation * new Vector3(0,0,1));
-            Vector3 esp = zombieEular.eulerAngles;
-            if ( !(esp.y < Camera.main.fieldOfView-5 || esp.y > 360 - Camera.main.fieldOfView+5)){
+            Vector3 euler = zombieEular.eulerAngles;
+            if ( !(euler.y < Camera.main.fieldOfView-5 || euler.y > 360 - Camera.main.fieldOfView+5)){
                 eulerAnglesList.Add(zombieEular.eulerAngles);
                 continue;
             }
